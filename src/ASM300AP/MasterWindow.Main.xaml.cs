@@ -1,3 +1,5 @@
+using System;
+using System.Windows.Interop;
 using MahApps.Metro.Controls;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP
@@ -10,6 +12,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         public MasterWindow()
         {
             InitializeComponent();
+        }
+
+        /// <summary>The window's handle, by which WinForms dialogs take it as their owner.</summary>
+        public IntPtr Handle
+        {
+            get { return new WindowInteropHelper(this).Handle; }
         }
     }
 }

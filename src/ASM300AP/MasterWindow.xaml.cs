@@ -29,6 +29,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Effects;
+using OperationDataModel = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 {

@@ -15,7 +15,7 @@ using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.WebBrowserParts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts.SearchCommonControl;
+using static Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts.SearchCommonControl;
 using System.Security.Principal;
 using Lorvolin.Bus.Asx.Logic.Setting;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
@@ -23,6 +23,7 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.Settings;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.Settings.VisualSetting;
+using OperationDataModel = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 {

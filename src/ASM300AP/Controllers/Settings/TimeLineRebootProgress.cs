@@ -4,7 +4,6 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.SMRemoteObject;
 using System.Windows;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Gui.FW.UtilGUI.ProgressBar;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 

@@ -11,7 +11,6 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.GuiLib;
 using System.Collections.ObjectModel;
-using Components;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic;
 using Lorvolin.Bus.Asx.FW.Common;

@@ -38,6 +38,7 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.FW.ASMCustomLog;
 using Lorvolin.Bus.Asx.FW.Notification;
+using OperationDataModel = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 
 

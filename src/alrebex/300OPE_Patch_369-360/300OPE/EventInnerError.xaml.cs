@@ -10,6 +10,7 @@ using System;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
+using SettingDataModel = Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 {

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Logic.RegistryRemoteObject;
-using Lorvolin.Bus.Asx.FW.Common.LicenceKeyManage;
+using static Lorvolin.Bus.Asx.FW.Common.LicenceKeyManage;
 
 #pragma warning disable 1591
 

@@ -8,7 +8,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ExclusionControl
 	public class ExclusionBase
 	{
         private int _exclusionControlCount = 0;
-		private Timer _releaseTimer;
+		private System.Timers.Timer _releaseTimer;
 	    protected Caller _callerId;
         protected int _tabId;
 
@@ -67,7 +67,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ExclusionControl
 			_callerId = callerId;
 		    _tabId = tabId;
 
-			_releaseTimer = new Timer();			
+			_releaseTimer = new System.Timers.Timer();			
 			timeOutval = GetTimeOutval(callerId);
 			_releaseTimer.Interval = timeOutval * 1000;
 			_releaseTimer.AutoReset = false;

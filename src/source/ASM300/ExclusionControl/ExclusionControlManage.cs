@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
-using Lorvolin.Bus.Asx.FW.Common.LicenceKeyManage;
+using static Lorvolin.Bus.Asx.FW.Common.LicenceKeyManage;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ExclusionControl

@@ -43,7 +43,7 @@ using Lorvolin.Bus.Asx.FW.ASMServicesManagerService;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.PosMonitoringControl;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.ReportingItemContent;
 using INT = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
-using Lorvolin.Bus.Asx.FW.Common.ConstantManager;
+using static Lorvolin.Bus.Asx.FW.Common.ConstantManager;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 {

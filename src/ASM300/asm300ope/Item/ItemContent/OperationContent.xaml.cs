@@ -23,6 +23,7 @@ using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.FW.CharacterInfoDrawLibrary;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using static Lorvolin.Bus.Asx.FW.Common.ConstantManager;
+using OperationDataModel = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 {

@@ -1,6 +1,3 @@
-using AcDocument;
-using AcPssSdk;
-using ASM970.control.GUI.FMPanel.FaceMatching.ViewModels;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.Configuration;
 using Lorvolin.Bus.Asx.FW.Ctrl;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.SettingContent;
+using static Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.SettingContent;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;

@@ -10,6 +10,7 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
+using DeviceEditorDataModel = Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Converters
 {

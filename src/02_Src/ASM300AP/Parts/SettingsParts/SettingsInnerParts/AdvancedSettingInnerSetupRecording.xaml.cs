@@ -11,7 +11,6 @@ using Lorvolin.Bus.Asx.Logic.DataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
 using Lorvolin.Bus.Asx.Logic.LogicMain;
-using ASMDataGrid.Common;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;

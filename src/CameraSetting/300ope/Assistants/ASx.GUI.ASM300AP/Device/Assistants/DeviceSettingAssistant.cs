@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lorvolin.Bus.Asx.Logic.DataModel;
-using anetSDK;
 using Lorvolin.Bus.Asx.Logic.Equipments;
 using Lorvolin.Bus.Asx.FW.Automapper;
 using Lorvolin.Bus.Asx.FW.Setting.GlobalSetting;
@@ -11,6 +10,7 @@ using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.DateLib;
 using Lorvolin.Bus.Asx.FW.Equipments;
 using Lorvolin.Bus.Asx.Logic.Equipments.iPOLIS.Setting;
+using DeviceEditorDataModel = Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 {
