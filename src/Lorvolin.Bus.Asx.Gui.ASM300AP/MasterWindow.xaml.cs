@@ -20,19 +20,13 @@ using MahApps.Metro.IconPacks;
 
 using Lorvolin.Bus.Asx.FW;
 using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.FW.Equipments.Common;
 using Lorvolin.Bus.Asx.FW.Account;
-using Lorvolin.Bus.Asx.FW.Setting;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.Exceptions;
 
 using Lorvolin.Bus.Asx.Gui.GuiLib;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Controls;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Common;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.MediatorMessage;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.GeneralParts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Logic.SMRemoteObject;
@@ -322,7 +316,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             if (duser.AdminFlag == 0)
             {
                 //管理者以外は権限がありません。
-                System.Windows.MessageBox.Show(Resources.COMMON_0008, Resources.COMMON_0006, 
+                System.Windows.MessageBox.Show(Properties.Resources.COMMON_0008, Properties.Resources.COMMON_0006, 
                     MessageBoxButton.OK, MessageBoxImage.Asterisk,
                                             MessageBoxResult.OK, System.Windows.MessageBoxOptions.None);
 
@@ -380,7 +374,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                 if (0x80070035 <= hresult && hresult <= 0x8007003C
                     || 0x80070040 <= hresult && hresult <= 0x80070047)
                 {
-                    dispProcErrorMessageAny(Resources.COMMON_0016, Resources.COMMON_0014, 1);
+                    dispProcErrorMessageAny(Properties.Resources.COMMON_0016, Properties.Resources.COMMON_0014, 1);
                 }
                 else
                 {
@@ -454,7 +448,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                             fs.Close();
                             fs.Dispose();
                             fs = null;
-                            dispProcErrorMessageAny(Resources.COMMON_0015, Resources.COMMON_0014, 1);
+                            dispProcErrorMessageAny(Properties.Resources.COMMON_0015, Properties.Resources.COMMON_0014, 1);
                             return;
                         }
                     }

@@ -13,7 +13,6 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Flyouts;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.WebBrowserParts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 using static Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts.SearchCommonControl;
 using System.Security.Principal;
@@ -21,8 +20,6 @@ using Lorvolin.Bus.Asx.Logic.Setting;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.FW.Common;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.Settings;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.Settings.VisualSetting;
 using OperationDataModel = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP

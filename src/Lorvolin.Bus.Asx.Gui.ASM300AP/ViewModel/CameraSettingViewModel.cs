@@ -3,11 +3,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting;
-using Lorvolin.Bus.Asx.Logic.OptionalFunction.ValueRanges;
 using Lorvolin.Bus.Asx.Logic.Equipments;
-using Lorvolin.Bus.Asx.Logic.MediatorMessage;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.MediatorMessage;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Controls;
 using Lorvolin.Bus.Asx.FW.Common;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel

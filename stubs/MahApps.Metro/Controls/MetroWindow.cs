@@ -1,7 +1,10 @@
 // Stand-in for MahApps.Metro's MetroWindow: a plain WPF Window with the members the program sets,
-// and a layer over its content on which DialogManager shows dialogs.
+// and a layer over its content (in the window's adorner layer) on which DialogManager shows dialogs;
+// the window's Content stays where it is.
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
 using System.Windows.Media;
 
 namespace MahApps.Metro.Controls
@@ -14,7 +17,7 @@ namespace MahApps.Metro.Controls
         public static readonly DependencyProperty TitlebarHeightProperty =
             DependencyProperty.Register(nameof(TitlebarHeight), typeof(int), typeof(MetroWindow), new PropertyMetadata(30));
 
-        private Grid _dialogLayer;
+        private readonly List<DialogAdorner> _dialogs = new List<DialogAdorner>();
 
         /// <summary>When maximized, cover the task bar too.</summary>
         public bool IgnoreTaskbarOnMaximize
@@ -41,44 +44,87 @@ namespace MahApps.Metro.Controls
 
         internal void AddDialog(FrameworkElement dialog)
         {
-            if (_dialogLayer == null)
+            var content = Content as UIElement;
+            AdornerLayer layer = content == null ? null : AdornerLayer.GetAdornerLayer(content);
+            if (layer == null)
             {
-                object content = Content;
-                Content = null;
-                _dialogLayer = new Grid();
-                if (content is UIElement element)
+                // not shown yet: lay the dialog over the content once it is
+                RoutedEventHandler loaded = null;
+                loaded = (s, e) =>
                 {
-                    _dialogLayer.Children.Add(element);
-                }
-                Content = _dialogLayer;
+                    Loaded -= loaded;
+                    AddDialog(dialog);
+                };
+                Loaded += loaded;
+                return;
             }
-            var shade = new Border
-            {
-                Background = new SolidColorBrush(Color.FromArgb(0x99, 0, 0, 0)),
-                Child = dialog,
-                Tag = dialog,
-            };
-            dialog.HorizontalAlignment = HorizontalAlignment.Stretch;
-            dialog.VerticalAlignment = VerticalAlignment.Center;
-            _dialogLayer.Children.Add(shade);
+            var adorner = new DialogAdorner(content, dialog);
+            _dialogs.Add(adorner);
+            layer.Add(adorner);
+            dialog.Focus();
         }
 
         internal bool RemoveDialog(FrameworkElement dialog)
         {
-            if (_dialogLayer == null)
+            DialogAdorner adorner = _dialogs.Find(a => ReferenceEquals(a.Dialog, dialog));
+            if (adorner == null)
             {
                 return false;
             }
-            foreach (UIElement child in _dialogLayer.Children)
+            _dialogs.Remove(adorner);
+            AdornerLayer.GetAdornerLayer(adorner.AdornedElement)?.Remove(adorner);
+            adorner.Release();
+            return true;
+        }
+
+        /// <summary>A shade over the window's content with the dialog across its middle.</summary>
+        private sealed class DialogAdorner : Adorner
+        {
+            private readonly Border _shade;
+
+            public DialogAdorner(UIElement content, FrameworkElement dialog)
+                : base(content)
             {
-                if (child is Border shade && ReferenceEquals(shade.Tag, dialog))
+                Dialog = dialog;
+                dialog.HorizontalAlignment = HorizontalAlignment.Stretch;
+                dialog.VerticalAlignment = VerticalAlignment.Center;
+                _shade = new Border
                 {
-                    shade.Child = null;
-                    _dialogLayer.Children.Remove(shade);
-                    return true;
-                }
+                    Background = new SolidColorBrush(Color.FromArgb(0x99, 0, 0, 0)),
+                    Child = dialog,
+                };
+                AddVisualChild(_shade);
             }
-            return false;
+
+            public FrameworkElement Dialog { get; }
+
+            protected override int VisualChildrenCount
+            {
+                get { return 1; }
+            }
+
+            public void Release()
+            {
+                _shade.Child = null;
+                RemoveVisualChild(_shade);
+            }
+
+            protected override Visual GetVisualChild(int index)
+            {
+                return _shade;
+            }
+
+            protected override Size MeasureOverride(Size constraint)
+            {
+                _shade.Measure(AdornedElement.RenderSize);
+                return AdornedElement.RenderSize;
+            }
+
+            protected override Size ArrangeOverride(Size finalSize)
+            {
+                _shade.Arrange(new Rect(AdornedElement.RenderSize));
+                return finalSize;
+            }
         }
     }
 }

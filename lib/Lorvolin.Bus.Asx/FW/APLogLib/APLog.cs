@@ -22,13 +22,17 @@ namespace Lorvolin.Bus.Asx.FW.APLogLib
             Detail = 3,
             DEBUG = 4,
             Debug = DEBUG,
+            Debug8 = DEBUG,
             INFO = 5,
             INF = INFO,
             Info = INFO,
             Information = INFO,
+            INF2 = INFO,
+            INF3 = INFO,
             Invariant = 6,
             WARN = 7,
             WARNING = WARN,
+            Warn = WARN,
             Log_Warn = WARN,
             ERROR = 8,
             Error = ERROR,
@@ -61,6 +65,17 @@ namespace Lorvolin.Bus.Asx.FW.APLogLib
             [CallerMemberName] string member = "", [CallerFilePath] string file = "", [CallerLineNumber] int line = 0)
         {
             Print(category, level, string.Format("{0}({1}:{2}) {3}", member, Path.GetFileName(file), line, message));
+        }
+
+        /// <summary>As PrintEx; with toUserLog the message also goes to the operation sequence log, as RnoteOverUSER writes it.</summary>
+        public static void PrintEx(string category, LogLevel level, string message, bool toUserLog,
+            [CallerMemberName] string member = "", [CallerFilePath] string file = "", [CallerLineNumber] int line = 0)
+        {
+            PrintEx(category, level, message, member, file, line);
+            if (toUserLog)
+            {
+                RnoteOverUSER(message);
+            }
         }
 
         public static bool CheckWritableApLogLevel(LogLevel level)

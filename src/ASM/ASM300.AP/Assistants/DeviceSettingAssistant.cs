@@ -2,27 +2,17 @@ using System;
 using System.Data;
 using System.Windows.Media;
 
-using Lorvolin.Bus.AdminConsole.AcDocument;
-using Lorvolin.Bus.Asx.FW.APConstManage;
 using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.FW.ASDBAccess;
-using Lorvolin.Bus.Asx.FW.Camera;
-using Lorvolin.Bus.Asx.FW.Camera.Data;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.Equipments;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Model;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Utility;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
 using Lorvolin.Bus.Asx.Logic.Equipments.Common;
-using Lorvolin.Bus.Asx.Logic.MainLogic;
-using Lorvolin.Bus.Asx.Logic.ManagementData;
 using Lorvolin.Bus.Asx.Logic.RegistryRemoteObject;
-using Lorvolin.Bus.Asx.Second.ASM300APLib;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 {

@@ -1,4 +1,3 @@
-using Lorvolin.Bus.Asx.FW.Assistants;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
@@ -11,7 +10,6 @@ using Lorvolin.Bus.Asx.Logic.LiveIP;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data;
 using System;
 using System.Collections.Generic;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.Common;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 {

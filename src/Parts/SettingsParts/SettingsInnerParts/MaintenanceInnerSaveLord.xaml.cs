@@ -31,13 +31,10 @@ using Lorvolin.Bus.Asx.FW.Account;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.Exceptions;
-using Lorvolin.Bus.Asx.FW.CommonCtlLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
-using Lorvolin.Bus.Asx.FW.ASMCustomLog;
-using Lorvolin.Bus.Asx.FW.Notification;
 using OperationDataModel = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 

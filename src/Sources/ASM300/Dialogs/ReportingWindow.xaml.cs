@@ -32,6 +32,7 @@ using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain;
 using static Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC2;
 
 using Lorvolin.Bus.Asx.Logic.AsDB;
+using Lorvolin.Bus.Asx.Logic.LogicMain;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
 

@@ -427,7 +427,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     // External連携ファイルパスの監視を開始する
                     await Task.Run(() =>
                     {
-                        if (ConstantManager.OptionList.Contains(ConstantManager.OptionFunction.ExternalInterface2))
+                        if (ConstantManager.OptionList.Contains(LicenceKeyManage.OptionFunction.ExternalInterface2))
                         {
                             OperationAssistants._autoImportTimer.Start();
                         }
@@ -522,7 +522,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     // External連携ファイルパスの監視を開始する
                     await Task.Run(() =>
                     {
-                        if (ConstantManager.OptionList.Contains(ConstantManager.OptionFunction.ExternalInterface2))
+                        if (ConstantManager.OptionList.Contains(LicenceKeyManage.OptionFunction.ExternalInterface2))
                         {
                             OperationAssistants._autoImportTimer.Start();
                         }

@@ -1,14 +1,10 @@
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
-using Lorvolin.Bus.Asx.FW.RegistryAccessor;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Controls;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.CameraIFControl;
 using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC;
-using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.PopupControl;
-using Lorvolin.Bus.Asx.Gui.Minutes.PosMonitoring;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.LogicMain.LiveMonitorIP.FromMain.CameraIFControl;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP;
@@ -29,19 +25,10 @@ using Lorvolin.Bus.Asx.Logic.Equipments.Common;
 using Lorvolin.Bus.Asx.FW.Account;
 
 using System.Windows.Input;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.TimeLineControl;
-using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.MicControl.FMA;
-using Lorvolin.Bus.Asx.Gui.Facematching.FrontFMController;
 using Lorvolin.Bus.Asx.Logic.Equipments;
 using Lorvolin.Bus.Asx.FW.Equipments;
-using Lorvolin.Bus.Asx.FW.PackageManager;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Controls.Toolbar;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Forms.Main;
 using System.Windows.Forms;
-using Lorvolin.Bus.Asx.FW.ASMServicesManagerService;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.PosMonitoringControl;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.ReportingItemContent;
 using INT = Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using static Lorvolin.Bus.Asx.FW.Common.ConstantManager;
 
@@ -189,8 +176,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                         CameraModel cameraModel = null;
 
                         _owner._commonData._areaInfo[i].imageInfo.equipmentID = equipment_id;
-                        _owner._commonData._areaInfo[i].imageInfo.equipmentName = this.GetEquipmentName(equipment_id);
-                        _owner._commonData._areaInfo[i].imageInfo.equipmentType = this.GetEquipmentType(equipment_id);
+                        _owner._commonData._areaInfo[i].imageInfo.equipmentName = GetEquipmentName(equipment_id);
+                        _owner._commonData._areaInfo[i].imageInfo.equipmentType = GetEquipmentType(equipment_id);
                         _owner._commonData._areaInfo[i].imageInfo.cameraID = camera_id;
                         _owner._commonData._areaInfo[i].imageInfo.cameraCH = camera_ch;
                         _owner._commonData._areaInfo[i].imageInfo.cameraName = camera_name;

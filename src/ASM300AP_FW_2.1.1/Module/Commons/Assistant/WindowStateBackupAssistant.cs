@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.BaseControl.Model;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants

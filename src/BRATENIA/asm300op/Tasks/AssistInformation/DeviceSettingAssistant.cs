@@ -19,7 +19,6 @@ using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using AdvancedSettingViewModel = Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel.AdvancedSettingViewModel;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
-using Lorvolin.Bus.AdminConsole.AcDocument;
 using ImagePatternType = Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel.AdvancedSettingViewModel.ImagePatternType;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants

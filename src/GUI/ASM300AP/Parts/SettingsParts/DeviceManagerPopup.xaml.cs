@@ -3,10 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
-using Lorvolin.Bus.Asx.FW.Logger;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
-using Lorvolin.Bus.Asx.FW.OperationLog.Utility;
 using Lorvolin.Bus.Asx.FW.Common;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts

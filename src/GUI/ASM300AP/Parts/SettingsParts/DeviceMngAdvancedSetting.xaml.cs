@@ -5,7 +5,6 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
-using Lorvolin.Bus.Asx.FW.Logger;
 using System.Windows;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts

@@ -5,7 +5,6 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.FW.Common;
-using Lorvolin.Bus.Asx.FW.WpfLibrary.Interface;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
 {

@@ -1,3 +1,4 @@
+using Lorvolin.Bus.Asx.FW.Account;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.DateLib;

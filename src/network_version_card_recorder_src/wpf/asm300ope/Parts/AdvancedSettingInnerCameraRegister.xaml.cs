@@ -14,21 +14,12 @@ using System.Windows.Media;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.FW.Common;
-using Lorvolin.Bus.Asx.FW.Network;
-using Lorvolin.Bus.Asx.FW.Remote;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Common;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Common.Config;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.CommonDialog;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Models;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Models.BusinessModels;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.ViewAndControlParts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
-using Lorvolin.Bus.Asx.Logic.Logic.OperationLogic;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 {

@@ -1,12 +1,9 @@
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.Equipments;
-using Lorvolin.Bus.Asx.FW.Utilities;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.UserControls;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.WindowComponents;
 using Lorvolin.Bus.Asx.Logic.DataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
@@ -228,7 +225,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     int authid = 0;
                     int isAuthenticationEnabled = 0;
                     int authorizedValue = vm.Authentication;
-                    vm.AuthenticationItem = DeviceSettingAssistant.GetAuthenticationItem(parentType, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.CatalogName, vm.ParentDeviceInfo.IsRegistered, vm.ParentDeviceInfo.OffLineFlag, out isAuthenticationEnabled, out authid);
+                    vm.AuthenticationItem = DeviceSettingAssistant.GetAuthenticationItem(parentType, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.CatalogName, vm.ParentDeviceInfo.IsRegistered, vm.ParentDeviceInfo.OffLineFlag, ref isAuthenticationEnabled, ref authid);
                     vm.Authentication = authorizedValue;
                     vm.AuthenticationIsEnabled = isAuthenticationEnabled;
                 }
@@ -236,27 +233,27 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 
             int retid = vm.StreamType;
             vm.StreamType = -1;
-            vm.StreamTypeItem = DeviceSettingAssistant.GetStreamType(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out retid);
+            vm.StreamTypeItem = DeviceSettingAssistant.GetStreamType(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref retid);
             vm.StreamType = retid;
 
             retid = vm.AutoTracking;
             vm.AutoTracking = -1;
-            vm.AutoTrackingItem = DeviceSettingAssistant.GetAutoTracking(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out retid);
+            vm.AutoTrackingItem = DeviceSettingAssistant.GetAutoTracking(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref retid);
             vm.AutoTracking = retid;
 
             if (!VSeriesLiveImageSourceModeManager.Instance.ContainsVSeries(vm.DeviceInfo.DispCatalogName))
             {
                 retid = vm.JpegResolution;
-                vm.JpegResolutionItem = DeviceSettingAssistant.GetJpegResolution(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out retid);
+                vm.JpegResolutionItem = DeviceSettingAssistant.GetJpegResolution(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref retid);
                 vm.JpegResolution = retid;
 
                 float updateSpeedId = vm.GetJpegImageUpdateSpeed;
-                vm.GetJpegImageUpdateSpeedItem = DeviceSettingAssistant.GetJpegRefresh(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out updateSpeedId);
+                vm.GetJpegImageUpdateSpeedItem = DeviceSettingAssistant.GetJpegRefresh(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref updateSpeedId);
                 vm.GetJpegImageUpdateSpeed = updateSpeedId;
 
                 retid = vm.InterNetMode;
                 vm.InterNetMode = -1;
-                vm.InterNetModeItem = DeviceSettingAssistant.GetInternetModeItem(vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out retid);
+                vm.InterNetModeItem = DeviceSettingAssistant.GetInternetModeItem(vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref retid);
                 vm.InterNetMode = retid;
             }
             else
@@ -358,46 +355,46 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 }
                 int retid = vm.Stream1Resolution;
                 vm.Stream1Resolution = -1;
-                vm.Stream1ResolutionItem = DeviceSettingAssistant.GetMpegH264Resolution(vm.SearchModelName, (CompressType)vm.CompressionTechnology, 0, 0, vm, vm.ParentDeviceInfo.Version, vm.ParentDeviceInfo.OffLineFlag, RecorderModelID, out retid, camInfo == null ? null : camInfo.resolution);
+                vm.Stream1ResolutionItem = DeviceSettingAssistant.GetMpegH264Resolution(vm.SearchModelName, (CompressType)vm.CompressionTechnology, 0, 0, vm, vm.ParentDeviceInfo.Version, vm.ParentDeviceInfo.OffLineFlag, RecorderModelID, ref retid, camInfo == null ? null : camInfo.resolution);
                 vm.Stream1Resolution = retid;
 
                 retid = vm.Rate;
                 vm.Rate = -1;
-                vm.RateItem = DeviceSettingAssistant.GetRate(vm.SearchModelName, (CompressType)vm.CompressionTechnology, width, height, out retid, camInfo == null ? null : camInfo.rate, true);
+                vm.RateItem = DeviceSettingAssistant.GetRate(vm.SearchModelName, (CompressType)vm.CompressionTechnology, width, height, ref retid, camInfo == null ? null : camInfo.rate, true);
                 vm.Rate = retid;
 
                 retid = vm.ImageQuality;
                 vm.ImageQuality = -1;
-                vm.ImageQualityItem = DeviceSettingAssistant.GetQuality(vm.SearchModelName, (CompressType)vm.CompressionTechnology, 0, 0, RecorderModelID, out retid, camInfo == null ? null : camInfo.quality);
+                vm.ImageQualityItem = DeviceSettingAssistant.GetQuality(vm.SearchModelName, (CompressType)vm.CompressionTechnology, 0, 0, RecorderModelID, ref retid, camInfo == null ? null : camInfo.quality);
                 vm.ImageQuality = retid;
 
                 int beforeMode = 0;
-                CameraSettingManager.ResolutionInfo resInfo = DeviceSettingAssistant.GetMpegH264ResolutionListImagePattern(vm.SearchModelName, (CompressType)vm.CompressionTechnology, 0, 0, vm, RecorderModelID, vm.Stream1Resolution, out beforeMode);
+                CameraSettingManager.ResolutionInfo resInfo = DeviceSettingAssistant.GetMpegH264ResolutionListImagePattern(vm.SearchModelName, (CompressType)vm.CompressionTechnology, 0, 0, vm, RecorderModelID, vm.Stream1Resolution, ref beforeMode);
 
                 //SETリストを再設定する 下記テーブルがnullだったら、そのままでいいよ。
                 if (vm.Stream2ResolutionItem != null)
                 {
                     int retstream2 = vm.Stream2Resolution;
-                    vm.Stream2ResolutionItem = DeviceSettingAssistant.GetResolutionTableImagePattern(resInfo.resolutionlist, vm.Stream1Resolution == vm.Stream1ResolutionDefault && vm.FourStreamMode == vm.FourStreamModeDefault, vm.Stream2ResolutionDefault, beforeMode, out retstream2);
+                    vm.Stream2ResolutionItem = DeviceSettingAssistant.GetResolutionTableImagePattern(resInfo.resolutionlist, vm.Stream1Resolution == vm.Stream1ResolutionDefault && vm.FourStreamMode == vm.FourStreamModeDefault, vm.Stream2ResolutionDefault, beforeMode, ref retstream2);
                     vm.Stream2Resolution = retstream2;
                 }
                 if (vm.Stream3ResolutionItem != null)
                 {
                     int retstream3 = vm.Stream3Resolution;
-                    vm.Stream3ResolutionItem = DeviceSettingAssistant.GetResolutionTableImagePattern(resInfo.resolutionlist, vm.Stream1Resolution == vm.Stream1ResolutionDefault && vm.FourStreamMode == vm.FourStreamModeDefault, vm.Stream3ResolutionDefault, beforeMode, out retstream3);
+                    vm.Stream3ResolutionItem = DeviceSettingAssistant.GetResolutionTableImagePattern(resInfo.resolutionlist, vm.Stream1Resolution == vm.Stream1ResolutionDefault && vm.FourStreamMode == vm.FourStreamModeDefault, vm.Stream3ResolutionDefault, beforeMode, ref retstream3);
                     vm.Stream3Resolution = retstream3;
                 }
                 if (vm.Stream4ResolutionItem != null)
                 {
                     int retstream4 = vm.Stream4Resolution;
-                    vm.Stream4ResolutionItem = DeviceSettingAssistant.GetResolutionTableImagePattern(resInfo.resolutionlist, vm.Stream1Resolution == vm.Stream1ResolutionDefault && vm.FourStreamMode == vm.FourStreamModeDefault, vm.Stream4ResolutionDefault, beforeMode, out retstream4);
+                    vm.Stream4ResolutionItem = DeviceSettingAssistant.GetResolutionTableImagePattern(resInfo.resolutionlist, vm.Stream1Resolution == vm.Stream1ResolutionDefault && vm.FourStreamMode == vm.FourStreamModeDefault, vm.Stream4ResolutionDefault, beforeMode, ref retstream4);
                     vm.Stream4Resolution = retstream4;
                 }
                 if (vm.ImageRotationItem != null)
                 {
                     int returnid = vm.ImageRotation;
                     vm.ImageRotation = -1;
-                    vm.ImageRotationItem = DeviceSettingAssistant.CreateImageRotationItems(vm.Stream1Resolution, out returnid);
+                    vm.ImageRotationItem = DeviceSettingAssistant.CreateImageRotationItems(vm.Stream1Resolution, ref returnid);
                     vm.ImageRotation = returnid;
                 }
 
@@ -426,15 +423,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 if (!VSeriesLiveImageSourceModeManager.Instance.ContainsVSeries(vm.SearchModelName))
                 {
                     liveRetid = vm.JpegResolution;
-                    vm.JpegResolutionItem = DeviceSettingAssistant.GetJpegResolution(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out liveRetid);
+                    vm.JpegResolutionItem = DeviceSettingAssistant.GetJpegResolution(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref liveRetid);
                     vm.JpegResolution = liveRetid;
 
                     float updateSpeedId = vm.GetJpegImageUpdateSpeed;
-                    vm.GetJpegImageUpdateSpeedItem = DeviceSettingAssistant.GetJpegRefresh(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out updateSpeedId);
+                    vm.GetJpegImageUpdateSpeedItem = DeviceSettingAssistant.GetJpegRefresh(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref updateSpeedId);
                     vm.GetJpegImageUpdateSpeed = updateSpeedId;
 
                     liveRetid = vm.InterNetMode;
-                    vm.InterNetModeItem = DeviceSettingAssistant.GetInternetModeItem(vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out liveRetid);
+                    vm.InterNetModeItem = DeviceSettingAssistant.GetInternetModeItem(vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref liveRetid);
                     vm.InterNetMode = liveRetid;
                 }
                 else
@@ -456,7 +453,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 }
 
                 liveRetid = vm.StreamType;
-                vm.StreamTypeItem = DeviceSettingAssistant.GetStreamType(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, out liveRetid);
+                vm.StreamTypeItem = DeviceSettingAssistant.GetStreamType(vm.DeviceInfo.CatalogName, vm.DeviceInfo.DispCatalogName, vm.DeviceInfo.VersionNo, vm.ParentDeviceInfo.EquipmentType, (CompressType)vm.CompressionTechnology, (AdvancedSettingViewModel.LiveTargetType)vm.Live, ref liveRetid);
                 vm.StreamType = liveRetid;
 
                 #region 四現機器

@@ -3,7 +3,6 @@ using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.WindowParts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;

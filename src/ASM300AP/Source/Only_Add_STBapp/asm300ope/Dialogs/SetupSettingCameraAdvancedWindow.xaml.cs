@@ -6,11 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Constant;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.GuiLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
-using Lorvolin.Bus.Asx.Logic.DataModel.Utility;
 using Lorvolin.Bus.Asx.Logic.Equipments;
 using Lorvolin.Bus.Asx.FW.Common;
 

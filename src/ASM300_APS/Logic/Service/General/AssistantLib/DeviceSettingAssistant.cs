@@ -4,15 +4,8 @@ using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 
 using System.Windows;
 using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.Gui.AsmWpfLibrary.Util.Extension;
-using Lorvolin.Bus.Asx.FW.Language.Util;
-using Lorvolin.Bus.Asx.Gui.AsmWpfLibrary.Util;
 
-using Lorvolin.Bus.Asx.Gui.ASGSetting.DlgView;
 
-using Lorvolin.Bus.Asx.Logic.Service.ConnectionsManager;
-using Lorvolin.Bus.Asx.FW.StringLoader;
-using ConnectionQuery = Lorvolin.Bus.Asx.Logic.Service.ConnectionsManager.Query;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 {

@@ -10,6 +10,7 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.Equipments;
+using Equipments = Lorvolin.Bus.Asx.Logic.Equipments;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts
 {

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Lorvolin.Bus.Asx.Logic.DataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
-using Lorvolin.Bus.Asx.FW.Automapper;
-using Lorvolin.Bus.Asx.FW.Setting.GlobalSetting;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.DateLib;
 using Lorvolin.Bus.Asx.FW.Equipments;
-using Lorvolin.Bus.Asx.Logic.Equipments.iPOLIS.Setting;
 using DeviceEditorDataModel = Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants

@@ -10,7 +10,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
     using System.Windows.Media;
     using Lorvolin.Bus.Asx.FW.APLogLib;
     using Lorvolin.Bus.Asx.FW.Equipments;
-    using Lorvolin.Bus.Asx.FW.CgiLib.HttpConnection;
+    using static Lorvolin.Bus.Asx.FW.CgiLib.HttpConnection;
     using Lorvolin.Bus.Asx.FW.Account;
     using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
     using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;

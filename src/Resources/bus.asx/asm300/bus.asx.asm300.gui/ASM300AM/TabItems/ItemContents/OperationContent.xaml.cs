@@ -9,28 +9,18 @@ using System.Windows.Controls;
 
 using Microsoft.Win32;
 using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.FW.APIfLib;
-using Lorvolin.Bus.Asx.FW.COMMonLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Timer;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Gui.ASMWpfLibrary.TimeLineControl;
-using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.MovieControllerUC;
 using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC;
 using Lorvolin.Bus.Asx.Logic.LogicMain;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments.Common;
-using Lorvolin.Bus.Asx.Logic.Equipments.PlayTimeControl;
-using Lorvolin.Bus.Asx.Logic.Equipments.PrivacyMaskControl;
-using Lorvolin.Bus.Asx.ASMExternalRemoteObject;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
-using Lorvolin.Bus.Asx.AcDocument;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Common;
-using Lorvolin.Bus.Asx.Control.GUI.FMPanel.Genetec.ViewModels;
-using Lorvolin.Bus.Asx.POS;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 {

@@ -1,0 +1,14 @@
+namespace Lorvolin.Bus.Asx.FW
+{
+    /// <summary>
+    /// Equipment types (as the database stores them) of the devices of another system that the program links with.
+    /// </summary>
+    public static class EquipmentTypeConstantManager
+    {
+        /// <summary>External device (alarm unit, decoder).</summary>
+        public const short EQUIP_TYPE_EX_DEVICE = 8;
+
+        /// <summary>POS terminal.</summary>
+        public const short EQUIP_TYPE_POS = 6;
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+
+namespace Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC
+{
+    /// <summary>
+    /// Which of the 64 areas of the image area the screens of a layout occupy. The areas are
+    /// numbered row by row on a square grid as wide as the largest layout the monitor allows
+    /// (8 columns for 64 screens); a layout of n screens takes the first n cells, row by row,
+    /// of the smallest square block of that grid holding n screens.
+    /// </summary>
+    public class ScreenComponent
+    {
+        /// <summary>Number of areas of the image area.</summary>
+        public const int AREA_COUNT = 64;
+
+        private readonly int _columns;
+
+        /// <summary>
+        /// Creates the component for a monitor showing at most <paramref name="maxScreenNumber"/> screens.
+        /// </summary>
+        public ScreenComponent(int maxScreenNumber)
+        {
+            int max = Math.Max(1, Math.Min(AREA_COUNT, maxScreenNumber));
+            _columns = (int)Math.Ceiling(Math.Sqrt(max));
+        }
+
+        /// <summary>
+        /// The area numbers of the screens of a layout of <paramref name="screenCount"/> screens,
+        /// in screen order.
+        /// </summary>
+        public int[] GetAreaNo(int screenCount)
+        {
+            int count = Math.Max(1, Math.Min(_columns * _columns, screenCount));
+            int side = (int)Math.Ceiling(Math.Sqrt(count));
+            int[] areaNo = new int[count];
+            for (int i = 0; i < count; i++)
+            {
+                areaNo[i] = (i / side) * _columns + (i % side);
+            }
+            return areaNo;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+
+namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
+{
+    /// <summary>The kind of a node of the device editor.</summary>
+    /// <remarks>
+    /// The screens of each version spell the main kinds their own way (Recorder, Recoder, RECORDER...); such names
+    /// share a value. A camera or encoder registered on its own (Independence...) is of the same kind as one behind a recorder.
+    /// The main kinds are in the order the device editor sorts them: recorder, camera, encoder, decoder, microphone.
+    /// </remarks>
+    [Serializable]
+    public enum EquipmentSettingType
+    {
+        NONE = 0,
+        Unknown = NONE,
+        Recorder = 1,
+        Recoder = Recorder,
+        RECORDER = Recorder,
+        Camera = 2,
+        CAMERA = Camera,
+        Encoder = 3,
+        Encorder = Encoder,
+        ENCODER = Encoder,
+        Decoder = 4,
+        DECODER = Decoder,
+        NetworkMic = 5,
+        Mic = NetworkMic,
+        MIC = NetworkMic,
+        NetworkMicrophone = NetworkMic,
+        SLAVE = 6,
+        Master = 7,
+        MainSVR = 8,
+        EQUIPMENT = 9,
+        ChildDevice = 10,
+        OffLine = 11,
+        Real = 12,
+        Other = 13,
+        Unit = 14,
+        Single = 15,
+        Doubling = 16,
+        MultiSensorCamera = 17,
+        FourSeriesCamera = 18,
+        IndependenceCamera = Camera,
+        IndependenceEncoder = Encoder,
+        CPCamera = 21,
+        SubChSaveDstRec = 22,
+        DigitalMulti = 23,
+        Njcm = 24,
+        Njr = 25,
+        RecorderFixVbrCamera = 26,
+        StorageArchiever = 27,
+        ENVIRONMENT_CAMERA = 28,
+        TEMPORARY_CAMERA = 29,
+        DT77 = 30,
+        DT78 = 31,
+        VZoomCoax = 32,
+        WV_V = 33,
+    }
+}

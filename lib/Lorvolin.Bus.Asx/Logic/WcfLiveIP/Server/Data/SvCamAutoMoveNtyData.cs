@@ -1,0 +1,27 @@
+using System.Runtime.Serialization;
+
+namespace Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data
+{
+    /// <summary>
+    /// Camera automatic movement notification.
+    /// </summary>
+    [DataContract]
+    public class SvCamAutoMoveNtyData
+    {
+        /// <summary>
+        /// Kind of movement.
+        /// </summary>
+        public enum MoveType
+        {
+            AUTO_MOVE
+        }
+
+        /// <summary>Screen layout (area mode) of the image area.</summary>
+        [DataMember]
+        public int areaMode;
+
+        /// <summary>Selected area (0 in the single-area layout).</summary>
+        [DataMember]
+        public int selectArea;
+    }
+}

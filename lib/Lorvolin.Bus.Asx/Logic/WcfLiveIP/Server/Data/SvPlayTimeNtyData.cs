@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data
+{
+    /// <summary>
+    /// Playback time notification.
+    /// </summary>
+    [DataContract]
+    public class SvPlayTimeNtyData
+    {
+        /// <summary>Time to play from.</summary>
+        [DataMember]
+        public DateTime searchTime;
+
+        /// <summary>Time zone of searchTime.</summary>
+        [DataMember]
+        public int TimeZone;
+
+        /// <summary>Summer time of searchTime.</summary>
+        [DataMember]
+        public int summertime;
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
+{
+    /// <summary>
+    /// Tells the monitors that alarm logs were deleted, so that they clear the alarm frames of their images.
+    /// The monitors connect their handlers while they are open; Raise hands the event to every handler connected.
+    /// </summary>
+    public sealed class AlarmDeleteEventManager
+    {
+        private static readonly AlarmDeleteEventManager _instance = new AlarmDeleteEventManager();
+        private readonly object _lock = new object();
+        private EventHandler _handlers;
+
+        private AlarmDeleteEventManager()
+        {
+        }
+
+        public static AlarmDeleteEventManager Instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>Connects a handler (a handler connected twice is called once).</summary>
+        public void ConnectAlarmDeleteEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+                _handlers += handler;
+            }
+        }
+
+        /// <summary>Disconnects a handler.</summary>
+        public void DisconnectAlarmDeleteEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+            }
+        }
+
+        /// <summary>Hands the event to the connected handlers.</summary>
+        public void RaiseAlarmDelete(object sender)
+        {
+            EventHandler handlers;
+            lock (_lock)
+            {
+                handlers = _handlers;
+            }
+            handlers?.Invoke(sender, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
+{
+    /// <summary>
+    /// An alarm of a camera (sensor, motion detection, external input).
+    /// </summary>
+    public class AlarmEventArgs : EventArgs
+    {
+        public AlarmEventArgs(int equipmentId, int cameraId, string title, string message, DateTime occurTime)
+        {
+            EquipmentId = equipmentId;
+            CameraId = cameraId;
+            Title = title;
+            Message = message;
+            OccurTime = occurTime;
+        }
+
+        public int EquipmentId { get; }
+
+        public int CameraId { get; }
+
+        public string Title { get; }
+
+        public string Message { get; }
+
+        public DateTime OccurTime { get; }
+    }
+}

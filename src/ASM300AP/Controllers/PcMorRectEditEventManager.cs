@@ -1,0 +1,54 @@
+using System;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
+{
+    /// <summary>
+    /// Asks the monitors for a snapshot of the selected area for the object detection rectangle editor.
+    /// The monitors connect their handlers while they are open; Raise hands the event to every handler connected.
+    /// </summary>
+    public sealed class PcMorRectEditEventManager
+    {
+        private static readonly PcMorRectEditEventManager _instance = new PcMorRectEditEventManager();
+        private readonly object _lock = new object();
+        private EventHandler _handlers;
+
+        private PcMorRectEditEventManager()
+        {
+        }
+
+        public static PcMorRectEditEventManager Instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>Connects a handler (a handler connected twice is called once).</summary>
+        public void ConnectGetSnapShotEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+                _handlers += handler;
+            }
+        }
+
+        /// <summary>Disconnects a handler.</summary>
+        public void DisconnectGetSnapShotEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+            }
+        }
+
+        /// <summary>Hands the event to the connected handlers.</summary>
+        public void RaiseGetSnapShot(object sender)
+        {
+            EventHandler handlers;
+            lock (_lock)
+            {
+                handlers = _handlers;
+            }
+            handlers?.Invoke(sender, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
+{
+    /// <summary>
+    /// Tells the monitors that the user came back from the alarm screen, so that they show their images again.
+    /// The monitors connect their handlers while they are open; Raise hands the event to every handler connected.
+    /// </summary>
+    public sealed class ReturnEventManager
+    {
+        private static readonly ReturnEventManager _instance = new ReturnEventManager();
+        private readonly object _lock = new object();
+        private EventHandler _handlers;
+
+        private ReturnEventManager()
+        {
+        }
+
+        public static ReturnEventManager Instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>Connects a handler (a handler connected twice is called once).</summary>
+        public void ConnectReturnEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+                _handlers += handler;
+            }
+        }
+
+        /// <summary>Disconnects a handler.</summary>
+        public void DisconnectReturnEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+            }
+        }
+
+        /// <summary>Hands the event to the connected handlers.</summary>
+        public void RaiseReturn(object sender)
+        {
+            EventHandler handlers;
+            lock (_lock)
+            {
+                handlers = _handlers;
+            }
+            handlers?.Invoke(sender, EventArgs.Empty);
+        }
+    }
+}

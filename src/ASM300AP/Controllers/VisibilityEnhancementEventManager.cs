@@ -1,0 +1,54 @@
+using System;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
+{
+    /// <summary>
+    /// Tells that the visibility enhancement settings changed, so that the monitors apply them to their images.
+    /// The monitors connect their handlers while they are open; Raise hands the event to every handler connected.
+    /// </summary>
+    public sealed class VisibilityEnhancementEventManager
+    {
+        private static readonly VisibilityEnhancementEventManager _instance = new VisibilityEnhancementEventManager();
+        private readonly object _lock = new object();
+        private EventHandler _handlers;
+
+        private VisibilityEnhancementEventManager()
+        {
+        }
+
+        public static VisibilityEnhancementEventManager Instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>Connects a handler (a handler connected twice is called once).</summary>
+        public void ConnectImageEnhancemnetEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+                _handlers += handler;
+            }
+        }
+
+        /// <summary>Disconnects a handler.</summary>
+        public void DisconnectImageEnhancemenetEventHandler(EventHandler handler)
+        {
+            lock (_lock)
+            {
+                _handlers -= handler;
+            }
+        }
+
+        /// <summary>Hands the event to the connected handlers.</summary>
+        public void RaiseImageEnhancement(object sender)
+        {
+            EventHandler handlers;
+            lock (_lock)
+            {
+                handlers = _handlers;
+            }
+            handlers?.Invoke(sender, EventArgs.Empty);
+        }
+    }
+}

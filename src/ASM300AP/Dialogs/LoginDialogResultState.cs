@@ -1,0 +1,19 @@
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
+{
+    /// <summary>
+    /// What the log-on dialog of the settings screen hands its DialogClosed listeners.
+    /// </summary>
+    public class LoginDialogResultState
+    {
+        public LoginDialogResultState(LoginResult result, string userId)
+        {
+            Result = result;
+            UserId = userId;
+        }
+
+        public LoginResult Result { get; }
+
+        /// <summary>The user ID entered (null when the dialog was cancelled).</summary>
+        public string UserId { get; }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Windows.Controls;
+using System.Windows.Forms.Integration;
+using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.FromMain
+{
+    /// <summary>
+    /// POS monitoring panel: the POS list with the player of the scene of the chosen receipt.
+    /// </summary>
+    public class PosListControl : UserControl, IDisposable
+    {
+        private ImageAreaUC2 _imageArea = new ImageAreaUC2();
+
+        /// <summary>
+        /// Creates the panel with its player.
+        /// </summary>
+        public PosListControl()
+        {
+            Content = new WindowsFormsHost { Child = _imageArea };
+        }
+
+        /// <summary>
+        /// Stops the scene being played.
+        /// </summary>
+        public void StopImageArea()
+        {
+            if (_imageArea != null)
+            {
+                _imageArea.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Releases the player.
+        /// </summary>
+        public void Dispose()
+        {
+            if (_imageArea != null)
+            {
+                _imageArea.Dispose();
+                _imageArea = null;
+            }
+            GC.SuppressFinalize(this);
+        }
+    }
+}

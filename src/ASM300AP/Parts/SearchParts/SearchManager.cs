@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
+using Lorvolin.Bus.Asx.FW.APLogLib;
+using Lorvolin.Bus.Asx.FW.Common;
+using Lorvolin.Bus.Asx.FW.DateLib;
+using Lorvolin.Bus.Asx.FW.Equipments;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
+using Lorvolin.Bus.Asx.Logic.Equipments;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
+{
+    /// <summary>
+    /// Runs REC event and VMD searches on the recorders of the targets and turns their answers into result rows.
+    /// </summary>
+    public class SearchManager : IDisposable
+    {
+        /// <summary>
+        /// Command of a recorder that searches its recorded events.
+        /// </summary>
+        public const string COMMAND_TYPE_EVENT_SEARCH = "EventSearch";
+
+        /// <summary>
+        /// Event kind of the SD memory backups; its results are played from the SD card.
+        /// </summary>
+        public const string EVENT_SD_BACKUP = "SDBACKUP";
+
+        /// <summary>
+        /// Event name shown for the SD memory backups (the operation tab plays these from the SD card).
+        /// </summary>
+        public const string EVENT_NAME_SD = "SD";
+
+        private const string DATE_TIME_FORMAT = "yyyy/MM/dd HH:mm:ss";
+
+        private volatile bool _cancel;
+
+        /// <summary>
+        /// Creates a manager that asks the recorders through the equipment manager.
+        /// </summary>
+        public SearchManager()
+        {
+            GetEventSearch = equipmentId =>
+            {
+                CommandInfo info = EquipmentManager.Instance.QueryCommand(equipmentId, COMMAND_TYPE_EVENT_SEARCH);
+                return info.CommandStatus == CommandStatus.Success ? info.Command as IEventSearch : null;
+            };
+        }
+
+        /// <summary>
+        /// Gives the event search command of a recorder (null when it has none).
+        /// </summary>
+        public Func<int, IEventSearch> GetEventSearch { get; set; }
+
+        /// <summary>
+        /// Recorders that could not be asked in the last search.
+        /// </summary>
+        public List<int> FailedEquipments { get; } = new List<int>();
+
+        /// <summary>
+        /// Stops the search running now after the recorder being asked.
+        /// </summary>
+        public void Cancel()
+        {
+            _cancel = true;
+        }
+
+        /// <summary>
+        /// Searches the recorded events of the condition's targets.
+        /// </summary>
+        /// <param name="condition">The condition (its check must have passed).</param>
+        /// <returns>The matching events, newest first.</returns>
+        public SearchResultCollection SearchEvents(SearchCondition condition)
+        {
+            return Search(condition, (search, targets, from, to) =>
+                search.SearchEvents(targets.Select(t => t.ChannelId).ToArray(), from, to, condition.EventKinds.ToArray(), condition.Text));
+        }
+
+        /// <summary>
+        /// Searches the VMD events of the condition's one target.
+        /// </summary>
+        /// <param name="condition">The condition (its check must have passed).</param>
+        /// <returns>The matching events, newest first.</returns>
+        public SearchResultCollection SearchVmd(SearchCondition condition)
+        {
+            return Search(condition, (search, targets, from, to) =>
+            {
+                var all = new Collection<RecEventInfo>();
+                foreach (SearchTargetEquipmentInfo target in targets)
+                {
+                    foreach (RecEventInfo info in search.SearchVmd(target.ChannelId, from, to, condition.Sensitivity, condition.MaskInterval))
+                    {
+                        all.Add(info);
+                    }
+                }
+                return all;
+            });
+        }
+
+        /// <summary>
+        /// Ends the searches.
+        /// </summary>
+        public void Dispose()
+        {
+            _cancel = true;
+            GC.SuppressFinalize(this);
+        }
+
+        private SearchResultCollection Search(SearchCondition condition,
+            Func<IEventSearch, List<SearchTargetEquipmentInfo>, AsDateTime, AsDateTime, Collection<RecEventInfo>> ask)
+        {
+            _cancel = false;
+            FailedEquipments.Clear();
+            var rows = new List<SearchListViewItemViewModel>();
+            foreach (int equipmentId in condition.Targets.EquipmentIds)
+            {
+                if (_cancel)
+                {
+                    break;
+                }
+                List<SearchTargetEquipmentInfo> targets = condition.Targets.Where(t => t.EquipmentId == equipmentId).ToList();
+                IEventSearch search = GetEventSearch(equipmentId);
+                if (search == null)
+                {
+                    FailedEquipments.Add(equipmentId);
+                    continue;
+                }
+                try
+                {
+                    AsDateTime from = EquipmentManager.ToAsDateTime(equipmentId, condition.StartTime);
+                    AsDateTime to = EquipmentManager.ToAsDateTime(equipmentId, condition.EndTime);
+                    foreach (RecEventInfo info in ask(search, targets, from, to))
+                    {
+                        SearchTargetEquipmentInfo target = targets.FirstOrDefault(t => t.ChannelId == info.CameraCh);
+                        if (target != null && condition.MatchesStream(info.Stream) && condition.MatchesText(info.Text))
+                        {
+                            rows.Add(ToRow(info, target));
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    APLog.Print("SearchManager", APLog.LogLevel.Error, "Search() equipment=" + equipmentId + " " + ex.Message);
+                    FailedEquipments.Add(equipmentId);
+                }
+            }
+            return new SearchResultCollection(rows);
+        }
+
+        /// <summary>
+        /// Result row of a recorder event.
+        /// </summary>
+        public static SearchListViewItemViewModel ToRow(RecEventInfo info, SearchTargetEquipmentInfo target)
+        {
+            DateTime local = info.Time.LocalTime;
+            string eventName = info.EventKind == EVENT_SD_BACKUP ? EVENT_NAME_SD : info.EventKind;
+            string stream = info.Stream == 2 ? Properties.MainAPResource.REC_SEARCH_STREAM2 : Properties.MainAPResource.REC_SEARCH_STREAM1;
+            return new SearchListViewItemViewModel(local, info.Time.Gmt, local.ToString(DATE_TIME_FORMAT, CultureInfo.InvariantCulture),
+                info.Time.TimeZone, info.Time.Summertime, target.EquipmentName, target.CameraName, eventName,
+                target.EquipmentId, target.CameraId, target.ChannelId, info.Text ?? string.Empty, stream);
+        }
+    }
+}

@@ -1,0 +1,402 @@
+// Stand-in for the database service of the server PC (ASDBRemoteObject): controller and external numbers,
+// alarm and external device linkages, POS terminals, face-matching servers and network microphones.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
+using Lorvolin.Bus.Asx.Logic.Equipments;
+using Lorvolin.Bus.Asx.Logic.Setting.ExDeviceSettingModel;
+
+namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
+{
+    public sealed partial class AsdbService
+    {
+        #region Controller and external numbers
+
+        public int GetControllerCameraInfo(int cameraNo, out CameraModel camera)
+        {
+            lock (_data.Lock)
+            {
+                camera = CameraByNumber(_data.ControllerCameras, cameraNo);
+                return camera != null ? OK : ERR;
+            }
+        }
+
+        public int GetControllerGroupInfo(int groupNo, out CameraGroupModel group)
+        {
+            lock (_data.Lock)
+            {
+                group = GroupByNumber(_data.ControllerGroups, groupNo);
+                return group != null ? OK : ERR;
+            }
+        }
+
+        public int GetControllerSequenceInfo(int sequenceNo, out SequenceListModel sequence)
+        {
+            lock (_data.Lock)
+            {
+                sequence = SequenceByNumber(_data.ControllerSequences, sequenceNo);
+                return sequence != null ? OK : ERR;
+            }
+        }
+
+        public int GetExternalCameraInfo(int cameraNo, ref CameraModel camera)
+        {
+            lock (_data.Lock)
+            {
+                camera = CameraByNumber(_data.ExternalCameras, cameraNo);
+                return camera != null ? OK : ERR;
+            }
+        }
+
+        public int GetExternalGroupInfo(int groupNo, ref CameraGroupModel group)
+        {
+            lock (_data.Lock)
+            {
+                group = GroupByNumber(_data.ExternalGroups, groupNo);
+                return group != null ? OK : ERR;
+            }
+        }
+
+        public int GetExternalSequenceInfo(int sequenceNo, ref SequenceListModel sequence)
+        {
+            lock (_data.Lock)
+            {
+                sequence = SequenceByNumber(_data.ExternalSequences, sequenceNo);
+                return sequence != null ? OK : ERR;
+            }
+        }
+
+        private CameraModel CameraByNumber(Dictionary<int, int> numbers, int number)
+        {
+            int cameraId;
+            return numbers.TryGetValue(number, out cameraId) ? _data.FindCamera(cameraId) : null;
+        }
+
+        private CameraGroupModel GroupByNumber(Dictionary<int, int> numbers, int number)
+        {
+            int groupSeq;
+            GroupSettingModel group = numbers.TryGetValue(number, out groupSeq) ? _data.Groups.Get(groupSeq) : null;
+            return group != null ? ToCameraGroup(group) : null;
+        }
+
+        private SequenceListModel SequenceByNumber(Dictionary<int, int> numbers, int number)
+        {
+            int sequenceSeq;
+            SequenceRecord sequence = numbers.TryGetValue(number, out sequenceSeq) ? _data.Sequences.Get(sequenceSeq) : null;
+            return sequence != null ? sequence.Sequence : null;
+        }
+
+        #endregion
+
+        #region External devices and linkages
+
+        public int GetExDeviceSetting(ref ExDeviceSetting exDeviceSetting)
+        {
+            return GetSetting(ref exDeviceSetting);
+        }
+
+        public int SetExDeviceLinkage(ExDeviceLinkageModel linkage, bool update, ref int id)
+        {
+            if (linkage == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (update)
+                {
+                    if (!_data.ExDeviceLinkages.Update(linkage))
+                    {
+                        return ERR;
+                    }
+                    id = linkage.ExDeviceLinkageID;
+                }
+                else
+                {
+                    linkage.ExDeviceLinkageID = 0;
+                    id = _data.ExDeviceLinkages.Insert(linkage);
+                }
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int DeleteExDeviceLinkage(Collection<int> idList)
+        {
+            lock (_data.Lock)
+            {
+                _data.ExDeviceLinkages.DeleteWhere(l => idList.Contains(l.ExDeviceLinkageID));
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int DeleteExDeviceLinkageFromEquipment()
+        {
+            lock (_data.Lock)
+            {
+                _data.ExDeviceLinkages.DeleteWhere(l => l.EquipmentID != 0 && !_data.Equipments.Contains(l.EquipmentID));
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int AddAlarmLinkageSetting(AlarmLinkageModel alarmLinkage, ref int id)
+        {
+            if (alarmLinkage == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                alarmLinkage.AlarmLinkageID = 0;
+                id = _data.AlarmLinkages.Insert(alarmLinkage);
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int UpdateAlarmLinkageSetting(AlarmLinkageModel alarmLinkage, ref int id)
+        {
+            if (alarmLinkage == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (!_data.AlarmLinkages.Update(alarmLinkage))
+                {
+                    return ERR;
+                }
+                id = alarmLinkage.AlarmLinkageID;
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int DeleteAlarmLinkageSetting(Collection<int> idList)
+        {
+            lock (_data.Lock)
+            {
+                _data.AlarmLinkages.DeleteWhere(l => idList.Contains(l.AlarmLinkageID));
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        #endregion
+
+        #region POS terminals and face-matching servers
+
+        public int AddPOSInfo(EquipmentModel equipment, Dictionary<int, POSLinkageCameraModel> linkageCameras)
+        {
+            if (equipment == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (IsDuplicateEquipment(equipment, 0))
+                {
+                    return DUPLICATE;
+                }
+                equipment.EquipmentId = NextEquipmentId();
+                _data.Equipments.Insert(equipment);
+                _data.PosLinkages[equipment.EquipmentId] = AsdbData.Copy(linkageCameras) ?? new Dictionary<int, POSLinkageCameraModel>();
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int UpdatePOSInfo(EquipmentModel equipment, Dictionary<int, POSLinkageCameraModel> linkageCameras)
+        {
+            if (equipment == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (IsDuplicateEquipment(equipment, equipment.EquipmentId))
+                {
+                    return DUPLICATE;
+                }
+                if (!_data.Equipments.Update(equipment))
+                {
+                    return ERR;
+                }
+                _data.PosLinkages[equipment.EquipmentId] = AsdbData.Copy(linkageCameras) ?? new Dictionary<int, POSLinkageCameraModel>();
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int GetPOSInfo(int equipmentId, ref Dictionary<int, POSLinkageCameraModel> linkageCameras)
+        {
+            lock (_data.Lock)
+            {
+                Dictionary<int, POSLinkageCameraModel> stored;
+                if (!_data.PosLinkages.TryGetValue(equipmentId, out stored))
+                {
+                    linkageCameras = new Dictionary<int, POSLinkageCameraModel>();
+                    return ERR;
+                }
+                linkageCameras = AsdbData.Copy(stored);
+                return OK;
+            }
+        }
+
+        public int AddFMServerInfo(EquipmentModel equipment, ServerNodeInfoData serverNodeInfo)
+        {
+            if (equipment == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (IsDuplicateEquipment(equipment, 0))
+                {
+                    return ERR;
+                }
+                equipment.EquipmentId = NextEquipmentId();
+                _data.Equipments.Insert(equipment);
+                StoreServerNode(equipment.EquipmentId, serverNodeInfo);
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int UpdateFMServerInfo(EquipmentModel equipment, ServerNodeInfoData serverNodeInfo)
+        {
+            if (equipment == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (IsDuplicateEquipment(equipment, equipment.EquipmentId) || !_data.Equipments.Update(equipment))
+                {
+                    return ERR;
+                }
+                StoreServerNode(equipment.EquipmentId, serverNodeInfo);
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int GetFMServerCameraInfo(ref EquipmentModel equipment, ref ServerNodeInfoData serverNodeInfo)
+        {
+            if (equipment == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                EquipmentModel stored = _data.Equipments.Get(equipment.EquipmentId);
+                ServerNodeInfoData node;
+                if (stored == null || !_data.FMServerNodes.TryGetValue(stored.EquipmentId, out node))
+                {
+                    return ERR;
+                }
+                equipment = stored;
+                serverNodeInfo = AsdbData.Copy(node);
+                return OK;
+            }
+        }
+
+        private void StoreServerNode(int equipmentId, ServerNodeInfoData serverNodeInfo)
+        {
+            if (serverNodeInfo == null)
+            {
+                _data.FMServerNodes.Remove(equipmentId);
+                _data.FMServers.Remove(equipmentId);
+                return;
+            }
+            _data.FMServerNodes[equipmentId] = AsdbData.Copy(serverNodeInfo);
+            _data.FMServers[equipmentId] = new FMServerInfoModel { EquipmentId = equipmentId, OperationMode = serverNodeInfo.OperationMode };
+        }
+
+        public int GetFMServerNodeList(int equipmentId, ref FMServerInfoModel serverInfo)
+        {
+            lock (_data.Lock)
+            {
+                FMServerInfoModel stored;
+                if (!_data.FMServers.TryGetValue(equipmentId, out stored))
+                {
+                    return ERR;
+                }
+                serverInfo = AsdbData.Copy(stored);
+                return OK;
+            }
+        }
+
+        /// <summary>Whether another equipment (not the one with the id) has the name or the address.</summary>
+        private bool IsDuplicateEquipment(EquipmentModel equipment, int equipmentId)
+        {
+            return _data.Equipments.Where(e => e.EquipmentId != equipmentId
+                && ((!string.IsNullOrEmpty(equipment.EquipmentName) && e.EquipmentName == equipment.EquipmentName)
+                    || (!string.IsNullOrEmpty(equipment.IPAddress) && e.IPAddress == equipment.IPAddress))).Count > 0;
+        }
+
+        #endregion
+
+        #region Network microphones
+
+        public int GetSelectNetworkMicSetting(int cameraId, ref NetworkMicModel networkMic)
+        {
+            lock (_data.Lock)
+            {
+                networkMic = _data.NetworkMics.Get(cameraId);
+                return networkMic != null ? OK : ERR;
+            }
+        }
+
+        public int GetMicLinkageInfo(int cameraId, ref NetworkMicModel networkMic, bool linkedOnly)
+        {
+            lock (_data.Lock)
+            {
+                networkMic = _data.NetworkMics.Where(m => m.LinkageCameraId == cameraId).FirstOrDefault()
+                    ?? (linkedOnly ? null : _data.NetworkMics.Get(cameraId));
+                return networkMic != null ? OK : ERR;
+            }
+        }
+
+        public int SetNetworkMicSetting(NetworkMicModel networkMic)
+        {
+            if (networkMic == null || networkMic.NetworkMicId <= 0)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (_data.NetworkMics.Contains(networkMic.NetworkMicId))
+                {
+                    return DUPLICATE;
+                }
+                _data.NetworkMics.Insert(networkMic);
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int UpdateNetworkMicSetting(NetworkMicModel networkMic)
+        {
+            if (networkMic == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (!_data.NetworkMics.Update(networkMic))
+                {
+                    return ERR;
+                }
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Security;
+using DeviceSimulator;
+using Lorvolin.Bus.Asx.FW.CgiLib;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
+using Xunit;
+
+namespace ASM300AP.Tests.Devices
+{
+    /// <summary>Sending the configuration: camera CGI lists and the recorder's finishing requests, to device stand-ins.</summary>
+    public class SendSettingTests : IDisposable
+    {
+        private readonly CameraDevice _camera = new CameraDevice("WV-S1131", 0);
+        private readonly RecorderDevice _recorder = new RecorderDevice("WJ-NX400", 0, 4);
+
+        public SendSettingTests()
+        {
+            _camera.Start();
+            _recorder.Start();
+        }
+
+        public void Dispose()
+        {
+            _camera.Dispose();
+            _recorder.Dispose();
+        }
+
+        private static SecureString Secure(string text)
+        {
+            var secure = new SecureString();
+            foreach (char c in text)
+            {
+                secure.AppendChar(c);
+            }
+            return secure;
+        }
+
+        private void Send(Dictionary<string, Dictionary<string, string>> cgis, string password)
+        {
+            new CameraAdvancedSetting().SendCgi(cgis, "127.0.0.1", _camera.Port, _camera.User, Secure(password),
+                false, null, 0, false, HttpConnection.AuthenticationType.Digest);
+        }
+
+        [Fact]
+        public void EachCgiListReachesTheCameraAndChannelListsTheirChannel()
+        {
+            Send(new Dictionary<string, Dictionary<string, string>>
+            {
+                { DeviceSettingAssistant.Camera_Setting_Basic_Cgi, new Dictionary<string, string> { { "cam_title", "Gate" }, { "time_display", "24" } } },
+                { DeviceSettingAssistant.Camera_Setting_H264_2_Cgi + "_Ch3", new Dictionary<string, string> { { "h264_transmit", "1" } } },
+                { DeviceSettingAssistant.Camera_Setting_Vmdarea_Cgi, new Dictionary<string, string>() },
+            }, _camera.Password);
+
+            Assert.Equal("Gate", _camera.GetSetting("set_basic", "cam_title"));
+            Assert.Equal("24", _camera.GetSetting("set_basic", "time_display"));
+            Assert.Equal("1", _camera.GetSetting("set_h264_2#3", "h264_transmit"));
+            Assert.Null(_camera.GetSetting("set_vmdarea", "area"));
+        }
+
+        [Fact]
+        public void ARefusedOrUnknownCgiFailsTheSending()
+        {
+            var basic = new Dictionary<string, Dictionary<string, string>>
+            {
+                { DeviceSettingAssistant.Camera_Setting_Basic_Cgi, new Dictionary<string, string> { { "cam_title", "Gate" } } },
+            };
+            Assert.Throws<InvalidOperationException>(() => Send(basic, "wrong"));
+            Assert.Null(_camera.GetSetting("set_basic", "cam_title"));
+
+            var unknown = new Dictionary<string, Dictionary<string, string>>
+            {
+                { "Camera_Setting_NoSuch_Cgi", new Dictionary<string, string> { { "a", "1" } } },
+            };
+            Assert.Throws<InvalidOperationException>(() => Send(unknown, _camera.Password));
+        }
+
+        [Fact]
+        public void TheRecorderSwitchesHttpsAndRestartsOnItsSettingsFile()
+        {
+            var sender = new SendCgiForEquipmentSetting(_recorder.User, _recorder.Password, "");
+
+            Assert.True(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, "setup.bin", false, "1",
+                HttpConnection.AuthenticationType.Digest));
+            Assert.Equal("1", _recorder.GetSetting("set_https", "forced_passive"));
+
+            Assert.True(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, Secure(_recorder.Password),
+                "setup.bin", 20011, false, HttpConnection.AuthenticationType.Digest));
+            Assert.Equal(1, _recorder.Restarts);
+
+            Assert.False(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, Secure("wrong"),
+                "setup.bin", 20011, false, HttpConnection.AuthenticationType.Digest));
+            Assert.Equal(1, _recorder.Restarts);
+        }
+    }
+}
