@@ -358,7 +358,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             UserRecord user = new UserRecord { User = Fill(new UserDataModel(), element) };
             user.Password = (string)element.Attribute("Password") ?? string.Empty;
-            user.Level = Int(element, "Level");
             user.PasswordValidDays = Int(element, "PasswordValidDays");
             string limit = (string)element.Attribute("PasswordLimit");
             user.PasswordLimit = string.IsNullOrEmpty(limit) ? (DateTime?)null : DateTime.Parse(limit, CultureInfo.InvariantCulture);

@@ -169,6 +169,42 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             }
         }
 
+        public int AddMailSetting(MailSettingData mail)
+        {
+            if (mail == null || string.IsNullOrEmpty(mail.MailAddr))
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (_data.Mails.Where(m => string.Equals(m.MailAddr, mail.MailAddr, StringComparison.OrdinalIgnoreCase)).Count > 0)
+                {
+                    return ERR;
+                }
+                mail.MailID = 0;
+                _data.Mails.Insert(mail);
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int UpdateMailSetting(MailSettingData mail)
+        {
+            if (mail == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (!_data.Mails.Update(mail))
+                {
+                    return ERR;
+                }
+                _data.Touch();
+                return OK;
+            }
+        }
+
         public int DeleteMailSetting(Collection<int> idList)
         {
             lock (_data.Lock)

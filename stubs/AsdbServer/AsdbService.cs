@@ -90,6 +90,121 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             }
         }
 
+        public int GetUserList(ref Collection<UserDataModel> users)
+        {
+            lock (_data.Lock)
+            {
+                MaxMonitorSettingModel maxMonitor = _data.GetSetting<MaxMonitorSettingModel>();
+                users = new Collection<UserDataModel>(_data.Users.All().Select(u => u.User).ToList());
+                foreach (UserDataModel user in users)
+                {
+                    user.MaxMonitorInfo = AsdbData.Copy(maxMonitor);
+                }
+                return OK;
+            }
+        }
+
+        public int AddUserInfo(UserDataModel user, string password)
+        {
+            if (user == null || string.IsNullOrEmpty(user.UserId) || string.IsNullOrEmpty(password))
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                if (FindUser(user.UserId) != null)
+                {
+                    return ERR;
+                }
+                string stored;
+                DBCommon.StringToTDes(password, out stored);
+                user.UserSeq = 0;
+                _data.Users.Insert(new UserRecord { User = user, Password = stored });
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int UpdateUserInfo(UserDataModel user, string password)
+        {
+            if (user == null || string.IsNullOrEmpty(user.UserId))
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                UserRecord other = FindUser(user.UserId);
+                if (!_data.Users.Contains(user.UserSeq) || (other != null && other.User.UserSeq != user.UserSeq))
+                {
+                    return ERR;
+                }
+                string stored = null;
+                if (!string.IsNullOrEmpty(password))
+                {
+                    DBCommon.StringToTDes(password, out stored);
+                }
+                _data.Users.Change(u => u.User.UserSeq == user.UserSeq, u =>
+                {
+                    u.User = AsdbData.Copy(user);
+                    if (stored != null)
+                    {
+                        u.Password = stored;
+                        u.PasswordLimit = u.PasswordValidDays > 0 ? DateTime.Now.AddDays(u.PasswordValidDays) : (DateTime?)null;
+                    }
+                });
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int DeleteUserInfo(Collection<int> userSeqList)
+        {
+            if (userSeqList == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                bool adminLeft = _data.Users.Where(u => !userSeqList.Contains(u.User.UserSeq)
+                    && u.User.AdminFlag == (int)AsDbInterface.Enum.AdminFlagType.ADMIN).Count > 0;
+                if (!adminLeft)
+                {
+                    return ERR;
+                }
+                _data.Users.DeleteWhere(u => userSeqList.Contains(u.User.UserSeq));
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        public int GetLevelSetting(int level, ref LevelSettingModel levelSetting)
+        {
+            lock (_data.Lock)
+            {
+                List<string> categories;
+                if (!_data.Levels.TryGetValue(level, out categories))
+                {
+                    categories = new List<string> { PermissionController.DEFAULT_CATEGORY };
+                }
+                levelSetting = new LevelSettingModel { CategoryCollection = new Collection<string>(categories.ToList()) };
+                return OK;
+            }
+        }
+
+        public int UpdateLevelSetting(int level, LevelSettingModel levelSetting)
+        {
+            if (levelSetting == null)
+            {
+                return ERR;
+            }
+            lock (_data.Lock)
+            {
+                _data.Levels[level] = levelSetting.CategoryCollection.ToList();
+                _data.Touch();
+                return OK;
+            }
+        }
+
         public int GetLogOnUserInfo(string userId, ref LogOnUserInfo logOnUserInfo)
         {
             lock (_data.Lock)
@@ -106,9 +221,9 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                     Password = user.Password,
                     AdminFlag = user.User.AdminFlag,
                 };
-                info.OperateLevelInfo.OperateLevel = user.Level;
+                info.OperateLevelInfo.OperateLevel = user.User.OperateLevel;
                 List<string> categories;
-                if (_data.Levels.TryGetValue(user.Level, out categories))
+                if (_data.Levels.TryGetValue(user.User.OperateLevel, out categories))
                 {
                     categories.ForEach(info.OperateLevelInfo.Categories.Add);
                 }

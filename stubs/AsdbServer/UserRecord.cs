@@ -20,9 +20,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         /// <summary>Password in the stored form (DBCommon.StringToTDes).</summary>
         public string Password { get; set; }
 
-        /// <summary>Operation level (key of the level table).</summary>
-        public int Level { get; set; }
-
         /// <summary>End of the password's validity; null when it does not end.</summary>
         public DateTime? PasswordLimit { get; set; }
 

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.AsDB;
@@ -31,9 +32,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// it is null); catalogList keeps only the equipments of the given model per type.
         /// </summary>
         public static ObservableCollection<AsmTreeViewModel> GetDeviceTreeViewItems(
-            List<DBEquipmentType> types, bool hierarchy, double fontSize, RoutedEventHandler mouseDown, RoutedEventHandler mouseUp,
+            List<DBEquipmentType> types, bool hierarchy, double fontSize, MouseButtonEventHandler mouseButtonDown, MouseButtonEventHandler mouseButtonUp,
             Dictionary<DBEquipmentType, bool> childList, Dictionary<DBEquipmentType, string> catalogList, bool isExpanded)
         {
+            RoutedEventHandler mouseDown = Routed(mouseButtonDown);
+            RoutedEventHandler mouseUp = Routed(mouseButtonUp);
             var items = new ObservableCollection<AsmTreeViewModel>();
             foreach (DBEquipmentType type in (types ?? new List<DBEquipmentType>()).Distinct())
             {
@@ -217,7 +220,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         }
 
         /// <summary>The alarm categories an alarm linkage can start from.</summary>
-        public static ObservableCollection<AsmTreeViewModel> GetCategoryTreeViewItem(double fontSize, RoutedEventHandler mouseDown)
+        public static ObservableCollection<AsmTreeViewModel> GetCategoryTreeViewItem(double fontSize, MouseButtonEventHandler mouseDown)
         {
             var items = new ObservableCollection<AsmTreeViewModel>();
             for (int i = 0; i < CATEGORY_NAMES.Length; i++)
@@ -230,14 +233,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                     FontSize = fontSize,
                     Icon = ResourceAssistant.GetFolderIcon(FolderStatus.Close),
                     IconSelected = ResourceAssistant.GetFolderIcon(FolderStatus.CloseSelected),
-                    MouseDownHandler = mouseDown,
+                    MouseDownHandler = Routed(mouseDown),
                 });
             }
             return items;
         }
 
         /// <summary>The alarm areas (1 to AREA_COUNT) an alarm linkage can start from.</summary>
-        public static ObservableCollection<AsmTreeViewModel> GetAreaTreeViewItem(double fontSize, RoutedEventHandler mouseDown)
+        public static ObservableCollection<AsmTreeViewModel> GetAreaTreeViewItem(double fontSize, MouseButtonEventHandler mouseDown)
         {
             var items = new ObservableCollection<AsmTreeViewModel>();
             for (int area = 1; area <= AREA_COUNT; area++)
@@ -250,10 +253,23 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                     FontSize = fontSize,
                     Icon = ResourceAssistant.GetFolderIcon(FolderStatus.Close),
                     IconSelected = ResourceAssistant.GetFolderIcon(FolderStatus.CloseSelected),
-                    MouseDownHandler = mouseDown,
+                    MouseDownHandler = Routed(mouseDown),
                 });
             }
             return items;
+        }
+
+        /// <summary>
+        /// A mouse button handler as the tree nodes keep their handlers (they are raised with the
+        /// MouseButtonEventArgs of the tree item).
+        /// </summary>
+        private static RoutedEventHandler Routed(MouseButtonEventHandler handler)
+        {
+            if (handler == null)
+            {
+                return null;
+            }
+            return (sender, e) => handler(sender, e as MouseButtonEventArgs);
         }
 
         /// <summary>The selected node of the tree (depth first), or null.</summary>

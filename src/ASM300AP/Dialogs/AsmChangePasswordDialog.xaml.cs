@@ -3,8 +3,7 @@ using System.Windows;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Lorvolin.Bus.Asx.FW.Account;
-using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 {
@@ -23,9 +22,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
             _userId = userId;
             IsExpired = expired;
             Title = userId;
-            MessageText.Text = expired
-                ? "The password has expired. Enter a new password."
-                : "Enter the current password and the new password.";
+            MessageText.Text = expired ? MainAPResource.PWD_MSG_EXPIRED : MainAPResource.PWD_MSG_ENTER;
             DataContext = new ChangePasswordDialogResultState(ChangePasswordResult.Cancel);
             Loaded += (sender, e) => CurrentPasswordBox.Focus();
         }
@@ -33,59 +30,25 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
         /// <summary>Whether the dialog was opened because the password expired.</summary>
         public bool IsExpired { get; }
 
-        /// <summary>
-        /// Checks a new password: it must be given, typed the same twice, and differ from the current one.
-        /// Null when it may be used, otherwise what is wrong.
-        /// </summary>
-        public static string CheckNewPassword(string current, string newPassword, string confirmation)
-        {
-            if (string.IsNullOrEmpty(newPassword))
-            {
-                return "Enter the new password.";
-            }
-            if (newPassword != confirmation)
-            {
-                return "The new password and its repetition differ.";
-            }
-            if (newPassword == current)
-            {
-                return "The new password must differ from the current one.";
-            }
-            return null;
-        }
-
         private async void OkButton_Click(object sender, RoutedEventArgs e)
         {
             string current = CurrentPasswordBox.Password;
-            string error = CheckNewPassword(current, NewPasswordBox.Password, ConfirmPasswordBox.Password);
+            string error = PasswordChange.CheckNewPassword(current, NewPasswordBox.Password, ConfirmPasswordBox.Password);
             if (error != null)
             {
                 ErrorText.Text = error;
                 return;
             }
 
-            ChangePasswordResult result;
-            try
+            ChangePasswordResult result = PasswordChange.Change(_userId, current, NewPasswordBox.Password);
+            if (result != ChangePasswordResult.OK)
             {
-                int ret = ASDBRemoteObjectManager.Instance.ASDB.ChangePassword(_userId, current, NewPasswordBox.Password);
-                result = ret == 0 ? ChangePasswordResult.OK : ret == 1 ? ChangePasswordResult.Fail : ChangePasswordResult.Error;
-            }
-            catch (Exception ex)
-            {
-                APLog.PrintEx("ASM300", APLog.LogLevel.Error, "Password change failed: " + ex.Message);
-                result = ChangePasswordResult.Error;
-            }
-
-            if (result == ChangePasswordResult.Fail)
-            {
-                ErrorText.Text = "The current password is wrong.";
-                CurrentPasswordBox.Clear();
-                CurrentPasswordBox.Focus();
-                return;
-            }
-            if (result == ChangePasswordResult.Error)
-            {
-                ErrorText.Text = "The database could not be reached.";
+                ErrorText.Text = PasswordChange.MessageOf(result);
+                if (result == ChangePasswordResult.Fail)
+                {
+                    CurrentPasswordBox.Clear();
+                    CurrentPasswordBox.Focus();
+                }
                 return;
             }
 

@@ -653,6 +653,96 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
+        ///   Looks up "Change".
+        /// </summary>
+        internal static string PWD_BTN_OK {
+            get {
+                return ResourceManager.GetString("PWD_BTN_OK", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "New password (again)".
+        /// </summary>
+        internal static string PWD_ETC_CONFIRM {
+            get {
+                return ResourceManager.GetString("PWD_ETC_CONFIRM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Current password".
+        /// </summary>
+        internal static string PWD_ETC_CURRENT {
+            get {
+                return ResourceManager.GetString("PWD_ETC_CURRENT", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "New password".
+        /// </summary>
+        internal static string PWD_ETC_NEW {
+            get {
+                return ResourceManager.GetString("PWD_ETC_NEW", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "The current password is wrong.".
+        /// </summary>
+        internal static string PWD_MSG_CURRENT_WRONG {
+            get {
+                return ResourceManager.GetString("PWD_MSG_CURRENT_WRONG", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Enter the current password and the new password.".
+        /// </summary>
+        internal static string PWD_MSG_ENTER {
+            get {
+                return ResourceManager.GetString("PWD_MSG_ENTER", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "The password has expired. Enter a new password.".
+        /// </summary>
+        internal static string PWD_MSG_EXPIRED {
+            get {
+                return ResourceManager.GetString("PWD_MSG_EXPIRED", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "The new password and its repetition differ.".
+        /// </summary>
+        internal static string PWD_MSG_NEW_DIFFER {
+            get {
+                return ResourceManager.GetString("PWD_MSG_NEW_DIFFER", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Enter the new password.".
+        /// </summary>
+        internal static string PWD_MSG_NEW_EMPTY {
+            get {
+                return ResourceManager.GetString("PWD_MSG_NEW_EMPTY", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "The new password must differ from the current one.".
+        /// </summary>
+        internal static string PWD_MSG_NEW_SAME {
+            get {
+                return ResourceManager.GetString("PWD_MSG_NEW_SAME", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up "Stream 1".
         /// </summary>
         internal static string REC_SEARCH_STREAM1 {

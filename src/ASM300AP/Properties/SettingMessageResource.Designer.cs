@@ -3117,5 +3117,23 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
                 return ResourceManager.GetString("UI_EX_DEVICE_LINKAGE_ALARM_TYPE_PTZ_PRESET", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up "The user who is logged on cannot be deleted.".
+        /// </summary>
+        internal static string USER_MSG_TEXT_DELETE_LOGON_USER {
+            get {
+                return ResourceManager.GetString("USER_MSG_TEXT_DELETE_LOGON_USER", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "The password and its confirmation differ.".
+        /// </summary>
+        internal static string USER_MSG_TEXT_PASSWORD_MISMATCH {
+            get {
+                return ResourceManager.GetString("USER_MSG_TEXT_PASSWORD_MISMATCH", resourceCulture);
+            }
+        }
     }
 }

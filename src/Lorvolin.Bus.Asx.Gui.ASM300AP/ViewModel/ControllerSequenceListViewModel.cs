@@ -4,11 +4,9 @@ using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting;
 using Lorvolin.Bus.Asx.Logic.DataModel;
 using Lorvolin.Bus.Asx.FW.Common;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Common;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Error;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel
 {

@@ -1,10 +1,13 @@
 // Stand-in for MahApps.Metro's MetroWindow: a plain WPF Window with the members the program sets,
 // and a layer over its content (in the window's adorner layer) on which DialogManager shows dialogs;
 // the window's Content stays where it is.
+using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Interop;
 using System.Windows.Media;
 
 namespace MahApps.Metro.Controls
@@ -17,7 +20,26 @@ namespace MahApps.Metro.Controls
         public static readonly DependencyProperty TitlebarHeightProperty =
             DependencyProperty.Register(nameof(TitlebarHeight), typeof(int), typeof(MetroWindow), new PropertyMetadata(30));
 
+        public static readonly DependencyProperty IsMinButtonEnabledProperty =
+            DependencyProperty.Register(nameof(IsMinButtonEnabled), typeof(bool), typeof(MetroWindow),
+                new PropertyMetadata(true, (d, e) => ((MetroWindow)d).UpdateMinimizeBox()));
+
+        private const int GWL_STYLE = -16;
+        private const int WS_MINIMIZEBOX = 0x20000;
+
         private readonly List<DialogAdorner> _dialogs = new List<DialogAdorner>();
+
+        public MetroWindow()
+        {
+            SourceInitialized += (s, e) => UpdateMinimizeBox();
+        }
+
+        /// <summary>Whether the caption offers the minimize button.</summary>
+        public bool IsMinButtonEnabled
+        {
+            get { return (bool)GetValue(IsMinButtonEnabledProperty); }
+            set { SetValue(IsMinButtonEnabledProperty, value); }
+        }
 
         /// <summary>When maximized, cover the task bar too.</summary>
         public bool IgnoreTaskbarOnMaximize
@@ -40,6 +62,23 @@ namespace MahApps.Metro.Controls
             {
                 WindowStyle = WindowStyle.None;
             }
+        }
+
+        [DllImport("user32.dll")]
+        private static extern int GetWindowLong(IntPtr hWnd, int index);
+
+        [DllImport("user32.dll")]
+        private static extern int SetWindowLong(IntPtr hWnd, int index, int newLong);
+
+        private void UpdateMinimizeBox()
+        {
+            IntPtr handle = new WindowInteropHelper(this).Handle;
+            if (handle == IntPtr.Zero)
+            {
+                return;
+            }
+            int style = GetWindowLong(handle, GWL_STYLE);
+            SetWindowLong(handle, GWL_STYLE, IsMinButtonEnabled ? style | WS_MINIMIZEBOX : style & ~WS_MINIMIZEBOX);
         }
 
         internal void AddDialog(FrameworkElement dialog)

@@ -1,66 +1,81 @@
-using System.Collections.ObjectModel;
-using System.ServiceModel;
-using DownloadQueue;
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Xml.Linq;
 using Lorvolin.Bus.Asx.FW.Common;
-using Lorvolin.Bus.Asx.FW.Equipments;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Manager;
-using Lorvolin.Bus.Asx.Logic.WcfDownloadQueue.Server;
 using Xunit;
 
 namespace ASM300AP.Tests.LiveMonitor
 {
     /// <summary>
-    /// The program's download-queue client as DownloadCommonControl uses it, against the
-    /// download-queue stand-in hosted in-process at the address of the program's setting.
+    /// The program's download-queue client as DownloadCommonControl uses it, against the download-queue
+    /// stand-in. Both run in an application domain of their own whose settings file points the setting
+    /// DownloadQueueWcfAddress at a free loopback port.
     /// </summary>
-    public class DownloadQueueLinkTests
+    public sealed class DownloadQueueLinkTests : IDisposable
     {
-        private static readonly string Address = ConstantManager.Instance.GetAsString(DownloadQueueClientWcfCtrl.ADDRESS_KEY);
+        private static readonly string[] Assemblies = { "ASM300AP.exe", "Lorvolin.Bus.Asx.dll", "DownloadQueue.exe", "ASM300AP.Tests.dll" };
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "DownloadQueueTest_" + Guid.NewGuid().ToString("N"));
+        private readonly AppDomain _domain;
+        private readonly DownloadQueueSite _site;
+
+        public DownloadQueueLinkTests()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(_folder);
+            foreach (string name in Assemblies)
+            {
+                File.Copy(Path.Combine(bin, name), Path.Combine(_folder, name));
+            }
+            XDocument settings = XDocument.Load(Path.Combine(bin, ConstantManager.SETTINGS_FILE_NAME));
+            settings.Root.Elements("Constant").Single(c => (string)c.Attribute("Key") == DownloadQueueClientWcfCtrl.ADDRESS_KEY)
+                .SetAttributeValue("Value", "net.tcp://127.0.0.1:" + FreePort() + "/DownloadQueue");
+            settings.Save(Path.Combine(_folder, ConstantManager.SETTINGS_FILE_NAME));
+
+            _domain = AppDomain.CreateDomain("DownloadQueue", null, new AppDomainSetup { ApplicationBase = _folder });
+            _site = (DownloadQueueSite)_domain.CreateInstanceAndUnwrap(typeof(DownloadQueueSite).Assembly.FullName, typeof(DownloadQueueSite).FullName);
+        }
+
+        public void Dispose()
+        {
+            _site.CloseQueue();
+            AppDomain.Unload(_domain);
+            Directory.Delete(_folder, true);
+        }
 
         [Fact]
         public void QueuedDownloadsAreCountedByTheQueue()
         {
-            var host = new ServiceHost(new DownloadQueueService(3));
-            host.AddServiceEndpoint(typeof(IDownloadQueueServer), new NetTcpBinding(), Address);
-            host.Open();
-            try
-            {
-                DownloadQueueClientWcfCtrl queue = DownloadQueueClientWcfCtrl.Instance;
-                Assert.True(queue.IsExistServer);
-                queue.Connect(100);
-                Assert.False(queue.IsNeedConnect);
+            _site.OpenQueue(3);
 
-                queue.SvDownloadInformationNty(1, "C:\\Download", "rec1.n3r", false, false, false, false, "rec1.n3r", "Recorder", "Camera 1", 0,
-                    null, string.Empty, string.Empty, false, 0, 0);
-                var sd = new Collection<SDDownloadInfo> { new SDDownloadInfo { type = "alarm", sDate = "20240101120000", sdslot = 1 } };
-                queue.SvDownloadInformationNty(2, "C:\\Download", "sd1.jpg", false, false, false, false, "sd1.jpg", string.Empty, "Camera 2", 2,
-                    sd, "uid", "1", false, 0, -1);
-                int count;
-                int max;
-                queue.SvQueueingCountReq(out count, out max);
+            DownloadQueueSite.Result result = _site.QueueTwoDownloads();
 
-                Assert.Equal(2, count);
-                Assert.Equal(3, max);
-            }
-            finally
-            {
-                host.Abort();
-            }
+            Assert.True(result.Connected);
+            Assert.Equal(2, result.Count);
+            Assert.Equal(3, result.Max);
         }
 
         [Fact]
         public void WithoutTheQueueProcessNothingIsQueued()
         {
-            DownloadQueueClientWcfCtrl queue = DownloadQueueClientWcfCtrl.Instance;
+            DownloadQueueSite.Result result = _site.QueueTwoDownloads();
 
-            queue.Connect(100);
-            int count;
-            int max;
-            queue.SvQueueingCountReq(out count, out max);
+            Assert.False(result.Connected);
+            Assert.Equal(0, result.Count);
+            Assert.Equal(0, result.Max);
+        }
 
-            Assert.True(queue.IsNeedConnect);
-            Assert.Equal(0, count);
-            Assert.Equal(0, max);
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
     }
 }

@@ -32,6 +32,25 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Reads the user with the sequence number.</summary>
         int GetUserInfo(int userSeq, ref UserDataModel userData);
 
+        /// <summary>Reads every user.</summary>
+        int GetUserList(ref Collection<UserDataModel> users);
+
+        /// <summary>Registers a user (a new UserSeq is given) with the password; RetValue.ERR when the UserId is in use.</summary>
+        int AddUserInfo(UserDataModel user, string password);
+
+        /// <summary>Rewrites the user with user.UserSeq, and the password unless it is empty;
+        /// RetValue.ERR when the user is unknown or the UserId belongs to another user.</summary>
+        int UpdateUserInfo(UserDataModel user, string password);
+
+        /// <summary>Deletes the users; RetValue.ERR (nothing deleted) when no administrator would be left.</summary>
+        int DeleteUserInfo(Collection<int> userSeqList);
+
+        /// <summary>Reads the function categories the operation level grants (only "default" for an unknown level).</summary>
+        int GetLevelSetting(int level, ref LevelSettingModel levelSetting);
+
+        /// <summary>Replaces the function categories the operation level grants.</summary>
+        int UpdateLevelSetting(int level, LevelSettingModel levelSetting);
+
         /// <summary>Reads the logged-on user's account, level, granted categories and camera partition.</summary>
         int GetLogOnUserInfo(string userId, ref LogOnUserInfo logOnUserInfo);
 
@@ -425,6 +444,12 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
 
         /// <summary>Reads the mail settings.</summary>
         int GetMailSetting(ref Collection<MailSettingData> mailSettings);
+
+        /// <summary>Registers a mail address (a new MailID is given); RetValue.ERR when the address is registered.</summary>
+        int AddMailSetting(MailSettingData mail);
+
+        /// <summary>Rewrites the name and address of mail.MailID; RetValue.ERR when it is unknown.</summary>
+        int UpdateMailSetting(MailSettingData mail);
 
         /// <summary>Deletes the mail settings.</summary>
         int DeleteMailSetting(Collection<int> idList);

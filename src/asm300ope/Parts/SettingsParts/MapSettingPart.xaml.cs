@@ -25,12 +25,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
     using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
     using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties.SettingsValue;
     using Lorvolin.Bus.Asx.FW.Account;
-    using Lorvolin.Bus.Asx.FW.Compare;
     using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
     using Lorvolin.Bus.Asx.FW.Common;
     using Lorvolin.Bus.Asx.Logic.AsDB;
-    using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.OpeStatusParts;
-    using Lorvolin.Bus.Asx.Logic.NetworkMic;
     using Lorvolin.Bus.Asx.FW.APLogLib;
 
     #endregion

@@ -13,8 +13,11 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel
         /// <summary>Log-on ID.</summary>
         public string UserId { get; set; } = string.Empty;
 
-        /// <summary>Rights: 0 for an administrator, otherwise a user level.</summary>
+        /// <summary>Rights: 1 for an administrator, 0 otherwise.</summary>
         public int AdminFlag { get; set; }
+
+        /// <summary>Operation level: the key of the level setting that grants the user's function categories.</summary>
+        public int OperateLevel { get; set; }
 
         /// <summary>What the monitors show at log-on (group or sequence).</summary>
         public int StartMonitorStatus { get; set; }

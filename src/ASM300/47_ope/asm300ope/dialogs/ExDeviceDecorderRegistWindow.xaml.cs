@@ -582,7 +582,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 			_recorderInfo.UseHttpFlag = false;
 			_recorderInfo.EquipmentLoginId = DEFAULT_USER_NAME;
 			_recorderInfo.EquipmentLoginPass = DEFAULT_PASSWORD;
-			_recorderInfo.DispCatalogName = Resources.EX_DEVICE_DECORDER_REGIST_WINDOW_0013;
+			_recorderInfo.DispCatalogName = Properties.Resources.EX_DEVICE_DECORDER_REGIST_WINDOW_0013;
 			_recorderInfo.EquipmentName = DEFAULT_PASSWORD;
 			_recorderInfo.FtpPortNo = DEFAULT_FTP_PORT_NO;
 			_recorderInfo.UseFtpFlag = false;

@@ -306,7 +306,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                             }
                             else if (retInt == 4 || retInt == 6)
                             {
-                                messageStrCheck = Resources.CAL_0007;
+                                messageStrCheck = Properties.Resources.CAL_0007;
                             }
                             else
                             {

@@ -9,7 +9,6 @@ using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Models;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;

@@ -671,9 +671,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                 if (chkReg == LicenceKeyManage.RegistKeyErr.OK_REGISTERED_60)
                     strRegist = SettingMessageResource.COM_MSG_TEXT_REGISTKEY_ENTRY_CONFIRMATION5;
                 else if (chkReg == LicenceKeyManage.RegistKeyErr.OK_EXPIRY_60)
-                    strRegist = Resources.CAL_0007;
+                    strRegist = Properties.Resources.CAL_0007;
                 else if (chkReg == LicenceKeyManage.RegistKeyErr.OK_REGISTERED_60_D)
-                    strRegist = Resources.CAL_0007;
+                    strRegist = Properties.Resources.CAL_0007;
                 else
                     strRegist = SettingMessageResource.COM_MSG_TEXT_REGISTKEY_ENTRY_CONFIRMATION1;
 

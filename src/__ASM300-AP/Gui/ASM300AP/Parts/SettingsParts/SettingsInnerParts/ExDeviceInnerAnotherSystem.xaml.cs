@@ -16,7 +16,6 @@ using Lorvolin.Bus.Asx.FW.Exceptions;
 using Lorvolin.Bus.Asx.FW.RemoteObjects;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs.Parts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.FromMain;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;

@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls.Primitives;
+
+namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
+{
+    public partial class SystemSettingPart
+    {
+        /// <summary>
+        /// The tabs and list items selected inside the part stay inside it: the settings tab that hosts the part
+        /// creates the part anew when a selection reaches it.
+        /// </summary>
+        static SystemSettingPart()
+        {
+            EventManager.RegisterClassHandler(typeof(SystemSettingPart), Selector.SelectedEvent,
+                new RoutedEventHandler((sender, e) => e.Handled = true));
+        }
+    }
+}
