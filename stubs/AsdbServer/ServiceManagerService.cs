@@ -7,7 +7,9 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml;
 using System.Xml.Linq;
+using Lorvolin.Bus.Asx.FW.HttpCommandLib;
 using Lorvolin.Bus.Asx.Logic.AsDB;
+using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting;
 using Lorvolin.Bus.Asx.Logic.SMRemoteObject;
@@ -15,7 +17,8 @@ using Lorvolin.Bus.Asx.Logic.SMRemoteObject;
 namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 {
     /// <summary>
-    /// Answers service state and start/stop/restart requests by changing the server state; saves the
+    /// Answers service state and start/stop/restart requests by changing the server state (the HTTP server
+    /// service listens for HTTP commands on 127.0.0.1 at the external connection setting's port); saves the
     /// database into a file (&lt;AsdbData SyncDateTime=".."&gt;&lt;Image&gt;serialized tables&lt;/Image&gt;&lt;/AsdbData&gt;),
     /// restores it from one, and returns it to its seed.
     /// </summary>
@@ -27,9 +30,11 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         private const int OK = (int)RetValue.OK;
         private const int ERR = (int)RetValue.ERR;
 
+        private readonly object _lock = new object();
         private readonly ServerState _state;
         private readonly AsdbData _data;
         private RestoreReport _report = new RestoreReport();
+        private HttpCommandListener _httpListener;
 
         public ServiceManagerService(ServerState state, AsdbData data)
         {
@@ -60,23 +65,59 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 
         public bool StopCheckHttpServerService()
         {
-            return _state.HttpServiceRunning;
+            lock (_lock)
+            {
+                return _httpListener != null && _httpListener.IsListening;
+            }
         }
 
         public void StartHttpServerService()
         {
-            _state.HttpServiceRunning = true;
+            lock (_lock)
+            {
+                if (_httpListener != null)
+                {
+                    return;
+                }
+                ExternalConnInfoSettingModel setting;
+                lock (_data.Lock)
+                {
+                    setting = _data.GetSetting<ExternalConnInfoSettingModel>();
+                }
+                HttpCommandListener listener = new HttpCommandListener { ListeningUri = "http://127.0.0.1", ListeningPort = setting.Port };
+                listener.HttpCommandArrval += (sender, e) => Console.WriteLine("{0:HH:mm:ss} HTTP command: {1}", DateTime.Now, e);
+                try
+                {
+                    listener.Start();
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("HTTP server service not started on port {0}: {1}", setting.Port, ex.Message);
+                    listener.Dispose();
+                    return;
+                }
+                _httpListener = listener;
+                _state.HttpServiceRunning = true;
+            }
         }
 
         public void StopHttpServerService()
         {
-            _state.HttpServiceRunning = false;
+            lock (_lock)
+            {
+                if (_httpListener != null)
+                {
+                    _httpListener.Dispose();
+                    _httpListener = null;
+                }
+                _state.HttpServiceRunning = false;
+            }
         }
 
         public void ReStartHttpServerService()
         {
-            _state.HttpServiceRunning = false;
-            _state.HttpServiceRunning = true;
+            StopHttpServerService();
+            StartHttpServerService();
         }
 
         public bool RestartASMServices()

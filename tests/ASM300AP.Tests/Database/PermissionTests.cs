@@ -1,4 +1,6 @@
 using Lorvolin.Bus.Asx.FW.Account;
+using Lorvolin.Bus.Asx.FW.Common;
+using Lorvolin.Bus.Asx.Logic.Equipments;
 using Xunit;
 
 namespace ASM300AP.Tests.Database
@@ -43,6 +45,22 @@ namespace ASM300AP.Tests.Database
             Assert.True(enabled.Contains(1, 2));
             Assert.True(enabled.Contains(0, 42));
             Assert.True(PermissionController.Instance.QueryCommandCategory("alarmLogDelete"));
+        }
+
+        [Fact]
+        public void CommandsAreGrantedThroughTheirCategory()
+        {
+            LogOn("operator");
+            CommandInfo alarmLog;
+            CommandInfo unknown;
+
+            bool known = PermissionController.Instance.QueryCommand("AlarmLog", null, out alarmLog);
+            bool notKnown = PermissionController.Instance.QueryCommand("NoSuchCommand", null, out unknown);
+
+            Assert.True(known);
+            Assert.Equal(CommandStatus.Success, alarmLog.CommandStatus);
+            Assert.False(notKnown);
+            Assert.Equal(CommandStatus.Failure, unknown.CommandStatus);
         }
 
         private static void LogOn(string userId)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ASM300AP.Tests.Database;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Xunit;
@@ -10,7 +11,8 @@ namespace ASM300AP.Tests.Settings
     /// The rows of the alarm log window: a row copies its log entry, shows whether its report lacks a result,
     /// and offers playback only for the recording of a registered equipment.
     /// </summary>
-    public class LogInfoViewModelTests
+    [Collection(AsdbServerCollection.Name)]
+    public sealed class LogInfoViewModelTests
     {
         private const string Space = " ";
 

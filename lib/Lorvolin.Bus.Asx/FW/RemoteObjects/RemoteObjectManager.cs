@@ -47,6 +47,7 @@ namespace Lorvolin.Bus.Asx.FW.RemoteObjects
 
         private string _serverOverride;
         private int _portOverride;
+        private int _addressVersion;
 
         private RemoteObjectManager()
         {
@@ -81,11 +82,18 @@ namespace Lorvolin.Bus.Asx.FW.RemoteObjects
             return string.Format(CultureInfo.InvariantCulture, "tcp://{0}:{1}/{2}", GetServer(), GetPort(name), name);
         }
 
+        /// <summary>Changes whenever the address of the remote objects changes: a client made before is dropped.</summary>
+        internal int AddressVersion
+        {
+            get { return _addressVersion; }
+        }
+
         /// <summary>Points every remote object at one server and port instead of the settings.</summary>
         internal void SetAddress(string server, int port)
         {
             _serverOverride = server;
             _portOverride = port;
+            System.Threading.Interlocked.Increment(ref _addressVersion);
         }
 
         private object GetRemoteObject(Type contract, string name)

@@ -17,6 +17,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
 
         private readonly object _lock = new object();
         private IASDB _asdb;
+        private int _addressVersion;
 
         private ASDBRemoteObjectManager()
         {
@@ -34,8 +35,9 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
             {
                 lock (_lock)
                 {
-                    if (_asdb == null)
+                    if (_asdb == null || _addressVersion != RemoteObjectManager.Instance.AddressVersion)
                     {
+                        _addressVersion = RemoteObjectManager.Instance.AddressVersion;
                         _asdb = RemoteObjectManager.Instance.GetRemoteObject<IASDB>(OBJECT_NAME);
                     }
                     return _asdb;
@@ -43,13 +45,5 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
             }
         }
 
-        /// <summary>Drops the client so that the next use connects anew (after the address changed).</summary>
-        internal void Reset()
-        {
-            lock (_lock)
-            {
-                _asdb = null;
-            }
-        }
     }
 }

@@ -17,6 +17,7 @@ namespace Lorvolin.Bus.Asx.Logic.RegistryRemoteObject
 
         private readonly object _lock = new object();
         private IRegistryRemoteObject _registry;
+        private int _addressVersion;
 
         private RegistryRemoteObjectManager()
         {
@@ -34,8 +35,9 @@ namespace Lorvolin.Bus.Asx.Logic.RegistryRemoteObject
             {
                 lock (_lock)
                 {
-                    if (_registry == null)
+                    if (_registry == null || _addressVersion != RemoteObjectManager.Instance.AddressVersion)
                     {
+                        _addressVersion = RemoteObjectManager.Instance.AddressVersion;
                         _registry = RemoteObjectManager.Instance.GetRemoteObject<IRegistryRemoteObject>(OBJECT_NAME);
                     }
                     return _registry;
@@ -43,13 +45,5 @@ namespace Lorvolin.Bus.Asx.Logic.RegistryRemoteObject
             }
         }
 
-        /// <summary>Drops the client so that the next use connects anew.</summary>
-        internal void Reset()
-        {
-            lock (_lock)
-            {
-                _registry = null;
-            }
-        }
     }
 }

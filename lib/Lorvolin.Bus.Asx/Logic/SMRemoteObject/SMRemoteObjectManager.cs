@@ -17,6 +17,7 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
 
         private readonly object _lock = new object();
         private IDBMaintenance _maintenance;
+        private int _addressVersion;
 
         private SMRemoteObjectManager()
         {
@@ -34,8 +35,9 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
             {
                 lock (_lock)
                 {
-                    if (_maintenance == null)
+                    if (_maintenance == null || _addressVersion != RemoteObjectManager.Instance.AddressVersion)
                     {
+                        _addressVersion = RemoteObjectManager.Instance.AddressVersion;
                         _maintenance = RemoteObjectManager.Instance.GetRemoteObject<IDBMaintenance>(OBJECT_NAME);
                     }
                     return _maintenance;
@@ -43,13 +45,5 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
             }
         }
 
-        /// <summary>Drops the client so that the next use connects anew.</summary>
-        internal void Reset()
-        {
-            lock (_lock)
-            {
-                _maintenance = null;
-            }
-        }
     }
 }
