@@ -32,6 +32,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.FromMain
         }
 
         /// <summary>
+        /// Asked before the program closes: true when nothing written in the panel would be lost.
+        /// The panel has no note of its own to save, so closing never loses anything.
+        /// </summary>
+        public bool CheckNoteUnsaved()
+        {
+            return true;
+        }
+
+        /// <summary>
         /// Releases the player.
         /// </summary>
         public void Dispose()

@@ -90,7 +90,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             int interval = _part.IntervalCmbBox.SelectedValue is int ? (int)_part.IntervalCmbBox.SelectedValue : ThumbnailSearchPart.INTERVAL_MINUTES[0];
             condition.MaskInterval = interval;
             condition.EndTime = condition.StartTime.AddMinutes(interval * (double)(THUMBNAIL_COUNT - 1));
-            condition.Targets = SearchTargetEquipmentInfoCollection.FromTree(_part.thumbnailTreeView.ItemsSource as IEnumerable<CheckTreeViewModel>, RECEventSearchControl.ReadTarget);
+            condition.Targets = SearchTargetEquipmentInfoCollection.FromTree(_part.DeviceTreeView.ItemsSource as IEnumerable<CheckTreeViewModel>, RECEventSearchControl.ReadTarget);
             return condition;
         }
 

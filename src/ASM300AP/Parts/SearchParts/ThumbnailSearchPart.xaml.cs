@@ -79,7 +79,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             }
             IntervalCmbBox.SelectedIndex = 0;
             bool hierarchy = RegistryAssistant.Instance.IsHierarchyTree;
-            thumbnailTreeView.ItemsSource = CheckTreeViewItemAssistant.GetDeviceTreeViewItems(new List<DBEquipmentType> { DBEquipmentType.Recorder }, hierarchy,
+            DeviceTreeView.ItemsSource = CheckTreeViewItemAssistant.GetDeviceTreeViewItems(new List<DBEquipmentType> { DBEquipmentType.Recorder }, hierarchy,
                 ResourceAssistant.GetMiddleFontSize(), thumbnailSearchControl.thumbnailTreeViewItem_CheckChanged, null, false, true);
             thumbnailSearchControl.SetDisplaySearchCondition();
             TabView?.Invoke(true);

@@ -5,7 +5,8 @@ using System.Windows.Controls.Primitives;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
 {
     /// <summary>
-    /// The external connection page of the settings: the access log of the external connection (ExternalConnectionInnerAccessLogSetting).
+    /// The external connection page of the settings: the access log of the external connection
+    /// (ExternalConnectionInnerAccessLogSetting) and the connection itself (ExternalConnectionInnerExternalConnectionSetting).
     /// </summary>
     public partial class ExternalConnectionSettingPart : Grid
     {

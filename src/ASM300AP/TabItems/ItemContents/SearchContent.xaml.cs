@@ -34,7 +34,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             Reset(RECEventSearch.recEventTreeView.ItemsSource as IEnumerable<CheckTreeViewModel>, cameraId);
             Reset(VMDSearch.vmdTreeView.ItemsSource as IEnumerable<CheckTreeViewModel>, cameraId);
-            Reset(ThumbnailSearch.thumbnailTreeView.ItemsSource as IEnumerable<CheckTreeViewModel>, cameraId);
+            Reset(ThumbnailSearch.DeviceTreeView.ItemsSource as IEnumerable<CheckTreeViewModel>, cameraId);
         }
 
         /// <summary>The tab started being dragged.</summary>

@@ -40,6 +40,19 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             SetVisible(_owner.AlarmLogExpander, PermissionController.Instance.QueryCommandCategory("alarmLog"));
         }
 
+        /// <summary>
+        /// Shows (or hides) the panels of the side area again, as after the full screen ends;
+        /// SetGuiSetting then hides those the user may not use.
+        /// </summary>
+        /// <param name="expand">True to show the panels.</param>
+        public void ExpandtlpControl(bool expand)
+        {
+            SetVisible(_owner.QuickPlayExpanader, expand);
+            SetVisible(_owner.SearchExpander, expand);
+            SetVisible(_owner.DownloadExpander, expand);
+            SetVisible(_owner.AlarmLogExpander, expand);
+        }
+
         private static void SetVisible(Expander expander, bool visible)
         {
             expander.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;

@@ -265,6 +265,16 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// <summary>True while the tab is open.</summary>
         public bool IsShown { get; set; }
 
+        /// <summary>
+        /// Starts the live monitors of a tab with no slot chosen (the operation tab, or the first free live slot).
+        /// </summary>
+        /// <param name="tabName">Kind of the tab.</param>
+        /// <param name="reboot">True when the monitors are started again after ending.</param>
+        public void CreateLiveIP(TabNameType tabName, bool reboot)
+        {
+            CreateLiveIP(tabName, reboot, -1);
+        }
+
         /// <summary>True while the tab is the selected one.</summary>
         public bool TabSelected { get; set; }
 

@@ -18,6 +18,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
     /// </summary>
     public partial class UserInnerLevel : Grid
     {
+        /// <summary>Width of the column that names the level of a row.</summary>
+        private static readonly GridLength LEVEL_COLUMN_WIDTH = new GridLength(60);
+
         /// <summary>Creates the page and reads the levels.</summary>
         public UserInnerLevel()
         {
@@ -30,7 +33,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         {
             LevelList.Children.Clear();
 
-            UserLevelControl administrators = new UserLevelControl { Level = Level.LV0, IsEnabled = false };
+            UserLevelControl administrators = new UserLevelControl { Level = Level.LV0, TextColumnWidth = LEVEL_COLUMN_WIDTH, IsEnabled = false };
             administrators.SetUserLevelZero();
             LevelList.Children.Add(administrators);
 
@@ -42,7 +45,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 }
                 LevelSettingModel levelSetting = new LevelSettingModel();
                 ASDBRemoteObjectManager.Instance.ASDB.GetLevelSetting((int)level, ref levelSetting);
-                UserLevelControl control = new UserLevelControl { Level = level };
+                UserLevelControl control = new UserLevelControl { Level = level, TextColumnWidth = LEVEL_COLUMN_WIDTH };
                 control.SetUserLevel(levelSetting);
                 LevelList.Children.Add(control);
             }

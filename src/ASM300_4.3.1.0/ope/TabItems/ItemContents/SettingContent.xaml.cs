@@ -2,7 +2,6 @@ using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using static Lorvolin.Bus.Asx.FW.Common.LicenceKeyManage;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Controls;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
