@@ -40,7 +40,8 @@ namespace ASM300AP.Tests.Database
         public void Dispose()
         {
             _host.Stop();
-            AppDomain.Unload(_domain);
+            // the domain is left to end with the test process: unloading one whose sockets are still
+            // closing brings Mono down
             Directory.Delete(DataFolder, true);
         }
 

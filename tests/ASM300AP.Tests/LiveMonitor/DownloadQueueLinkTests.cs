@@ -43,7 +43,8 @@ namespace ASM300AP.Tests.LiveMonitor
         public void Dispose()
         {
             _site.CloseQueue();
-            AppDomain.Unload(_domain);
+            // the domain is left to end with the test process: unloading one whose sockets are still
+            // closing brings Mono down
             Directory.Delete(_folder, true);
         }
 

@@ -142,7 +142,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 #region Recorder Configuration
                 var target = (newRegistDevice.Parent == null ? newRegistDevice : newRegistDevice.Parent);
 
-                if (target != null && target.EquipmentType == EquipmentSettingType.Unit && target.SchView != null)
+                if (target != null && target.EquipmentType == EquipmentSettingType.Recorder && target.SchView != null)
                 {
                     if (target.RecorderInfo != null && target.RecorderInfo.FailoverMode == 3)
                     {
@@ -199,7 +199,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 #endregion
 
                 #region  Set Live disable
-                if (!(target == null || target.EquipmentType != EquipmentSettingType.Unit || !target.InterNetMode))
+                if (!(target == null || target.EquipmentType != EquipmentSettingType.Recorder || !target.InterNetMode))
                 {
                     foreach (var tmpRegistDevice in target.Nodes)
                     {
@@ -213,7 +213,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 
                 if (target != null)
                 {
-                    if (target.EquipmentType == EquipmentSettingType.Unit)
+                    if (target.EquipmentType == EquipmentSettingType.Recorder)
                     {
                         foreach (var tmpRegistDevice in target.Nodes)
                         {
@@ -643,7 +643,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             IPAddress[] allIPWithSubject = Dns.GetHostAddresses(Dns.GetHostName());
             foreach (var tmpRegistDevice in _staticDeviceAdvancedList)
             {
-                if (tmpRegistDevice.EquipmentType == EquipmentSettingType.Unit)
+                if (tmpRegistDevice.EquipmentType == EquipmentSettingType.Recorder)
                 {
                     foreach (var tmpRegistDevice1 in tmpRegistDevice.Nodes)
                     {
