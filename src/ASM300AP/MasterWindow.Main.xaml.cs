@@ -176,7 +176,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             CalLogin = CalLoginState.None;
 
             _state = WindowStateAssistant.ReadWindowStateInfo();
-            if (!(ConstantManager.Instance.CheckKey("LoginWindowFixedMode") && ConstantManager.Instance.GetAsInt("LoginWindowFixedMode") == 1))
+            if (!(XmlAssistant.CheckXMLIntDataExist("LoginWindowFixedMode") && ConstantManager.Instance.GetAsInt("LoginWindowFixedMode") == 1))
             {
                 PlaceWindow(_state.MasterWindowInfo);
             }
@@ -310,6 +310,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         private async void MasterWindow_Loaded(object sender, RoutedEventArgs e)
         {
             Loaded -= MasterWindow_Loaded;
+            // the saved place may lie on a screen no longer there
+            AdjustWindowLocationAssistant.AdjustWindowLocation(this, _windowLastPos);
             APLog.PrintEx("ASM300", APLog.LogLevel.Info, "Log-on start, auto=" + IsAutoLogin);
             if (IsAutoLogin && TryKeptLogOn() && LicenceKeyManage.Instance.RegistKeyInfoMainRegisted.Category != (int)LicenceCategory.AddOn)
             {

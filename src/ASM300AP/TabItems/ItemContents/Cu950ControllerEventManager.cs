@@ -4,6 +4,7 @@ using System.Windows.Threading;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.ControllerLib.Cu950;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 {
@@ -32,7 +33,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             _alarmEventControl = alarmEventControl;
             JudgmentFlag = true;
 
-            if (ConstantManager.Instance.CheckKey("Cu950Port"))
+            if (XmlAssistant.CheckXMLIntDataExist("Cu950Port"))
             {
                 _controller = new Cu950Controller();
                 _controller.KeyPressed += Controller_KeyPressed;
