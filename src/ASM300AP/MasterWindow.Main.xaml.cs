@@ -434,12 +434,19 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             LoginDialog_DialogClosed(sender, e);
         }
 
-        /// <summary>Records the log-on and keeps the user's authority for the checks of the session.</summary>
+        /// <summary>
+        /// Records the log-on and keeps the user's authority for the checks of the session. A PC with no licence
+        /// registered asks for its licence key first.
+        /// </summary>
         private void StartSession()
         {
             LogOnUserInfo user = PermissionController.Instance.LogOnUserInfo;
             ASDBRemoteObjectManager.Instance.ASDB.AddSystemErrorLog("SYS_LOG_OPERATIVESOFT_LOGIN", 0, 0, user.UserSeq);
             Password.Set(user);
+            if (string.IsNullOrEmpty(LicenceKeyManage.Instance.RegistKeyInfoMainRegisted.RegistKey))
+            {
+                new LicenceRegistWindow { Owner = this }.ShowDialog();
+            }
         }
 
         #endregion

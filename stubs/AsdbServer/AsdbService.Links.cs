@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
+using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
 using Lorvolin.Bus.Asx.Logic.Setting.ExDeviceSettingModel;
 
@@ -66,6 +67,111 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 sequence = SequenceByNumber(_data.ExternalSequences, sequenceNo);
                 return sequence != null ? OK : ERR;
             }
+        }
+
+        public int GetControllerCameraNumberList(out List<ControllerCameraNumberSettingModel> numbers)
+        {
+            lock (_data.Lock)
+            {
+                numbers = _data.ControllerCameras.Select(n => new ControllerCameraNumberSettingModel
+                    { CameraNumber = n.Key, CameraId = n.Value, EquipmentId = EquipmentOfCamera(n.Value) }).ToList();
+                return OK;
+            }
+        }
+
+        public int SetControllerCameraNumberList(List<ControllerCameraNumberSettingModel> numbers)
+        {
+            return SetNumbers(() => _data.ControllerCameras, numbers, n => n.CameraNumber, n => n.CameraId);
+        }
+
+        public int GetControllerSequenceNumberList(out List<ControllerSequenceNumberSettingModel> numbers)
+        {
+            lock (_data.Lock)
+            {
+                numbers = _data.ControllerSequences.Select(n => new ControllerSequenceNumberSettingModel
+                    { SequenceNumber = n.Key, SequenceSeq = n.Value }).ToList();
+                return OK;
+            }
+        }
+
+        public int SetControllerSequenceNumberList(List<ControllerSequenceNumberSettingModel> numbers)
+        {
+            return SetNumbers(() => _data.ControllerSequences, numbers, n => n.SequenceNumber, n => n.SequenceSeq);
+        }
+
+        public int GetExternalCameraNumberList(out List<ExternalCameraNumberSettingModel> numbers)
+        {
+            lock (_data.Lock)
+            {
+                numbers = _data.ExternalCameras.Select(n => new ExternalCameraNumberSettingModel
+                    { CameraNumber = n.Key, CameraId = n.Value, EquipmentId = EquipmentOfCamera(n.Value) }).ToList();
+                return OK;
+            }
+        }
+
+        public int SetExternalCameraNumberList(List<ExternalCameraNumberSettingModel> numbers)
+        {
+            return SetNumbers(() => _data.ExternalCameras, numbers, n => n.CameraNumber, n => n.CameraId);
+        }
+
+        public int GetExternalGroupNumberList(out List<ExternalGroupNumberSettingModel> numbers)
+        {
+            lock (_data.Lock)
+            {
+                numbers = _data.ExternalGroups.Select(n => new ExternalGroupNumberSettingModel
+                    { GroupNumber = n.Key, GroupSeq = n.Value }).ToList();
+                return OK;
+            }
+        }
+
+        public int SetExternalGroupNumberList(List<ExternalGroupNumberSettingModel> numbers)
+        {
+            return SetNumbers(() => _data.ExternalGroups, numbers, n => n.GroupNumber, n => n.GroupSeq);
+        }
+
+        public int GetExternalSequenceNumberList(out List<ExternalSequenceNumberSettingModel> numbers)
+        {
+            lock (_data.Lock)
+            {
+                numbers = _data.ExternalSequences.Select(n => new ExternalSequenceNumberSettingModel
+                    { SequenceNumber = n.Key, SequenceSeq = n.Value }).ToList();
+                return OK;
+            }
+        }
+
+        public int SetExternalSequenceNumberList(List<ExternalSequenceNumberSettingModel> numbers)
+        {
+            return SetNumbers(() => _data.ExternalSequences, numbers, n => n.SequenceNumber, n => n.SequenceSeq);
+        }
+
+        /// <summary>Replaces a table of numbers (number to id); a number may be given once.</summary>
+        private int SetNumbers<T>(Func<Dictionary<int, int>> table, List<T> numbers, Func<T, int> number, Func<T, int> id)
+        {
+            if (numbers == null)
+            {
+                return ERR;
+            }
+            if (numbers.Select(number).Distinct().Count() != numbers.Count)
+            {
+                return DUPLICATE;
+            }
+            lock (_data.Lock)
+            {
+                Dictionary<int, int> idsByNumber = table();
+                idsByNumber.Clear();
+                foreach (T entry in numbers)
+                {
+                    idsByNumber[number(entry)] = id(entry);
+                }
+                _data.Touch();
+                return OK;
+            }
+        }
+
+        private int EquipmentOfCamera(int cameraId)
+        {
+            CameraModel camera = _data.FindCamera(cameraId);
+            return camera != null ? camera.EquipmentId : 0;
         }
 
         private CameraModel CameraByNumber(Dictionary<int, int> numbers, int number)

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using Lorvolin.Bus.Asx.FW.APLogLib;
+using Lorvolin.Bus.Asx.FW.DateLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
@@ -99,7 +100,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             }));
         }
 
-        /// <summary>Shows the network error of a camera of the monitor in an alarm dialog.</summary>
+        /// <summary>
+        /// Shows the network error of a camera of the monitor in an alarm dialog and in the network error list of the tab.
+        /// </summary>
         public void NetworkErrorPopup(OperationTabItem tab, NetworkErrorEventArgs e)
         {
             if (e == null)
@@ -109,7 +112,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             string camera = CameraName(e.CameraId);
             string message = LogText(e.MessageId);
             string date = e.OccurTime != null ? e.OccurTime.ToString() : DateTime.Now.ToString(CultureInfo.CurrentCulture);
-            _master.Dispatcher.BeginInvoke(new Action(() => ShowAlarmDialog(MainAPResource.ERR_MSG_TITLE, message, date, camera, false)));
+            _master.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                ShowAlarmDialog(MainAPResource.ERR_MSG_TITLE, message, date, camera, false);
+                OperationContent content = tab != null ? tab.OperationTabItemContent : null;
+                content?.AddErrorListItem(content.NetworkErrorListBox, e.OccurTime ?? AsDateTime.FromNow(), e.MessageId, e.EquipmentId, e.CameraId);
+            }));
         }
 
         /// <summary>Shows a system error in an alarm dialog.</summary>

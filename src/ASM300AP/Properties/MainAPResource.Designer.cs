@@ -1004,6 +1004,33 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
+        ///   Looks up "Not searched: the recorder did not answer".
+        /// </summary>
+        internal static string SEARCH_RECORDER_NG {
+            get {
+                return ResourceManager.GetString("SEARCH_RECORDER_NG", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Searched".
+        /// </summary>
+        internal static string SEARCH_RECORDER_OK {
+            get {
+                return ResourceManager.GetString("SEARCH_RECORDER_OK", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Search by recorder".
+        /// </summary>
+        internal static string SEARCH_RESULT_TITLE {
+            get {
+                return ResourceManager.GetString("SEARCH_RESULT_TITLE", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up "All streams".
         /// </summary>
         internal static string SEARCH_STREAM_ALL {

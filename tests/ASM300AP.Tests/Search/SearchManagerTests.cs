@@ -120,7 +120,7 @@ namespace ASM300AP.Tests.Search
             SearchCondition condition = Condition(4);
             condition.EventKinds.Add("SITE");
             condition.Text = "Gate S2";
-            condition.Targets.AddTarget(new SearchTargetEquipmentInfo { EquipmentId = 99, CameraId = 990, ChannelId = 1 });
+            condition.Targets.AddTarget(new SearchTargetEquipmentInfo { EquipmentId = 99, EquipmentName = "Gone", CameraId = 990, ChannelId = 1 });
 
             using (var manager = new SearchManager())
             {
@@ -128,6 +128,10 @@ namespace ASM300AP.Tests.Search
 
                 Assert.Equal(new[] { 99 }, manager.FailedEquipments);
                 Assert.Single(results);
+                // the search parts show these rows (SearchResultWindow) when a recorder could not be searched
+                Assert.Equal(new[] { "Recorder", "Gone" }, manager.RecorderResults.Select(r => r.Recorder));
+                Assert.Equal(new[] { "1", string.Empty }, manager.RecorderResults.Select(r => r.Count));
+                Assert.NotEqual(manager.RecorderResults[0].Status, manager.RecorderResults[1].Status);
             }
         }
 

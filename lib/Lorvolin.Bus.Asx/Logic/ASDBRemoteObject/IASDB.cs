@@ -318,6 +318,36 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Reads the sequence with the external sequence number.</summary>
         int GetExternalSequenceInfo(int sequenceNo, ref SequenceListModel sequence);
 
+        /// <summary>Reads the camera numbers of the controllers.</summary>
+        int GetControllerCameraNumberList(out List<ControllerCameraNumberSettingModel> numbers);
+
+        /// <summary>Replaces the camera numbers of the controllers (RetValue.DUPLICATE: a number given twice).</summary>
+        int SetControllerCameraNumberList(List<ControllerCameraNumberSettingModel> numbers);
+
+        /// <summary>Reads the sequence numbers of the controllers.</summary>
+        int GetControllerSequenceNumberList(out List<ControllerSequenceNumberSettingModel> numbers);
+
+        /// <summary>Replaces the sequence numbers of the controllers (RetValue.DUPLICATE: a number given twice).</summary>
+        int SetControllerSequenceNumberList(List<ControllerSequenceNumberSettingModel> numbers);
+
+        /// <summary>Reads the camera numbers of the external systems.</summary>
+        int GetExternalCameraNumberList(out List<ExternalCameraNumberSettingModel> numbers);
+
+        /// <summary>Replaces the camera numbers of the external systems (RetValue.DUPLICATE: a number given twice).</summary>
+        int SetExternalCameraNumberList(List<ExternalCameraNumberSettingModel> numbers);
+
+        /// <summary>Reads the group numbers of the external systems.</summary>
+        int GetExternalGroupNumberList(out List<ExternalGroupNumberSettingModel> numbers);
+
+        /// <summary>Replaces the group numbers of the external systems (RetValue.DUPLICATE: a number given twice).</summary>
+        int SetExternalGroupNumberList(List<ExternalGroupNumberSettingModel> numbers);
+
+        /// <summary>Reads the sequence numbers of the external systems.</summary>
+        int GetExternalSequenceNumberList(out List<ExternalSequenceNumberSettingModel> numbers);
+
+        /// <summary>Replaces the sequence numbers of the external systems (RetValue.DUPLICATE: a number given twice).</summary>
+        int SetExternalSequenceNumberList(List<ExternalSequenceNumberSettingModel> numbers);
+
         /// <summary>Reads the alarm input/output unit settings.</summary>
         int GetExDeviceSetting(ref ExDeviceSetting exDeviceSetting);
 

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.Equipments;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
@@ -245,6 +246,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             }
             _part.TempSearchResultItems = results;
             ShowResults(_part.SearchListDataGrid, _part.ResultCount, results);
+            ShowRecorderResults(_part, _part.searchManager);
 
             var info = SearchInfo;
             info.searchType = SearchCommonControl.KindOfSearch.Event;
@@ -289,6 +291,17 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
                 list.Items.Add(row);
             }
             count.Text = list.Items.Count.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Shows what each recorder of the search answered when one of them could not be searched.
+        /// </summary>
+        public static void ShowRecorderResults(FrameworkElement part, SearchManager manager)
+        {
+            if (manager.FailedEquipments.Count > 0)
+            {
+                new SearchResultWindow(manager.RecorderResults) { Owner = Window.GetWindow(part) }.ShowDialog();
+            }
         }
 
         /// <summary>

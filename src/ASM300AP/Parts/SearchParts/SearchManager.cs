@@ -59,6 +59,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         public List<int> FailedEquipments { get; } = new List<int>();
 
         /// <summary>
+        /// What each recorder of the last search answered: searched with the number of results, or not searched.
+        /// </summary>
+        internal List<SearchResultDataGridViewModel> RecorderResults { get; } = new List<SearchResultDataGridViewModel>();
+
+        /// <summary>
         /// Stops the search running now after the recorder being asked.
         /// </summary>
         public void Cancel()
@@ -112,6 +117,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         {
             _cancel = false;
             FailedEquipments.Clear();
+            RecorderResults.Clear();
             var rows = new List<SearchListViewItemViewModel>();
             foreach (int equipmentId in condition.Targets.EquipmentIds)
             {
@@ -120,12 +126,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
                     break;
                 }
                 List<SearchTargetEquipmentInfo> targets = condition.Targets.Where(t => t.EquipmentId == equipmentId).ToList();
+                string recorderName = targets[0].EquipmentName;
                 IEventSearch search = GetEventSearch(equipmentId);
                 if (search == null)
                 {
                     FailedEquipments.Add(equipmentId);
+                    RecorderResults.Add(new SearchResultDataGridViewModel(recorderName, Properties.MainAPResource.SEARCH_RECORDER_NG, string.Empty));
                     continue;
                 }
+                int found = rows.Count;
                 try
                 {
                     AsDateTime from = EquipmentManager.ToAsDateTime(equipmentId, condition.StartTime);
@@ -138,11 +147,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
                             rows.Add(ToRow(info, target));
                         }
                     }
+                    RecorderResults.Add(new SearchResultDataGridViewModel(recorderName, Properties.MainAPResource.SEARCH_RECORDER_OK,
+                        (rows.Count - found).ToString(CultureInfo.InvariantCulture)));
                 }
                 catch (Exception ex)
                 {
                     APLog.Print("SearchManager", APLog.LogLevel.Error, "Search() equipment=" + equipmentId + " " + ex.Message);
                     FailedEquipments.Add(equipmentId);
+                    RecorderResults.Add(new SearchResultDataGridViewModel(recorderName, Properties.MainAPResource.SEARCH_RECORDER_NG, string.Empty));
                 }
             }
             return new SearchResultCollection(rows);

@@ -228,6 +228,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             }
             _part.TempSearchResultItems = results;
             RECEventSearchControl.ShowResults(_part.SearchListDataGrid, _part.ResultCount, results);
+            RECEventSearchControl.ShowRecorderResults(_part, _part.searchManager);
 
             var info = SearchInfo;
             info.searchType = SearchCommonControl.KindOfSearch.Vmd;

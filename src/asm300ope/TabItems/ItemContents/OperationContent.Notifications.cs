@@ -1,13 +1,18 @@
 using System;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Controls;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
+using Lorvolin.Bus.Asx.FW.DateLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ExclusionControl;
 using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Client.Data;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data;
 
@@ -53,12 +58,37 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// A hardware error of a piece of equipment: it is written to the system error log.
+        /// A hardware error of a piece of equipment: it is written to the system error log and shown in the hardware error list.
         /// </summary>
         public void ClHardwareErrorNtyEvent(int equipmentId, int cameraId, int state)
         {
             OnNotification(MethodBase.GetCurrentMethod().Name, () =>
-                ASDBRemoteObjectManager.Instance.ASDB.AddSystemErrorLog("NW_LOG_HARDWARE_ERROR", equipmentId, cameraId, state));
+            {
+                ASDBRemoteObjectManager.Instance.ASDB.AddSystemErrorLog("NW_LOG_HARDWARE_ERROR", equipmentId, cameraId, state);
+                AddErrorListItem(HardwareErrorListBox, AsDateTime.FromNow(), "NW_LOG_HARDWARE_ERROR", equipmentId, cameraId);
+            });
+        }
+
+        /// <summary>
+        /// Puts an error at the top of one of the menu's error lists (hardware or network errors): when, what, and on which
+        /// equipment and camera. Called on the dispatcher of the content.
+        /// </summary>
+        /// <param name="list">HardwareErrorListBox or NetworkErrorListBox</param>
+        /// <param name="time">when the error happened</param>
+        /// <param name="messageId">the log message of the error</param>
+        public void AddErrorListItem(ListBox list, AsDateTime time, string messageId, int equipmentId, int cameraId)
+        {
+            EquipmentModel equipment = null;
+            CameraModel camera = null;
+            ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(equipmentId, ref equipment);
+            if (cameraId > 0)
+            {
+                ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(cameraId, ref camera);
+            }
+            list.Items.Insert(0, new ErrorListViewItemViewModel(time, time.LocalTime, time.ToString(),
+                LogResource.ResourceManager.GetString(messageId) ?? messageId,
+                equipment != null ? equipment.EquipmentName : string.Empty, camera != null ? camera.CameraName : string.Empty,
+                equipmentId, cameraId, -1));
         }
 
         /// <summary>
