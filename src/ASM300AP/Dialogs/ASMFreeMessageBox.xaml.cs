@@ -1,8 +1,5 @@
-using System.Drawing;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interop;
-using System.Windows.Media.Imaging;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 {
@@ -67,26 +64,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 
         private void SetIcon(MessageBoxImage image)
         {
-            Icon icon;
-            switch (image)
-            {
-                case MessageBoxImage.Error:
-                    icon = SystemIcons.Error;
-                    break;
-                case MessageBoxImage.Warning:
-                    icon = SystemIcons.Warning;
-                    break;
-                case MessageBoxImage.Question:
-                    icon = SystemIcons.Question;
-                    break;
-                case MessageBoxImage.Information:
-                    icon = SystemIcons.Information;
-                    break;
-                default:
-                    MessageIcon.Visibility = Visibility.Collapsed;
-                    return;
-            }
-            MessageIcon.Source = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            ASMMessageBox.ShowIcon(MessageIcon, image);
         }
     }
 }

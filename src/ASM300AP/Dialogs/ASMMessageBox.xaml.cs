@@ -156,6 +156,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 
         private void SetIcon(MessageBoxImage image)
         {
+            ShowIcon(MessageIcon, image);
+        }
+
+        /// <summary>Shows the system icon of a message kind in the image, or hides the image for none.</summary>
+        internal static void ShowIcon(System.Windows.Controls.Image target, MessageBoxImage image)
+        {
             Icon icon;
             switch (image)
             {
@@ -172,10 +178,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     icon = SystemIcons.Information;
                     break;
                 default:
-                    MessageIcon.Visibility = Visibility.Collapsed;
+                    target.Visibility = Visibility.Collapsed;
                     return;
             }
-            MessageIcon.Source = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            target.Source = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
         }
     }
 }
