@@ -114,7 +114,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 _data.FMServerNodes.Remove(stored.EquipmentId);
                 _data.TimeSyncSettings.Remove(stored.EquipmentId);
                 _data.FishEyeChannels.Remove(stored.EquipmentId);
-                _data.NetworkMics.Delete(stored.EquipmentId);
                 _data.Touch();
                 return OK;
             }
@@ -153,12 +152,12 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             return UpdateEquipmentInfo(ref equipment);
         }
 
-        public int UpdateIndependentEquipmentInfo(EquipmentModel equipment, ref int equipmentId)
+        public int UpdateIndependentEquipmentInfo(EquipmentModel equipment, ref int cameraId)
         {
             int ret = UpdateEquipmentInfo(ref equipment);
             if (ret == OK)
             {
-                equipmentId = equipment.EquipmentId;
+                cameraId = equipment.CameraList.Count > 0 ? equipment.CameraList.Values[0].CameraId : 0;
             }
             return ret;
         }
@@ -557,6 +556,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             RemoveValues(_data.ControllerCameras, cameraId);
             RemoveValues(_data.ExternalCameras, cameraId);
             _data.NetworkMics.Change(m => m.LinkageCameraId == cameraId, m => m.LinkageCameraId = 0);
+            _data.NetworkMics.Delete(cameraId);
             _data.Presets.Remove(cameraId);
             _data.AuxNamedCameras.Remove(cameraId);
             _data.FishEyeCrops.Remove(cameraId);

@@ -35,6 +35,11 @@ namespace DeviceSimulator
             SdRecording = new RecordingClock(() => Started, 10);
         }
 
+        protected override IEnumerable<KeyValuePair<string, string>> CatalogExtra()
+        {
+            return OwnCamera(1);
+        }
+
         /// <summary>Version of the capability list.</summary>
         public string CapabilityVersion { get; set; }
 

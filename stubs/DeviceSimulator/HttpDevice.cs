@@ -151,6 +151,19 @@ namespace DeviceSimulator
             return null;
         }
 
+        /// <summary>Catalog of a device of the kind that is its own one camera.</summary>
+        protected IEnumerable<KeyValuePair<string, string>> OwnCamera(int equipmentType)
+        {
+            yield return Pair("EQUIPMENT_TYPE", equipmentType);
+            yield return Pair("CAMERA_COUNT", 1);
+            yield return Pair("CAM1_CH", 1);
+            yield return Pair("CAM1_TITLE", Name);
+            yield return Pair("CAM1_MODEL", Model);
+            yield return Pair("CAM1_DISP_MODEL", DispModel);
+            yield return Pair("CAM1_PORT", Port);
+            yield return Pair("CAM1_USER", User);
+        }
+
         protected static KeyValuePair<string, string> Pair(string key, object value)
         {
             return new KeyValuePair<string, string>(key, Convert.ToString(value, CultureInfo.InvariantCulture));

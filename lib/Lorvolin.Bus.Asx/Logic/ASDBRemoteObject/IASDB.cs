@@ -153,8 +153,8 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Rewrites an independent camera.</summary>
         int UpdateIndependentEquipmentInfo(EquipmentModel equipment);
 
-        /// <summary>Rewrites an independent camera; its equipment id is returned.</summary>
-        int UpdateIndependentEquipmentInfo(EquipmentModel equipment, ref int equipmentId);
+        /// <summary>Rewrites an independent camera (or microphone); its camera id is returned.</summary>
+        int UpdateIndependentEquipmentInfo(EquipmentModel equipment, ref int cameraId);
 
         /// <summary>Reads the camera with the id.</summary>
         int GetCameraInfo(int cameraId, ref CameraModel camera);
