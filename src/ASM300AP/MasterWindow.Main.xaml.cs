@@ -70,9 +70,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         /// <summary>Interval of the check for a newer master database (milliseconds).</summary>
         private const int DB_SYNC_CHECK_INTERVAL = 60000;
 
-        /// <summary>Delay after log-on before the state kept for a remote restart is restored (milliseconds).</summary>
-        private const int REMOTE_RESET_DELAY = 650;
-
         /// <summary>Registry section of the program on the server PC.</summary>
         private const string SERVER_SETTING_SECTION = "ASM300_Setting";
 
@@ -441,7 +438,16 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         private void StartSession()
         {
             LogOnUserInfo user = PermissionController.Instance.LogOnUserInfo;
-            ASDBRemoteObjectManager.Instance.ASDB.AddSystemErrorLog("SYS_LOG_OPERATIVESOFT_LOGIN", 0, 0, user.UserSeq);
+            string entered = null;
+            if (_loginDialog != null)
+            {
+                DBCommon.StringToTDes(_loginDialog.PasswordTextBox.Password, out entered);
+            }
+            // a log-on through the directory server (the password is not the local one) the log-on dialog records itself
+            if (_loginDialog == null || entered == user.Password)
+            {
+                ASDBRemoteObjectManager.Instance.ASDB.AddSystemErrorLog("SYS_LOG_OPERATIVESOFT_LOGIN", 0, 0, user.UserSeq);
+            }
             Password.Set(user);
             if (string.IsNullOrEmpty(LicenceKeyManage.Instance.RegistKeyInfoMainRegisted.RegistKey))
             {

@@ -53,11 +53,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public Table<EquipmentModel> Equipments { get; private set; }
         public Table<EquipmentModel> OffLineEquipments { get; private set; }
         public Dictionary<int, OffLineSettings> OffLineExtras { get; private set; }
-        public Dictionary<int, TimeSyncSettingDataModel> TimeSyncSettings { get; private set; }
         public Table<GroupSettingModel> Groups { get; private set; }
-        public List<HierarchySettingModel> Hierarchies { get; private set; }
-        public List<HierarchyGroupModel> HierarchyGroups { get; private set; }
-        public HashSet<int> ExtractionAudioGroups { get; private set; }
         public Table<SequenceRecord> Sequences { get; private set; }
         public Table<MapSettingModel> Maps { get; private set; }
         public Dictionary<int, int> ControllerCameras { get; private set; }
@@ -79,7 +75,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public Table<CalServerSettingModel> CalServers { get; private set; }
         public Table<MailSettingData> Mails { get; private set; }
         public Table<LogInfoModel> Logs { get; private set; }
-        public List<LogRecord> EventLogs { get; private set; }
         public Dictionary<int, SortedDictionary<int, FishEyeChannel>> FishEyeChannels { get; private set; }
         public Dictionary<string, int> TimeLineRows { get; private set; }
         public Dictionary<string, string> ReportTypes { get; private set; }
@@ -99,11 +94,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             Equipments = new Table<EquipmentModel>(e => e.EquipmentId, (e, k) => e.EquipmentId = k);
             OffLineEquipments = new Table<EquipmentModel>(e => e.EquipmentId, (e, k) => e.EquipmentId = k);
             OffLineExtras = new Dictionary<int, OffLineSettings>();
-            TimeSyncSettings = new Dictionary<int, TimeSyncSettingDataModel>();
             Groups = new Table<GroupSettingModel>(g => g.CameraGroupSeq, (g, k) => g.CameraGroupSeq = k);
-            Hierarchies = new List<HierarchySettingModel>();
-            HierarchyGroups = new List<HierarchyGroupModel>();
-            ExtractionAudioGroups = new HashSet<int>();
             Sequences = new Table<SequenceRecord>(s => s.Sequence.SequenceSeq, (s, k) => s.Sequence.SequenceSeq = k);
             Maps = new Table<MapSettingModel>(m => m.MapSeq, (m, k) => m.MapSeq = k);
             ControllerCameras = new Dictionary<int, int>();
@@ -125,7 +116,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             CalServers = new Table<CalServerSettingModel>(c => c.CalServerID, (c, k) => c.CalServerID = k);
             Mails = new Table<MailSettingData>(m => m.MailID, (m, k) => m.MailID = k);
             Logs = new Table<LogInfoModel>(l => l.LogSeq, (l, k) => l.LogSeq = k);
-            EventLogs = new List<LogRecord>();
             FishEyeChannels = new Dictionary<int, SortedDictionary<int, FishEyeChannel>>();
             TimeLineRows = new Dictionary<string, int> { { "TimeLineInfo", 0 }, { "TimeLineColRangeInfo", 0 }, { "TimeLineColError", 0 } };
             ReportTypes = new Dictionary<string, string>();
@@ -143,15 +133,14 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             {
                 Users = Users.All(), Levels = Levels, Settings = Settings,
                 Equipments = Equipments.All(), OffLineEquipments = OffLineEquipments.All(),
-                OffLineExtras = OffLineExtras, TimeSyncSettings = TimeSyncSettings,
-                Groups = Groups.All(), Hierarchies = Hierarchies, HierarchyGroups = HierarchyGroups,
-                ExtractionAudioGroups = ExtractionAudioGroups, Sequences = Sequences.All(), Maps = Maps.All(),
+                OffLineExtras = OffLineExtras,
+                Groups = Groups.All(), Sequences = Sequences.All(), Maps = Maps.All(),
                 ControllerCameras = ControllerCameras, ControllerGroups = ControllerGroups, ControllerSequences = ControllerSequences,
                 ExternalCameras = ExternalCameras, ExternalGroups = ExternalGroups, ExternalSequences = ExternalSequences,
                 AlarmLinkages = AlarmLinkages.All(), ExDeviceLinkages = ExDeviceLinkages.All(), PosLinkages = PosLinkages,
                 FMServers = FMServers, FMServerNodes = FMServerNodes, NetworkMics = NetworkMics.All(), PcMorSettings = PcMorSettings,
                 Presets = Presets, AuxNamedCameras = AuxNamedCameras, FishEyeCrops = FishEyeCrops, FishEyeChannels = FishEyeChannels,
-                CalServers = CalServers.All(), Mails = Mails.All(), Logs = Logs.All(), EventLogs = EventLogs, ReportTypes = ReportTypes,
+                CalServers = CalServers.All(), Mails = Mails.All(), Logs = Logs.All(), ReportTypes = ReportTypes,
             });
         }
 
@@ -165,11 +154,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             Refill(Equipments, image.Equipments);
             Refill(OffLineEquipments, image.OffLineEquipments);
             OffLineExtras = image.OffLineExtras;
-            TimeSyncSettings = image.TimeSyncSettings;
             Refill(Groups, image.Groups);
-            Hierarchies = image.Hierarchies;
-            HierarchyGroups = image.HierarchyGroups;
-            ExtractionAudioGroups = image.ExtractionAudioGroups;
             Refill(Sequences, image.Sequences);
             Refill(Maps, image.Maps);
             ControllerCameras = image.ControllerCameras;
@@ -192,7 +177,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             Refill(CalServers, image.CalServers);
             Refill(Mails, image.Mails);
             Refill(Logs, image.Logs);
-            EventLogs = image.EventLogs;
             ReportTypes = image.ReportTypes;
             Touch();
         }
@@ -326,9 +310,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                         break;
                     case "AuxName":
                         AuxNamedCameras.Add(Int(element, "CameraId"));
-                        break;
-                    case "ExtractionAudio":
-                        ExtractionAudioGroups.Add(Int(element, "GroupSeq"));
                         break;
                     case "CalServer":
                         CalServers.Insert(Fill(new CalServerSettingModel(), element));

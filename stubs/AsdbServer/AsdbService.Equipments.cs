@@ -112,7 +112,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 _data.PosLinkages.Remove(stored.EquipmentId);
                 _data.FMServers.Remove(stored.EquipmentId);
                 _data.FMServerNodes.Remove(stored.EquipmentId);
-                _data.TimeSyncSettings.Remove(stored.EquipmentId);
                 _data.FishEyeChannels.Remove(stored.EquipmentId);
                 _data.Touch();
                 return OK;
@@ -325,10 +324,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 {
                     return ERR;
                 }
-                foreach (FishEyeChannel channel in channels.Values)
-                {
-                    channel.Enabled = true;
-                }
                 _data.Touch();
                 return OK;
             }
@@ -468,14 +463,9 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             lock (_data.Lock)
             {
                 OffLineSettings extras;
-                TimeSyncSettingDataModel stored;
                 if (_data.OffLineExtras.TryGetValue(equipmentId, out extras) && extras.TimeSync != null)
                 {
                     timeSyncSetting = AsdbData.Copy(extras.TimeSync);
-                }
-                else if (_data.TimeSyncSettings.TryGetValue(equipmentId, out stored))
-                {
-                    timeSyncSetting = AsdbData.Copy(stored);
                 }
                 else
                 {

@@ -64,7 +64,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             lock (_data.Lock)
             {
                 _data.Groups.DeleteWhere(g => idList.Contains(g.CameraGroupSeq));
-                _data.HierarchyGroups.RemoveAll(h => idList.Contains(h.GroupID));
                 _data.Sequences.Change(s => true, s => s.GroupSeqs.RemoveAll(idList.Contains));
                 RemoveValues(_data.ControllerGroups, idList);
                 RemoveValues(_data.ExternalGroups, idList);
@@ -77,10 +76,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_data.Lock)
             {
-                _data.Hierarchies.Clear();
-                _data.Hierarchies.AddRange((hierarchySettings ?? new List<HierarchySettingModel>()).Select(AsdbData.Copy));
-                _data.HierarchyGroups.Clear();
-                _data.HierarchyGroups.AddRange((hierarchyGroups ?? new List<HierarchyGroupModel>()).Select(AsdbData.Copy));
                 _data.Touch();
                 return OK;
             }
@@ -90,10 +85,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_data.Lock)
             {
-                foreach (GroupSettingModel group in groups ?? new Collection<GroupSettingModel>())
-                {
-                    _data.ExtractionAudioGroups.Remove(group.CameraGroupSeq);
-                }
                 _data.Touch();
                 return OK;
             }

@@ -314,23 +314,9 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             {
                 return ERR;
             }
-            lock (_data.Lock)
-            {
-                _data.EventLogs.Add(new LogRecord
-                {
-                    Operation = operation,
-                    Time = DateTime.Now,
-                    MessageId = messageId,
-                    EquipmentId = equipmentId,
-                    CameraId = cameraId,
-                    FormName = formName,
-                    Detail = detail,
-                    UserSeq = userSeq,
-                });
-                Console.WriteLine("{0:HH:mm:ss} {1} log: {2} equipment {3} camera {4} user {5} {6} {7}",
-                    DateTime.Now, operation ? "operation" : "system", messageId, equipmentId, cameraId, userSeq, formName, detail);
-                return OK;
-            }
+            Console.WriteLine("{0:HH:mm:ss} {1} log: {2} equipment {3} camera {4} user {5} {6} {7}",
+                DateTime.Now, operation ? "operation" : "system", messageId, equipmentId, cameraId, userSeq, formName, detail);
+            return OK;
         }
 
         public int GetAlarmLog2(bool reportedOnly, ref Collection<LogInfoModel> logInfoModels)
@@ -413,7 +399,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             lock (_data.Lock)
             {
                 _data.Logs.Clear();
-                _data.EventLogs.Clear();
                 _data.Touch();
                 return true;
             }

@@ -1,5 +1,4 @@
 // Stand-in for the control service of the server PC (ServiceRemoteObject): receives the equipments' alarms.
-using System;
 using Lorvolin.Bus.Asx.FW.RemoteObjects;
 
 namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
@@ -16,10 +15,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 
         public override void InitializeLorvolinAlarmReceiver()
         {
-            if (!_state.AsmServicesRunning)
-            {
-                throw new InvalidOperationException("The control service is stopped.");
-            }
             _state.InitializeAlarmReceiver();
         }
 

@@ -18,11 +18,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public List<EquipmentModel> Equipments;
         public List<EquipmentModel> OffLineEquipments;
         public Dictionary<int, OffLineSettings> OffLineExtras;
-        public Dictionary<int, TimeSyncSettingDataModel> TimeSyncSettings;
         public List<GroupSettingModel> Groups;
-        public List<HierarchySettingModel> Hierarchies;
-        public List<HierarchyGroupModel> HierarchyGroups;
-        public HashSet<int> ExtractionAudioGroups;
         public List<SequenceRecord> Sequences;
         public List<MapSettingModel> Maps;
         public Dictionary<int, int> ControllerCameras;
@@ -45,7 +41,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public List<CalServerSettingModel> CalServers;
         public List<MailSettingData> Mails;
         public List<LogInfoModel> Logs;
-        public List<LogRecord> EventLogs;
         public Dictionary<string, string> ReportTypes;
     }
 }

@@ -9,7 +9,5 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
     public sealed class FishEyeChannel
     {
         public int CameraId { get; set; }
-
-        public bool Enabled { get; set; }
     }
 }

@@ -8,19 +8,8 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
     {
         private readonly object _lock = new object();
 
-        public ServerState()
-        {
-            AsmServicesRunning = true;
-        }
-
-        /// <summary>Whether the ASM services (database, control, service manager) run.</summary>
-        public bool AsmServicesRunning { get; set; }
-
         /// <summary>Whether the timeline server service runs.</summary>
         public bool TimeLineServiceRunning { get; set; }
-
-        /// <summary>Whether the HTTP server service (external connection) runs.</summary>
-        public bool HttpServiceRunning { get; set; }
 
         /// <summary>How often the ASM services were restarted.</summary>
         public int AsmServicesRestarts { get; private set; }
@@ -39,9 +28,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_lock)
             {
-                AsmServicesRunning = false;
                 AsmServicesRestarts++;
-                AsmServicesRunning = true;
                 Console.WriteLine("{0:HH:mm:ss} ASM services restarted ({1})", DateTime.Now, AsmServicesRestarts);
             }
         }

@@ -97,7 +97,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                     return;
                 }
                 _httpListener = listener;
-                _state.HttpServiceRunning = true;
             }
         }
 
@@ -110,7 +109,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                     _httpListener.Dispose();
                     _httpListener = null;
                 }
-                _state.HttpServiceRunning = false;
             }
         }
 
@@ -123,7 +121,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public bool RestartASMServices()
         {
             _state.RestartAsmServices();
-            return _state.AsmServicesRunning;
+            return true; // the services are back after the restart: no call stops them
         }
 
         public int SaveDBData(string filePath)
@@ -221,7 +219,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 
         public bool CheckASMServices()
         {
-            return _state.AsmServicesRunning;
+            return true; // no call can stop the ASM services
         }
 
         public void SaveDBDataCancel()

@@ -1,4 +1,4 @@
-// Stand-in for a concurrent-access licence (CAL) server: answers GET /cgi-bin/cal_license.cgi?mode=use|check&id=...
+// Stand-in for a concurrent-access licence (CAL) server: answers GET /cgi-bin/cal_license.cgi?mode=use|release&id=...
 // (the requests ConcurrentAccessLicenseCgiSender sends) and refuses every licence: 403 Forbidden.
 using System;
 using System.Collections.Specialized;
@@ -37,7 +37,7 @@ namespace CalServer
         }
 
         /// <summary>
-        /// The answer to one request: 404 for another path, 400 for a request without a mode (use or check) or an
+        /// The answer to one request: 404 for another path, 400 for a request without a mode (use or release) or an
         /// id, and 403 for every licence request, since this server has no licence to give.
         /// </summary>
         public static HttpStatusCode Answer(string path, NameValueCollection query)
@@ -47,7 +47,7 @@ namespace CalServer
                 return HttpStatusCode.NotFound;
             }
             string mode = query["mode"];
-            if ((mode != "use" && mode != "check") || string.IsNullOrEmpty(query["id"]))
+            if ((mode != "use" && mode != "release") || string.IsNullOrEmpty(query["id"]))
             {
                 return HttpStatusCode.BadRequest;
             }

@@ -81,8 +81,6 @@ namespace DeviceSimulator
                     if (valid)
                     {
                         device.IpAddress = ip;
-                        device.SubnetMask = IPAddress.Parse(Get(message, "MASK"));
-                        device.Gateway = IPAddress.Parse(Get(message, "GW"));
                     }
                     Send(client, from, "CMD=SETIP_ANSWER\r\nMAC=" + device.Mac + "\r\nRESULT=" + (valid ? 0 : 1) + "\r\n");
                 }

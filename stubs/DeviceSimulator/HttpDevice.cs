@@ -1,6 +1,6 @@
 // Stand-in for the HTTP/CGI interface every network device of the system has: its identity and catalog
 // information (GET /cgi-bin/getinfo?FILE=catalog), settings written by /cgi-bin/set_NAME or /cgi-bin/setdata
-// and read back by /cgi-bin/get_NAME or /cgi-bin/getdata, and /cgi-bin/restart. Answers are key=value lines.
+// (kept for GetSetting), and /cgi-bin/restart. Answers are key=value lines.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -73,8 +73,6 @@ namespace DeviceSimulator
             Name = kind + " " + model;
             Started = DateTime.UtcNow;
             IpAddress = IPAddress.Loopback;
-            SubnetMask = IPAddress.Parse("255.0.0.0");
-            Gateway = IPAddress.Loopback;
             byte[] mac = Guid.NewGuid().ToByteArray();
             Mac = string.Join("-", new[] { (byte)0x00, (byte)0x80, (byte)0x45, mac[0], mac[1], mac[2] }.Select(b => b.ToString("X2")));
             _authenticator = new DigestAuthenticator(model);
@@ -94,10 +92,8 @@ namespace DeviceSimulator
         public int TimeZone { get; set; }
         /// <summary>When the device was switched on (its recordings start then).</summary>
         public DateTime Started { get; set; }
-        /// <summary>Network settings the device reports to the detection.</summary>
+        /// <summary>The network address the device reports to the detection.</summary>
         public IPAddress IpAddress { get; set; }
-        public IPAddress SubnetMask { get; set; }
-        public IPAddress Gateway { get; set; }
         /// <summary>Number of restarts asked of the device.</summary>
         public int Restarts { get; private set; }
 
@@ -203,15 +199,6 @@ namespace DeviceSimulator
                     }
                 }
                 return DeviceResponse.Text("OK\r\n");
-            }
-            if (path == "/cgi-bin/getdata" || path.StartsWith("/cgi-bin/get_"))
-            {
-                string cgi = SettingName(path.Replace("/cgi-bin/get", "/cgi-bin/set"), request.Query["ch"]);
-                lock (_lock)
-                {
-                    Dictionary<string, string> values;
-                    return DeviceResponse.Values(_settings.TryGetValue(cgi, out values) ? values.ToList() : new List<KeyValuePair<string, string>>());
-                }
             }
             return DeviceResponse.Text("Not Found\r\n", 404);
         }

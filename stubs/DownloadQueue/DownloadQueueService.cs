@@ -1,5 +1,5 @@
 // Stand-in for the download-queue process (behind Logic.WcfDownloadQueue): keeps the downloads the
-// program queues, up to its capacity, and the display size it is told. It downloads nothing.
+// program queues, up to its capacity. It downloads nothing.
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
@@ -17,25 +17,15 @@ namespace DownloadQueue
         private readonly object _lock = new object();
         private readonly List<DownloadInformationData> _queue = new List<DownloadInformationData>();
         private readonly int _maxCount;
-        private int _displaySize = 100;
 
         public DownloadQueueService(int maxCount)
         {
             _maxCount = maxCount;
         }
 
-        public void Initialize(int displaySize)
-        {
-            SvDisplaySizeNty(displaySize);
-        }
+        public void Initialize(int displaySize) { }
 
-        public void SvDisplaySizeNty(int displaySize)
-        {
-            lock (_lock)
-            {
-                _displaySize = displaySize;
-            }
-        }
+        public void SvDisplaySizeNty(int displaySize) { }
 
         public void SvQueueingCountReq(out int countQueueing, out int maxCountQueueing)
         {

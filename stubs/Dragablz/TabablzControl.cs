@@ -44,15 +44,12 @@ namespace Dragablz
 
     public class DragablzDragCompletedEventArgs : RoutedEventArgs
     {
-        public DragablzDragCompletedEventArgs(RoutedEvent routedEvent, DragablzItem dragablzItem, bool isDropTargetFound) : base(routedEvent)
+        public DragablzDragCompletedEventArgs(RoutedEvent routedEvent, DragablzItem dragablzItem) : base(routedEvent)
         {
             DragablzItem = dragablzItem;
-            IsDropTargetFound = isDropTargetFound;
         }
 
         public DragablzItem DragablzItem { get; }
-
-        public bool IsDropTargetFound { get; }
     }
 
     public delegate void DragablzDragStartedEventHandler(object sender, DragablzDragStartedEventArgs e);
@@ -88,12 +85,7 @@ namespace Dragablz
             var headers = new List<DragablzItem>();
             foreach (object item in Items)
             {
-                DragablzItem header = item as DragablzItem ?? _headers.GetValue(item, key => new DragablzItem { Content = key });
-                if (!(item is DragablzItem))
-                {
-                    header.IsSelected = ReferenceEquals(item, SelectedItem);
-                }
-                headers.Add(header);
+                headers.Add(item as DragablzItem ?? _headers.GetValue(item, key => new DragablzItem { Content = key }));
             }
             return headers;
         }
@@ -123,7 +115,7 @@ namespace Dragablz
                     Items.Insert(to, dragged);
                     SelectedItem = dragged;
                 }
-                RaiseEvent(new DragablzDragCompletedEventArgs(DragablzDragCompletedEvent, HeaderOf(dragged), target != null));
+                RaiseEvent(new DragablzDragCompletedEventArgs(DragablzDragCompletedEvent, HeaderOf(dragged)));
             }
         }
 

@@ -1,5 +1,5 @@
-// Stand-in for the live-monitor process: the service the program talks to. It keeps the layout,
-// the cameras of the areas and the settings it is told, answers the requests from that state and
+// Stand-in for the live-monitor process: the service the program talks to. It keeps the cameras
+// of the areas and the settings it is told, answers the requests from that state and
 // sends back through the callback channel the notifications a request implies. It renders nothing.
 using System;
 using System.Collections.Generic;
@@ -13,8 +13,8 @@ using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data;
 namespace LiveMonitor
 {
     /// <summary>
-    /// One live monitor: 64 areas, the layout (area mode) and selected area, the play state and what
-    /// the program last told it.
+    /// One live monitor: 64 areas, the selected area and what of the program's notifications a later
+    /// answer is computed from.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class LiveMonitorService : IServer
@@ -27,16 +27,10 @@ namespace LiveMonitor
         private readonly int[] _decodeModes = new int[AREA_COUNT];
         private readonly Dictionary<int, Dictionary<int, string>> _presets = new Dictionary<int, Dictionary<int, string>>();
         private readonly Dictionary<int, string> _cameraTexts = new Dictionary<int, string>();
-        private readonly Dictionary<string, object> _told = new Dictionary<string, object>();
         private IClient _client;
-        private int _areaMode;
         private int _selectArea;
-        private int _playState;
         private bool _drawing = true;
         private bool _pcMor;
-        private int _groupSeq = -1;
-        private int _sequenceSeq = -1;
-        private bool _sequenceRunning;
 
         /// <summary>Raised when the program closes the live monitor (SvCloseNty).</summary>
         public event EventHandler Closed;
@@ -75,10 +69,7 @@ namespace LiveMonitor
             Callback(c => c.ClEndExclusionCtlEventNty());
         }
 
-        public void SvEquipExclusionClearNty()
-        {
-            Told(nameof(SvEquipExclusionClearNty), true);
-        }
+        public void SvEquipExclusionClearNty() { }
 
         public void SvCloseNty()
         {
@@ -102,7 +93,6 @@ namespace LiveMonitor
         {
             lock (_lock)
             {
-                _areaMode = data.areaMode;
                 _selectArea = data.selectArea;
                 for (int i = 0; i < AREA_COUNT; i++)
                 {
@@ -115,7 +105,6 @@ namespace LiveMonitor
         {
             lock (_lock)
             {
-                _areaMode = data.areaMode;
                 if (IsArea(data.selectArea))
                 {
                     _selectArea = data.selectArea;
@@ -133,7 +122,6 @@ namespace LiveMonitor
         {
             lock (_lock)
             {
-                _areaMode = data.areaMode;
                 if (IsArea(data.dispScrNo))
                 {
                     ImageAreaInfoData area = _areas[data.dispScrNo];
@@ -149,7 +137,6 @@ namespace LiveMonitor
         {
             lock (_lock)
             {
-                _playState = value;
                 if (isClose)
                 {
                     for (int i = 0; i < AREA_COUNT; i++)
@@ -185,7 +172,6 @@ namespace LiveMonitor
         {
             lock (_lock)
             {
-                _areaMode = data.areaMode;
                 if (IsArea(data.selectArea))
                 {
                     _selectArea = data.selectArea;
@@ -205,10 +191,7 @@ namespace LiveMonitor
             }
         }
 
-        public void SvSelectCamIdNty(SvSelectCamIdNtyData data)
-        {
-            Told(nameof(SvSelectCamIdNty), data.cameraId);
-        }
+        public void SvSelectCamIdNty(SvSelectCamIdNtyData data) { }
 
         public void SvStopAreaNty(SvStopAreaNtyData data)
         {
@@ -237,7 +220,6 @@ namespace LiveMonitor
         {
             lock (_lock)
             {
-                _areaMode = data.areaMode;
                 if (IsArea(data.selectArea))
                 {
                     _selectArea = data.selectArea;
@@ -288,14 +270,7 @@ namespace LiveMonitor
 
         #region Groups and sequences
 
-        public void SvGroupChangeNty(SvGroupChangeNtyData data)
-        {
-            lock (_lock)
-            {
-                _groupSeq = data.groupSeq;
-                _sequenceRunning = false;
-            }
-        }
+        public void SvGroupChangeNty(SvGroupChangeNtyData data) { }
 
         public void SvSetStartGroupNty(SvSetStartGroupNtyData data)
         {
@@ -307,35 +282,9 @@ namespace LiveMonitor
             Callback(c => c.ClSequenceNty(new ClSequenceNtyData { SequenceSeq = data.sequenceId, callControl = data.callControl }, ClSequenceNtyData.SequenceType.Start));
         }
 
-        public void SvSequenceNty(SvSequenceNtyData data, SvSequenceNtyData.SequenceType type)
-        {
-            lock (_lock)
-            {
-                switch (type)
-                {
-                    case SvSequenceNtyData.SequenceType.START:
-                    case SvSequenceNtyData.SequenceType.Start:
-                        _sequenceSeq = data.SequenceSeq;
-                        _sequenceRunning = true;
-                        _groupSeq = -1;
-                        break;
-                    case SvSequenceNtyData.SequenceType.STOP:
-                        _sequenceRunning = false;
-                        break;
-                    case SvSequenceNtyData.SequenceType.StartStop:
-                        _sequenceRunning = !_sequenceRunning;
-                        break;
-                }
-            }
-        }
+        public void SvSequenceNty(SvSequenceNtyData data, SvSequenceNtyData.SequenceType type) { }
 
-        public void SvSequenceStateNty(SvSequenceStateNtyData data)
-        {
-            lock (_lock)
-            {
-                _sequenceRunning = data.statusIndication;
-            }
-        }
+        public void SvSequenceStateNty(SvSequenceStateNtyData data) { }
 
         public void SvSetSequenceTimerNty(int tabId)
         {
@@ -425,144 +374,143 @@ namespace LiveMonitor
             }
         }
 
-        public void SvCamZoomNty(SvCamZoomNtyData.ZoomType type, SvCamZoomNtyData data) { Told(nameof(SvCamZoomNty), type); }
+        public void SvCamZoomNty(SvCamZoomNtyData.ZoomType type, SvCamZoomNtyData data) { }
 
-        public void SvCamFocusNty(SvCamFocusNtyData.FocusType type, SvCamFocusNtyData data) { Told(nameof(SvCamFocusNty), type); }
+        public void SvCamFocusNty(SvCamFocusNtyData.FocusType type, SvCamFocusNtyData data) { }
 
-        public void SvCamAutoMoveNty(SvCamAutoMoveNtyData.MoveType type, SvCamAutoMoveNtyData data) { Told(nameof(SvCamAutoMoveNty), type); }
+        public void SvCamAutoMoveNty(SvCamAutoMoveNtyData.MoveType type, SvCamAutoMoveNtyData data) { }
 
-        public void SvCamLumiNty(SvCamLumiNtyData.LumiType type, SvCamLumiNtyData data) { Told(nameof(SvCamLumiNty), type); }
+        public void SvCamLumiNty(SvCamLumiNtyData.LumiType type, SvCamLumiNtyData data) { }
 
-        public void SvCamAuxNty(SvCamAuxNtyData.AuxType type, SvCamAuxNtyData data) { Told(nameof(SvCamAuxNty), type); }
+        public void SvCamAuxNty(SvCamAuxNtyData.AuxType type, SvCamAuxNtyData data) { }
 
-        public void SvCamPantiltNty(SvCamPantiltNtyData.PantiltPantiltType type, SvCamPantiltNtyData data) { Told(nameof(SvCamPantiltNty), type); }
+        public void SvCamPantiltNty(SvCamPantiltNtyData.PantiltPantiltType type, SvCamPantiltNtyData data) { }
 
-        public void SvCtrlerPantiltNty(SvCtrlerPantiltNtyData.PantiltType type, SvCtrlerPantiltNtyData data) { Told(nameof(SvCtrlerPantiltNty), type); }
+        public void SvCtrlerPantiltNty(SvCtrlerPantiltNtyData.PantiltType type, SvCtrlerPantiltNtyData data) { }
 
-        public void SvCamSuperdynamicNty(SvCamSuperdynamicNtyData.SuperdynamicType type, SvCamSuperdynamicNtyData data) { Told(nameof(SvCamSuperdynamicNty), type); }
+        public void SvCamSuperdynamicNty(SvCamSuperdynamicNtyData.SuperdynamicType type, SvCamSuperdynamicNtyData data) { }
 
-        public void SvCamAutoBackForcusNty(SvCamAutoBackForcusNtyData data) { Told(nameof(SvCamAutoBackForcusNty), data.selectArea); }
+        public void SvCamAutoBackForcusNty(SvCamAutoBackForcusNtyData data) { }
 
-        public void SvCamCompensationNty(SvCamCompensationNtyData.CompensationType type, SvCamCompensationNtyData data) { Told(nameof(SvCamCompensationNty), data.compensationValue); }
+        public void SvCamCompensationNty(SvCamCompensationNtyData.CompensationType type, SvCamCompensationNtyData data) { }
 
-        public void SvCamPrivacyModeNty(SvCamPrivacyModeNtyData.PrivacyModeType type, SvCamPrivacyModeNtyData data) { Told(nameof(SvCamPrivacyModeNty), type); }
+        public void SvCamPrivacyModeNty(SvCamPrivacyModeNtyData.PrivacyModeType type, SvCamPrivacyModeNtyData data) { }
 
-        public void SvWiperNty(SvWiperNtyData.Type type, SvWiperNtyData data) { Told(nameof(SvWiperNty), type); }
+        public void SvWiperNty(SvWiperNtyData.Type type, SvWiperNtyData data) { }
 
-        public void SvFisheyeCtlNty(SvFisheyeCtlNtyData.FisheyeCtlDataType type, SvFisheyeCtlNtyData data) { Told(nameof(SvFisheyeCtlNty), type); }
+        public void SvFisheyeCtlNty(SvFisheyeCtlNtyData.FisheyeCtlDataType type, SvFisheyeCtlNtyData data) { }
 
-        public void SvASR500PantiltCloseNty() { Told(nameof(SvASR500PantiltCloseNty), true); }
+        public void SvASR500PantiltCloseNty() { }
 
-        public void SvPresetLinkageNty(SvPresetLinkageNtyData data) { Told(nameof(SvPresetLinkageNty), data.ptzPreset); }
+        public void SvPresetLinkageNty(SvPresetLinkageNtyData data) { }
 
-        public void SvCamDateChangeNty(SvCamDateChangeNtyData data) { Told(nameof(SvCamDateChangeNty), data.statusIndication); }
+        public void SvCamDateChangeNty(SvCamDateChangeNtyData data) { }
 
-        public void SvCamDateTimeReq(SvCamDateTimeReqData data) { Told(nameof(SvCamDateTimeReq), data.val); }
+        public void SvCamDateTimeReq(SvCamDateTimeReqData data) { }
 
-        public void SvSetCipherKeyNty(SvSetCipherKeyNtyData data) { Told(nameof(SvSetCipherKeyNty), data.cameraId); }
+        public void SvSetCipherKeyNty(SvSetCipherKeyNtyData data) { }
 
-        public void SvGetEnhancementNty(SvGetEnhancementNtyData data) { Told(nameof(SvGetEnhancementNty), data.selectArea); }
+        public void SvGetEnhancementNty(SvGetEnhancementNtyData data) { }
 
-        public void SvVisibleEnhancementNty(SvVisibleEnhancementNtyData.EnhancementType type, SvVisibleEnhancementNtyData data) { Told(nameof(SvVisibleEnhancementNty), data.textDisp); }
+        public void SvVisibleEnhancementNty(SvVisibleEnhancementNtyData.EnhancementType type, SvVisibleEnhancementNtyData data) { }
 
         #endregion
 
         #region Display, audio and playback settings
 
-        public void SvFullScreenNty(int value) { Told(nameof(SvFullScreenNty), value); }
+        public void SvFullScreenNty(int value) { }
 
-        public void SvCamLayoutNty(int value) { Told(nameof(SvCamLayoutNty), value); }
+        public void SvCamLayoutNty(int value) { }
 
-        public void SvAreaRefleshNty(bool visible) { Told(nameof(SvAreaRefleshNty), visible); }
+        public void SvAreaRefleshNty(bool visible) { }
 
-        public void SvAreaChangeNty() { Told(nameof(SvAreaChangeNty), true); }
+        public void SvAreaChangeNty() { }
 
-        public void SvSetContextMenuNty(SvSetContextMenuNtyData.ContextMenuType type) { Told(nameof(SvSetContextMenuNty), type); }
+        public void SvSetContextMenuNty(SvSetContextMenuNtyData.ContextMenuType type) { }
 
-        public void SvCloseContextMenuEventNty() { Told(nameof(SvCloseContextMenuEventNty), true); }
+        public void SvCloseContextMenuEventNty() { }
 
-        public void SvMenuPanelNty(bool open) { Told(nameof(SvMenuPanelNty), open); }
+        public void SvMenuPanelNty(bool open) { }
 
-        public void SvSetDisplayScaleNty(double scale) { Told(nameof(SvSetDisplayScaleNty), scale); }
+        public void SvSetDisplayScaleNty(double scale) { }
 
-        public void SvSetSeqModeNty(int screenMode) { Told(nameof(SvSetSeqModeNty), screenMode); }
+        public void SvSetSeqModeNty(int screenMode) { }
 
-        public void SvSetImageInfoDisplayNty(SvSetImageInfoDisplayNtyData data) { Told(nameof(SvSetImageInfoDisplayNty), data.type); }
+        public void SvSetImageInfoDisplayNty(SvSetImageInfoDisplayNtyData data) { }
 
-        public void SvAlarmFrameNty(SvAlarmFrameNtyData data) { Told(nameof(SvAlarmFrameNty), data.area); }
+        public void SvAlarmFrameNty(SvAlarmFrameNtyData data) { }
 
-        public void SvClearFrameNty(SvClearFrameNtyData data) { Told(nameof(SvClearFrameNty), data.area); }
+        public void SvClearFrameNty(SvClearFrameNtyData data) { }
 
-        public void SvCroppingNty(SvCroppingNtyData.CroppingAreaType type, SvCroppingNtyData data) { Told(nameof(SvCroppingNty), type); }
+        public void SvCroppingNty(SvCroppingNtyData.CroppingAreaType type, SvCroppingNtyData data) { }
 
-        public void SvMoniCheckNty(SvMoniCheckNtyData.MoniCheckType type, SvMoniCheckNtyData data) { Told(nameof(SvMoniCheckNty) + type, data.val); }
+        public void SvMoniCheckNty(SvMoniCheckNtyData.MoniCheckType type, SvMoniCheckNtyData data) { }
 
-        public void SvAvmdCheckNty(SvAvmdCheckNtyData.AvmdType type, SvAvmdCheckNtyData data) { Told(nameof(SvAvmdCheckNty) + type, data.val); }
+        public void SvAvmdCheckNty(SvAvmdCheckNtyData.AvmdType type, SvAvmdCheckNtyData data) { }
 
-        public void SvFaceflameCheckNty(SvFaceflameCheckNtyData data) { Told(nameof(SvFaceflameCheckNty), data.val); }
+        public void SvFaceflameCheckNty(SvFaceflameCheckNtyData data) { }
 
-        public void SvEvmodeCheckNty(SvEvmodeCheckNtyData.EvmodeCheckType type, SvEvmodeCheckNtyData data) { Told(nameof(SvEvmodeCheckNty), data.val); }
+        public void SvEvmodeCheckNty(SvEvmodeCheckNtyData.EvmodeCheckType type, SvEvmodeCheckNtyData data) { }
 
-        public void SvVideoOffNty(SvVideoOffNtyData.VideoOffType type, SvVideoOffNtyData data) { Told(nameof(SvVideoOffNty), data.val); }
+        public void SvVideoOffNty(SvVideoOffNtyData.VideoOffType type, SvVideoOffNtyData data) { }
 
-        public void SvVideoClearNty(SvVideoClearNtyData data) { Told(nameof(SvVideoClearNty), data.val); }
+        public void SvVideoClearNty(SvVideoClearNtyData data) { }
 
-        public void SvExtractionAudioNty(SvExtractionAudioNtyData.AudioType type, SvExtractionAudioNtyData data) { Told(nameof(SvExtractionAudioNty), type); }
+        public void SvExtractionAudioNty(SvExtractionAudioNtyData.AudioType type, SvExtractionAudioNtyData data) { }
 
-        public void SvVolumeNty(SvVolumeNtyData.VolumeType type, SvVolumeNtyData data) { Told(nameof(SvVolumeNty), data.volume); }
+        public void SvVolumeNty(SvVolumeNtyData.VolumeType type, SvVolumeNtyData data) { }
 
-        public void SvResetSelNty(SvResetSelNtyData.ResetType type, SvResetSelNtyData data) { Told(nameof(SvResetSelNty) + type, data.val); }
+        public void SvResetSelNty(SvResetSelNtyData.ResetType type, SvResetSelNtyData data) { }
 
-        public void SvSoundNty(SvSoundNtyData.SoundType type, SvSoundNtyData data) { Told(nameof(SvSoundNty), data.val); }
+        public void SvSoundNty(SvSoundNtyData.SoundType type, SvSoundNtyData data) { }
 
-        public void SvAudioStopNty(SvAudioStopNtyData.AudioStatus status) { Told(nameof(SvAudioStopNty), status); }
+        public void SvAudioStopNty(SvAudioStopNtyData.AudioStatus status) { }
 
-        public void SvStillPictureNty(SvStillPictureNtyData.PicutureType type, SvStillPictureNtyData data) { Told(nameof(SvStillPictureNty), data.saveType); }
+        public void SvStillPictureNty(SvStillPictureNtyData.PicutureType type, SvStillPictureNtyData data) { }
 
-        public void SvImageSendNty(SvImageSendNtyData.SendType type) { Told(nameof(SvImageSendNty), type); }
+        public void SvImageSendNty(SvImageSendNtyData.SendType type) { }
 
-        public void SvAlarmAutoRetNty(SvAlarmAutoRetNtyData data) { Told(nameof(SvAlarmAutoRetNty), data.monitaStateType); }
+        public void SvAlarmAutoRetNty(SvAlarmAutoRetNtyData data) { }
 
-        public void SvAlarmLinkageNty(int value) { Told(nameof(SvAlarmLinkageNty), value); }
+        public void SvAlarmLinkageNty(int value) { }
 
-        public void SvHealthCheckNty(SvHealthCheckNtyData.HealthCheckSetType type, SvHealthCheckNtyData data) { Told(nameof(SvHealthCheckNty), type); }
+        public void SvHealthCheckNty(SvHealthCheckNtyData.HealthCheckSetType type, SvHealthCheckNtyData data) { }
 
-        public void SvForcusCamExistNty(SvForcusCamExistNtyData data) { Told(nameof(SvForcusCamExistNty), data.forcusCameraExistFlg); }
+        public void SvForcusCamExistNty(SvForcusCamExistNtyData data) { }
 
-        public void SvFlgDownloadNty(SvFlgDownloadNtyData data) { Told(nameof(SvFlgDownloadNty), data.flgDlForm); }
+        public void SvFlgDownloadNty(SvFlgDownloadNtyData data) { }
 
-        public void SvHddCommandNty(SvHddCommandNtyData.CommandType type, SvHddCommandNtyData data) { Told(nameof(SvHddCommandNty), type); }
+        public void SvHddCommandNty(SvHddCommandNtyData.CommandType type, SvHddCommandNtyData data) { }
 
-        public void SvSdBackupNty(SvSdBackupNtyData data) { Told(nameof(SvSdBackupNty), data.val); }
+        public void SvSdBackupNty(SvSdBackupNtyData data) { }
 
-        public void SvSdRecordingCtlNty(SvSdRecordingCtlNtyData.SdRecordingType type, SvSdRecordingCtlNtyData data) { Told(nameof(SvSdRecordingCtlNty), type); }
+        public void SvSdRecordingCtlNty(SvSdRecordingCtlNtyData.SdRecordingType type, SvSdRecordingCtlNtyData data) { }
 
-        public void SvEdgeRecordingNty(SvEdgeRecordingNtyData data) { Told(nameof(SvEdgeRecordingNty), data.searchTime); }
+        public void SvEdgeRecordingNty(SvEdgeRecordingNtyData data) { }
 
-        public void SvEdgeRecordingCtlNty(SvEdgeRecordingCtlNtyData data) { Told(nameof(SvEdgeRecordingCtlNty), data.ctrlType); }
+        public void SvEdgeRecordingCtlNty(SvEdgeRecordingCtlNtyData data) { }
 
-        public void SvSearchPlayNty(SvSearchPlayNtyData.SearchPlayType type, SvSearchPlayNtyData data) { Told(nameof(SvSearchPlayNty), data.searchTime); }
+        public void SvSearchPlayNty(SvSearchPlayNtyData.SearchPlayType type, SvSearchPlayNtyData data) { }
 
-        public void SvPlayTimeNty(SvPlayTimeNtyData data) { Told(nameof(SvPlayTimeNty), data.searchTime); }
+        public void SvPlayTimeNty(SvPlayTimeNtyData data) { }
 
-        public void SvPlayMultiNty(SvPlayMultiNtyData data) { Told(nameof(SvPlayMultiNty), data.searchTime); }
+        public void SvPlayMultiNty(SvPlayMultiNtyData data) { }
 
-        public void SvPlayContinueNty(SvPlayContinueNtyData data) { Told(nameof(SvPlayContinueNty), data.playMode); }
+        public void SvPlayContinueNty(SvPlayContinueNtyData data) { }
 
-        public void SvDirectFirstPlayNty(SvDirectFirstPlayNtyData data) { Told(nameof(SvDirectFirstPlayNty), data.directStep); }
+        public void SvDirectFirstPlayNty(SvDirectFirstPlayNtyData data) { }
 
         public void SvRestartAllAreaNty(SvRestartAllAreaNtyData data)
         {
             lock (_lock)
             {
-                _playState = data.val;
                 _drawing = true;
             }
         }
 
-        public void SvRestartNogoodNty(SvRestartNogoodNtyData data) { Told(nameof(SvRestartNogoodNty), data.cameraId); }
+        public void SvRestartNogoodNty(SvRestartNogoodNtyData data) { }
 
-        public void SvMoniRestartNty(SvMoniRestartNtyData.RestartType type, SvMoniRestartNtyData data) { Told(nameof(SvMoniRestartNty) + type, data.CameraId); }
+        public void SvMoniRestartNty(SvMoniRestartNtyData.RestartType type, SvMoniRestartNtyData data) { }
 
         #endregion
 
@@ -598,14 +546,6 @@ namespace LiveMonitor
                         _areas[i] = EmptyArea();
                     }
                 }
-            }
-        }
-
-        private void Told(string notification, object value)
-        {
-            lock (_lock)
-            {
-                _told[notification] = value;
             }
         }
 

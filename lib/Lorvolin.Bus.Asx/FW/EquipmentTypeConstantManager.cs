@@ -6,7 +6,7 @@ namespace Lorvolin.Bus.Asx.FW
     public static class EquipmentTypeConstantManager
     {
         /// <summary>External device (alarm unit, decoder).</summary>
-        public const short EQUIP_TYPE_EX_DEVICE = 8;
+        public const short EQUIP_TYPE_EX_DEVICE = (short)Logic.AsDB.DBEquipmentType.EtDevice;
 
         /// <summary>POS terminal.</summary>
         public const short EQUIP_TYPE_POS = 6;

@@ -46,9 +46,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                         child.EquipmentID = camera.EquipmentId;
                         child.CameraID = camera.CameraId;
                         child.GUID = camera.GUID ?? string.Empty;
-                        node.Items.Add(child);
                         child.IsChecked = isChecked || (checkedCameraIds != null && checkedCameraIds.Contains(camera.CameraId));
+                        node.Items.Add(child);
                     }
+                    node.IsChecked = node.Items.Count > 0 && node.Items.All(c => c.IsChecked);
                     target.Add(node);
                 }
             }

@@ -1,3 +1,5 @@
+using Lorvolin.Bus.Asx.FW.Equipments;
+
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 {
     /// <summary>
@@ -12,10 +14,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             ND222 = 20003,
             ND244 = 20000,
             ND325 = 20004,
-            NX122 = 20005,
-            NX224 = 20006,
-            NX323 = 20012,
-            NX484 = 20011,
+            NX122 = (int)RecorderModelIDManager.RecorderModelID.WJNX100,
+            NX224 = (int)RecorderModelIDManager.RecorderModelID.WJNX200,
+            NX323 = (int)RecorderModelIDManager.RecorderModelID.WJNX300,
+            NX484 = (int)RecorderModelIDManager.RecorderModelID.WJNX400,
         }
 
         /// <summary>Firmware versions, as the version times 100 (ND244_570 is 5.70, NX484_20x is 2.0x).</summary>

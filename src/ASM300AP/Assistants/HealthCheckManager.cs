@@ -38,18 +38,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             get { return _instance; }
         }
 
-        /// <summary>Whether the checks are running.</summary>
-        public bool IsRunning
-        {
-            get
-            {
-                lock (_lock)
-                {
-                    return _timer != null;
-                }
-            }
-        }
-
         /// <summary>Starts the checks (the first one at once).</summary>
         public void StartHealthCheck()
         {

@@ -7,8 +7,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
     {
         Intranet = 0,
         Internet = 1,
-        IP = Internet,
-        CGI = 2,
         Client = 3,
         PAWithPort = 4,
     }

@@ -57,29 +57,16 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             }
         }
 
-        /// <summary>Stops watching.</summary>
-        public static void Stop()
-        {
-            lock (_lock)
-            {
-                if (_watcher != null)
-                {
-                    _watcher.Dispose();
-                    _watcher = null;
-                }
-                WatchedFolder = null;
-            }
-        }
-
         private static void SettingFileArrived(string path)
         {
             APLog.PrintEx("ASM300", APLog.LogLevel.Info, "External link file: " + path);
             Window parent = FileMonitoring.ParentWindow;
-            if (parent == null)
+            System.Windows.Threading.Dispatcher dispatcher = parent != null ? parent.Dispatcher : Application.Current?.Dispatcher;
+            if (dispatcher == null)
             {
                 return;
             }
-            parent.Dispatcher.BeginInvoke(new Action(() =>
+            dispatcher.BeginInvoke(new Action(() =>
             {
                 TreeSettingsParts.OnHighlight = true;
                 NotifySettingsAssistant.OnNotifySettingsChanged(SettingsType.System);

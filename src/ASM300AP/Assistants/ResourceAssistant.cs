@@ -51,10 +51,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             return Icon("camera" + panTiltType, true, dc => DrawCamera(dc, panTiltType, Brushes.White));
         }
 
-        /// <summary>Icon of an equipment in the given fail-over state, its model read from the database.</summary>
+        /// <summary>Icon of an equipment in the given fail-over state.</summary>
         public static Brush GetEquipmentIcon(int equipmentId, FailOverStatus status)
         {
-            return GetEquipmentIcon(CatalogNameOf(equipmentId), status, equipmentId);
+            return Icon("equipment" + status, false, dc => DrawEquipment(dc, StatusBrush(status)));
         }
 
         /// <summary>Icon of an equipment of the given model in the given fail-over state.</summary>
@@ -179,20 +179,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                     return Brushes.Red;
                 default:
                     return Brushes.LimeGreen;
-            }
-        }
-
-        private static string CatalogNameOf(int equipmentId)
-        {
-            try
-            {
-                EquipmentModel equipment = null;
-                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(equipmentId, ref equipment);
-                return equipment != null ? equipment.CatalogName : string.Empty;
-            }
-            catch (Exception)
-            {
-                return string.Empty;
             }
         }
     }

@@ -15,8 +15,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         {
             /// <summary>This program (the main monitoring client).</summary>
             ASM300AP = 0,
-            /// <summary>The live monitor program.</summary>
-            LiveMonitor = 1,
         }
 
         /// <summary>Restores and activates the window so that the message that follows shows over it.</summary>

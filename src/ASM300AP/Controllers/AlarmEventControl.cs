@@ -35,25 +35,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             _master = master;
         }
 
-        /// <summary>The HDD control of the operation monitor, whose sleeping disks the alarms wake.</summary>
-        public HddControl HddControl { get; private set; }
-
-        /// <summary>The open alarm dialogs.</summary>
-        public IReadOnlyList<AlarmDialog> Dialogs
-        {
-            get { return _dialogs; }
-        }
-
-        /// <summary>Takes the HDD control of the operation monitor once it is ready.</summary>
+        /// <summary>The HDD control of the operation monitor is ready (nothing here wakes its disks).</summary>
         public void InitializedHddSleepInfo(HddControl hddControl)
         {
-            HddControl = hddControl;
         }
 
-        /// <summary>Gives a map monitor that just opened the marks of the cameras that cannot be reached now.</summary>
+        /// <summary>Gives a map monitor that just opened the marks of the cameras that cannot be reached now (when the menu asks for them).</summary>
         public void SetCameraIconDelegate(MapTabItem mapTab)
         {
-            if (mapTab == null)
+            if (mapTab == null || !MapMenuControl.MarkErrorCameras)
             {
                 return;
             }

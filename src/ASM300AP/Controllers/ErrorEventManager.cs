@@ -78,30 +78,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             lock (_lock) { _hardwareError -= handler; }
         }
 
-        /// <summary>Hands a camera's network error to the connected handlers.</summary>
-        public void RaiseNetworkError(NetworkErrorEventArgs e)
-        {
-            NetworkErrorHandler handlers;
-            lock (_lock) { handlers = _networkError; }
-            handlers?.Invoke(e);
-        }
-
-        /// <summary>Hands a system error to the connected handlers.</summary>
-        public void RaiseSystemError(SystemErrorEventArgs e)
-        {
-            SystemErrorHandler handlers;
-            lock (_lock) { handlers = _systemError; }
-            handlers?.Invoke(e);
-        }
-
-        /// <summary>Hands an alarm to the connected handlers.</summary>
-        public void RaiseAlarm(AlarmEventArgs e)
-        {
-            AlarmHandler handlers;
-            lock (_lock) { handlers = _alarm; }
-            handlers?.Invoke(e);
-        }
-
         /// <summary>Hands a change of a camera's connection to the connected handlers.</summary>
         public void RaiseHardwareError(int equipmentId, int cameraId, HardwareErrorEventArgs.CameraConnectionState state)
         {

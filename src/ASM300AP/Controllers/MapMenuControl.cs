@@ -24,9 +24,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
                 ApplyErrorMarks(_menu.MapViewSettingFlyout.ErrorCameraOnlyCheckBox.IsChecked == true);
         }
 
+        /// <summary>Whether the maps mark the cameras that cannot be reached (the box of the menu).</summary>
+        public static bool MarkErrorCameras { get; private set; } = true;
+
         /// <summary>Marks or unmarks, on the open map, the cameras that cannot be reached.</summary>
         public void ApplyErrorMarks(bool mark)
         {
+            MarkErrorCameras = mark;
             var map = _master.MapTabItem;
             if (map == null)
             {

@@ -2,12 +2,13 @@ using System.Windows;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Flyouts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
+using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
     /// The operation monitor's part of the menu: its view settings (motion frames and trace lines), kept for
-    /// the next start, and the controls of the operation monitor it acts through once they are ready.
+    /// the next start and sent to the operation monitor's live monitor once it runs.
     /// </summary>
     public class SystemMenuControl
     {
@@ -20,40 +21,24 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             flyout.FrameDisplayCheckBox.IsChecked = RegistryAssistant.Instance.OpeData.OpeFrameDisplay != 0;
             flyout.TraceDisplayCheckBox.IsChecked = RegistryAssistant.Instance.OpeData.OpeTraceDisplay != 0;
             flyout.FrameDisplayCheckBox.Click += (sender, e) =>
+            {
                 RegistryAssistant.Instance.OpeData.OpeFrameDisplay = flyout.FrameDisplayCheckBox.IsChecked == true ? 1 : 0;
+                LiveIPAssist?.WcfCtl?.MoniCheckNty(SvMoniCheckNtyData.MoniCheckType.AVMD, RegistryAssistant.Instance.OpeData.OpeFrameDisplay);
+            };
             flyout.TraceDisplayCheckBox.Click += (sender, e) =>
+            {
                 RegistryAssistant.Instance.OpeData.OpeTraceDisplay = flyout.TraceDisplayCheckBox.IsChecked == true ? 1 : 0;
+                LiveIPAssist?.WcfCtl?.MoniCheckNty(SvMoniCheckNtyData.MoniCheckType.AVMD_LOCUS, RegistryAssistant.Instance.OpeData.OpeTraceDisplay);
+            };
         }
-
-        /// <summary>Whether the operation monitor's controls are ready.</summary>
-        public bool IsInitialized { get; private set; }
 
         public LiveIpProcessAssistant LiveIPAssist { get; private set; }
 
-        public OperationContent OperationContent { get; private set; }
-
-        public DisplayControl DisplayControl { get; private set; }
-
-        public CameraControl CameraControl { get; private set; }
-
-        public HddControl HddControl { get; private set; }
-
-        public SdControl SdControl { get; private set; }
-
-        public MorControl MorControl { get; private set; }
-
-        /// <summary>Takes the controls of the operation monitor once its live monitor processes run.</summary>
+        /// <summary>Takes the live monitor processes of the operation monitor once they run.</summary>
         public void Init(LiveIpProcessAssistant liveIP, bool reboot, OperationContent content, DisplayControl display,
             CameraControl camera, HddControl hdd, SdControl sd, MorControl mor)
         {
             LiveIPAssist = liveIP;
-            OperationContent = content;
-            DisplayControl = display;
-            CameraControl = camera;
-            HddControl = hdd;
-            SdControl = sd;
-            MorControl = mor;
-            IsInitialized = true;
             _menu.OpeViewSettingButton.Visibility = Visibility.Visible;
         }
     }

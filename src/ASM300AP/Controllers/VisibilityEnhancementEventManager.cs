@@ -4,7 +4,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
     /// Tells that the visibility enhancement settings changed, so that the monitors apply them to their images.
-    /// The monitors connect their handlers while they are open; Raise hands the event to every handler connected.
+    /// The monitors connect their handlers while they are open.
     /// </summary>
     public sealed class VisibilityEnhancementEventManager
     {
@@ -38,17 +38,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             {
                 _handlers -= handler;
             }
-        }
-
-        /// <summary>Hands the event to the connected handlers.</summary>
-        public void RaiseImageEnhancement(object sender)
-        {
-            EventHandler handlers;
-            lock (_lock)
-            {
-                handlers = _handlers;
-            }
-            handlers?.Invoke(sender, EventArgs.Empty);
         }
     }
 }

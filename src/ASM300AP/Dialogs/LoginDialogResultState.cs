@@ -8,12 +8,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
         public LoginDialogResultState(LoginResult result, string userId)
         {
             Result = result;
-            UserId = userId;
         }
 
         public LoginResult Result { get; }
-
-        /// <summary>The user ID entered (null when the dialog was cancelled).</summary>
-        public string UserId { get; }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using System.Net;
 using System.Windows;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
@@ -14,17 +13,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 {
     /// <summary>
     /// The PC motion object removal of one camera: on or off, its learning rates (at the mains
-    /// frequency of PCMORComponent), and restarting the learning on the device.
+    /// frequency of PCMORComponent).
     /// </summary>
     public partial class MORSettingWindow : MetroWindow
     {
-        /// <summary>CGI restarting the motion object removal learning of a channel.</summary>
-        public const string RESET_CGI = "/cgi-bin/set_mor";
-
         private readonly List<PCMORSettingModel> _source;
-        private readonly string _deviceKind;
-        private readonly int _channel;
-        private readonly HttpConnection _connection;
 
         /// <summary>
         /// A window for the camera on <paramref name="channel"/> of a device of the kind
@@ -34,9 +27,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
         {
             InitializeComponent();
             _source = settings ?? new List<PCMORSettingModel>();
-            _deviceKind = deviceKind;
-            _channel = channel;
-            _connection = connection;
             DeviceNameText.Text = deviceName;
             InitialLearnBox.ItemsSource = LearningTable(true).DefaultView;
             NormalLearnBox.ItemsSource = LearningTable(false).DefaultView;
@@ -52,7 +42,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
             {
                 NormalLearnBox.SelectedIndex = 0;
             }
-            ResetButton.IsEnabled = connection != null && !string.IsNullOrEmpty(connection.IpAddress) && !string.IsNullOrEmpty(deviceKind);
         }
 
         /// <summary>The camera's setting (with OK).</summary>
@@ -86,15 +75,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                 table.Rows.Add(rate[0].ToString(CultureInfo.InvariantCulture) + SettingMessageResource.EQP_CTL_PC_MOR_LERAN_UNIT_TITLE, rate[1]);
             }
             return table;
-        }
-
-        /// <summary>Asks the device to restart the learning of the channel.</summary>
-        private void ResetButton_Click(object sender, RoutedEventArgs e)
-        {
-            string response;
-            string path = RESET_CGI + "?reset=1&ch=" + _channel.ToString(CultureInfo.InvariantCulture) + "&type=" + _deviceKind;
-            HttpStatusCode? status = _connection.Get(path, out response);
-            MessageText.Text = status == HttpStatusCode.OK ? "The learning was restarted." : "The device did not restart the learning.";
         }
 
         private void OkButton_Click(object sender, RoutedEventArgs e)

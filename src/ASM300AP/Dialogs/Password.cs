@@ -9,9 +9,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
     /// </summary>
     public static class Password
     {
-        /// <summary>The date from which users who may not change settings are kept out for good.</summary>
-        public static readonly DateTime NotAvailableForever = new DateTime(9998, 12, 25, 0, 0, 0);
-
         /// <summary>The authority of the user who logged on last.</summary>
         public static ConstantManager.AuthorityLevel UserPassed { get; private set; } = ConstantManager.AuthorityLevel.NONE;
 

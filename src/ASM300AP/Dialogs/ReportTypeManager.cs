@@ -124,12 +124,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
         /// <summary>Results.</summary>
         public List<ReportTypeItem> ResultList { get; private set; }
 
-        /// <summary>Rows of ReportType.csv.</summary>
-        public IList<ReportTypeRule> Rules
-        {
-            get { return _rules; }
-        }
-
         /// <summary>
         /// Reads all the tables again.
         /// </summary>

@@ -1,5 +1,4 @@
 using System.Windows;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.GuiLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using MahApps.Metro.Controls;
@@ -30,7 +29,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 
         private static bool IsServer(string text)
         {
-            return new CheckAddress(text, 7, 15).CheckInputData() || DeviceSettingAssistant.CheckHostName(text);
+            return new CheckProxyAddress(text, 1, 255).CheckInputData();
         }
 
         private void OkButton_Click(object sender, RoutedEventArgs e)

@@ -5,15 +5,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Flyouts
 {
     /// <summary>
     /// The menu of the main window: the screens to open, full-screen mode, display size and view settings,
-    /// settings, help and log-off. A window that is not the main one gets the display items only.
+    /// settings, help and log-off.
     /// </summary>
     public class MenuFlyoutWindow : FlyoutWindow
     {
-        /// <summary>Builds the menu of the window; a child window's menu has no screens, settings, help or log-off.</summary>
+        /// <summary>Builds the menu of the window (isChildWindow: false, the main window's menu).</summary>
         public MenuFlyoutWindow(Window owner, bool isChildWindow)
             : base(owner, "Menu")
         {
-            IsChildWindow = isChildWindow;
             ScallingFlyout = new ScallingFlyout(owner);
             OpeViewSettingFlyout = new OpeViewSettingFlyout(owner);
             LiveViewSettingFlyout = new LiveViewSettingFlyout(owner);
@@ -35,18 +34,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Flyouts
             OpeViewSettingButton.Click += (sender, e) => OpenSub(OpeViewSettingFlyout);
             LiveViewSettingButton.Click += (sender, e) => OpenSub(LiveViewSettingFlyout);
             MapViewSettingButton.Click += (sender, e) => OpenSub(MapViewSettingFlyout);
-
-            if (isChildWindow)
-            {
-                foreach (Button button in new[] { SearchButton, LiveWindowButton, MapWindowButton, SetupButton, HelpButton, LogoutButton })
-                {
-                    button.Visibility = Visibility.Collapsed;
-                }
-            }
         }
-
-        /// <summary>Whether the menu belongs to a window that tabs were dragged out into.</summary>
-        public bool IsChildWindow { get; }
 
         public ScallingFlyout ScallingFlyout { get; }
 

@@ -173,13 +173,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts
             IconAngle = _iconAngle;
         }
 
-        /// <summary>Shows the icon in the given state (normal, almost full, unreachable).</summary>
-        public void SetState(CameraIconState state)
-        {
-            BitmapImage source = state == CameraIconState.ERROR ? ErrorIcon : state == CameraIconState.ALMOST_FULL ? AlarmIcon : Icon;
-            _image.Source = source ?? Icon;
-        }
-
         /// <summary>
         /// Chooses the context menu: a map link (isMap) can only be removed; a camera can also be turned and
         /// get an icon of its own.

@@ -15,18 +15,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts
         public int CameraId { get; set; }
 
         /// <summary>
-        /// True when the edited rectangles were saved at the last close.
-        /// </summary>
-        public bool Saved { get; private set; }
-
-        /// <summary>
         /// Closes the editor.
         /// </summary>
         /// <param name="save">True to keep the edited rectangles.</param>
         /// <returns>True when the editor closed.</returns>
         public bool PcMorRectEditForm_Close(bool save)
         {
-            Saved = save;
             Visibility = Visibility.Collapsed;
             return true;
         }

@@ -14,7 +14,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts
         public PasswordTextBox()
         {
             _box.SetBinding(System.Windows.Controls.Control.BackgroundProperty, new Binding(nameof(Background)) { Source = this });
-            _box.PasswordChanged += (sender, e) => TextChanged?.Invoke(this, e);
             Content = _box;
             GotFocus += (sender, e) =>
             {
@@ -25,21 +24,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts
             };
         }
 
-        /// <summary>Raised when the text changes.</summary>
-        public event RoutedEventHandler TextChanged;
-
         /// <summary>The text typed.</summary>
         public string Text
         {
             get { return _box.Password; }
             set { _box.Password = value ?? string.Empty; }
-        }
-
-        /// <summary>Longest text the box takes (0: no limit).</summary>
-        public int MaxLength
-        {
-            get { return _box.MaxLength; }
-            set { _box.MaxLength = value; }
         }
     }
 }

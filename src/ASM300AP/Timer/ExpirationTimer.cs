@@ -29,19 +29,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Timer
             _timer.Tick += Timer_Tick;
         }
 
-        /// <summary>When the watch started.</summary>
-        public DateTime StartTime { get; private set; }
-
-        /// <summary>Whether the watch is running.</summary>
-        public bool IsRunning
-        {
-            get { return _timer.IsEnabled; }
-        }
-
         /// <summary>Starts the watch when the registered main licence is a trial licence.</summary>
         public void ExpirationStart(DateTime start)
         {
-            StartTime = start;
             if (!IsTrial(LicenceKeyManage.Instance.RegistKeyInfoMainRegisted))
             {
                 return;

@@ -94,10 +94,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             { "NX200", (int)DeviceEditorDefine.RecModelCode.NX224 },
             { "NX300", (int)DeviceEditorDefine.RecModelCode.NX323 },
             { "NX400", (int)DeviceEditorDefine.RecModelCode.NX484 },
-            { "NXL204", 20011 },
-            { "NXL208", 20012 },
-            { "NXL304", 20013 },
-            { "NXL308", 20014 },
+            { "NXL204", (int)RecorderModelIDManager.RecorderModelID.WJNXL204 },
+            { "NXL208", (int)RecorderModelIDManager.RecorderModelID.WJNXL208 },
+            { "NXL304", (int)RecorderModelIDManager.RecorderModelID.WJNXL304 },
+            { "NXL308", (int)RecorderModelIDManager.RecorderModelID.WJNXL308 },
             { "JD400", 20013 },
             { "JV250", 20014 },
             { "NW1100", CommonDefine.MODEL_WV_NW1100 },
@@ -216,21 +216,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 
         /// <summary>
         /// Whether a text is a host name: at most 253 characters, labels of 1 to 63 letters,
-        /// digits and hyphens that neither start nor end with a hyphen, joined by dots, and not
-        /// only digits and dots.
+        /// digits and hyphens that neither start nor end with a hyphen, joined by dots (the rule of
+        /// CheckProxyAddress), with a letter (not an IPv4 address).
         /// </summary>
         public static bool CheckHostName(string hostName)
         {
-            if (string.IsNullOrEmpty(hostName) || hostName.Length > 253)
-            {
-                return false;
-            }
-            string[] labels = hostName.TrimEnd('.').Split('.');
-            if (labels.Any(l => !HostLabel.IsMatch(l)))
-            {
-                return false;
-            }
-            return hostName.Any(char.IsLetter);
+            return new Lorvolin.Bus.Asx.Gui.GuiLib.CheckProxyAddress(hostName, 1, 253).CheckInputData() && hostName.Any(char.IsLetter);
         }
 
         #endregion

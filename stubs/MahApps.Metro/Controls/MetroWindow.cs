@@ -55,15 +55,6 @@ namespace MahApps.Metro.Controls
             set { SetValue(TitlebarHeightProperty, value); }
         }
 
-        protected override void OnStateChanged(System.EventArgs e)
-        {
-            base.OnStateChanged(e);
-            if (WindowState == WindowState.Maximized && IgnoreTaskbarOnMaximize)
-            {
-                WindowStyle = WindowStyle.None;
-            }
-        }
-
         [DllImport("user32.dll")]
         private static extern int GetWindowLong(IntPtr hWnd, int index);
 

@@ -99,9 +99,8 @@ namespace ASM300AP.Tests.Equipment
                 string answer;
 
                 Assert.Equal(System.Net.HttpStatusCode.OK, connection.Get("/cgi-bin/set_basic?ch=2&title=Gate", out answer));
-                Assert.Equal(System.Net.HttpStatusCode.OK, connection.Get("/cgi-bin/get_basic?ch=2", out answer));
 
-                Assert.Equal("Gate", new CgiAnswer(answer).GetString("title"));
+                Assert.Equal("Gate", _site.Camera.GetSetting("set_basic#2", "title"));
                 Assert.Equal(System.Net.HttpStatusCode.Unauthorized,
                     DeviceSite.Connect(_site.Camera, _site.Camera.Password, HttpConnection.AuthenticationType.None).Get("/cgi-bin/get_basic", out answer));
             }

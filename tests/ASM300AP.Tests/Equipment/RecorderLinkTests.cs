@@ -41,17 +41,6 @@ namespace ASM300AP.Tests.Equipment
             Assert.Equal(3, files.Count(f => f.StartsWith("WJ-NX400_CH02_", StringComparison.Ordinal)));
             Assert.All(files, f => Assert.EndsWith(".n3r", f));
             Assert.Empty(download.GetDownloadFileNames(new[] { 1 }, to, EquipmentManager.ToAsDateTime(DeviceSite.RecorderId, recorderNow.AddHours(2)), false, EXTENSION.N3R));
-
-            string saved = Path.GetTempFileName();
-            try
-            {
-                Assert.Equal(System.Net.HttpStatusCode.OK, ((RecorderDownloadComponent)download).DownloadFile(files[0], saved));
-                Assert.StartsWith("RECORDING model=WJ-NX400 ch=2 ", File.ReadAllText(saved));
-            }
-            finally
-            {
-                File.Delete(saved);
-            }
         }
 
         [Fact]
@@ -134,6 +123,8 @@ namespace ASM300AP.Tests.Equipment
             Assert.Equal("S2_" + time + ".mp4", fileName);
             Assert.Equal(DateTime.ParseExact(time, "yyyyMMddHHmmss", null).ToString("yyyy/MM/dd HH:mm:ss"), dispTime);
             Assert.Equal("MN/SC", listType);
+            list.GetRecord(2, ref fileName, ref dir, ref time, ref dispTime, ref listType);
+            Assert.Equal(time, list.LatestRecording);
             Assert.NotEmpty(camera.Uid);
             Assert.Equal(camera.Uid, camera.Uid);
             camera.getMp4List("yesterday", from, false, ref list);

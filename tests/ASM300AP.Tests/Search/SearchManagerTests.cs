@@ -134,27 +134,5 @@ namespace ASM300AP.Tests.Search
                 Assert.NotEqual(manager.RecorderResults[0].Status, manager.RecorderResults[1].Status);
             }
         }
-
-        [Fact]
-        public void ACancelledManagerStopsBeforeTheNextRecorder()
-        {
-            SearchCondition condition = Condition(1);
-            condition.EventKinds.Add("SITE");
-            condition.Targets.AddTarget(new SearchTargetEquipmentInfo { EquipmentId = 99, CameraId = 990, ChannelId = 1 });
-            int asked = 0;
-
-            using (var manager = new SearchManager())
-            {
-                manager.GetEventSearch = id =>
-                {
-                    asked++;
-                    manager.Cancel();
-                    return null;
-                };
-                manager.SearchEvents(condition);
-
-                Assert.Equal(1, asked);
-            }
-        }
     }
 }

@@ -34,7 +34,6 @@ namespace ASM300AP.Tests.Shell
             LoginDialogResultState state = Check(Entered("admin", "admin1234"));
 
             Assert.Equal(LoginResult.OK, state.Result);
-            Assert.Equal("admin", state.UserId);
             Assert.Equal(ConstantManager.AuthorityLevel.ADMIN, Password.UserPassed);
         }
 
@@ -66,7 +65,6 @@ namespace ASM300AP.Tests.Shell
             LoginDialogResultState state = Check(null);
 
             Assert.Equal(LoginResult.Cancel, state.Result);
-            Assert.Null(state.UserId);
         }
     }
 }

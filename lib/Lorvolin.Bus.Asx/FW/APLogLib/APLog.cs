@@ -24,7 +24,6 @@ namespace Lorvolin.Bus.Asx.FW.APLogLib
             Debug = DEBUG,
             Debug8 = DEBUG,
             INFO = 5,
-            INF = INFO,
             Info = INFO,
             Information = INFO,
             INF2 = INFO,
@@ -32,12 +31,10 @@ namespace Lorvolin.Bus.Asx.FW.APLogLib
             Invariant = 6,
             WARN = 7,
             WARNING = WARN,
-            Warn = WARN,
             Log_Warn = WARN,
             ERROR = 8,
             Error = ERROR,
             Err = ERROR,
-            ASM_ERROR = ERROR,
             SystemError = 9,
         }
 

@@ -56,9 +56,9 @@ namespace Lorvolin.Bus.Asx.FW.CgiLib
         {
         }
 
-        /// <summary>Creates a connection to a server whose request bodies are encrypted with a shared key.</summary>
-        /// <param name="encrypt">Whether request bodies are encrypted.</param>
-        /// <param name="encryptKey">The shared key.</param>
+        /// <summary>Creates a connection to a server that callers name with a shared key for encrypted request bodies.</summary>
+        /// <param name="encrypt">Whether request bodies are to be encrypted (not used: bodies are sent as they are).</param>
+        /// <param name="encryptKey">The shared key (not used).</param>
         public HttpConnection(string ipAddress, int portNo, string proxyAddress, int proxyPortNo, bool useProxy,
             string userId, SecureString password, bool ssl, bool encrypt, SecureString encryptKey, AuthenticationType authentication)
         {
@@ -70,8 +70,6 @@ namespace Lorvolin.Bus.Asx.FW.CgiLib
             this.UserId = userId;
             this.Password = password;
             this.Ssl = ssl;
-            this.Encrypt = encrypt;
-            this.EncryptKey = encryptKey;
             this.Authentication = authentication;
             this.Timeout = DEFAULT_TIMEOUT;
         }
@@ -99,12 +97,6 @@ namespace Lorvolin.Bus.Asx.FW.CgiLib
 
         /// <summary>Whether requests use HTTPS.</summary>
         public bool Ssl { get; set; }
-
-        /// <summary>Whether request bodies are encrypted with <see cref="EncryptKey"/>.</summary>
-        public bool Encrypt { get; set; }
-
-        /// <summary>Key of the encrypted request bodies.</summary>
-        public SecureString EncryptKey { get; set; }
 
         /// <summary>Authentication the device expects.</summary>
         public AuthenticationType Authentication { get; set; }

@@ -10,8 +10,8 @@ namespace Lorvolin.Bus.Asx.FW.Common
 {
     /// <summary>
     /// Asks a CAL server for a concurrent-access licence over HTTP:
-    /// GET /cgi-bin/cal_license.cgi?mode=use|check&amp;id=... where mode=use takes a licence for this PC and
-    /// mode=check asks whether this PC still holds one. The server answers 200 (granted / held),
+    /// GET /cgi-bin/cal_license.cgi?mode=use|release&amp;id=... where mode=use takes a licence for this PC and
+    /// mode=release gives it back. The server answers 200 (granted / given back),
     /// 403 (no licence for this PC) or 503 (busy: asked again after a pause when the caller wants it).
     /// </summary>
     public static class ConcurrentAccessLicenseCgiSender
@@ -42,7 +42,7 @@ namespace Lorvolin.Bus.Asx.FW.Common
         /// <param name="connection">the CAL server</param>
         /// <param name="retryCount">requests sent at most</param>
         /// <param name="useRetrySleep">ask again after a pause while the server is busy</param>
-        /// <param name="isLicenseUse">take a licence (true) or only ask whether this PC holds one (false)</param>
+        /// <param name="isLicenseUse">take a licence (true) or give this PC's licence back (false)</param>
         /// <param name="isIdentifier">name this PC by its MAC address (true) or by its name (false)</param>
         /// <returns>the server's answer; null when there is no server, no MAC address, or no answer</returns>
         public static HttpStatusCode? Send(HttpConnection connection, int retryCount, bool useRetrySleep, bool isLicenseUse, bool isIdentifier)
@@ -56,7 +56,7 @@ namespace Lorvolin.Bus.Asx.FW.Common
             {
                 return null;
             }
-            string path = string.Format("{0}?mode={1}&id={2}", CGI_PATH, isLicenseUse ? "use" : "check", Uri.EscapeDataString(id));
+            string path = string.Format("{0}?mode={1}&id={2}", CGI_PATH, isLicenseUse ? "use" : "release", Uri.EscapeDataString(id));
 
             HttpStatusCode? status = null;
             int attempts = Math.Max(1, retryCount);

@@ -31,7 +31,7 @@ namespace Lorvolin.Bus.Asx.FW.DateLib
         }
 
         /// <summary>The local date of the moment.</summary>
-        public string FormatDate(AsDateTime time, string dateSeparator)
+        private string FormatDate(AsDateTime time, string dateSeparator)
         {
             var local = time.LocalTime;
             string y = local.Year.ToString("0000", CultureInfo.InvariantCulture);
@@ -51,7 +51,7 @@ namespace Lorvolin.Bus.Asx.FW.DateLib
         }
 
         /// <summary>The local time of day of the moment.</summary>
-        public string FormatTime(AsDateTime time, string timeSeparator)
+        internal string FormatTime(AsDateTime time, string timeSeparator)
         {
             var local = time.LocalTime;
             string rest = local.Minute.ToString("00", CultureInfo.InvariantCulture) + timeSeparator + local.Second.ToString("00", CultureInfo.InvariantCulture);

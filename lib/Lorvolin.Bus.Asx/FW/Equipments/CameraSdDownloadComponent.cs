@@ -62,7 +62,10 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
             return DownloadFolder.Check(files, folder);
         }
 
-        /// <summary>Lists the recordings of the SD memory card between two times.</summary>
+        /// <summary>
+        /// Lists the recordings of the SD memory card between two times (oldest first); the list's LatestRecording
+        /// becomes the start of the last recording listed, where the next page of the list begins.
+        /// </summary>
         public bool getMp4List(string from, string to, bool stream2, ref GetMp4ListInfoCommon list)
         {
             if (list == null)
@@ -94,6 +97,7 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
                     : time;
                 list.AddRecord(answer.GetString("FILE" + i, string.Empty), answer.GetString("DIR" + i, string.Empty), time, dispTime,
                     answer.GetString("TYPE" + i, string.Empty));
+                list.LatestRecording = time;
             }
             return true;
         }

@@ -28,7 +28,7 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
         }
 
         /// <summary>Folder of the shipped lists.</summary>
-        public string FolderPath { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Capability");
+        public string FolderPath { get; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Capability");
 
         /// <summary>Adds (or replaces) a temporary list of a model and version.</summary>
         /// <param name="dispCatalogName">Display catalog name of the model.</param>

@@ -13,16 +13,16 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
     public partial class EquipmentManager
     {
         /// <summary>Download of recordings from a recorder.</summary>
-        public const string COMMAND_DOWNLOAD = "Download";
+        private const string COMMAND_DOWNLOAD = "Download";
 
         /// <summary>Download of recordings from a recorder over HTTP.</summary>
-        public const string COMMAND_HTTP_DOWNLOAD = "HttpDownload";
+        private const string COMMAND_HTTP_DOWNLOAD = "HttpDownload";
 
         /// <summary>Download from a camera's SD memory card.</summary>
-        public const string COMMAND_SD_MEMORY_CARD = "SDMemoryCardOperation";
+        private const string COMMAND_SD_MEMORY_CARD = "SDMemoryCardOperation";
 
         /// <summary>Download from a camera's SD memory card through its CGI.</summary>
-        public const string COMMAND_SD_MEMORY_CARD_CGI = "SDMemoryCardCgiOperation";
+        private const string COMMAND_SD_MEMORY_CARD_CGI = "SDMemoryCardCgiOperation";
 
         /// <summary>Search of the events a recorder recorded.</summary>
         public const string COMMAND_EVENT_SEARCH = "EventSearch";

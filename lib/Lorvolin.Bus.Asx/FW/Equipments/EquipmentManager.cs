@@ -48,7 +48,7 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
         }
 
         /// <summary>Takes a list of registered equipment in place of the one held.</summary>
-        public void Load(IEnumerable<EquipmentModel> equipments)
+        internal void Load(IEnumerable<EquipmentModel> equipments)
         {
             var table = new Dictionary<int, EquipmentModel>();
             foreach (EquipmentModel equipment in equipments ?? Enumerable.Empty<EquipmentModel>())

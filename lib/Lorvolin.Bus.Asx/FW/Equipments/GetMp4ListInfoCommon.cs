@@ -9,7 +9,7 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
     {
         private readonly List<string[]> _records = new List<string[]>();
 
-        /// <summary>Start of the listed period (yyyyMMddHHmmss).</summary>
+        /// <summary>Start of the last recording listed, or of the listed period when none was (yyyyMMddHHmmss).</summary>
         public string LatestRecording { get; set; }
 
         /// <summary>Number of recordings listed.</summary>

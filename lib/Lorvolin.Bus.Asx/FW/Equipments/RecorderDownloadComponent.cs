@@ -1,4 +1,3 @@
-using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
@@ -13,16 +12,12 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
     /// <summary>
     /// Download from a recorder over its HTTP interface. The recorder is searched with
     /// GET /cgi-bin/search?ch=1,2&amp;from=yyyyMMddHHmmss&amp;to=yyyyMMddHHmmss&amp;audio=0|1&amp;ext=n3r|mp4|jpg
-    /// (times in GMT), answered <c>COUNT=n</c> and <c>FILE1=...</c> to <c>FILEn=...</c>; a file is fetched with
-    /// GET /cgi-bin/download?file=NAME.
+    /// (times in GMT), answered <c>COUNT=n</c> and <c>FILE1=...</c> to <c>FILEn=...</c>.
     /// </summary>
     public class RecorderDownloadComponent : IFtpDownload
     {
         /// <summary>Path of the search request.</summary>
         public const string SEARCH_CGI = "/cgi-bin/search";
-
-        /// <summary>Path of the download request.</summary>
-        public const string DOWNLOAD_CGI = "/cgi-bin/download";
 
         private readonly HttpConnection _connection;
 
@@ -68,13 +63,6 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
         public int CheckFileNameINFolder(Collection<string> files, string folder, bool add)
         {
             return DownloadFolder.Check(files, folder);
-        }
-
-        /// <summary>Fetches one file of the recorder into a file.</summary>
-        /// <returns>Status of the recorder's answer, or null without answer.</returns>
-        public HttpStatusCode? DownloadFile(string fileName, string filePath)
-        {
-            return this._connection.Download(DOWNLOAD_CGI + "?file=" + Uri.EscapeDataString(fileName), filePath);
         }
     }
 }

@@ -109,7 +109,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             condition.EventKinds = GetCheckedEventKinds();
             string text = (_part.TextCmbBox.Text ?? string.Empty).Trim();
             condition.Text = text == Properties.MainAPResource.SEARCH_TEXT_ALL ? string.Empty : text;
-            condition.TextIndex = condition.Text.Length == 0 ? 0 : -1;
             condition.StreamIndex = Math.Max(0, _part.StreamCmbBox.SelectedIndex);
             condition.Targets = SearchTargetEquipmentInfoCollection.FromTree(_part.recEventTreeView.ItemsSource as IEnumerable<CheckTreeViewModel>, ReadTarget);
             return condition;
@@ -266,7 +265,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            _part.searchManager.Cancel();
             ShowResults(_part.SearchListDataGrid, _part.ResultCount, new SearchResultCollection());
             _part.StopPlay?.Invoke();
         }

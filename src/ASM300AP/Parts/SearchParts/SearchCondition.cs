@@ -42,9 +42,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         /// <summary>Text the events must hold (empty: any).</summary>
         public string Text { get; set; } = string.Empty;
 
-        /// <summary>Index of the text choice (0: all text, -1: the text typed).</summary>
-        public int TextIndex { get; set; }
-
         /// <summary>Index of the stream choice (0: all streams, 1: stream 1, 2: stream 2).</summary>
         public int StreamIndex { get; set; }
 

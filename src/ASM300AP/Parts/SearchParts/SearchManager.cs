@@ -18,11 +18,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
     public class SearchManager : IDisposable
     {
         /// <summary>
-        /// Command of a recorder that searches its recorded events.
-        /// </summary>
-        public const string COMMAND_TYPE_EVENT_SEARCH = "EventSearch";
-
-        /// <summary>
         /// Event kind of the SD memory backups; its results are played from the SD card.
         /// </summary>
         public const string EVENT_SD_BACKUP = "SDBACKUP";
@@ -34,8 +29,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
 
         private const string DATE_TIME_FORMAT = "yyyy/MM/dd HH:mm:ss";
 
-        private volatile bool _cancel;
-
         /// <summary>
         /// Creates a manager that asks the recorders through the equipment manager.
         /// </summary>
@@ -43,7 +36,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         {
             GetEventSearch = equipmentId =>
             {
-                CommandInfo info = EquipmentManager.Instance.QueryCommand(equipmentId, COMMAND_TYPE_EVENT_SEARCH);
+                CommandInfo info = EquipmentManager.Instance.QueryCommand(equipmentId, EquipmentManager.COMMAND_EVENT_SEARCH);
                 return info.CommandStatus == CommandStatus.Success ? info.Command as IEventSearch : null;
             };
         }
@@ -62,14 +55,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         /// What each recorder of the last search answered: searched with the number of results, or not searched.
         /// </summary>
         internal List<SearchResultDataGridViewModel> RecorderResults { get; } = new List<SearchResultDataGridViewModel>();
-
-        /// <summary>
-        /// Stops the search running now after the recorder being asked.
-        /// </summary>
-        public void Cancel()
-        {
-            _cancel = true;
-        }
 
         /// <summary>
         /// Searches the recorded events of the condition's targets.
@@ -108,23 +93,17 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         /// </summary>
         public void Dispose()
         {
-            _cancel = true;
             GC.SuppressFinalize(this);
         }
 
         private SearchResultCollection Search(SearchCondition condition,
             Func<IEventSearch, List<SearchTargetEquipmentInfo>, AsDateTime, AsDateTime, Collection<RecEventInfo>> ask)
         {
-            _cancel = false;
             FailedEquipments.Clear();
             RecorderResults.Clear();
             var rows = new List<SearchListViewItemViewModel>();
             foreach (int equipmentId in condition.Targets.EquipmentIds)
             {
-                if (_cancel)
-                {
-                    break;
-                }
                 List<SearchTargetEquipmentInfo> targets = condition.Targets.Where(t => t.EquipmentId == equipmentId).ToList();
                 string recorderName = targets[0].EquipmentName;
                 IEventSearch search = GetEventSearch(equipmentId);

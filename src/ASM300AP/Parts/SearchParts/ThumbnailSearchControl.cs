@@ -104,6 +104,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
                 return;
             }
             _part.StopElseImageArea?.Invoke();
+            _part.ClearOperationMonitorImageArea?.Invoke();
             Thumbnails.Clear();
             foreach (DateTime time in GetThumbnailTimes(condition.StartTime, condition.MaskInterval, THUMBNAIL_COUNT))
             {

@@ -246,7 +246,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            _part.searchManager.Cancel();
             RECEventSearchControl.ShowResults(_part.SearchListDataGrid, _part.ResultCount, new SearchResultCollection());
             _part.StopPlay?.Invoke();
         }

@@ -13,27 +13,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
     /// </summary>
     public class CommonControl : WcfCall
     {
-        private AdminType _adminType = AdminType.CommonUser;
-
         /// <summary>
         /// Creates the control of a tab.
         /// </summary>
         public CommonControl(OperationContent owner, OperationContentData data)
             : base(owner, data, null)
         {
-        }
-
-        /// <summary>
-        /// SD play mode shown on the tab.
-        /// </summary>
-        public SdSearchStatus SdPlayMode { get; private set; }
-
-        /// <summary>
-        /// Kind of user the controls are set up for.
-        /// </summary>
-        public AdminType AdminType
-        {
-            get { return _adminType; }
         }
 
         /// <summary>
@@ -48,11 +33,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         public void Init(LiveIpProcessAssistant liveIpAssist, bool reboot, int equipmentId, int cameraId, int selectArea, AdminType adminType)
         {
             LiveIP_Assist = liveIpAssist;
-            ClientWcfCtlDic = liveIpAssist.WcfCtl;
-            _adminType = adminType;
             if (!reboot)
             {
-                SdPlayMode = SdSearchStatus.NONE;
                 _G._selectArea = selectArea;
             }
         }
@@ -63,7 +45,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// <param name="status">The SD search status of the play.</param>
         public void SetDisplaySdPlayMode(SdSearchStatus status)
         {
-            SdPlayMode = status;
             if (_owner == null)
             {
                 return;

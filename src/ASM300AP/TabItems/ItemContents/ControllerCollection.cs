@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
-using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
+using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 {
@@ -97,12 +97,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         private static Dictionary<int, int> ReadNumbers()
         {
             var numbers = new Dictionary<int, int>();
-            for (int number = 1; number <= MAX_CAMERA_NUMBER; number++)
+            List<ControllerCameraNumberSettingModel> list;
+            if (ASDBRemoteObjectManager.Instance.ASDB.GetControllerCameraNumberList(out list) == 0 && list != null)
             {
-                CameraModel camera = null;
-                if (ASDBRemoteObjectManager.Instance.ASDB.GetControllerCameraInfo(number, out camera) == 0 && camera != null)
+                foreach (ControllerCameraNumberSettingModel number in list)
                 {
-                    numbers[number] = camera.CameraId;
+                    numbers[number.CameraNumber] = number.CameraId;
                 }
             }
             return numbers;

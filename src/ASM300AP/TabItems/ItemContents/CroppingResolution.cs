@@ -5,10 +5,5 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
     /// </summary>
     public class CroppingResolution
     {
-        /// <summary>Width in pixels.</summary>
-        public int Width { get; set; }
-
-        /// <summary>Height in pixels.</summary>
-        public int Height { get; set; }
     }
 }

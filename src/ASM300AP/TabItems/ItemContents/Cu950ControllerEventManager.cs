@@ -17,7 +17,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
     {
         private readonly OperationContent _owner;
         private readonly OperationContentData _data;
-        private readonly object _alarmEventControl;
         private Cu950Controller _controller;
 
         /// <summary>
@@ -25,12 +24,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// </summary>
         /// <param name="owner">The operation content of the tab.</param>
         /// <param name="data">The tab's state.</param>
-        /// <param name="alarmEventControl">The alarm event control of the main window.</param>
+        /// <param name="alarmEventControl">The alarm event control of the main window (not used).</param>
         public Cu950ControllerEventManager(OperationContent owner, OperationContentData data, object alarmEventControl)
         {
             _owner = owner;
             _data = data;
-            _alarmEventControl = alarmEventControl;
             JudgmentFlag = true;
 
             if (XmlAssistant.CheckXMLIntDataExist("Cu950Port"))
@@ -59,14 +57,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         public bool IsAccepting
         {
             get { return _data != null && Cu950KeyRules.IsAccepting(JudgmentFlag, DisposeDataMode, _data._judgeCroppingMode); }
-        }
-
-        /// <summary>
-        /// The alarm event control the manager was created with.
-        /// </summary>
-        public object AlarmEventControl
-        {
-            get { return _alarmEventControl; }
         }
 
         /// <summary>

@@ -57,23 +57,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         public AreaModeType PrevAreaMode { get; set; }
 
         /// <summary>
-        /// Start of the time range of the time line.
-        /// </summary>
-        public DateTime TimeLineFrom { get; private set; }
-
-        /// <summary>
-        /// End of the time range of the time line.
-        /// </summary>
-        public DateTime TimeLineTo { get; private set; }
-
-        /// <summary>
         /// Connects the control to the tab's live-monitor processes.
         /// </summary>
         public void Init(OperationContent owner, LiveIpProcessAssistant liveIpAssist, bool reboot)
         {
             _owner = owner;
             LiveIP_Assist = liveIpAssist;
-            ClientWcfCtlDic = liveIpAssist.WcfCtl;
             if (!reboot)
             {
                 _G._areaMode = ScreenCntToAreaMode(1);
@@ -137,11 +126,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// Number of screens of a split.
+        /// Number of screens of a split (an alias is counted by its SCREEN_* name).
         /// </summary>
         public static int ScreenCount(AreaModeType areaMode)
         {
-            Match match = SCREEN_COUNT.Match(areaMode.ToString());
+            string name = Enum.GetNames(typeof(AreaModeType)).FirstOrDefault(n => n.StartsWith("SCREEN_") && Enum.Parse(typeof(AreaModeType), n).Equals(areaMode));
+            Match match = SCREEN_COUNT.Match(name ?? areaMode.ToString());
             int count;
             if (match.Success && int.TryParse(match.Groups[1].Value, out count) && count > 0)
             {
@@ -346,12 +336,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// Sets the time range the time line of the selected camera shows.
+        /// Asked for the time range the time line of the selected camera shows (only logged).
         /// </summary>
         public void StartTimeLineDataGetThread(DateTime from, DateTime to)
         {
-            TimeLineFrom = from;
-            TimeLineTo = to;
             APLog.Print("DisplayControl", APLog.LogLevel.Debug, "StartTimeLineDataGetThread() " + from + " - " + to);
         }
 

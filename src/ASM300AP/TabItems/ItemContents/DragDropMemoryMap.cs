@@ -49,20 +49,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             Write(0, 0, (int)DragDropEffects.None);
         }
 
-        /// <summary>
-        /// Reads the dragged equipment id, camera id and effect.
-        /// </summary>
-        public static int[] ReadMemoryMap()
-        {
-            lock (_lock)
-            {
-                using (MemoryMappedViewAccessor view = GetFile().CreateViewAccessor(0, MAP_SIZE))
-                {
-                    return new[] { view.ReadInt32(0), view.ReadInt32(4), view.ReadInt32(8) };
-                }
-            }
-        }
-
         private static void Write(int equipmentId, int cameraId, int effect)
         {
             lock (_lock)

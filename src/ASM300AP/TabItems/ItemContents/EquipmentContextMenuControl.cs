@@ -49,8 +49,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             {
                 return;
             }
+            int equipmentId = target.EquipmentID;
+            if (microphone)
+            {
+                NetworkMicModel mic = null;
+                CameraModel micCamera = null;
+                if (ASDBRemoteObjectManager.Instance.ASDB.GetMicLinkageInfo(target.CameraID, ref mic, true) != 0 || mic == null
+                    || ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(mic.NetworkMicId, ref micCamera) != 0 || micCamera == null)
+                {
+                    return;
+                }
+                equipmentId = micCamera.EquipmentId;
+            }
             EquipmentModel equipment = null;
-            if (ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(target.EquipmentID, ref equipment) != 0 || equipment == null)
+            if (ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(equipmentId, ref equipment) != 0 || equipment == null)
             {
                 return;
             }

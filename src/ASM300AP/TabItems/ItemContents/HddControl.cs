@@ -13,22 +13,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
     /// </summary>
     public class HddControl : WcfCall
     {
-        private bool _isTimeline;
-
         /// <summary>
         /// Creates the control of a tab.
         /// </summary>
         public HddControl(OperationContent owner, OperationContentData data)
             : base(owner, data, null)
         {
-        }
-
-        /// <summary>
-        /// True when the tab shows a time line.
-        /// </summary>
-        public bool IsTimeline
-        {
-            get { return _isTimeline; }
         }
 
         /// <summary>
@@ -43,8 +33,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             _owner = owner;
             LiveIP_Assist = liveIpAssist;
-            ClientWcfCtlDic = liveIpAssist.WcfCtl;
-            _isTimeline = isTimeline;
         }
 
         /// <summary>

@@ -34,11 +34,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// Endpoint addresses of the tab's live-monitor processes.
-        /// </summary>
-        public List<string> UrlList { get; private set; } = new List<string>();
-
-        /// <summary>
         /// Starts the live-monitor process of a tab inside the given window and connects to it.
         /// </summary>
         /// <param name="parentHandle">Window the live-monitor window is placed in.</param>
@@ -57,7 +52,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 WcfCtl = null;
             }
             KillProcesses();
-            UrlList = GetUrlList(tabGrpId);
+            List<string> urlList = GetUrlList(tabGrpId);
 
             string fileName = LiveIpEndpoint.FileName;
             if (!Path.IsPathRooted(fileName))
@@ -65,9 +60,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
             }
 
-            for (int i = 0; i < UrlList.Count; i++)
+            for (int i = 0; i < urlList.Count; i++)
             {
-                var info = new ProcessStartInfo(fileName, BuildArguments(UrlList[i], parentHandle, tabGrpId, maxScreen, tabName))
+                var info = new ProcessStartInfo(fileName, BuildArguments(urlList[i], parentHandle, tabGrpId, maxScreen, tabName))
                 {
                     UseShellExecute = false,
                     WorkingDirectory = Path.GetDirectoryName(fileName)
@@ -94,7 +89,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 _liveIP.Add(prc);
             }
 
-            WcfCtl = new ClientWcfCtrl(tabGrpId, UrlList, owner);
+            WcfCtl = new ClientWcfCtrl(tabGrpId, urlList, owner);
         }
 
         /// <summary>
@@ -102,7 +97,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// </summary>
         /// <param name="tabGrpId">Tab group id.</param>
         /// <returns>One address for each process.</returns>
-        public static List<string> GetUrlList(int tabGrpId)
+        private static List<string> GetUrlList(int tabGrpId)
         {
             return new List<string> { LiveIpEndpoint.GetAddress(tabGrpId) };
         }
@@ -110,7 +105,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// <summary>
         /// Command line of a live-monitor process: its endpoint address first, then the window it is placed in.
         /// </summary>
-        public static string BuildArguments(string address, IntPtr parentHandle, int tabGrpId, int maxScreen, string tabName)
+        private static string BuildArguments(string address, IntPtr parentHandle, int tabGrpId, int maxScreen, string tabName)
         {
             return string.Format(CultureInfo.InvariantCulture, "\"{0}\" /parent:{1} /group:{2} /screens:{3} \"/title:{4}\"",
                 address, parentHandle.ToInt64(), tabGrpId, maxScreen, tabName);

@@ -80,22 +80,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         public event MasterWindow.MainApEquipmentIconResetEventHandler CameraIconReset;
 
         /// <summary>
-        /// Map the icons are shown for.
-        /// </summary>
-        public AsmTreeViewModel ShownMap
-        {
-            get { return _shownMap; }
-        }
-
-        /// <summary>
-        /// Cameras whose icons show an error.
-        /// </summary>
-        public IEnumerable<int> ErrorCameras
-        {
-            get { return _errorCameras; }
-        }
-
-        /// <summary>
         /// Shows or clears the error mark of a camera's icon.
         /// </summary>
         public void SetErrAlarm(int cameraId, bool isError)
@@ -277,6 +261,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 Canvas.SetLeft(icon, position.X);
                 Canvas.SetTop(icon, position.Y);
                 MapCanvas.Children.Add(icon);
+                // the stored point is the centre of the icon: shift it once the icon is laid out
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, new Action(() =>
+                {
+                    Canvas.SetLeft(icon, position.X - icon.ActualWidth / 2);
+                    Canvas.SetTop(icon, position.Y - icon.ActualHeight / 2);
+                }));
                 _cameraIcons[camera.CameraId] = icon;
                 SetIconError(icon, _errorCameras.Contains(camera.CameraId));
             }

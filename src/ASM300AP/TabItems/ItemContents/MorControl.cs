@@ -22,7 +22,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             _owner = owner;
             LiveIP_Assist = liveIpAssist;
-            ClientWcfCtlDic = liveIpAssist.WcfCtl;
             var data = new SvMorPcNtyData();
             data.pcMorFlag = _G._pcMorCheckFlag;
             liveIpAssist.WcfCtl.MorPcNty(SvMorPcNtyData.MorPcType.PC_MOR_SETTIMG, data);

@@ -18,7 +18,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             MessageId = messageId;
             NetworkErrorInfo = networkErrorInfo;
             OccurTime = occurTime;
-            AppExeState = appExeState;
         }
 
         /// <summary>Equipment id.</summary>
@@ -35,8 +34,5 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 
         /// <summary>When it happened.</summary>
         public AsDateTime OccurTime { get; private set; }
-
-        /// <summary>True when it happened while the program was running.</summary>
-        public bool AppExeState { get; private set; }
     }
 }

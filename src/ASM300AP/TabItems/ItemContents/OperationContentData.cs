@@ -144,7 +144,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// <summary>
         /// Layout of the screens of the current split.
         /// </summary>
-        public ScreenComponent _screenComponent;
+        public ScreenComponent _screenComponent = new ScreenComponent(ScreenComponent.AREA_COUNT);
 
         /// <summary>
         /// True when the HS mode was stopped.

@@ -24,7 +24,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             _owner = owner;
             LiveIP_Assist = liveIpAssist;
-            ClientWcfCtlDic = liveIpAssist.WcfCtl;
         }
 
         /// <summary>

@@ -46,22 +46,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         public bool FirstSequenceStart { get; set; }
 
         /// <summary>
-        /// Index of the group shown (-1: none yet).
-        /// </summary>
-        public int CurrentIndex
-        {
-            get { return _index; }
-        }
-
-        /// <summary>
-        /// The group shown, or null.
-        /// </summary>
-        public CameraGroupModel CurrentGroup
-        {
-            get { return _index >= 0 && _index < _groups.Count ? _groups[_index] : null; }
-        }
-
-        /// <summary>
         /// Shows the next group of the sequence (after the last one comes the first), or the current one again.
         /// </summary>
         /// <param name="advance">True to go to the next group.</param>

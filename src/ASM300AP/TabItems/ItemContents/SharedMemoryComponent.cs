@@ -47,25 +47,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             }
         }
 
-        /// <summary>
-        /// Reads the processing state of a piece of equipment (0 when none is kept).
-        /// </summary>
-        /// <param name="sharedMemoryName">Which process's memory.</param>
-        /// <param name="equipmentId">Equipment id.</param>
-        /// <returns>The state.</returns>
-        public static int EquipmentIDProcWaitFlgGetInfoShare(SharedMemoryName sharedMemoryName, int equipmentId)
-        {
-            SharedMemoryManager memory = GetMemory(sharedMemoryName);
-            for (int offset = 0; offset + PAIR_SIZE <= memory.Size; offset += PAIR_SIZE)
-            {
-                if (memory.ReadInt32(offset) == equipmentId)
-                {
-                    return memory.ReadInt32(offset + 4);
-                }
-            }
-            return 0;
-        }
-
         private static SharedMemoryManager GetMemory(SharedMemoryName name)
         {
             lock (_memories)

@@ -23,16 +23,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// <param name="size">Its size in bytes.</param>
         public SharedMemoryManager(SharedMemoryName name, int size)
         {
-            Name = name;
             Size = size;
             _file = MemoryMappedFile.CreateOrOpen(NAME_PREFIX + name, size);
             _view = _file.CreateViewAccessor(0, size);
         }
-
-        /// <summary>
-        /// Which shared memory this is.
-        /// </summary>
-        public SharedMemoryName Name { get; private set; }
 
         /// <summary>
         /// Size in bytes.
@@ -57,24 +51,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         public void WriteInt32(int offset, int value)
         {
             _view.Write(offset, value);
-        }
-
-        /// <summary>
-        /// Reads bytes.
-        /// </summary>
-        public byte[] ReadBytes(int offset, int count)
-        {
-            var buffer = new byte[count];
-            _view.ReadArray(offset, buffer, 0, count);
-            return buffer;
-        }
-
-        /// <summary>
-        /// Writes bytes.
-        /// </summary>
-        public void WriteBytes(int offset, byte[] data)
-        {
-            _view.WriteArray(offset, data, 0, data.Length);
         }
 
         /// <summary>

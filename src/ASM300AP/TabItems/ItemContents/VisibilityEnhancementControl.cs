@@ -30,7 +30,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             _owner = owner;
             LiveIP_Assist = liveIpAssist;
-            ClientWcfCtlDic = liveIpAssist.WcfCtl;
             if (owner.TabId == (int)TabIdKind.TabGrpLive)
             {
                 Instance = this;

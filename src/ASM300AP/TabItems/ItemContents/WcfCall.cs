@@ -29,10 +29,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             _owner = owner;
             _G = operationContentData;
             LiveIP_Assist = liveIpAssist;
-            if (liveIpAssist != null)
-            {
-                ClientWcfCtlDic = liveIpAssist.WcfCtl;
-            }
         }
 
         /// <summary>

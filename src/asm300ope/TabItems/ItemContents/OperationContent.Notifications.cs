@@ -398,14 +398,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             });
         }
 
-        /// <summary>
-        /// True while the live monitor exports a video.
-        /// </summary>
-        public bool IsDownloadingNotified
-        {
-            get { return _isDownloadingForm; }
-        }
-
         private static bool CheckDownloadCamera(System.Collections.Generic.IEnumerable<ViewModel.CheckTreeViewModel> items, int cameraId)
         {
             if (items == null)

@@ -35,12 +35,6 @@ namespace Lorvolin.Bus.Asx.FW.ControllerLib.Cu950
         /// <summary>Port the link listens on (0 before it started).</summary>
         public int Port { get; private set; }
 
-        /// <summary>Whether the link listens.</summary>
-        public bool IsRunning
-        {
-            get { return this._running; }
-        }
-
         /// <summary>Starts listening for the controller on a loopback or any-address port.</summary>
         /// <param name="address">Address to listen on.</param>
         /// <param name="port">Port to listen on; 0 takes a free one.</param>
@@ -95,7 +89,7 @@ namespace Lorvolin.Bus.Asx.FW.ControllerLib.Cu950
 
         /// <summary>Takes one line of the controller; raises its event.</summary>
         /// <returns>false when the line could not be read.</returns>
-        public bool Dispatch(string line)
+        private bool Dispatch(string line)
         {
             string[] parts = (line ?? string.Empty).Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 3 && string.Equals(parts[0], "KEY", StringComparison.OrdinalIgnoreCase))

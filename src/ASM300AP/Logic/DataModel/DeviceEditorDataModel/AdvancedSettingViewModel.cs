@@ -110,7 +110,6 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         /// <summary>Whether a setting can be changed (values of LiveIsEnabled).</summary>
         public enum SslSupportModeType
         {
-            DISABLED = 0,
             ENABLED = 1,
         }
 

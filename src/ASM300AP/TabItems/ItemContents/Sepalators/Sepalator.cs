@@ -46,25 +46,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents.Sepalators
         public bool IsHorizontal { get; set; }
 
         /// <summary>
-        /// True when the panel beside the bar is open.
-        /// </summary>
-        public bool IsOpen { get; private set; }
-
-        /// <summary>
-        /// The arrow shown.
-        /// </summary>
-        public string Arrow
-        {
-            get { return _arrow.Text; }
-        }
-
-        /// <summary>
         /// Shows the arrow for the state of the panel: an open panel points to closing it.
         /// </summary>
         /// <param name="isOpen">True when the panel is open.</param>
         public void ChangeAllow(bool isOpen)
         {
-            IsOpen = isOpen;
             if (IsHorizontal)
             {
                 _arrow.Text = isOpen ? ARROW_DOWN : ARROW_UP;

@@ -14,8 +14,8 @@ namespace Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC
         OTHER = 5,
         Live = 6,
         Play = 7,
-        Stop = 8,
-        PLAY = 9,
+        Stop = STOP,
+        PLAY = Play,
         PLAY_SEQ = 10,
         HDD = 11,
         SD = 12

@@ -4,24 +4,22 @@ namespace Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC
 {
     /// <summary>
     /// Which of the 64 areas of the image area the screens of a layout occupy. The areas are
-    /// numbered row by row on a square grid as wide as the largest layout the monitor allows
-    /// (8 columns for 64 screens); a layout of n screens takes the first n cells, row by row,
-    /// of the smallest square block of that grid holding n screens.
+    /// numbered row by row on the 8 x 8 grid of the 64 areas; a layout of n screens takes the
+    /// first n cells, row by row, of the smallest square block of that grid holding n screens.
     /// </summary>
     public class ScreenComponent
     {
         /// <summary>Number of areas of the image area.</summary>
         public const int AREA_COUNT = 64;
 
-        private readonly int _columns;
+        private const int COLUMNS = 8;
 
         /// <summary>
-        /// Creates the component for a monitor showing at most <paramref name="maxScreenNumber"/> screens.
+        /// Creates the component for a monitor showing at most <paramref name="maxScreenNumber"/> screens
+        /// (the grid is the 8 x 8 grid whatever the number).
         /// </summary>
         public ScreenComponent(int maxScreenNumber)
         {
-            int max = Math.Max(1, Math.Min(AREA_COUNT, maxScreenNumber));
-            _columns = (int)Math.Ceiling(Math.Sqrt(max));
         }
 
         /// <summary>
@@ -30,12 +28,12 @@ namespace Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC
         /// </summary>
         public int[] GetAreaNo(int screenCount)
         {
-            int count = Math.Max(1, Math.Min(_columns * _columns, screenCount));
+            int count = Math.Max(1, Math.Min(COLUMNS * COLUMNS, screenCount));
             int side = (int)Math.Ceiling(Math.Sqrt(count));
             int[] areaNo = new int[count];
             for (int i = 0; i < count; i++)
             {
-                areaNo[i] = (i / side) * _columns + (i % side);
+                areaNo[i] = (i / side) * COLUMNS + (i % side);
             }
             return areaNo;
         }

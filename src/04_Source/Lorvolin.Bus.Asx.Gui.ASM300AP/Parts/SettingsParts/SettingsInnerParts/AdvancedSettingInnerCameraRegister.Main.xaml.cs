@@ -40,9 +40,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 
         #region fields
 
-        /// <summary>Whether the cameras of the recorders are listed (false skips reading the unregistered ones).</summary>
-        private readonly bool _readUnregisteredCameras;
-
         private GoToAddDevice _delegateGoToAddDeviceDisplay;
         private GoToSetUpRecording _delegateGoToSetUpRecordingDisplay;
         private delegateNoticeCompletedGoToCameraRegistScreen _delegateNoticeCompletedGoToCameraRegistScreen;
@@ -79,13 +76,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         #endregion
 
         /// <summary>
-        /// The step; <paramref name="readUnregisteredCameras"/> tells whether the recorders'
-        /// cameras that are not registered yet are offered too.
+        /// The step; <paramref name="readUnregisteredCameras"/> (the skipping of the unregistered
+        /// cameras' reading, false in the device editor) is not used.
         /// </summary>
         public AdvancedSettingInnerCameraRegister(bool readUnregisteredCameras)
         {
             InitializeComponent();
-            _readUnregisteredCameras = readUnregisteredCameras;
             _LicenceRecorderMax = ConstantManager.Instance.GetAsInt("MaxRecorder");
             _LicenceCameraMax = ConstantManager.Instance.GetAsInt("MaxIndependenceCamera");
             _LicenceEncoderMax = ConstantManager.Instance.GetAsInt("MaxIndependenceEncoder");

@@ -1,0 +1,37 @@
+using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC;
+using Xunit;
+
+namespace ASM300AP.Tests.LiveMonitor
+{
+    /// <summary>
+    /// The layouts of the image area: the AREA_* names of the HTTP command tables are the SCREEN_* layouts
+    /// sent to the live monitor, and the screens of a layout lie on the 8 x 8 grid of the 64 areas.
+    /// </summary>
+    public class AreaLayoutTests
+    {
+        [Fact]
+        public void TheHttpCommandNamesAreTheLayoutsTheTabShows()
+        {
+            Assert.Equal(AreaModeType.SINGLE_AREA, AreaModeType.AREA_1);
+            Assert.Equal(AreaModeType.SINGLE_AREA, AreaModeType.Normal1);
+            Assert.Equal(AreaModeType.SCREEN_4, AreaModeType.AREA_4_1B_5);
+            Assert.Equal(AreaModeType.SCREEN_25, AreaModeType.AREA_64);
+            Assert.Equal(AreaModeType.SCREEN_64, AreaModeType.AREA_8X8);
+            Assert.Equal(PlayStateType.STOP, PlayStateType.Stop);
+            Assert.Equal(PlayStateType.Play, PlayStateType.PLAY);
+        }
+
+        [Fact]
+        public void TheScreensOfALayoutLieOnTheEightColumnGrid()
+        {
+            var screens = new ScreenComponent(16);
+
+            Assert.Equal(new[] { 0, 1, 8, 9 }, screens.GetAreaNo(4));
+            int[] areas = screens.GetAreaNo(25);
+            Assert.Equal(0, areas[0]);
+            Assert.Equal(8, areas[5]);
+            Assert.Equal(36, areas[24]);
+            Assert.Equal(63, screens.GetAreaNo(64)[63]);
+        }
+    }
+}
