@@ -7,7 +7,5 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
     {
         /// <summary>The main window.</summary>
         Master = 0,
-        /// <summary>A window that tabs were dragged out into.</summary>
-        Child = 1,
     }
 }

@@ -16,13 +16,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             _master = master;
         }
 
-        /// <summary>Whether a user has logged on in this session.</summary>
-        public bool IsLoggedOn { get; private set; }
-
         /// <summary>The user logged on: the watches of the session may start.</summary>
         public void AfterLogOn()
         {
-            IsLoggedOn = true;
             APLog.PrintEx("ASM300", APLog.LogLevel.Info, "Session of " + _master.Title + " started");
         }
 

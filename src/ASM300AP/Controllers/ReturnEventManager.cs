@@ -4,7 +4,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
     /// Tells the monitors that the user came back from the alarm screen, so that they show their images again.
-    /// The monitors connect their handlers while they are open; Raise hands the event to every handler connected.
+    /// The monitors connect their handlers while they are open.
     /// </summary>
     public sealed class ReturnEventManager
     {
@@ -38,17 +38,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             {
                 _handlers -= handler;
             }
-        }
-
-        /// <summary>Hands the event to the connected handlers.</summary>
-        public void RaiseReturn(object sender)
-        {
-            EventHandler handlers;
-            lock (_lock)
-            {
-                handlers = _handlers;
-            }
-            handlers?.Invoke(sender, EventArgs.Empty);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
     /// </summary>
     public class LoginDialogResultState
     {
-        public LoginDialogResultState(LoginResult result, string userId)
+        public LoginDialogResultState(LoginResult result)
         {
             Result = result;
         }

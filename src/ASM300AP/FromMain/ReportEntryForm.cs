@@ -20,14 +20,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.FromMain
         }
 
         /// <summary>
-        /// The player of the alarm scene.
-        /// </summary>
-        public ImageAreaUC2 ImageArea
-        {
-            get { return _imageArea; }
-        }
-
-        /// <summary>
         /// Stops the scene being played.
         /// </summary>
         public void StopImageArea()

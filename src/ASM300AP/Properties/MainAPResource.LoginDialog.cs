@@ -33,12 +33,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties
         {
             if (data == null)
             {
-                return new LoginDialogResultState(LoginResult.Cancel, null);
+                return new LoginDialogResultState(LoginResult.Cancel);
             }
             if (string.IsNullOrEmpty(data.Username) || string.IsNullOrEmpty(data.Password))
             {
                 Password.Set((int?)null);
-                return new LoginDialogResultState(LoginResult.Fail, data.Username);
+                return new LoginDialogResultState(LoginResult.Fail);
             }
             try
             {
@@ -48,15 +48,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties
                 if (ret != 0)
                 {
                     Password.Set((int?)null);
-                    return new LoginDialogResultState(LoginResult.Fail, data.Username);
+                    return new LoginDialogResultState(LoginResult.Fail);
                 }
                 Password.Set(adminFlag);
-                return new LoginDialogResultState(LoginResult.OK, data.Username);
+                return new LoginDialogResultState(LoginResult.OK);
             }
             catch (Exception ex)
             {
                 APLog.PrintEx("ASM300", APLog.LogLevel.Error, "Log-on check failed: " + ex.Message);
-                return new LoginDialogResultState(LoginResult.Error, data.Username);
+                return new LoginDialogResultState(LoginResult.Error);
             }
         }
     }

@@ -212,8 +212,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             return string.Join("-", Enumerable.Range(0, 6).Select(i => digits.Substring(i * 2, 2)));
         }
 
-        private static readonly Regex HostLabel = new Regex("^[A-Za-z0-9]([A-Za-z0-9-]{0,61}[A-Za-z0-9])?$", RegexOptions.CultureInvariant);
-
         /// <summary>
         /// Whether a text is a host name: at most 253 characters, labels of 1 to 63 letters,
         /// digits and hyphens that neither start nor end with a hyphen, joined by dots (the rule of
