@@ -18,9 +18,9 @@ namespace Lorvolin.Bus.Asx.Gui.GuiLib
         /// <summary>The text checked.</summary>
         public string Text { get; protected set; }
 
-        public int MinLength { get; }
+        private int MinLength { get; }
 
-        public int MaxLength { get; }
+        private int MaxLength { get; }
 
         /// <summary>True when the text may be kept.</summary>
         public bool CheckInputData()

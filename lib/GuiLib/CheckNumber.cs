@@ -12,9 +12,9 @@ namespace Lorvolin.Bus.Asx.Gui.GuiLib
             MaxValue = maxValue;
         }
 
-        public int MinValue { get; }
+        private int MinValue { get; }
 
-        public int MaxValue { get; }
+        private int MaxValue { get; }
 
         protected override bool IsValidCharacter(char c)
         {

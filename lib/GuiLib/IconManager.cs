@@ -10,10 +10,10 @@ namespace Lorvolin.Bus.Asx.Gui.GuiLib
     public static class IconManager
     {
         /// <summary>Icon of a fixed camera.</summary>
-        public const string CAMERA_ICON = "CAMERA";
+        private const string CAMERA_ICON = "CAMERA";
 
         /// <summary>Icon of a pan-tilt camera.</summary>
-        public const string PTZ_ICON = "PTZ";
+        private const string PTZ_ICON = "PTZ";
 
         /// <summary>The icon kinds, in the order of the icon table.</summary>
         private static readonly string[] IconTable =

@@ -6,6 +6,7 @@ using System.Net;
 using System.Security;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.CgiLib;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 {
@@ -44,7 +45,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             string binFilePath, bool ssl, string forcedPassiveType, HttpConnection.AuthenticationType authentication)
         {
             HttpConnection connection = new HttpConnection(ipAddress, port, proxyAddress, proxyPort, useProxy,
-                _userId, ToSecure(_password), ssl, !string.IsNullOrEmpty(_encryptKey), ToSecure(_encryptKey), authentication);
+                _userId, SecureStringConverter.Encode(_password), ssl, !string.IsNullOrEmpty(_encryptKey), SecureStringConverter.Encode(_encryptKey), authentication);
             return Send(connection, SET_HTTPS_CGI, new Dictionary<string, string>
             {
                 { "file", binFilePath },
@@ -61,7 +62,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             string userId, SecureString password, string binFilePath, int modelId, bool ssl, HttpConnection.AuthenticationType authentication)
         {
             HttpConnection connection = new HttpConnection(ipAddress, port, proxyAddress, proxyPort, useProxy,
-                userId, password, ssl, !string.IsNullOrEmpty(_encryptKey), ToSecure(_encryptKey), authentication);
+                userId, password, ssl, !string.IsNullOrEmpty(_encryptKey), SecureStringConverter.Encode(_encryptKey), authentication);
             return Send(connection, RESTART_CGI, new Dictionary<string, string>
             {
                 { "file", binFilePath },
@@ -82,21 +83,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 return false;
             }
             return true;
-        }
-
-        private static SecureString ToSecure(string text)
-        {
-            if (string.IsNullOrEmpty(text))
-            {
-                return null;
-            }
-            SecureString secure = new SecureString();
-            foreach (char c in text)
-            {
-                secure.AppendChar(c);
-            }
-            secure.MakeReadOnly();
-            return secure;
         }
     }
 }

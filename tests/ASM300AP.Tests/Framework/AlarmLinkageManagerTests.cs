@@ -13,7 +13,7 @@ namespace ASM300AP.Tests.Framework
             var kinds = AlarmLinkageManager.Instance.AlrarmLinkageInfoList;
 
             Assert.Equal("ALL", kinds[0].AlarmName);
-            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, kinds.Keys);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, kinds.Keys);
             Assert.Equal(new[] { 0, 1, 2 }, System.Linq.Enumerable.Select(kinds[1].EquipmentTypeList, e => e.EquipmentType));
         }
 

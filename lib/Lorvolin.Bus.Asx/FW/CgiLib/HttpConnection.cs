@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 
 namespace Lorvolin.Bus.Asx.FW.CgiLib
 {
@@ -216,7 +216,7 @@ namespace Lorvolin.Bus.Asx.FW.CgiLib
                 return;
             }
 
-            string password = ToPlain(this.Password);
+            string password = SecureStringConverter.Decode(this.Password);
             if (this.Authentication == AuthenticationType.Basic)
             {
                 // Basic: the credentials go with the first request, no challenge awaited.
@@ -243,24 +243,6 @@ namespace Lorvolin.Bus.Asx.FW.CgiLib
                     stream.CopyTo(memory);
                 }
                 return memory.ToArray();
-            }
-        }
-
-        /// <summary>The text of a secure string.</summary>
-        internal static string ToPlain(SecureString value)
-        {
-            if (value == null)
-            {
-                return string.Empty;
-            }
-            IntPtr ptr = Marshal.SecureStringToGlobalAllocUnicode(value);
-            try
-            {
-                return Marshal.PtrToStringUni(ptr);
-            }
-            finally
-            {
-                Marshal.ZeroFreeGlobalAllocUnicode(ptr);
             }
         }
     }

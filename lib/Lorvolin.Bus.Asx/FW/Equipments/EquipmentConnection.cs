@@ -1,5 +1,5 @@
-using System.Security;
 using Lorvolin.Bus.Asx.FW.CgiLib;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 namespace Lorvolin.Bus.Asx.FW.Equipments
@@ -13,25 +13,14 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
         public static HttpConnection Create(EquipmentModel equipment)
         {
             return new HttpConnection(equipment.IPAddress, equipment.HttpPortNo, null, 0, false,
-                equipment.EquipmentLoginId, ToSecure(equipment.EquipmentLoginPass), equipment.SslFlag, equipment.Authentication);
+                equipment.EquipmentLoginId, SecureStringConverter.Encode(equipment.EquipmentLoginPass), equipment.SslFlag, equipment.Authentication);
         }
 
         /// <summary>Connection to a camera.</summary>
         public static HttpConnection Create(CameraModel camera)
         {
             return new HttpConnection(camera.IPAddress, camera.HttpPortNo, null, 0, false,
-                camera.CameraLogId, ToSecure(camera.CameraLogPass), camera.Ssl != 0, camera.Authentication);
-        }
-
-        private static SecureString ToSecure(string text)
-        {
-            var secure = new SecureString();
-            foreach (char c in text ?? string.Empty)
-            {
-                secure.AppendChar(c);
-            }
-            secure.MakeReadOnly();
-            return secure;
+                camera.CameraLogId, SecureStringConverter.Encode(camera.CameraLogPass), camera.Ssl != 0, camera.Authentication);
         }
     }
 }

@@ -41,16 +41,16 @@ namespace Lorvolin.Bus.Asx.Logic.ASMServicesManagerService
         }
 
         /// <summary>Result before any job or check has run.</summary>
-        public const int NOT_RUN = -1;
+        private const int NOT_RUN = -1;
 
         /// <summary>ControlTask's result when the master data could not be compared with the database.</summary>
-        public const int SYNC_CHECK_ERROR = 2;
+        private const int SYNC_CHECK_ERROR = 2;
 
         /// <summary>Progress at which a save waits for the caller's local part.</summary>
         public const int SAVE_PAUSE_PERCENT = 50;
 
         /// <summary>Name of the master data file in the CSV folder (the setting CSVFilePath).</summary>
-        public const string MASTER_FILE_NAME = "masterDB.bak";
+        private const string MASTER_FILE_NAME = "masterDB.bak";
 
         private static readonly TimeSpan FinishWait = TimeSpan.FromMinutes(10);
 
@@ -86,7 +86,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASMServicesManagerService
         /// <summary>Sets the worker to save the master data into the file (pausing at 50 % for the local part).</summary>
         public void SaveMasterDBData(string filePath, BackgroundWorker worker)
         {
-            Prepare(worker, w => Pause(w, SM.SaveDBData(filePath)));
+            SaveDBData(filePath, worker);
         }
 
         /// <summary>Sets the worker to restore the database saved in the file.</summary>
@@ -169,7 +169,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASMServicesManagerService
         }
 
         /// <summary>The master data file beside the program.</summary>
-        public static string MasterFilePath()
+        private static string MasterFilePath()
         {
             string folder = ConstantManager.Instance.CheckKey("CSVFilePath") ? ConstantManager.Instance.GetAsString("CSVFilePath") : string.Empty;
             return Path.Combine(ConstantManager.GetAssemblyPath(), folder, MASTER_FILE_NAME);

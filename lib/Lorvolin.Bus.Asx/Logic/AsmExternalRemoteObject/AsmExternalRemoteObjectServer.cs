@@ -17,8 +17,6 @@ namespace Lorvolin.Bus.Asx.Logic.AsmExternalRemoteObject
         /// <summary>Settings key of the port.</summary>
         public const string PORT_KEY = "AsmExternalRemoteObjectPort";
 
-        private const int DEFAULT_PORT = 50110;
-
         private const string CHANNEL_NAME = "ASM300AP.AsmExternalRemoteObject";
 
         private static readonly Lazy<AsmExternalRemoteObjectServer> _instance =
@@ -46,7 +44,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsmExternalRemoteObject
                 {
                     return;
                 }
-                int port = ConstantManager.Instance.CheckKey(PORT_KEY) ? ConstantManager.Instance.GetAsInt(PORT_KEY) : DEFAULT_PORT;
+                int port = ConstantManager.Instance.GetAsInt(PORT_KEY);
                 IDictionary properties = new Hashtable();
                 properties["name"] = CHANNEL_NAME;
                 properties["port"] = port;

@@ -1,6 +1,7 @@
 using System;
 using System.Security;
 using Lorvolin.Bus.Asx.FW.CgiLib;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 
 namespace Lorvolin.Bus.Asx.Logic.Equipments
 {
@@ -40,13 +41,6 @@ namespace Lorvolin.Bus.Asx.Logic.Equipments
         internal static CameraCatalogInfo FromAnswer(CgiAnswer answer, int index)
         {
             string prefix = "CAM" + index + "_";
-            var password = new SecureString();
-            foreach (char c in answer.GetString(prefix + "PASS", string.Empty))
-            {
-                password.AppendChar(c);
-            }
-            password.MakeReadOnly();
-
             return new CameraCatalogInfo
             {
                 Channel = answer.GetInt(prefix + "CH", index),
@@ -56,7 +50,7 @@ namespace Lorvolin.Bus.Asx.Logic.Equipments
                 IPAddress = answer.GetString(prefix + "IP", string.Empty),
                 Port = answer.GetInt(prefix + "PORT"),
                 UserId = answer.GetString(prefix + "USER", string.Empty),
-                Password = password,
+                Password = SecureStringConverter.Encode(answer.GetString(prefix + "PASS", string.Empty)),
                 TimeZone = answer.GetInt(prefix + "TIMEZONE", answer.GetInt("TIMEZONE")),
             };
         }

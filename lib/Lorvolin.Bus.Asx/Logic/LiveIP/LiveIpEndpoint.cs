@@ -18,7 +18,7 @@ namespace Lorvolin.Bus.Asx.Logic.LiveIP
         public const string PORT_KEY = "LiveIPWcfPort";
 
         /// <summary>Setting: file name of the live-monitor program, beside the program.</summary>
-        public const string FILE_NAME_KEY = "LiveIPFileName";
+        private const string FILE_NAME_KEY = "LiveIPFileName";
 
         /// <summary>
         /// The endpoint address of the live-monitor process <paramref name="index"/>.

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Security;
+using System.Linq;
 using Lorvolin.Bus.AdminConsole.PSSSDK;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.CgiLib;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
@@ -88,7 +89,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
         }
 
         /// <summary>Tells the state of a device from the answer to the catalog request.</summary>
-        public static DeviceStatus ToDeviceStatus(CatalogInfoCallCgiResult answer)
+        private static DeviceStatus ToDeviceStatus(CatalogInfoCallCgiResult answer)
         {
             switch (answer)
             {
@@ -110,7 +111,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
         /// its address and credentials as entered, and one camera per channel (keyed by channel until the
         /// database gives the IDs).
         /// </summary>
-        public static EquipmentSettingDataInfo CreateInfo(EquipmentSettingDataModel target, EquipmentCatalogInfo catalog)
+        private static EquipmentSettingDataInfo CreateInfo(EquipmentSettingDataModel target, EquipmentCatalogInfo catalog)
         {
             EquipmentModel equipment = new EquipmentModel
             {
@@ -144,16 +145,24 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
             {
                 typeof(EquipmentModel).GetProperty("Terminal" + terminal + "Camera164").SetValue(equipment, catalog.GetTerminalRecordingCamera(terminal), null);
             }
+            // A registered device keeps its registered camera names; the device's own titles are offered to replace them.
+            EquipmentModel registered = target.IsRegistered ? target.RecorderInfo : null;
             foreach (CameraCatalogInfo camera in catalog.CameraCatalogInfoCollection)
             {
                 if (equipment.CameraList.ContainsKey(camera.Channel))
                 {
                     continue;
                 }
+                CameraModel registeredCamera = null;
+                if (registered != null)
+                {
+                    registered.CameraList.TryGetValue(camera.Channel, out registeredCamera);
+                }
                 equipment.CameraList.Add(camera.Channel, new CameraModel
                 {
                     ChannelId = camera.Channel,
-                    CameraName = camera.CameraTitle ?? string.Empty,
+                    CameraName = registeredCamera == null ? (camera.CameraTitle ?? string.Empty) : registeredCamera.CameraName,
+                    CameraNameGetInfo = camera.CameraTitle ?? string.Empty,
                     CatalogName = camera.CatalogName ?? string.Empty,
                     DispCatalogName = camera.DispCatalogName ?? string.Empty,
                     IPAddress = camera.IPAddress ?? string.Empty,
@@ -191,10 +200,22 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
                 TimeSyncSettingInfo = target.TimeSyncSettingInfo,
                 RecorderInfo = equipment,
                 DeviceStatus = DeviceStatus.Connected,
-                GetResult = EquipmentCatalogSetting.ResultType.Success,
             };
             info.IsChangeEquipment = !string.IsNullOrEmpty(target.MacAddress)
                 && !string.Equals(target.MacAddress, equipment.MacAddress, StringComparison.OrdinalIgnoreCase);
+            info.IsChangeImpactCamera = registered != null && !registered.CameraList.Keys.SequenceEqual(equipment.CameraList.Keys);
+            if (info.EquipmentType == EquipmentSettingType.NetworkMicrophone && target.NetworkMicInfoItemData == null)
+            {
+                // The save links the microphone to its camera and AV timing as registered (none for a new one).
+                NetworkMicModel mic = null;
+                if (registered != null && registered.CameraList.Count > 0)
+                {
+                    ASDBRemoteObjectManager.Instance.ASDB.GetSelectNetworkMicSetting(registered.CameraList.Values[0].CameraId, ref mic);
+                }
+                target.NetworkMicInfoItemData = mic == null
+                    ? new NetworkMicInfoItem()
+                    : new NetworkMicInfoItem { CameraId = mic.LinkageCameraId, AvTiming = mic.AVTimingRevision };
+            }
             return info;
         }
 
@@ -278,17 +299,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
 
         private static HttpConnection CreateConnection(EquipmentSettingDataModel target)
         {
-            SecureString password = null;
-            if (target.Password != null)
-            {
-                password = new SecureString();
-                foreach (char c in target.Password)
-                {
-                    password.AppendChar(c);
-                }
-                password.MakeReadOnly();
-            }
-            return new HttpConnection(target.IpAddress, target.HttpPort, null, 0, false, target.UserName, password, target.SslFlag,
+            return new HttpConnection(target.IpAddress, target.HttpPort, null, 0, false, target.UserName, SecureStringConverter.Encode(target.Password), target.SslFlag,
                 (HttpConnection.AuthenticationType)target.Authentication);
         }
     }

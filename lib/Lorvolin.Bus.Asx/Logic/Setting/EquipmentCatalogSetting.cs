@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Security;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.FW.Equipments;
@@ -105,7 +104,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
         }
 
         /// <summary>Port used when the caller gives none.</summary>
-        public const int DEFAULT_HTTP_PORT = 80;
+        private const int DEFAULT_HTTP_PORT = 80;
 
         private EquipmentHardwareType _hardwareType;
         private string _address;
@@ -172,7 +171,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
 
         /// <summary>Runs the prepared acquisition now.</summary>
         /// <returns>The result, also kept in <see cref="Result"/>.</returns>
-        public ResultType GetEquipmentCatalogSetting()
+        private ResultType GetEquipmentCatalogSetting()
         {
             EquipmentCatalogInfo catalog;
             ResultType result = ToResult(CatalogInfoCgiSender.Send(this.CreateConnection(), out catalog));
@@ -260,7 +259,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
         }
 
         /// <summary>Whether the equipment catalog's kind ("Type") is the kind of hardware expected.</summary>
-        public static bool IsExpectedKind(EquipmentHardwareType hardwareType, string kind)
+        private static bool IsExpectedKind(EquipmentHardwareType hardwareType, string kind)
         {
             switch (hardwareType)
             {
@@ -299,7 +298,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
                 }
             }
             return new HttpConnection(this._address, this._port, proxyAddress, proxyPort, this._useProxy && !string.IsNullOrEmpty(proxyAddress),
-                this._userName, ToSecureString(this._password), this._ssl, this._authentication);
+                this._userName, SecureStringConverter.Encode(this._password), this._ssl, this._authentication);
         }
 
         private Collection<EquipmentModel> RegisteredEquipment()
@@ -310,21 +309,6 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
                 ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfoAllList(ref list);
             }
             return list;
-        }
-
-        private static SecureString ToSecureString(string text)
-        {
-            if (text == null)
-            {
-                return null;
-            }
-            SecureString secure = new SecureString();
-            foreach (char c in text)
-            {
-                secure.AppendChar(c);
-            }
-            secure.MakeReadOnly();
-            return secure;
         }
     }
 }

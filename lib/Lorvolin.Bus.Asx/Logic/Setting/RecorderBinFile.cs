@@ -16,10 +16,10 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
     public static class RecorderBinFile
     {
         /// <summary>Request that fetches the setting file of a recorder.</summary>
-        public const string DOWNLOAD_CGI = "/cgi-bin/setup_download";
+        private const string DOWNLOAD_CGI = "/cgi-bin/setup_download";
 
         /// <summary>Request that sends an edited setting file to a recorder.</summary>
-        public const string UPLOAD_CGI = "/cgi-bin/setup_upload";
+        private const string UPLOAD_CGI = "/cgi-bin/setup_upload";
 
         /// <summary>Fetches the setting file of a recorder into a local file and reads it.</summary>
         /// <param name="connection">The recorder.</param>

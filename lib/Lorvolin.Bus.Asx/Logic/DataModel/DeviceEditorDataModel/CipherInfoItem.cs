@@ -6,9 +6,6 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
     [Serializable]
     public class CipherInfoItem
     {
-        /// <summary>Whether the streams are encrypted.</summary>
-        public bool CipherEnable { get; set; }
-
         /// <summary>Key of the encrypted streams.</summary>
         public string CipherKey { get; set; } = string.Empty;
     }

@@ -12,10 +12,10 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
     public class EquipmentSettingData
     {
         /// <summary>The save went through.</summary>
-        public const int RESULT_OK = 0;
+        private const int RESULT_OK = 0;
 
         /// <summary>The database refused the equipment.</summary>
-        public const int RESULT_NG = 1;
+        private const int RESULT_NG = 1;
 
         /// <summary>
         /// Saves the equipment: adds it when new, otherwise updates it (the database gives a new one its IDs).

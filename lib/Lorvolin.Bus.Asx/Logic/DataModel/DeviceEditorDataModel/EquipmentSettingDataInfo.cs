@@ -1,12 +1,7 @@
-using System;
-using Lorvolin.Bus.Asx.Logic.Setting;
-
 namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
 {
     /// <summary>A piece of equipment found by the catalog acquisition, with what was read from it.</summary>
     public class EquipmentSettingDataInfo : EquipmentSettingDataModel
     {
-        /// <summary>Result of the acquisition.</summary>
-        public EquipmentCatalogSetting.ResultType GetResult { get; set; }
     }
 }

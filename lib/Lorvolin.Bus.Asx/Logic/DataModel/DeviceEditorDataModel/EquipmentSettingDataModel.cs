@@ -510,7 +510,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         }
 
         /// <summary>Maps the "Type" of the equipment catalog to the kind of node.</summary>
-        public static EquipmentSettingType EquipmentTypeFromCatalogType(string catalogType)
+        private static EquipmentSettingType EquipmentTypeFromCatalogType(string catalogType)
         {
             switch (catalogType)
             {

@@ -35,7 +35,6 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         OffLine = 11,
         Real = 12,
         Other = 13,
-        Unit = 14,
         Single = 15,
         Doubling = 16,
         MultiSensorCamera = 17,

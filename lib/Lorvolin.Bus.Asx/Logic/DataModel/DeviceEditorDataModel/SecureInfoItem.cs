@@ -6,10 +6,5 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
     [Serializable]
     public class SecureInfoItem
     {
-        /// <summary>Whether secure communication is on.</summary>
-        public bool SecureEnable { get; set; }
-
-        /// <summary>Certificate in use.</summary>
-        public string CertificateName { get; set; } = string.Empty;
     }
 }

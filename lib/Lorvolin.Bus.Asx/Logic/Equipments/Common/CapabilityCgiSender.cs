@@ -11,7 +11,7 @@ namespace Lorvolin.Bus.Asx.Logic.Equipments.Common
     public static class CapabilityCgiSender
     {
         /// <summary>Path and query of the request.</summary>
-        public const string CAPABILITY_CGI = "/cgi-bin/getinfo?FILE=capability";
+        private const string CAPABILITY_CGI = "/cgi-bin/getinfo?FILE=capability";
 
         /// <summary>Sends the request.</summary>
         /// <returns>The list; null when the camera gave no answer.</returns>

@@ -11,7 +11,7 @@ namespace Lorvolin.Bus.Asx.Logic.Equipments.Common
     public static class CatalogInfoCgiSender
     {
         /// <summary>Path and query of the request.</summary>
-        public const string CATALOG_CGI = "/cgi-bin/getinfo?FILE=catalog";
+        private const string CATALOG_CGI = "/cgi-bin/getinfo?FILE=catalog";
 
         /// <summary>Sends the request.</summary>
         /// <param name="connection">The device.</param>

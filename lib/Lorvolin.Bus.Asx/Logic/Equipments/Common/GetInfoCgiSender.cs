@@ -11,7 +11,7 @@ namespace Lorvolin.Bus.Asx.Logic.Equipments.Common
     public static class GetInfoCgiSender
     {
         /// <summary>Path and query of the request.</summary>
-        public const string CAPABILITY_VERSION_CGI = "/cgi-bin/getinfo?FILE=capability_version";
+        private const string CAPABILITY_VERSION_CGI = "/cgi-bin/getinfo?FILE=capability_version";
 
         /// <summary>Sends the request.</summary>
         /// <returns>The camera's answer; null when it gave none.</returns>

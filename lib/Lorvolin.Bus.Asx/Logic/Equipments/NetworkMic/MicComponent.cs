@@ -24,7 +24,7 @@ namespace Lorvolin.Bus.Asx.Logic.Equipments.NetworkMic
         public int CameraId { get; private set; }
 
         /// <summary>Whether the camera's images come through its recorder.</summary>
-        public bool ViaRecorder { get; private set; }
+        private bool ViaRecorder { get; set; }
 
         /// <summary>Whether a network microphone is linked to the camera.</summary>
         public bool CheckNetworkMicLinkageCamera()
