@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
+using Lorvolin.Bus.Asx.Logic.Setting;
 using Xunit;
 
 namespace ASM300AP.Tests.Devices
@@ -8,9 +11,9 @@ namespace ASM300AP.Tests.Devices
     public class ScheduleRuleTests
     {
         /// <summary>A schedule with every range unset (-1).</summary>
-        private static ScheduleViewModel Unset(bool nxSeries = false)
+        private static ScheduleViewModel Unset()
         {
-            var s = new ScheduleViewModel { IsNXSeries = nxSeries };
+            var s = new ScheduleViewModel();
             Schedule(s, 1, -1, -1, -1, -1);
             Schedule(s, 2, -1, -1, -1, -1);
             Schedule(s, 3, -1, -1, -1, -1);
@@ -87,9 +90,12 @@ namespace ASM300AP.Tests.Devices
             Event(s, 1, 10, 0, 18, 0);
             Assert.True(DeviceSettingAssistant.CheckSchedule(s));
 
-            ScheduleViewModel nx = Unset(true);
-            Schedule(nx, 1, 8, 0, 12, 0);
-            Event(nx, 1, 10, 0, 18, 0);
+            // an NX400's schedule as the recording setup reads it from the recorder's settings file
+            ScheduleDataModel read = null;
+            Dictionary<int, bool> channels = null;
+            new RecorderBinFileComponent().GetSchedule((int)DeviceEditorDefine.RecModelCode.NX484, ref read,
+                RecProperties.Parse("SCH_REC1=08:00-12:00\nSCH_EVT1=10:00-18:00"), ref channels);
+            ScheduleViewModel nx = read.GetScheduleViewModel();
             Assert.False(DeviceSettingAssistant.CheckSchedule(nx));
             Assert.True(nx.IsSch1Error);
             Assert.True(nx.IsEve1Error);

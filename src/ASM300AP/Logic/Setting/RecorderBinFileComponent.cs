@@ -5,6 +5,8 @@ using System.IO;
 using System.Security;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.FW.Common;
+using Lorvolin.Bus.Asx.FW.Equipments;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
@@ -28,6 +30,15 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
     /// </remarks>
     public class RecorderBinFileComponent
     {
+        /// <summary>Model IDs of the NX series recorders.</summary>
+        private static readonly int[] NxSeriesModelIds =
+        {
+            (int)DeviceEditorDefine.RecModelCode.NX122, (int)DeviceEditorDefine.RecModelCode.NX224,
+            (int)DeviceEditorDefine.RecModelCode.NX323, (int)DeviceEditorDefine.RecModelCode.NX484,
+            (int)RecorderModelIDManager.RecorderModelID.WJNXL204, (int)RecorderModelIDManager.RecorderModelID.WJNXL208,
+            (int)RecorderModelIDManager.RecorderModelID.WJNXL304, (int)RecorderModelIDManager.RecorderModelID.WJNXL308,
+        };
+
         private static string Key(int channel, string name)
         {
             return "CAM" + channel.ToString(CultureInfo.InvariantCulture) + "_" + name;
@@ -137,6 +148,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
             schedule.PreRecordingTime = properties.GetInt("SCH_PREREC", 0);
             schedule.EventRecordingTime = properties.GetInt("SCH_EVTREC", 0);
             schedule.RecOnOff = properties.GetInt("SCH_RECONOFF", 0);
+            schedule.IsNXSeries = Array.IndexOf(NxSeriesModelIds, recorderModelID) >= 0;
             if (scheduledChannels == null)
             {
                 scheduledChannels = new Dictionary<int, bool>();

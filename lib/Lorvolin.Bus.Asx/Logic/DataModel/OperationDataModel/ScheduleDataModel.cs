@@ -94,6 +94,9 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel
         /// <summary>Recording on (1) or off (0).</summary>
         public int RecOnOff { get; set; }
 
+        /// <summary>Whether the recorder is of the NX series.</summary>
+        public bool IsNXSeries { get; set; }
+
         /// <summary>The schedule in the form the device editor edits.</summary>
         public ScheduleViewModel GetScheduleViewModel()
         {
@@ -126,6 +129,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel
             view.PreRecordingTime = this.PreRecordingTime;
             view.EventRecordingTime = this.EventRecordingTime;
             view.RecOnOff = this.RecOnOff;
+            view.IsNXSeries = this.IsNXSeries;
             return view;
         }
     }
