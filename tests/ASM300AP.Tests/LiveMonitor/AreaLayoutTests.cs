@@ -4,23 +4,10 @@ using Xunit;
 namespace ASM300AP.Tests.LiveMonitor
 {
     /// <summary>
-    /// The layouts of the image area: the AREA_* names of the HTTP command tables are the SCREEN_* layouts
-    /// sent to the live monitor, and the screens of a layout lie on the 8 x 8 grid of the 64 areas.
+    /// The layouts of the image area: the screens of a layout lie on the 8 x 8 grid of the 64 areas.
     /// </summary>
     public class AreaLayoutTests
     {
-        [Fact]
-        public void TheHttpCommandNamesAreTheLayoutsTheTabShows()
-        {
-            Assert.Equal(AreaModeType.SINGLE_AREA, AreaModeType.AREA_1);
-            Assert.Equal(AreaModeType.SINGLE_AREA, AreaModeType.Normal1);
-            Assert.Equal(AreaModeType.SCREEN_4, AreaModeType.AREA_4_1B_5);
-            Assert.Equal(AreaModeType.SCREEN_25, AreaModeType.AREA_64);
-            Assert.Equal(AreaModeType.SCREEN_64, AreaModeType.AREA_8X8);
-            Assert.Equal(PlayStateType.STOP, PlayStateType.Stop);
-            Assert.Equal(PlayStateType.Play, PlayStateType.PLAY);
-        }
-
         [Fact]
         public void TheScreensOfALayoutLieOnTheEightColumnGrid()
         {

@@ -169,11 +169,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// Area numbers of a split.
+        /// Area numbers of a split, in screen order (on the 8 x 8 grid of the 64 areas, as the group and HTTP command tables number them).
         /// </summary>
         public List<int> GetLiveIPAreas(AreaModeType areaMode)
         {
-            return Enumerable.Range(0, ScreenCount(areaMode)).ToList();
+            return _G._screenComponent.GetAreaNo(GetScreenCount(ScreenCount(areaMode), areaMode)).Take(ScreenCount(areaMode)).ToList();
         }
 
         /// <summary>
@@ -181,8 +181,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// </summary>
         public void selectAreaNoCheck(AreaModeType areaMode, ref int selectArea)
         {
-            int count = ScreenCount(areaMode);
-            if (selectArea < 0 || selectArea >= count)
+            if (!GetLiveIPAreas(areaMode).Contains(selectArea))
             {
                 selectArea = 0;
             }
@@ -199,7 +198,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             int count = ScreenCount(areaMode);
             int full = ipIdx * count + childAreaNo;
-            return childAreaNo >= 0 && full < count ? full : -1;
+            return childAreaNo >= 0 && GetLiveIPAreas(areaMode).Contains(full) ? full : -1;
         }
 
         /// <summary>
@@ -253,17 +252,19 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 int count = ScreenCount(_G._areaMode);
                 int columns = (int)Math.Ceiling(Math.Sqrt(count));
                 int rows = (int)Math.Ceiling(count / (double)columns);
+                List<int> areas = GetLiveIPAreas(_G._areaMode);
                 int width;
                 int height;
                 LiveIpProcessAssistant.GetProcessDisplayArea(Window.GetWindow(_owner), _owner.ImageAreaGrid, out width, out height);
                 for (int i = 0; i < _G._areaInfo.Length; i++)
                 {
-                    if (i < count)
+                    int position = areas.IndexOf(i);
+                    if (position >= 0)
                     {
                         _G._areaInfo[i].width = width / columns;
                         _G._areaInfo[i].height = height / rows;
-                        _G._areaInfo[i].locationX = (i % columns) * (width / columns);
-                        _G._areaInfo[i].locationY = (i / columns) * (height / rows);
+                        _G._areaInfo[i].locationX = (position % columns) * (width / columns);
+                        _G._areaInfo[i].locationY = (position / columns) * (height / rows);
                     }
                     else
                     {
@@ -415,6 +416,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             int screens = LayoutAssistant.GetScreenCount(group.ScreenCount);
             AreaModeType areaMode = ScreenMode(screens);
             imageArea_AreaModeChange(areaMode, callControl);
+            List<int> areas = GetLiveIPAreas(areaMode);
             for (int i = 0; i < _G._areaInfo.Length; i++)
             {
                 SetAreaCamera(i, 0, 0);
@@ -422,10 +424,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             for (int i = 0; i < group.CameraGroupData.Count; i++)
             {
                 CameraGroupDataModel data = group.CameraGroupData[i];
-                int area = data.AreaNo >= 0 && data.AreaNo < screens ? data.AreaNo : i;
-                if (area < screens)
+                int position = data.AreaNo >= 1 && data.AreaNo <= screens ? data.AreaNo - 1 : i;
+                if (position < areas.Count)
                 {
-                    SetAreaCamera(area, data.EquipmentId, data.CameraId);
+                    SetAreaCamera(areas[position], data.EquipmentId, data.CameraId);
                 }
             }
             _G._lastGroupID = group.GroupSeq;
