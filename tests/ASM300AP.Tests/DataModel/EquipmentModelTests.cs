@@ -1,13 +1,15 @@
-using System;
+using System.Collections.Generic;
+using ASM300AP.Tests.Database;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
-using System.Collections.Generic;
+using Lorvolin.Bus.Asx.Logic.Setting;
 using Xunit;
 
 namespace ASM300AP.Tests.DataModel
 {
     /// <summary>Copy semantics of the equipment model and the saving rules of the device editor.</summary>
+    [Collection(AsdbServerCollection.Name)]
     public class EquipmentModelTests
     {
         private static EquipmentModel Recorder()
@@ -35,42 +37,23 @@ namespace ASM300AP.Tests.DataModel
         }
 
         [Fact]
-        public void MotionDetectionSettingsGoOnTheCameraOfTheirChannel()
+        public void ASavedRecorderHasItsMotionSettingsAndItsMicrophonesOnTheCamerasOfTheirChannels()
         {
-            EquipmentModel recorder = Recorder();
-            var settings = new SortedList<int, List<PCMORSettingModel>>
-            {
-                { 2, new List<PCMORSettingModel> { new PCMORSettingModel { EnableFlag = true, InitialLearn = 30, NormalLearn = 5 } } },
-                { 9, new List<PCMORSettingModel> { new PCMORSettingModel { EnableFlag = true } } },
-            };
+            EquipmentModel recorder = new EquipmentModel { EquipmentName = "Saved recorder" };
+            recorder.CameraList.Add(1, new CameraModel { ChannelId = 1 });
+            recorder.CameraList.Add(2, new CameraModel { ChannelId = 2 });
+            var settings = new SortedList<int, List<PCMORSettingModel>> { { 2, new List<PCMORSettingModel> { new PCMORSettingModel { EnableFlag = true } } } };
+            var mic = new NetworkMicModel { NetworkMicId = 9100 };
 
-            EquipmentSettingData.ApplyPcMor(recorder, settings);
+            int ret = new EquipmentSettingData().SaveRecoderInfo(ref recorder, EquipmentCatalogSetting.EditType.New,
+                new Dictionary<int, NetworkMicModel> { { 1, mic } }, new Dictionary<int, int> { { 9100, 2 } }, settings);
 
-            Assert.False(recorder.CameraList[1].PCMOREnableFlag);
+            Assert.Equal(0, ret);
             Assert.True(recorder.CameraList[2].PCMOREnableFlag);
-            Assert.Equal(30, recorder.CameraList[2].PCMORInitialLearn);
-            Assert.Equal(12, settings[2][0].CameraID);
-            Assert.Equal(7, settings[2][0].EquipmentID);
-        }
-
-        [Fact]
-        public void MicrophonesAreLinkedToTheCameraOfTheirChannel()
-        {
-            EquipmentModel recorder = Recorder();
-            var byChannel = new Dictionary<int, NetworkMicModel>
-            {
-                { 1, new NetworkMicModel { NetworkMicId = 100 } },
-                { 2, new NetworkMicModel { NetworkMicId = 200 } },
-                { 5, new NetworkMicModel { NetworkMicId = 500 } },
-            };
-            var moved = new Dictionary<int, int> { { 200, 1 } };
-
-            List<NetworkMicModel> linked = EquipmentSettingData.LinkMicrophones(recorder, byChannel, moved);
-
-            Assert.Equal(2, linked.Count);
-            Assert.Equal(11, byChannel[1].LinkageCameraId);
-            Assert.Equal(11, byChannel[2].LinkageCameraId);
-            Assert.Equal(0, byChannel[5].LinkageCameraId);
+            Assert.False(recorder.CameraList[1].PCMOREnableFlag);
+            Assert.NotEqual(0, recorder.CameraList[2].CameraId);
+            Assert.Equal(recorder.CameraList[2].CameraId, mic.LinkageCameraId);
+            Assert.Equal(recorder.CameraList[2].CameraId, settings[2][0].CameraID);
         }
     }
 }

@@ -7,28 +7,15 @@ using Xunit;
 
 namespace ASM300AP.Tests.DataModel
 {
-    /// <summary>The setting file of a recorder: read, edited and written back in its own order.</summary>
+    /// <summary>The setting file of a recorder: read skipping comments and noise, edited and written back in its own order.</summary>
     public class RecorderSettingFileTests
     {
-        [Fact]
-        public void LinesAreReadInOrderSkippingCommentsAndNoise()
-        {
-            RecProperties properties = RecProperties.Parse("# header\r\nREGION=1\n\n  CAM1_NAME = Door \nbroken line\n=novalue\nREGION=2\n");
-
-            Assert.Equal(new[] { "REGION", "CAM1_NAME" }, properties.Keys);
-            Assert.Equal("2", properties["REGION"]);
-            Assert.Equal("Door", properties["CAM1_NAME"]);
-            Assert.Null(properties["CAM2_NAME"]);
-            Assert.Equal(2, properties.GetInt("REGION", 0));
-            Assert.Equal(-1, properties.GetInt("CAM1_NAME", -1));
-        }
-
         [Fact]
         public void AnEditedFileIsWrittenBackAndReadTheSame()
         {
             string path = Path.Combine(Path.GetTempPath(), "asm300ap-tests", Guid.NewGuid().ToString("N") + ".bin");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "REGION=0\nCAM1_NAME=Door\nCAM2_NAME=Hall\n");
+            File.WriteAllText(path, "# header\r\nREGION=0\n\n  CAM1_NAME = Door \nbroken line\n=novalue\nCAM2_NAME=Hall\n");
             try
             {
                 RecorderBinModel model = RecorderBinFile.Read(path);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using ASM300AP.Tests.Equipment;
 using Lorvolin.Bus.Asx.FW.RemoteObjects;
 using Lorvolin.Bus.Asx.Stubs.AsdbServer;
 
@@ -23,17 +22,15 @@ namespace ASM300AP.Tests.Database
             Directory.CreateDirectory(DataFolder);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AsdbServerHost.SEED_FILE),
                 Path.Combine(DataFolder, AsdbServerHost.SEED_FILE));
-            Port = FreePort();
+            int port = DeviceSite.ClosedPort();
 
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory };
             _domain = AppDomain.CreateDomain("AsdbServer", null, setup);
             _host = (AsdbServerHost)_domain.CreateInstanceAndUnwrap(typeof(AsdbServerHost).Assembly.FullName, typeof(AsdbServerHost).FullName);
-            _host.Start(DataFolder, Port);
+            _host.Start(DataFolder, port);
 
-            RemoteObjectManager.Instance.SetAddress("127.0.0.1", Port);
+            RemoteObjectManager.Instance.SetAddress("127.0.0.1", port);
         }
-
-        public int Port { get; private set; }
 
         public string DataFolder { get; private set; }
 
@@ -43,15 +40,6 @@ namespace ASM300AP.Tests.Database
             // the domain is left to end with the test process: unloading one whose sockets are still
             // closing brings Mono down
             Directory.Delete(DataFolder, true);
-        }
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

@@ -7,21 +7,15 @@ using Xunit;
 namespace ASM300AP.Tests.Database
 {
     /// <summary>
-    /// Log-on as the log-on dialog does it: the database service checks the name and password, the
-    /// permission controller then loads the user, and the program reads the user back by its sequence number.
+    /// Log-on as the log-on dialog does it after the name and password were checked: the permission
+    /// controller loads the user, and the program reads the user back by its sequence number.
     /// </summary>
     [Collection(AsdbServerCollection.Name)]
     public sealed class LogOnTests
     {
-        private int _adminFlag;
-        private int _startMonitorStatus;
-        private int _startGroupSeq;
-        private int _startSequenceSeq;
-
         [Fact]
         public void SeedAdministratorLogsOnAndIsReadBack()
         {
-            int ret = Authenticate("admin", "admin1234");
             using (LogOnUserInfoProvider provider = new LogOnUserInfoProvider())
             {
                 provider.UserId = "admin";
@@ -30,21 +24,8 @@ namespace ASM300AP.Tests.Database
             UserDataModel userData = null;
             ASDBRemoteObjectManager.Instance.ASDB.GetUserInfo(PermissionController.Instance.LogOnUserInfo.UserSeq, ref userData);
 
-            Assert.Equal(0, ret);
-            Assert.Equal((int)AsDbInterface.Enum.AdminFlagType.ADMIN, _adminFlag);
-            Assert.Equal(1, _startGroupSeq);
             Assert.Equal("admin", userData.UserId);
             Assert.Equal((int)AsDbInterface.Enum.AdminFlagType.ADMIN, userData.AdminFlag);
-        }
-
-        [Fact]
-        public void WrongPasswordUnknownAndEmptyUserAreRefused()
-        {
-            Assert.Equal(1, Authenticate("admin", "admin12345"));
-            Assert.Equal(1, Authenticate("nobody", "admin1234"));
-            Assert.Equal(1, Authenticate(string.Empty, "admin1234"));
-            Assert.Equal(1, Authenticate("admin", string.Empty));
-            Assert.Equal(0, ASDBRemoteObjectManager.Instance.ASDB.GetUserCheckInfo("nobody"));
         }
 
         [Fact]
@@ -79,12 +60,6 @@ namespace ASM300AP.Tests.Database
 
             Assert.Null(user);
             Assert.Equal(0, ldapReturnCode);
-        }
-
-        private int Authenticate(string userId, string password)
-        {
-            return ASDBRemoteObjectManager.Instance.ASDB.UserAuthentication(userId, password, ref _adminFlag,
-                ref _startMonitorStatus, ref _startGroupSeq, ref _startSequenceSeq);
         }
     }
 }

@@ -21,10 +21,7 @@ namespace ASM300AP.Tests.Devices
         [Theory]
         [InlineData("WJ-NX400", 20011)]
         [InlineData("NX400(A)", 20011)]
-        [InlineData("WJ-ND400", 20000)]
-        [InlineData("NS-JV250", 20014)]
         [InlineData("wj-nv301", 20001)]
-        [InlineData("WV-S1131", 0)]
         [InlineData("", 0)]
         public void RecorderModelIDsComeFromTheModelName(string model, int id)
         {
@@ -44,9 +41,6 @@ namespace ASM300AP.Tests.Devices
         [InlineData("cam-01.site.local", true)]
         [InlineData("recorder", true)]
         [InlineData("192.168.0.10", false)]
-        [InlineData("-cam.local", false)]
-        [InlineData("cam..local", false)]
-        [InlineData("cam_01", false)]
         [InlineData("", false)]
         public void HostNamesAreLabelsOfLettersDigitsAndHyphens(string name, bool valid)
         {

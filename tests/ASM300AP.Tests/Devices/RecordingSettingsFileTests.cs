@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security;
 using DeviceSimulator;
 using Lorvolin.Bus.Asx.FW.Common;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
@@ -60,16 +60,6 @@ namespace ASM300AP.Tests.Devices
                 CameraLogId = "admin",
                 CameraLogPass = "secret",
             };
-        }
-
-        private static SecureString Secure(string text)
-        {
-            var secure = new SecureString();
-            foreach (char c in text)
-            {
-                secure.AppendChar(c);
-            }
-            return secure;
         }
 
         [Fact]
@@ -217,16 +207,16 @@ namespace ASM300AP.Tests.Devices
                 _component.EntryCamera_ND4(EquipmentSettingType.Camera, "Gate", Camera(1, "192.168.0.11"), bin,
                     ConstantManager.DestinationType.Domestic, 0, AdvancedSettingViewModel.ImagePatternType.NORMAL, "1.00");
 
-                Assert.Null(_component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, Secure("wrong"), false,
+                Assert.Null(_component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, SecureStringConverter.Encode("wrong"), false,
                     null, 0, bin.BinFilePath, 0, false, 21));
                 Assert.DoesNotContain("CAM1_NAME=Gate", recorder.SetupFile);
 
-                string name = _component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, Secure(recorder.Password), false,
+                string name = _component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, SecureStringConverter.Encode(recorder.Password), false,
                     null, 0, bin.BinFilePath, 0, false, 21);
                 Assert.Equal("upload.bin", name);
                 Assert.Contains("CAM1_NAME=Gate", recorder.SetupFile);
 
-                Assert.Null(_component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, Secure(recorder.Password), false,
+                Assert.Null(_component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, SecureStringConverter.Encode(recorder.Password), false,
                     null, 0, Path.Combine(_dir, "none.bin"), 0, false, 21));
             }
         }

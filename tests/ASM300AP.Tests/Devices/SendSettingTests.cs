@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Security;
 using DeviceSimulator;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Xunit;
 
 namespace ASM300AP.Tests.Devices
@@ -27,19 +27,9 @@ namespace ASM300AP.Tests.Devices
             _recorder.Dispose();
         }
 
-        private static SecureString Secure(string text)
-        {
-            var secure = new SecureString();
-            foreach (char c in text)
-            {
-                secure.AppendChar(c);
-            }
-            return secure;
-        }
-
         private void Send(Dictionary<string, Dictionary<string, string>> cgis, string password)
         {
-            new CameraAdvancedSetting().SendCgi(cgis, "127.0.0.1", _camera.Port, _camera.User, Secure(password),
+            new CameraAdvancedSetting().SendCgi(cgis, "127.0.0.1", _camera.Port, _camera.User, SecureStringConverter.Encode(password),
                 false, null, 0, false, HttpConnection.AuthenticationType.Digest);
         }
 
@@ -85,11 +75,11 @@ namespace ASM300AP.Tests.Devices
                 HttpConnection.AuthenticationType.Digest));
             Assert.Equal("1", _recorder.GetSetting("set_https", "forced_passive"));
 
-            Assert.True(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, Secure(_recorder.Password),
+            Assert.True(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, SecureStringConverter.Encode(_recorder.Password),
                 "setup.bin", 20011, false, HttpConnection.AuthenticationType.Digest));
             Assert.Equal(1, _recorder.Restarts);
 
-            Assert.False(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, Secure("wrong"),
+            Assert.False(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, SecureStringConverter.Encode("wrong"),
                 "setup.bin", 20011, false, HttpConnection.AuthenticationType.Digest));
             Assert.Equal(1, _recorder.Restarts);
         }

@@ -1,10 +1,10 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Security;
 using DeviceSimulator;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.FW.Equipments;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 
 namespace ASM300AP.Tests.Equipment
@@ -17,7 +17,7 @@ namespace ASM300AP.Tests.Equipment
     {
         public const int RecorderId = 1;
         public const int CameraId = 2;
-        public const int CameraCameraId = 21;
+        private const int CameraCameraId = 21;
 
         public DeviceSite()
         {
@@ -77,12 +77,7 @@ namespace ASM300AP.Tests.Equipment
         /// <summary>A connection to a stand-in as the setting windows build it.</summary>
         public static HttpConnection Connect(HttpDevice device, string password, HttpConnection.AuthenticationType authentication)
         {
-            var secure = new SecureString();
-            foreach (char c in password)
-            {
-                secure.AppendChar(c);
-            }
-            return new HttpConnection("127.0.0.1", device.Port, null, 0, false, device.User, secure, false, authentication);
+            return new HttpConnection("127.0.0.1", device.Port, null, 0, false, device.User, SecureStringConverter.Encode(password), false, authentication);
         }
 
         /// <summary>A loopback port nothing listens on.</summary>

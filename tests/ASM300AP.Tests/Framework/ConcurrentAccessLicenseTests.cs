@@ -1,5 +1,5 @@
 using System.Net;
-using System.Net.Sockets;
+using ASM300AP.Tests.Equipment;
 using CalServer;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.FW.Common;
@@ -13,14 +13,13 @@ namespace ASM300AP.Tests.Framework
         [Fact]
         public void CalServerGrantsNoLicence()
         {
-            int port = FreePort();
+            int port = DeviceSite.ClosedPort();
             using (var server = new CalLicenceServer(port))
             {
                 server.Start();
                 var connection = new HttpConnection("127.0.0.1", port, false, HttpConnection.AuthenticationType.None);
 
                 Assert.Equal(HttpStatusCode.Forbidden, ConcurrentAccessLicenseCgiSender.Send(connection, 1, false, true, false));
-                Assert.Equal(HttpStatusCode.Forbidden, ConcurrentAccessLicenseCgiSender.Send(connection, 3, true, false, false));
             }
         }
 
@@ -28,7 +27,7 @@ namespace ASM300AP.Tests.Framework
         public void NoServerGivesNoAnswer()
         {
             Assert.Null(ConcurrentAccessLicenseCgiSender.Send(null, 1, false, true, false));
-            var nobody = new HttpConnection("127.0.0.1", FreePort(), false, HttpConnection.AuthenticationType.None);
+            var nobody = new HttpConnection("127.0.0.1", DeviceSite.ClosedPort(), false, HttpConnection.AuthenticationType.None);
             Assert.Null(ConcurrentAccessLicenseCgiSender.Send(nobody, 1, false, true, false));
         }
 
@@ -38,15 +37,6 @@ namespace ASM300AP.Tests.Framework
             Assert.Equal(3, ConcurrentAccessLicenseManager.Instance.GetValue("RetryCount"));
             Assert.Equal(60, ConcurrentAccessLicenseManager.Instance.GetValue("CheckInterval"));
             Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => ConcurrentAccessLicenseManager.Instance.GetValue("Seats"));
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

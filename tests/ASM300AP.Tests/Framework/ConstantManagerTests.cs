@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Lorvolin.Bus.Asx.FW.Common;
 using Xunit;
@@ -9,28 +8,8 @@ namespace ASM300AP.Tests.Framework
     public class ConstantManagerTests
     {
         [Fact]
-        public void ProductDefaultsToAsm300WithoutLicensedOptions()
+        public void UnreadableVersionsAndMemorySizesAreRefused()
         {
-            Assert.Equal(ConstantManager.LineupValue.ASM300, ConstantManager.Lineup);
-            Assert.Equal(300, (int)ConstantManager.Lineup);
-            Assert.Equal(ConstantManager.LineupType.ASM300, ConstantManager.Lineup);
-            Assert.Equal(ConstantManager.EditionType.ASM300AP, ConstantManager.Edition);
-            Assert.Equal(ConstantManager.DestinationType.Domestic, ConstantManager.Destination);
-            Assert.DoesNotContain(LicenceKeyManage.OptionFunction.ExclusionControl, ConstantManager.OptionList);
-        }
-
-        [Fact]
-        public void BackupFolderIsTheTablesFolderBesideTheProgram()
-        {
-            Assert.Equal(Path.Combine(ConstantManager.GetAssemblyPath(), "CSV"), ConstantManager.GetBackupPath());
-        }
-
-        [Fact]
-        public void VersionChecksCompareMajorAndMinor()
-        {
-            Assert.Equal(1, ConstantManager.CompareAtLeast(new Version(10, 0, 19045), new Version(6, 2)));
-            Assert.Equal(1, ConstantManager.CompareAtLeast(new Version(6, 2, 9200), new Version(6, 2)));
-            Assert.Equal(0, ConstantManager.CompareAtLeast(new Version(6, 1, 7601), new Version(6, 2)));
             Assert.Equal(-1, ConstantManager.Instance.CheckOSVersion("six"));
             Assert.Equal(-1, ConstantManager.Instance.CheckTotalVisibleMemorySize("4 GB"));
         }

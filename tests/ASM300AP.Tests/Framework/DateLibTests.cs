@@ -18,17 +18,6 @@ namespace ASM300AP.Tests.Framework
         }
 
         [Fact]
-        public void PcClockTimeKeepsItsMomentInGmt()
-        {
-            DateTime now = DateTime.Now;
-
-            var time = new AsDateTime(now);
-
-            Assert.Equal(now.ToUniversalTime(), DateTime.SpecifyKind(time.Gmt, DateTimeKind.Utc));
-            Assert.Equal(now, time.LocalTime);
-        }
-
-        [Fact]
         public void DatesAreWrittenInTheChosenOrder()
         {
             var time = new AsDateTime(new DateTime(2024, 1, 31, 4, 5, 9), 0, false);

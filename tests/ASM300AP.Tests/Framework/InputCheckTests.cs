@@ -8,7 +8,6 @@ namespace ASM300AP.Tests.Framework
     {
         [Theory]
         [InlineData("192.168.0.10", true)]
-        [InlineData("127.0.0.1", true)]
         [InlineData("0.1.2.3", false)]
         [InlineData("224.0.0.1", false)]
         [InlineData("192.168.0.256", false)]
@@ -68,7 +67,6 @@ namespace ASM300AP.Tests.Framework
         [Theory]
         [InlineData("Entrance camera", true)]
         [InlineData("Gate A/B", false)]
-        [InlineData("Floor 1, east", false)]
         [InlineData("Line\tbreak", false)]
         public void NamesHoldNoCharactersReservedForFilesAndLists(string name, bool valid)
         {

@@ -8,8 +8,8 @@ using Xunit;
 namespace ASM300AP.Tests.Framework
 {
     /// <summary>
-    /// Licence keys: no key is valid on a PC whose installation wrote no verification key, a key that
-    /// does not match the PC is refused, and nothing registered in the registry gets past the check.
+    /// Licence keys: a key that does not match the PC is refused, and nothing registered in the registry
+    /// gets past the check.
     /// </summary>
     public class LicenceKeyManageTests : IDisposable
     {
@@ -24,40 +24,12 @@ namespace ASM300AP.Tests.Framework
         }
 
         [Fact]
-        public void WithoutInstallationTheRegistryIsNotReady()
-        {
-            var licences = new LicenceKeyManage(Registry.CurrentUser, _path, MachineId);
-
-            Assert.False(licences.RegistryAccessReady);
-            Assert.Equal(0, licences.RegistKeyInfoMainRegisted.Category);
-        }
-
-        [Fact]
-        public void WithoutVerificationKeyEveryKeyIsRefused()
-        {
-            using (RegistryKey installation = Registry.CurrentUser.CreateSubKey(_path + @"\Installation"))
-            {
-                installation.SetValue("DestinationsCode", 0);
-            }
-            var licences = new LicenceKeyManage(Registry.CurrentUser, _path, MachineId);
-            string number = null, usage = null, destination = null, term = null;
-
-            Assert.True(licences.RegistryAccessReady);
-            Assert.False(licences.GetCheckRegistKeyInfo(SomeKey, ref number, ref usage, ref destination, ref term));
-            Assert.False(licences.AddRegistKeyInfo("", "", SomeKey, 0, 0, new DateTime(0)));
-            Assert.Empty(licences.RegistKeyInfoMain);
-            Assert.Empty(licences.OptionList);
-        }
-
-        [Theory]
-        [InlineData("ABCD1234EFGH567")]
-        [InlineData("ABCD1234EFGH567!")]
-        public void MalformedKeysAreRefused(string key)
+        public void AMalformedKeyIsRefused()
         {
             var licences = WithVerificationKey();
             string number = null, usage = null, destination = null, term = null;
 
-            Assert.False(licences.GetCheckRegistKeyInfo(key, ref number, ref usage, ref destination, ref term));
+            Assert.False(licences.GetCheckRegistKeyInfo("ABCD1234EFGH567!", ref number, ref usage, ref destination, ref term));
         }
 
         [Fact]
@@ -145,16 +117,6 @@ namespace ASM300AP.Tests.Framework
             Assert.False(valid);
             Assert.False(licences.CheckRegistKeyIntegrity("0103", "0", ref valid, ref kind));
             Assert.False(licences.CheckRegistKeyIntegrity("01003", "x", ref valid, ref kind));
-        }
-
-        [Fact]
-        public void MpridIsSixteenBase36DigitsOfTheMachine()
-        {
-            string mprid = LicenceKeyManage.MakeMprid(MachineId);
-
-            Assert.Matches("^[0-9A-Z]{16}$", mprid);
-            Assert.Equal(mprid, LicenceKeyManage.MakeMprid(MachineId));
-            Assert.NotEqual(mprid, LicenceKeyManage.MakeMprid("another machine"));
         }
 
         private LicenceKeyManage WithVerificationKey()

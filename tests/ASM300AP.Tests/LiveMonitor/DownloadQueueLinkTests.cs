@@ -1,9 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Xml.Linq;
+using ASM300AP.Tests.Equipment;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Manager;
 using Xunit;
@@ -33,7 +32,7 @@ namespace ASM300AP.Tests.LiveMonitor
             }
             XDocument settings = XDocument.Load(Path.Combine(bin, ConstantManager.SETTINGS_FILE_NAME));
             settings.Root.Elements("Constant").Single(c => (string)c.Attribute("Key") == DownloadQueueClientWcfCtrl.ADDRESS_KEY)
-                .SetAttributeValue("Value", "net.tcp://127.0.0.1:" + FreePort() + "/DownloadQueue");
+                .SetAttributeValue("Value", "net.tcp://127.0.0.1:" + DeviceSite.ClosedPort() + "/DownloadQueue");
             settings.Save(Path.Combine(_folder, ConstantManager.SETTINGS_FILE_NAME));
 
             _domain = AppDomain.CreateDomain("DownloadQueue", null, new AppDomainSetup { ApplicationBase = _folder });
@@ -68,15 +67,6 @@ namespace ASM300AP.Tests.LiveMonitor
             Assert.False(result.Connected);
             Assert.Equal(0, result.Count);
             Assert.Equal(0, result.Max);
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

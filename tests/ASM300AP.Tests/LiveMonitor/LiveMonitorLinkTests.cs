@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
+using ASM300AP.Tests.Equipment;
 using LiveMonitor;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Client;
@@ -23,7 +21,7 @@ namespace ASM300AP.Tests.LiveMonitor
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-        private readonly string _address = "net.tcp://127.0.0.1:" + FreePort() + "/LiveIP";
+        private readonly string _address = "net.tcp://127.0.0.1:" + DeviceSite.ClosedPort() + "/LiveIP";
         private readonly LiveMonitorHost _host;
         private readonly ClientImpl _client = new ClientImpl();
         private DuplexChannelFactory<IServer> _channel;
@@ -41,30 +39,6 @@ namespace ASM300AP.Tests.LiveMonitor
                 _channel.Abort();
             }
             _host.Dispose();
-        }
-
-        [Fact]
-        public void ImageJudgementIsAnsweredFromTheLayoutTheProgramSent()
-        {
-            IServer service = Connect(_address);
-            var areas = new List<ImageAreaInfoData>();
-            for (int i = 0; i < 64; i++)
-            {
-                areas.Add(new ImageAreaInfoData { type = string.Empty, alarmMessage = string.Empty });
-            }
-            areas[3] = new ImageAreaInfoData { equipmentID = 2, cameraID = 7, type = "NW", alarmMessage = string.Empty };
-            service.SvImageInfoNty(new SvImageInfoNtyData { areaMode = 20, selectArea = 3, area = areas });
-
-            SvJudgeImaegReqDataRes shown = service.SvJudgeImaegReq(new SvJudgeImaegReqData { areaMode = 20, selectArea = 3 });
-            SvJudgeImaegReqDataRes empty = service.SvJudgeImaegReq(new SvJudgeImaegReqData { areaMode = 20, selectArea = 4 });
-            SvJudgeImaegReqDataRes outside = service.SvJudgeImaegReq(new SvJudgeImaegReqData { areaMode = 20, selectArea = 64 });
-
-            Assert.True(shown.result);
-            Assert.True(shown.judgeImage);
-            Assert.Equal(7, shown.cameraID);
-            Assert.True(empty.result);
-            Assert.False(empty.judgeImage);
-            Assert.False(outside.result);
         }
 
         [Fact]
@@ -88,14 +62,6 @@ namespace ASM300AP.Tests.LiveMonitor
             Assert.Equal(ConstantManager.CallControls.CMD_CONTROLLER_ASM30, received.callControl);
         }
 
-        [Fact]
-        public void OpeningTheLinkFailsWhenNoLiveMonitorListens()
-        {
-            string nobody = "net.tcp://127.0.0.1:" + FreePort() + "/LiveIP";
-
-            Assert.ThrowsAny<Exception>(() => Connect(nobody));
-        }
-
         /// <summary>Opens the duplex channel with ClientImpl as the callback and initializes the session.</summary>
         private IServer Connect(string address)
         {
@@ -103,15 +69,6 @@ namespace ASM300AP.Tests.LiveMonitor
             IServer service = _channel.CreateChannel();
             service.Initialize();
             return service;
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

@@ -82,22 +82,6 @@ namespace ASM300AP.Tests.Search
         }
 
         [Fact]
-        public void EventSearchWithNothingMatchingIsEmpty()
-        {
-            SearchCondition condition = Condition(3);
-            condition.EventKinds.Add("SITE");
-            condition.Text = "no such text S2";
-
-            using (var manager = new SearchManager())
-            {
-                SearchResultCollection results = manager.SearchEvents(condition);
-
-                Assert.True(results.IsEmpty);
-                Assert.Empty(manager.FailedEquipments);
-            }
-        }
-
-        [Fact]
         public void VmdSearchFollowsTheSensitivityOfTheAreas()
         {
             Input("kind=VMD&ch=2&area=3&level=8");

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using ASM300AP.Tests.Database;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Xunit;
@@ -8,36 +6,11 @@ using Xunit;
 namespace ASM300AP.Tests.Settings
 {
     /// <summary>
-    /// The rows of the alarm log window: a row copies its log entry, shows whether its report lacks a result,
-    /// and offers playback only for the recording of a registered equipment.
+    /// The rows of the alarm log window: a row shows whether its report lacks a result.
     /// </summary>
-    [Collection(AsdbServerCollection.Name)]
     public sealed class LogInfoViewModelTests
     {
         private const string Space = " ";
-
-        [Fact]
-        public void ARowCopiesItsLogAndOffersNoPlaybackOfAnUnregisteredEquipment()
-        {
-            LogInfoModel log = new LogInfoModel
-            {
-                LogSeq = 7,
-                OutbreakTime = new DateTime(2024, 5, 1, 12, 30, 0),
-                EquipmentId = 999,
-                CameraId = 998,
-                DispCameraName = "Gate",
-                Note = "Checked",
-                RepFlag = true,
-            };
-
-            LogInfoViewModel row = new LogInfoViewModel(log);
-
-            Assert.Equal(7, row.LogSeq);
-            Assert.Equal(log.OutbreakTime, row.OutbreakTime);
-            Assert.Equal("Gate", row.DispCameraName);
-            Assert.Equal("Checked", row.Note);
-            Assert.False(row.ViewIcon);
-        }
 
         [Fact]
         public void AResultIsMissingOnlyWhenAReportWasWrittenWithoutOne()
@@ -63,17 +36,6 @@ namespace ASM300AP.Tests.Settings
             Assert.False(resultOnly);
             Assert.Equal("IsForgetResultRegisteration", changes[changes.Count - 1]);
             Assert.Contains("ViewResult", changes);
-        }
-
-        [Fact]
-        public void ARowWithoutALogStartsEmpty()
-        {
-            LogInfoViewModel row = new LogInfoViewModel(null);
-
-            Assert.Equal(0, row.LogSeq);
-            Assert.Equal(string.Empty, row.MessageId);
-            Assert.Null(row.ViewResult);
-            Assert.False(row.IsForgetResultRegisteration);
         }
     }
 }

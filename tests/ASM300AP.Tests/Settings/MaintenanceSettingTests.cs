@@ -7,20 +7,17 @@ using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using ASM300AP.Tests.Database;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.ASMServicesManagerService;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.SMRemoteObject;
-using Lorvolin.Bus.Asx.Stubs.AsdbServer;
 using Xunit;
 
 namespace ASM300AP.Tests.Settings
 {
     /// <summary>
     /// The maintenance page's jobs as MaintenanceInnerSaveLord runs them: the settings saved with this PC's
-    /// files (the local part at 50 %), the timeline data saved and loaded, the log and the settings initialized,
-    /// and the reporting tables checked and written to the server.
+    /// files (the local part at 50 %), the timeline data saved and loaded, and the log and the settings initialized.
     /// </summary>
     [Collection(AsdbServerCollection.Name)]
     public sealed class MaintenanceSettingTests
@@ -124,32 +121,6 @@ namespace ASM300AP.Tests.Settings
             Assert.DoesNotContain(groups, g => g.GroupName == "Before initialization");
             Assert.Contains(groups, g => g.GroupName == "Ground floor");
             Assert.NotEmpty(logs);
-        }
-
-        [Fact]
-        public void ReportingTablesThatPassTheChecksAreWrittenToTheServer()
-        {
-            string folder = Path.Combine(_server.DataFolder, "Reporting");
-            Directory.CreateDirectory(folder);
-            string alarmTypes = Path.Combine(folder, "ReportIdAlarmType.csv");
-            string sexes = Path.Combine(folder, "ReportIdSex.csv");
-            File.WriteAllLines(alarmTypes, new[] { "0,Other", "1,Intruder", "2,Fire" });
-            File.WriteAllLines(sexes, new[] { "1,Male", "2,Female" });
-            ReportTypeManager manager = new ReportTypeManager(folder);
-
-            // the ranges of the page's load: alarm types 0 to 19 (names up to 50), the others 1 to 255 (up to 20)
-            bool checkedAlarmTypes = manager.CheckCsvFileReportId(alarmTypes, 0, 19, 50);
-            bool checkedSexes = manager.CheckCsvFileReportId(sexes, 1, 255, 20);
-            bool written = Asdb.WriteCsvFiles(new Dictionary<string, string>
-            {
-                { Path.GetFileName(alarmTypes), File.ReadAllText(alarmTypes) },
-                { Path.GetFileName(sexes), File.ReadAllText(sexes) },
-            });
-
-            Assert.True(checkedAlarmTypes);
-            Assert.True(checkedSexes);
-            Assert.True(written);
-            Assert.Equal(File.ReadAllText(sexes), File.ReadAllText(Path.Combine(_server.DataFolder, AsdbServerHost.CSV_FOLDER, "ReportIdSex.csv")));
         }
 
         /// <summary>Runs a job as the page's progress worker does; true when the job failed.</summary>

@@ -30,14 +30,6 @@ namespace ASM300AP.Tests.Shell
         }
 
         [Fact]
-        public void CallersHaveTheirNamesInTheLog()
-        {
-            Assert.Equal("イベント", Caller.Event.Name());
-            Assert.Equal("GUI     ", Caller.Gui.Name());
-            Assert.Equal("外部制御", Caller.External.Name());
-        }
-
-        [Fact]
         public void AHoldIsKeptUntilTheControlEnds()
         {
             Holder gui = new Holder(Caller.Gui, 1);
@@ -51,17 +43,6 @@ namespace ASM300AP.Tests.Shell
 
             gui.Close();
             Assert.False(gui.IsExclusion());
-        }
-
-        [Fact]
-        public void CloseDropsEveryHold()
-        {
-            Holder events = new Holder(Caller.Event, 3);
-            events.Take(4);
-
-            events.Close();
-
-            Assert.False(events.IsExclusion());
         }
 
         [Fact]

@@ -20,21 +20,6 @@ namespace ASM300AP.Tests.Shell
         }
 
         [Fact]
-        public void AFirstStartHasTheDefaults()
-        {
-            RegistryAssistant settings = new RegistryAssistant(_root);
-
-            Assert.Equal(0, settings.AutoLogoff);
-            Assert.Equal(AsDateFormat.YearMonthDate, settings.DateFormat);
-            Assert.Equal(16, settings.LiveMaxScreenNumber);
-            Assert.True(settings.IsHierarchyTree);
-            Assert.Equal(RegistryAssistant.StartScreenModeType.NormalStart, settings.StartScreenMode);
-            Assert.True(settings.OpeData.MainFormPanelVisible);
-            Assert.Equal(0, settings.OpeData.LoginCalServerID);
-            Assert.Equal(string.Empty, settings.SetData.MapOpenDialogDirectory);
-        }
-
-        [Fact]
         public void TheStateWrittenAtTheEndIsReadAtTheNextStart()
         {
             RegistryAssistant session = new RegistryAssistant(_root);

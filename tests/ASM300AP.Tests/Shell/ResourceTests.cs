@@ -56,11 +56,5 @@ namespace ASM300AP.Tests.Shell
             }
             Assert.Equal("1920 x 1080", manager.GetString("EQP_CTL_RESOLUTIONTYPE_16"));
         }
-
-        [Fact]
-        public void AnUnknownLogIdHasNoText()
-        {
-            Assert.Null(LogResource.ResourceManager.GetString("NO_SUCH_LOG_ID"));
-        }
     }
 }

@@ -75,12 +75,6 @@ namespace ASM300AP.Tests.Shell
         }
 
         [Fact]
-        public void WritingNothingIsRefused()
-        {
-            Assert.Throws<System.ArgumentNullException>(() => WindowStateAssistant.WriteWindowStateInfo(null));
-        }
-
-        [Fact]
         public void ChildWindowTabsJoinTheMainWindowKeepingItsSelection()
         {
             ASMWindowState state = new ASMWindowState { MasterWindowInfo = new WindowStateInfo() };

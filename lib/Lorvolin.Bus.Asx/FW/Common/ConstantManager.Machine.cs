@@ -80,7 +80,7 @@ namespace Lorvolin.Bus.Asx.FW.Common
             return Path.Combine(GetAssemblyPath(), MAP_ICON_FOLDER, string.Format(CultureInfo.InvariantCulture, "Camera{0}_{1}.png", kind, state));
         }
 
-        internal static int CompareAtLeast(Version actual, Version required)
+        private static int CompareAtLeast(Version actual, Version required)
         {
             var a = new Version(actual.Major, actual.Minor);
             var r = new Version(required.Major, Math.Max(required.Minor, 0));

@@ -617,7 +617,7 @@ namespace Lorvolin.Bus.Asx.FW.Common
         }
 
         /// <summary>The PC's ID: 16 base-36 digits of the hash of the machine's identity.</summary>
-        internal static string MakeMprid(string machineId)
+        private static string MakeMprid(string machineId)
         {
             using (var sha = SHA256.Create())
             {

@@ -213,7 +213,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
         /// <param name="equipment">The equipment being registered or edited.</param>
         /// <param name="editType">Whether the equipment is new or edited.</param>
         /// <param name="registered">The equipment registered in the database.</param>
-        public static ResultType Check(EquipmentHardwareType hardwareType, EquipmentCatalogInfo catalog, EquipmentModel equipment,
+        private static ResultType Check(EquipmentHardwareType hardwareType, EquipmentCatalogInfo catalog, EquipmentModel equipment,
             EditType editType, Collection<EquipmentModel> registered)
         {
             if (catalog == null)

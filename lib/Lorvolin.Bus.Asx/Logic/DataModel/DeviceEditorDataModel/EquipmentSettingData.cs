@@ -47,6 +47,8 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
                 APLog.Print("EquipmentSettingData", APLog.LogLevel.Error, "saving equipment failed: " + ret);
                 return RESULT_NG;
             }
+            // again, so that the settings carry the IDs the database gave a new equipment
+            ApplyPcMor(recorderInfo, pcMorInfoList);
 
             foreach (NetworkMicModel mic in LinkMicrophones(recorderInfo, dicChMicModel, dicMicChannelCh))
             {
@@ -60,7 +62,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         }
 
         /// <summary>Puts the motion detection setting of each channel on the camera of that channel.</summary>
-        public static void ApplyPcMor(EquipmentModel equipment, SortedList<int, List<PCMORSettingModel>> pcMorInfoList)
+        private static void ApplyPcMor(EquipmentModel equipment, SortedList<int, List<PCMORSettingModel>> pcMorInfoList)
         {
             if (equipment == null || equipment.CameraList == null || pcMorInfoList == null)
             {
@@ -91,7 +93,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         /// microphone's own camera ID, that channel. A microphone whose channel has no camera is left out.
         /// </summary>
         /// <returns>The microphones linked.</returns>
-        public static List<NetworkMicModel> LinkMicrophones(EquipmentModel equipment, Dictionary<int, NetworkMicModel> dicChMicModel,
+        private static List<NetworkMicModel> LinkMicrophones(EquipmentModel equipment, Dictionary<int, NetworkMicModel> dicChMicModel,
             Dictionary<int, int> dicMicChannelCh)
         {
             List<NetworkMicModel> linked = new List<NetworkMicModel>();
