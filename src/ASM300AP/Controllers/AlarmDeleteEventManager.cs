@@ -3,8 +3,8 @@ using System;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
-    /// Tells the monitors that alarm logs were deleted, so that they clear the alarm frames of their images.
-    /// The monitors connect their handlers while they are open.
+    /// Keeps the handlers the monitors connect, while they are open, for the deletion of alarm logs (which clears
+    /// the alarm frames of their images); nothing in the program deletes alarm logs, so none is called.
     /// </summary>
     public sealed class AlarmDeleteEventManager
     {

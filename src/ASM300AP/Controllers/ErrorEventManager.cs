@@ -5,8 +5,9 @@ using Lorvolin.Bus.Asx.Logic.Setting.Common;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
-    /// Hands the errors and alarms the program learns of (network errors of cameras, system errors, alarms,
-    /// cameras that stop or start answering) to the handlers connected, the main window's alarm control first.
+    /// Keeps the handlers of errors and alarms the main window's alarm control connects, and hands them the
+    /// hardware errors the health check finds (cameras that stop or start answering); nothing in the program
+    /// raises the network error, system error or alarm events.
     /// </summary>
     public sealed class ErrorEventManager
     {

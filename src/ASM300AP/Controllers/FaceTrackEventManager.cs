@@ -3,8 +3,8 @@ using System;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
-    /// Tells the monitors that face tracking was asked for, so that they show the face frames.
-    /// The monitors connect their handlers while they are open.
+    /// Keeps the handlers the monitors connect, while they are open, for face tracking (the face frames);
+    /// nothing in the program asks for face tracking, so none is called.
     /// </summary>
     public sealed class FaceTrackEventManager
     {

@@ -3,8 +3,8 @@ using System;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
-    /// Asks the monitors for a snapshot of the selected area for the object detection rectangle editor.
-    /// The monitors connect their handlers while they are open.
+    /// Keeps the handlers the monitors connect, while they are open, for a snapshot of the selected area for the
+    /// object detection rectangle editor; nothing in the program asks for one, so none is called.
     /// </summary>
     public sealed class PcMorRectEditEventManager
     {

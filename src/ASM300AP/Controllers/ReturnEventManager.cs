@@ -3,8 +3,8 @@ using System;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
-    /// Tells the monitors that the user came back from the alarm screen, so that they show their images again.
-    /// The monitors connect their handlers while they are open.
+    /// Keeps the handlers the monitors connect, while they are open, for the return from the alarm screen;
+    /// the program has no alarm screen to return from, so none is called.
     /// </summary>
     public sealed class ReturnEventManager
     {

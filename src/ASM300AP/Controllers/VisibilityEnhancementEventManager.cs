@@ -3,8 +3,8 @@ using System;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 {
     /// <summary>
-    /// Tells that the visibility enhancement settings changed, so that the monitors apply them to their images.
-    /// The monitors connect their handlers while they are open.
+    /// Keeps the handlers the monitors connect, while they are open, for changed visibility enhancement settings;
+    /// nothing in the program raises the change, so none is called.
     /// </summary>
     public sealed class VisibilityEnhancementEventManager
     {

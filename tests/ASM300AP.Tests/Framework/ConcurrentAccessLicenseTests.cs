@@ -20,6 +20,7 @@ namespace ASM300AP.Tests.Framework
                 var connection = new HttpConnection("127.0.0.1", port, false, HttpConnection.AuthenticationType.None);
 
                 Assert.Equal(HttpStatusCode.Forbidden, ConcurrentAccessLicenseCgiSender.Send(connection, 1, false, true, false));
+                Assert.Equal(HttpStatusCode.Forbidden, ConcurrentAccessLicenseCgiSender.Send(connection, 1, false, false, false));
             }
         }
 

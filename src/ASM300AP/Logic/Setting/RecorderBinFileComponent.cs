@@ -30,7 +30,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
     /// </remarks>
     public class RecorderBinFileComponent
     {
-        /// <summary>Model IDs of the NX series recorders.</summary>
+        /// <summary>Model IDs of the NX series recorders (the models of NxSeriesCommon that have one).</summary>
         private static readonly int[] NxSeriesModelIds =
         {
             (int)DeviceEditorDefine.RecModelCode.NX122, (int)DeviceEditorDefine.RecModelCode.NX224,
