@@ -24,14 +24,14 @@ namespace ASM300AP.Tests.DataModel
             _site = site;
         }
 
-        private EquipmentCatalogSetting Get(EquipmentHardwareType hardwareType)
+        private EquipmentCatalogSetting Get(EquipmentHardwareType hardwareType, EquipmentModel edited = null)
         {
             var setting = new EquipmentCatalogSetting();
             using (var worker = new BackgroundWorker())
             using (var done = new ManualResetEventSlim())
             {
                 worker.RunWorkerCompleted += (sender, e) => done.Set();
-                setting.BeginGetEquipmentCatalogSetting(hardwareType, worker, "127.0.0.1", _site.FaceServer.Port, false, new EquipmentModel(),
+                setting.BeginGetEquipmentCatalogSetting(hardwareType, worker, "127.0.0.1", _site.FaceServer.Port, false, edited ?? new EquipmentModel(),
                     EquipmentCatalogSetting.GetTarget.GetAll, EquipmentCatalogSetting.EditType.Modify, null, null, false, HttpConnection.AuthenticationType.None);
                 worker.RunWorkerAsync();
                 Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
@@ -40,13 +40,16 @@ namespace ASM300AP.Tests.DataModel
         }
 
         [Fact]
-        public void AFaceMatchingServerIsTakenAndRefusedAsAnotherKindOfDevice()
+        public void AFaceMatchingServerIsTakenAndRefusedAsAnotherKindOfDeviceOrAnotherDevice()
         {
             EquipmentCatalogSetting server = Get(EquipmentHardwareType.ASF900);
 
             Assert.Equal(EquipmentCatalogSetting.ResultType.Success, server.Result);
             Assert.Equal("ASF950", server.EquipmentCatalogInfo.CatalogName);
             Assert.Equal(EquipmentCatalogSetting.ResultType.CheckFailed_CatalogNo, Get(EquipmentHardwareType.POS).Result);
+            // an edited equipment answered by another device (another MAC address)
+            Assert.Equal(EquipmentCatalogSetting.ResultType.CheckFailed_Mac,
+                Get(EquipmentHardwareType.ASF900, new EquipmentModel { MacAddress = "00-80-45-00-00-01" }).Result);
         }
     }
 }
