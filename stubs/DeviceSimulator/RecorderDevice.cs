@@ -22,7 +22,9 @@ namespace DeviceSimulator
         {
             Channels = channels;
             Recording = new RecordingClock(() => Started, 10);
-            _setupFile = "MODEL=" + model + "\r\nCHANNELS=" + channels + "\r\n";
+            // a new recorder records every day around the clock, its schedule 1 switched on; its HTTPS port is offered
+            _setupFile = "MODEL=" + model + "\r\nCHANNELS=" + channels + "\r\nSCH_REC1=00:00-24:00\r\nSCH_PREREC=0\r\nSCH_EVTREC=30\r\n"
+                + "SCH_RECONOFF=1\r\nSCH_DAYS=127\r\nHTTPS_PORT=443\r\n";
         }
 
         /// <summary>Number of cameras connected.</summary>

@@ -15,6 +15,7 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
+using Lorvolin.Bus.Asx.Logic.Setting;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 {
@@ -397,6 +398,22 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             table.Rows.Add(SettingResource.ADVANCED_SETTING_INNER_SETUP_RECORDING_0045, 0);
             table.Rows.Add(SettingResource.ADVANCED_SETTING_INNER_SETUP_RECORDING_0046, 1);
             return table;
+        }
+
+        /// <summary>
+        /// The schedule of a recorder's settings file as the recording setup edits it, with the
+        /// choices of its times and flags (the pre-recording times of the ND400 series or of the others).
+        /// </summary>
+        public static ScheduleViewModel GetScheduleViewModel(int recorderModelID, RecProperties properties)
+        {
+            ScheduleDataModel schedule = new ScheduleDataModel();
+            Dictionary<int, bool> scheduledChannels = new Dictionary<int, bool>();
+            new RecorderBinFileComponent().GetSchedule(recorderModelID, ref schedule, properties, ref scheduledChannels);
+            ScheduleViewModel view = schedule.GetScheduleViewModel();
+            view.EventRecordingTimeList = MakeEventRecTimeList();
+            view.PreRecordingTimeList = recorderModelID == (int)DeviceEditorDefine.RecModelCode.ND244 ? MakePreRecTimeList_ND400() : MakePreRecTimeList_NV300();
+            view.RecOnOffTable = MakeRecOnOffTable();
+            return view;
         }
 
         #endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Security;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.FW.Common;
@@ -24,9 +25,11 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
     /// CAMn_IP, CAMn_NAME, CAMn_HOMELINK, CAMn_PORT, CAMn_USER, CAMn_PASS, CAMn_MODEL, CAMn_LINK,
     /// CAMn_RESOLUTION, CAMn_RATE, CAMn_QUALITY, CAMn_AUDIO, CAMn_SMARTCODING, CAMn_TYPE,
     /// CAMn_PATTERN, CAMn_DEST. Schedule: SCH_REC1..3 and SCH_EVT1..3 as "HH:MM-HH:MM" (empty: unset, -1),
-    /// SCH_PREREC, SCH_EVTREC, SCH_RECONOFF, CAMn_SCHEDULE (1: the channel records on the
+    /// SCH_PREREC, SCH_EVTREC, SCH_RECONOFF (the NX series' range flags as bits), SCH_DAYS (bit 0
+    /// Sunday to bit 6 Saturday), CAMn_SCHEDULE (1: the channel records on the
     /// schedule). ADMIN_USER, ADMIN_PASS; TIMESYNC_MODE, TIMESYNC_AUTO, TIMESYNC_PRIMARY,
-    /// TIMESYNC_SECONDARY, TIMESYNC_PORT; REGION (0 Japan, 1 PAL, 2 global, 3 China).
+    /// TIMESYNC_SECONDARY, TIMESYNC_PORT; REGION (0 Japan, 1 PAL, 2 global, 3 China); HTTPS_PORT
+    /// (of a recorder that can be switched to HTTPS only).
     /// </remarks>
     public class RecorderBinFileComponent
     {
@@ -118,7 +121,8 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
 
         /// <summary>
         /// The schedule of the settings file; <paramref name="scheduledChannels"/> gets, for each
-        /// channel in use, whether it records on the schedule.
+        /// channel in use, whether it records on the schedule. The schedule is entered
+        /// (IsScheInput) when each of its ranges is unset or reads as HH:MM-HH:MM.
         /// </summary>
         public void GetSchedule(int recorderModelID, ref ScheduleDataModel schedule, RecProperties properties, ref Dictionary<int, bool> scheduledChannels)
         {
@@ -148,6 +152,9 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
             schedule.PreRecordingTime = properties.GetInt("SCH_PREREC", 0);
             schedule.EventRecordingTime = properties.GetInt("SCH_EVTREC", 0);
             schedule.RecOnOff = properties.GetInt("SCH_RECONOFF", 0);
+            schedule.RecDays = properties.GetInt("SCH_DAYS", ScheduleDataModel.ALL_DAYS);
+            schedule.IsScheInput = new[] { "SCH_REC1", "SCH_REC2", "SCH_REC3", "SCH_EVT1", "SCH_EVT2", "SCH_EVT3" }
+                .All(key => Text(properties, key).Length == 0 || ReadRange(properties, key)[0] >= 0);
             schedule.IsNXSeries = Array.IndexOf(NxSeriesModelIds, recorderModelID) >= 0;
             if (scheduledChannels == null)
             {
@@ -331,6 +338,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
                 Set(properties, "SCH_PREREC", schedule.PreRecordingTime);
                 Set(properties, "SCH_EVTREC", schedule.EventRecordingTime);
                 Set(properties, "SCH_RECONOFF", schedule.RecOnOff);
+                Set(properties, "SCH_DAYS", schedule.RecDays);
             }
             if (cameras != null)
             {

@@ -45,6 +45,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         private int _preRecordingTime;
         private int _eventRecordingTime;
         private int _recOnOff;
+        private int _recDays = ScheduleDataModel.ALL_DAYS;
         private DataTable _eventRecordingTimeList;
         private DataTable _preRecordingTimeList;
         private DataTable _recOnOffTable;
@@ -290,11 +291,63 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
             set { this.SetProperty(ref this._eventRecordingTime, value); }
         }
 
-        /// <summary>Recording on (1) or off (0).</summary>
+        /// <summary>Recording on (1) or off (0); on the NX series, the flags of its ranges (SchRecNFlag, EvtRecNFlag).</summary>
         public int RecOnOff
         {
             get { return this._recOnOff; }
             set { this.SetProperty(ref this._recOnOff, value); }
+        }
+
+        /// <summary>Days of the week recorded on: bit 0 Sunday to bit 6 Saturday.</summary>
+        public int RecDays
+        {
+            get { return this._recDays; }
+            set { this.SetProperty(ref this._recDays, value); }
+        }
+
+        /// <summary>NX schedule ranges 1-6 recording on (1) or off (0): bits 0-5 of RecOnOff.</summary>
+        public int SchRec1Flag { get { return this.RecFlag(0); } set { this.SetRecFlag(0, value); } }
+        public int SchRec2Flag { get { return this.RecFlag(1); } set { this.SetRecFlag(1, value); } }
+        public int SchRec3Flag { get { return this.RecFlag(2); } set { this.SetRecFlag(2, value); } }
+        public int SchRec4Flag { get { return this.RecFlag(3); } set { this.SetRecFlag(3, value); } }
+        public int SchRec5Flag { get { return this.RecFlag(4); } set { this.SetRecFlag(4, value); } }
+        public int SchRec6Flag { get { return this.RecFlag(5); } set { this.SetRecFlag(5, value); } }
+
+        /// <summary>NX event ranges 1-6 recording on (1) or off (0): bits 6-11 of RecOnOff.</summary>
+        public int EvtRec1Flag { get { return this.RecFlag(6); } set { this.SetRecFlag(6, value); } }
+        public int EvtRec2Flag { get { return this.RecFlag(7); } set { this.SetRecFlag(7, value); } }
+        public int EvtRec3Flag { get { return this.RecFlag(8); } set { this.SetRecFlag(8, value); } }
+        public int EvtRec4Flag { get { return this.RecFlag(9); } set { this.SetRecFlag(9, value); } }
+        public int EvtRec5Flag { get { return this.RecFlag(10); } set { this.SetRecFlag(10, value); } }
+        public int EvtRec6Flag { get { return this.RecFlag(11); } set { this.SetRecFlag(11, value); } }
+
+        /// <summary>Whether the schedule records on each day of the week: the bits of RecDays.</summary>
+        public bool RecSunday { get { return this.RecDay(DayOfWeek.Sunday); } set { this.SetRecDay(DayOfWeek.Sunday, value); } }
+        public bool RecMonday { get { return this.RecDay(DayOfWeek.Monday); } set { this.SetRecDay(DayOfWeek.Monday, value); } }
+        public bool RecTuesday { get { return this.RecDay(DayOfWeek.Tuesday); } set { this.SetRecDay(DayOfWeek.Tuesday, value); } }
+        public bool RecWednesday { get { return this.RecDay(DayOfWeek.Wednesday); } set { this.SetRecDay(DayOfWeek.Wednesday, value); } }
+        public bool RecThursday { get { return this.RecDay(DayOfWeek.Thursday); } set { this.SetRecDay(DayOfWeek.Thursday, value); } }
+        public bool RecFriday { get { return this.RecDay(DayOfWeek.Friday); } set { this.SetRecDay(DayOfWeek.Friday, value); } }
+        public bool RecSaturday { get { return this.RecDay(DayOfWeek.Saturday); } set { this.SetRecDay(DayOfWeek.Saturday, value); } }
+
+        private int RecFlag(int bit)
+        {
+            return (this.RecOnOff >> bit) & 1;
+        }
+
+        private void SetRecFlag(int bit, int value)
+        {
+            this.RecOnOff = value == 1 ? this.RecOnOff | (1 << bit) : this.RecOnOff & ~(1 << bit);
+        }
+
+        private bool RecDay(DayOfWeek day)
+        {
+            return (this.RecDays & (1 << (int)day)) != 0;
+        }
+
+        private void SetRecDay(DayOfWeek day, bool on)
+        {
+            this.RecDays = on ? this.RecDays | (1 << (int)day) : this.RecDays & ~(1 << (int)day);
         }
 
         /// <summary>Event recording times offered.</summary>
@@ -372,6 +425,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
             model.PreRecordingTime = this.PreRecordingTime;
             model.EventRecordingTime = this.EventRecordingTime;
             model.RecOnOff = this.RecOnOff;
+            model.RecDays = this.RecDays;
             return model;
         }
     }

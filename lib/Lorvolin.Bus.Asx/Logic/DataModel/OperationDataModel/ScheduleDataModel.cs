@@ -7,6 +7,9 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel
     [Serializable]
     public class ScheduleDataModel
     {
+        /// <summary>RecDays of a schedule recording on every day.</summary>
+        public const int ALL_DAYS = 0x7F;
+
         /// <summary>Recorder the schedule belongs to.</summary>
         public int EquipmentId { get; set; }
 
@@ -91,8 +94,11 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel
         /// <summary>Event recording time.</summary>
         public int EventRecordingTime { get; set; }
 
-        /// <summary>Recording on (1) or off (0).</summary>
+        /// <summary>Recording on (1) or off (0); on the NX series, bits 0-5 for schedule ranges 1-6 and 6-11 for event ranges 1-6.</summary>
         public int RecOnOff { get; set; }
+
+        /// <summary>Days of the week recorded on: bit 0 Sunday to bit 6 Saturday.</summary>
+        public int RecDays { get; set; } = ALL_DAYS;
 
         /// <summary>Whether the recorder is of the NX series.</summary>
         public bool IsNXSeries { get; set; }
@@ -129,6 +135,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel
             view.PreRecordingTime = this.PreRecordingTime;
             view.EventRecordingTime = this.EventRecordingTime;
             view.RecOnOff = this.RecOnOff;
+            view.RecDays = this.RecDays;
             view.IsNXSeries = this.IsNXSeries;
             return view;
         }

@@ -45,6 +45,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 backupDeviceInfo.NodeID = nodeID++;
                 backupDeviceInfo.Nodes.Clear();
                 int recorderModelId = DeviceSettingAssistant.GetRecorderModelIDForSetBin(backupDeviceInfo.RecorderInfo.DispCatalogName);
+                SetRecorderSetting(backupDeviceInfo, recorderModelId);
                 foreach (DataGridEquipmentInfo camInfo in deviceInfo.Nodes)
                 {
                     DataGridEquipmentInfo backupCamInfo = camInfo.GetCopy();

@@ -1417,7 +1417,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                         // CGI設定  
                         if (isSending)
                         {
-                            SendCgiForEquipmentSetting cgiForEquipmentSetting = new SendCgiForEquipmentSetting("", "", "");
+                            SendCgiForEquipmentSetting cgiForEquipmentSetting = new SendCgiForEquipmentSetting(registInfo.UserName, registInfo.Password, "");
                             foreach (KeyValuePair<string, RecorderBinModel> catalogDic in _recorderBinDic)
                             {
                                 try

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Lorvolin.Bus.Asx.FW.CgiLib;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
@@ -140,6 +141,35 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         }
 
         #endregion
+
+        /// <summary>
+        /// A recorder entering the setup, from its settings file: its schedule, and its HTTPS port,
+        /// which offers the secure switch (on when the recorder is reached over HTTPS).
+        /// </summary>
+        private void SetRecorderSetting(AdvancedSettingTreeNodeViewModel recorder, int recorderModelId)
+        {
+            RecorderBinModel bin;
+            if (recorder.EquipmentType != EquipmentSettingType.Recorder
+                || !_recorderPropertieDic.TryGetValue(recorder.RecorderInfo.MacAddress ?? string.Empty, out bin))
+            {
+                return;
+            }
+            recorder.SchView = DeviceSettingAssistant.GetScheduleViewModel(recorderModelId, bin.BinProperties);
+            recorder.securePort = bin.BinProperties.GetInt("HTTPS_PORT", 0);
+            recorder.IsSecureActivate = recorder.securePort > 0;
+            recorder.IsSecure = recorder.SslFlag;
+        }
+
+        /// <summary>The secure switch: the chosen recorder (or the recorder of the chosen camera) is to be reached over HTTPS only.</summary>
+        private void SecureShButton_Click(object sender, RoutedEventArgs e)
+        {
+            var selected = RegistTree.SelectedItem as AdvancedSettingTreeNodeViewModel;
+            AdvancedSettingTreeNodeViewModel recorder = selected == null || selected.RecorderInfo != null || selected.Parent == null ? selected : selected.Parent;
+            if (recorder != null)
+            {
+                recorder.IsSecure = SecureShButton.IsChecked == true;
+            }
+        }
 
         /// <summary>
         /// Asks the camera (or its recorder for a recorder's channel) for its capabilities, to
