@@ -680,7 +680,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "Sent".
+        ///   Looks up "Writing the cameras to the settings failed".
         /// </summary>
         internal static string ADVANCED_SETTING_INNER_SEND_CONFIG_0002 {
             get {

@@ -97,7 +97,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 return;
             }
             var targets = new ObservableCollection<AdvancedSettingViewModel>(cameras.Select(node => node.AdvancedViewModel.GetCopy()));
-            SortedList<int, CameraModel> channels = cameras[0].EquipmentInfo != null ? cameras[0].EquipmentInfo.CameraList : null;
+            // a camera of its own keeps its four streams' channels in its device data, where sending takes their names
+            SortedList<int, CameraModel> channels = cameras[0].Parent == null && cameras[0].RecorderInfo != null ? cameras[0].RecorderInfo.CameraList : null;
             var streamNames = new Dictionary<int, SetupSettingCameraAdvancedWindow.CameraInfo>();
             if (channels != null && channels.Count == 4)
             {
@@ -106,7 +107,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 {
                     streamNames[stream++] = new SetupSettingCameraAdvancedWindow.CameraInfo
                     {
-                        StreamChNames = channel.FourStreamChName,
+                        StreamChNames = channel.CameraName,
                         StreamType = channel.StreamType,
                     };
                 }
@@ -127,7 +128,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 int stream = 1;
                 foreach (CameraModel channel in channels.Values)
                 {
-                    channel.FourStreamChName = streamNames[stream].StreamChNames;
+                    channel.CameraName = streamNames[stream].StreamChNames;
                     channel.StreamType = streamNames[stream].StreamType;
                     stream++;
                 }
