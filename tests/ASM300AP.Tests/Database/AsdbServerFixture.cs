@@ -1,15 +1,18 @@
 using System;
 using System.IO;
-using ASM300AP.Tests.Equipment;
+using System.Linq;
+using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.RemoteObjects;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
+using Lorvolin.Bus.Asx.Logic.RegistryRemoteObject;
+using Lorvolin.Bus.Asx.Logic.SMRemoteObject;
 using Lorvolin.Bus.Asx.Stubs.AsdbServer;
 
 namespace ASM300AP.Tests.Database
 {
     /// <summary>
     /// The server PC's stand-in (database, registry, service manager, control service) started in its own
-    /// application domain on a free loopback port, from a copy of its seed; the program's remote object
-    /// clients are pointed at that port.
+    /// application domain, from a copy of its seed, on the loopback ports the program's settings name.
     /// </summary>
     public sealed class AsdbServerFixture : IDisposable
     {
@@ -22,14 +25,14 @@ namespace ASM300AP.Tests.Database
             Directory.CreateDirectory(DataFolder);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AsdbServerHost.SEED_FILE),
                 Path.Combine(DataFolder, AsdbServerHost.SEED_FILE));
-            int port = DeviceSite.ClosedPort();
+            ConstantManager settings = ConstantManager.Instance;
+            int[] ports = new[] { ASDBRemoteObjectManager.OBJECT_NAME, RegistryRemoteObjectManager.OBJECT_NAME, SMRemoteObjectManager.OBJECT_NAME, "ServiceRemoteObject" }
+                .Select(name => settings.GetAsInt(name + RemoteObjectManager.PORT_KEY_SUFFIX)).ToArray();
 
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory };
             _domain = AppDomain.CreateDomain("AsdbServer", null, setup);
             _host = (AsdbServerHost)_domain.CreateInstanceAndUnwrap(typeof(AsdbServerHost).Assembly.FullName, typeof(AsdbServerHost).FullName);
-            _host.Start(DataFolder, port);
-
-            RemoteObjectManager.Instance.SetAddress("127.0.0.1", port);
+            _host.Start(DataFolder, ports);
         }
 
         public string DataFolder { get; private set; }

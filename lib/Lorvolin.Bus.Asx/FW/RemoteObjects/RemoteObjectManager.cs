@@ -45,10 +45,6 @@ namespace Lorvolin.Bus.Asx.FW.RemoteObjects
         private static readonly object _channelLock = new object();
         private static bool _channelRegistered;
 
-        private string _serverOverride;
-        private int _portOverride;
-        private int _addressVersion;
-
         private RemoteObjectManager()
         {
         }
@@ -82,20 +78,6 @@ namespace Lorvolin.Bus.Asx.FW.RemoteObjects
             return string.Format(CultureInfo.InvariantCulture, "tcp://{0}:{1}/{2}", GetServer(), GetPort(name), name);
         }
 
-        /// <summary>Changes whenever the address of the remote objects changes: a client made before is dropped.</summary>
-        internal int AddressVersion
-        {
-            get { return _addressVersion; }
-        }
-
-        /// <summary>Points every remote object at one server and port instead of the settings.</summary>
-        internal void SetAddress(string server, int port)
-        {
-            _serverOverride = server;
-            _portOverride = port;
-            System.Threading.Interlocked.Increment(ref _addressVersion);
-        }
-
         private object GetRemoteObject(Type contract, string name)
         {
             EnsureChannel();
@@ -104,20 +86,12 @@ namespace Lorvolin.Bus.Asx.FW.RemoteObjects
 
         private string GetServer()
         {
-            if (_serverOverride != null)
-            {
-                return _serverOverride;
-            }
             ConstantManager settings = ConstantManager.Instance;
             return settings.CheckKey(SERVER_KEY) ? settings.GetAsString(SERVER_KEY).Trim() : DEFAULT_SERVER;
         }
 
         private int GetPort(string name)
         {
-            if (_portOverride > 0)
-            {
-                return _portOverride;
-            }
             ConstantManager settings = ConstantManager.Instance;
             string key = name + PORT_KEY_SUFFIX;
             if (settings.CheckKey(key))

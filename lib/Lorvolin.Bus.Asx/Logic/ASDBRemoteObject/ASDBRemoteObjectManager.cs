@@ -17,7 +17,6 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
 
         private readonly object _lock = new object();
         private IASDB _asdb;
-        private int _addressVersion;
 
         private ASDBRemoteObjectManager()
         {
@@ -35,9 +34,8 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
             {
                 lock (_lock)
                 {
-                    if (_asdb == null || _addressVersion != RemoteObjectManager.Instance.AddressVersion)
+                    if (_asdb == null)
                     {
-                        _addressVersion = RemoteObjectManager.Instance.AddressVersion;
                         _asdb = RemoteObjectManager.Instance.GetRemoteObject<IASDB>(OBJECT_NAME);
                     }
                     return _asdb;

@@ -17,7 +17,6 @@ namespace Lorvolin.Bus.Asx.Logic.RegistryRemoteObject
 
         private readonly object _lock = new object();
         private IRegistryRemoteObject _registry;
-        private int _addressVersion;
 
         private RegistryRemoteObjectManager()
         {
@@ -35,9 +34,8 @@ namespace Lorvolin.Bus.Asx.Logic.RegistryRemoteObject
             {
                 lock (_lock)
                 {
-                    if (_registry == null || _addressVersion != RemoteObjectManager.Instance.AddressVersion)
+                    if (_registry == null)
                     {
-                        _addressVersion = RemoteObjectManager.Instance.AddressVersion;
                         _registry = RemoteObjectManager.Instance.GetRemoteObject<IRegistryRemoteObject>(OBJECT_NAME);
                     }
                     return _registry;

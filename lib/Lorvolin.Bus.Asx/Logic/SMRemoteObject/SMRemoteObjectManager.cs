@@ -17,7 +17,6 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
 
         private readonly object _lock = new object();
         private IDBMaintenance _maintenance;
-        private int _addressVersion;
 
         private SMRemoteObjectManager()
         {
@@ -35,9 +34,8 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
             {
                 lock (_lock)
                 {
-                    if (_maintenance == null || _addressVersion != RemoteObjectManager.Instance.AddressVersion)
+                    if (_maintenance == null)
                     {
-                        _addressVersion = RemoteObjectManager.Instance.AddressVersion;
                         _maintenance = RemoteObjectManager.Instance.GetRemoteObject<IDBMaintenance>(OBJECT_NAME);
                     }
                     return _maintenance;
