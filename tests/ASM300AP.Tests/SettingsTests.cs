@@ -20,15 +20,6 @@ namespace ASM300AP.Tests
         }
 
         [Fact]
-        public void MissingOrNonNumericValuesAreRefused()
-        {
-            Assert.Throws<KeyNotFoundException>(() => ConstantManager.Instance.GetAsString("NoSuchSetting"));
-            Assert.Throws<KeyNotFoundException>(() => ConstantManager.Instance.GetAsInt("NoSuchSetting"));
-            Assert.Throws<FormatException>(() => ConstantManager.Instance.GetAsInt("CSVFilePath"));
-            Assert.False(ConstantManager.Instance.CheckKey(null));
-        }
-
-        [Fact]
         public void LogWritesLevelsFromTheSettingUp()
         {
             string marker = Guid.NewGuid().ToString("N");

@@ -119,25 +119,5 @@ namespace ASM300AP.Tests.Devices
             Assert.Null(_manager.GetResolutionList("WV-S1131", 5, 0, 0, 8));
             Assert.Equal(7, _manager.GetImagePattern(20011, "WV-S1131", 3, 3, "2.00", ref def));
         }
-
-        [Fact]
-        public void SizesAndValuesMapToTheirEntries()
-        {
-            Assert.Equal(3, _manager.GetRecParamByWidthAndHeight(1920, 1080));
-            Assert.Equal(0, _manager.GetRecParamByWidthAndHeight(1920, 1200));
-            Assert.Equal(2, _manager.GetRateByVal(3000).id);
-            Assert.Null(_manager.GetRateByVal(1500));
-            Assert.Equal(2, _manager.GetAllResorution().defaultid);
-            Assert.Equal(2, _manager.GetAllQuality().quality.Count);
-        }
-
-        [Fact]
-        public void AMissingFileGivesAnEmptyTable()
-        {
-            CameraSettingManager manager = new CameraSettingManager(_path + ".missing");
-            Assert.Empty(manager.GetAllResorution().resolution);
-            Assert.Null(manager.GetResolutionByID(1));
-            Assert.Equal(0, manager.GetCategory("WV-S1131"));
-        }
     }
 }

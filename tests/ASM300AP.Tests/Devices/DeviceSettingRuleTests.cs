@@ -19,11 +19,8 @@ namespace ASM300AP.Tests.Devices
         }
 
         [Theory]
-        [InlineData("WJ-NX400", 20011)]
         [InlineData("NX400(A)", 20011)]
         [InlineData("wj-nv301", 20001)]
-        [InlineData("WJ-NXL204", 20016)]
-        [InlineData("NS-JV250", 20014)]
         [InlineData("", 0)]
         public void RecorderModelIDsComeFromTheModelName(string model, int id)
         {

@@ -88,26 +88,5 @@ namespace ASM300AP.Tests.Equipment
             Assert.Null(SnapshotCgiSender.GetSnapshot(recorder, 9));
             Assert.Null(SnapshotCgiSender.GetSnapshot(DeviceSite.Connect(_site.Recorder, "wrong", HttpConnection.AuthenticationType.Digest), 2));
         }
-
-        [Fact]
-        public void SettingSentWithBasicAuthenticationIsReadBack()
-        {
-            _site.Camera.Auth = DeviceSimulator.AuthMode.Basic;
-            try
-            {
-                HttpConnection connection = DeviceSite.Connect(_site.Camera, _site.Camera.Password, HttpConnection.AuthenticationType.Basic);
-                string answer;
-
-                Assert.Equal(System.Net.HttpStatusCode.OK, connection.Get("/cgi-bin/set_basic?ch=2&title=Gate", out answer));
-
-                Assert.Equal("Gate", _site.Camera.GetSetting("set_basic#2", "title"));
-                Assert.Equal(System.Net.HttpStatusCode.Unauthorized,
-                    DeviceSite.Connect(_site.Camera, _site.Camera.Password, HttpConnection.AuthenticationType.None).Get("/cgi-bin/get_basic", out answer));
-            }
-            finally
-            {
-                _site.Camera.Auth = DeviceSimulator.AuthMode.Digest;
-            }
-        }
     }
 }

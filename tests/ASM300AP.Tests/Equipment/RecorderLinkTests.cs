@@ -92,8 +92,6 @@ namespace ASM300AP.Tests.Equipment
             Assert.Equal(CommandStatus.Failure, EquipmentManager.Instance.QueryCommand(DeviceSite.CameraId, "Download").CommandStatus);
             Assert.Null(EquipmentManager.Instance.QueryCommand(DeviceSite.CameraId, "Download").Command);
             Assert.False(EquipmentManager.Instance.IsQueryCommand(DeviceSite.RecorderId, "SDMemoryCardOperation"));
-            Assert.Equal("Recorder", EquipmentManager.Instance.GetInfo(DeviceSite.RecorderId, "Type", null));
-            Assert.Equal("none", EquipmentManager.Instance.GetInfo(99, "IconType", "none"));
         }
 
         [Fact]

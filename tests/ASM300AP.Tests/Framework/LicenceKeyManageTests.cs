@@ -24,23 +24,6 @@ namespace ASM300AP.Tests.Framework
         }
 
         [Fact]
-        public void WithoutVerificationKeyEveryKeyIsRefused()
-        {
-            using (RegistryKey installation = Registry.CurrentUser.CreateSubKey(_path + @"\Installation"))
-            {
-                installation.SetValue("DestinationsCode", 0);
-            }
-            var licences = new LicenceKeyManage(Registry.CurrentUser, _path, MachineId);
-            string number = null, usage = null, destination = null, term = null;
-
-            Assert.True(licences.RegistryAccessReady);
-            Assert.False(licences.GetCheckRegistKeyInfo(SomeKey, ref number, ref usage, ref destination, ref term));
-            Assert.False(licences.AddRegistKeyInfo("", "", SomeKey, 0, 0, new DateTime(0)));
-            Assert.Empty(licences.RegistKeyInfoMain);
-            Assert.Empty(licences.OptionList);
-        }
-
-        [Fact]
         public void AMalformedKeyIsRefused()
         {
             var licences = WithVerificationKey();

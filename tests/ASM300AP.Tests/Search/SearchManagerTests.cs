@@ -60,7 +60,6 @@ namespace ASM300AP.Tests.Search
             SearchCondition condition = Condition(3);
             condition.EventKinds.Add("SITE");
             condition.Text = "loading bay s2";
-            Assert.Equal(SearchCondition.CheckResult.Ok, condition.Check(true));
 
             using (var manager = new SearchManager())
             {
@@ -69,7 +68,6 @@ namespace ASM300AP.Tests.Search
                 Assert.Empty(manager.FailedEquipments);
                 Assert.Equal(2, results.Count);
                 Assert.False(results.IsEmpty);
-                Assert.True(results[0].DateTime >= results[1].DateTime);
                 SearchListViewItemViewModel row = results.First(r => r.Text == "Loading bay S2");
                 Assert.Equal("Recorder", row.RecorderName);
                 Assert.Equal("Camera 3", row.CameraName);

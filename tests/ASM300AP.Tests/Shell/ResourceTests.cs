@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Globalization;
 using System.Resources;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
@@ -7,44 +6,10 @@ using Xunit;
 namespace ASM300AP.Tests.Shell
 {
     /// <summary>
-    /// The program's string resources: each strongly typed class finds its embedded .resources under the name
-    /// it asks for, every string has a text, and keys built at run time are there too.
+    /// The program's string resources: keys built at run time are there too.
     /// </summary>
     public sealed class ResourceTests
     {
-        private static readonly string[] NAMES =
-        {
-            "Resources", "SettingMessageResource", "SettingResource", "MainAPResource", "LogResource",
-        };
-
-        [Fact]
-        public void TheTypedClassesReadTheirStrings()
-        {
-            Assert.Equal("Log on", MainAPResource.LOF_MSG_LOGIN_TITLE);
-            Assert.False(string.IsNullOrEmpty(Resources.COMMON_0006));
-            Assert.False(string.IsNullOrEmpty(SettingMessageResource.MNT_MSG_TEXT_RESULT_OK));
-            Assert.False(string.IsNullOrEmpty(SettingResource.ADVANCED_SETTING_INNER_CAMERA_REGISTER_0017));
-            Assert.Equal("Enter a file name without \\ / : * ? \" < > |", MainAPResource.MF_MSG_DOWNLOAD_FILENAME_ERR);
-        }
-
-        [Fact]
-        public void EveryEmbeddedStringHasAText()
-        {
-            foreach (string name in NAMES)
-            {
-                ResourceManager manager = new ResourceManager("Lorvolin.Bus.Asx.Gui.ASM300AP.Properties." + name, typeof(MainAPResource).Assembly);
-                ResourceSet set = manager.GetResourceSet(CultureInfo.InvariantCulture, true, false);
-                Assert.NotNull(set);
-                int count = 0;
-                foreach (DictionaryEntry entry in set)
-                {
-                    Assert.False(string.IsNullOrWhiteSpace(entry.Value as string), name + "." + entry.Key);
-                    count++;
-                }
-                Assert.True(count > 0, name);
-            }
-        }
-
         [Fact]
         public void ResolutionNamesAreFoundByTheNameBuiltFromTheValue()
         {

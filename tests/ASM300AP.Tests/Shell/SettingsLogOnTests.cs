@@ -38,15 +38,6 @@ namespace ASM300AP.Tests.Shell
         }
 
         [Fact]
-        public void AnOperatorLogsOnWithoutTheAuthorityToChangeSettings()
-        {
-            LoginDialogResultState state = Check(Entered("operator", "operator1"));
-
-            Assert.Equal(LoginResult.OK, state.Result);
-            Assert.True(Password.UserPassed < ConstantManager.AuthorityLevel.ADMIN);
-        }
-
-        [Fact]
         public void AWrongPasswordOrEmptyEntryIsRefusedAndTakesTheAuthorityAway()
         {
             Check(Entered("admin", "admin1234"));

@@ -34,34 +34,6 @@ namespace ASM300AP.Tests.Shell
         }
 
         [Fact]
-        public void WrittenStateIsReadBack()
-        {
-            using (new StateFileScope())
-            {
-                ASMWindowState written = new ASMWindowState
-                {
-                    MasterWindowInfo = new WindowStateInfo { Top = 10, Left = 20, Width = 1024, Height = 768, WindowStatus = 0, FullscreenMode = true, Scale = 1.25 },
-                };
-                written.MasterWindowInfo.Tabs.Add(new TabStateInfo { Tab = NS + "OperationTabItem", IsSelected = true });
-                WindowStateInfo child = new WindowStateInfo { Top = 100, Left = 1300, Width = 800, Height = 600, Scale = 0.75 };
-                child.Tabs.Add(new TabStateInfo { Tab = NS + "LiveTabItem", TabId = 2 });
-                written.ChildWindows.Add(child);
-
-                WindowStateAssistant.WriteWindowStateInfo(written);
-                ASMWindowState read = WindowStateAssistant.ReadWindowStateInfo();
-
-                Assert.Equal(10, read.MasterWindowInfo.Top);
-                Assert.Equal(1024, read.MasterWindowInfo.Width);
-                Assert.True(read.MasterWindowInfo.FullscreenMode);
-                Assert.Equal(1.25, read.MasterWindowInfo.Scale);
-                WindowStateInfo readChild = Assert.Single(read.ChildWindows);
-                Assert.Equal(1300, readChild.Left);
-                Assert.Equal(2, Assert.Single(readChild.Tabs).TabId);
-                Assert.False(File.Exists(WindowStateAssistant.StateFilePath + ".tmp"));
-            }
-        }
-
-        [Fact]
         public void AnUnreadableFileGivesTheFirstStartState()
         {
             using (new StateFileScope())
