@@ -21,11 +21,11 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
     {
         #region kinds of values
 
-        /// <summary>Image pattern of a multi-image camera (CameraModel.FourStreamMode).</summary>
+        /// <summary>Image pattern of a multi-image camera (CameraModel.FourStreamMode: 9 the four-stream mode).</summary>
         public enum ImagePatternType
         {
             NORMAL = 0,
-            MODE9 = 1,
+            MODE9 = 9,
             USER9 = 2,
             CLIP = 3,
         }
