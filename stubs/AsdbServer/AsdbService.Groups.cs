@@ -164,9 +164,21 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_data.Lock)
             {
-                sequenceList = new Collection<SequenceListModel>(_data.Sequences.All().Select(s => s.Sequence).ToList());
+                sequenceList = new Collection<SequenceListModel>(_data.Sequences.All().Select(ToSequence).ToList());
                 return OK;
             }
+        }
+
+        /// <summary>A sequence with the groups it shows, in their order.</summary>
+        private SequenceListModel ToSequence(SequenceRecord sequence)
+        {
+            return new SequenceListModel
+            {
+                SequenceSeq = sequence.Sequence.SequenceSeq,
+                SequenceName = sequence.Sequence.SequenceName,
+                SeqCameraGroupData = new Collection<CameraGroupModel>(sequence.GroupSeqs.Select(_data.Groups.Get)
+                    .Where(g => g != null).Select(ToCameraGroup).ToList()),
+            };
         }
 
         #endregion

@@ -191,7 +191,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             int sequenceSeq;
             SequenceRecord sequence = numbers.TryGetValue(number, out sequenceSeq) ? _data.Sequences.Get(sequenceSeq) : null;
-            return sequence != null ? sequence.Sequence : null;
+            return sequence != null ? ToSequence(sequence) : null;
         }
 
         #endregion

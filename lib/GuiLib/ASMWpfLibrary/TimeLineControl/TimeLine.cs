@@ -1,14 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using System.Windows.Shapes;
 
 namespace Lorvolin.Bus.Asx.Gui.ASMWpfLibrary.TimeLineControl
 {
     /// <summary>
     /// The time line of the operation screen: the day it shows (with buttons to the day before and after),
-    /// an area of setup buttons, and the band of the day's 24 hours on which recordings are drawn.
+    /// an area of setup buttons, and the band of the day's 24 hours on which the recorded periods are drawn.
     /// </summary>
     public class TimeLine : UserControl
     {
@@ -20,6 +23,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASMWpfLibrary.TimeLineControl
         private readonly Grid _setupGridA = new Grid { MinWidth = 24 };
         private readonly Grid _recordingGrid = new Grid { Height = 24 };
         private readonly TextBlock _dateText = new TextBlock { VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(8, 0, 8, 0) };
+        private readonly List<UIElement> _recordingBars = new List<UIElement>();
+        private List<Tuple<DateTime, DateTime>> _recordings = new List<Tuple<DateTime, DateTime>>();
 
         public TimeLine()
         {
@@ -77,9 +82,42 @@ namespace Lorvolin.Bus.Asx.Gui.ASMWpfLibrary.TimeLineControl
             _recordingGrid.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
         }
 
+        /// <summary>Shows what was recorded (start and end of each period) on the band of the day shown.</summary>
+        public void SetRecordings(IEnumerable<Tuple<DateTime, DateTime>> periods)
+        {
+            _recordings = periods.ToList();
+            ShowDate();
+        }
+
         private void ShowDate()
         {
             _dateText.Text = DisplayDate.ToString("d", CultureInfo.CurrentCulture);
+            foreach (UIElement bar in _recordingBars)
+            {
+                _recordingGrid.Children.Remove(bar);
+            }
+            _recordingBars.Clear();
+            DateTime day = DisplayDate;
+            foreach (Tuple<DateTime, DateTime> period in _recordings)
+            {
+                double start = Math.Max(0, (period.Item1 - day).TotalSeconds);
+                double end = Math.Min(TimeSpan.FromDays(1).TotalSeconds, (period.Item2 - day).TotalSeconds);
+                if (end <= start)
+                {
+                    continue;
+                }
+                // the period over the whole band: the time before it, the period, the time after it
+                var bar = new Grid { IsHitTestVisible = false };
+                bar.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(start, GridUnitType.Star) });
+                bar.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(end - start, GridUnitType.Star) });
+                bar.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(TimeSpan.FromDays(1).TotalSeconds - end, GridUnitType.Star) });
+                var recorded = new Rectangle { Fill = Brushes.SteelBlue, Height = 8, VerticalAlignment = VerticalAlignment.Bottom };
+                Grid.SetColumn(recorded, 1);
+                bar.Children.Add(recorded);
+                Grid.SetColumnSpan(bar, 24);
+                _recordingGrid.Children.Add(bar);
+                _recordingBars.Add(bar);
+            }
         }
     }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.DateLib;
@@ -96,6 +99,39 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
             bool summertime = equipment.TimeZoneType != 0 && InSummertime(equipment, localTime);
             DateTime gmt = localTime.AddMinutes(-equipment.TimeZone - (summertime ? AsDateTime.SUMMER_TIME_MINUTES : 0));
             return new AsDateTime(gmt, equipment.TimeZone, summertime);
+        }
+
+        /// <summary>
+        /// What a camera of a registered recorder recorded between two times of the recorder's clock: the start and end of
+        /// each recording file its search gives, on its clock. A file's period is in its name (..._CHnn_start_end.ext, GMT
+        /// yyyyMMddHHmmss). None when the equipment is no recorder or gave no answer.
+        /// </summary>
+        /// <param name="equipmentId">The recorder.</param>
+        /// <param name="cameraCh">Channel of the camera on the recorder.</param>
+        /// <param name="from">Start of the period.</param>
+        /// <param name="to">End of the period.</param>
+        public List<Tuple<DateTime, DateTime>> GetRecordedPeriods(int equipmentId, int cameraCh, DateTime from, DateTime to)
+        {
+            var periods = new List<Tuple<DateTime, DateTime>>();
+            CommandInfo info = this.QueryCommand(equipmentId, COMMAND_DOWNLOAD);
+            if (info.CommandStatus != CommandStatus.Success)
+            {
+                return periods;
+            }
+            EquipmentModel equipment = this.GetEquipment(equipmentId);
+            var files = ((IFtpDownload)info.Command).GetDownloadFileNames(new[] { cameraCh }, ToAsDateTime(equipmentId, from), ToAsDateTime(equipmentId, to), false, EXTENSION.N3R);
+            foreach (string file in files)
+            {
+                string[] parts = Path.GetFileNameWithoutExtension(file).Split('_');
+                DateTime start, end;
+                if (parts.Length >= 3
+                    && DateTime.TryParseExact(parts[parts.Length - 2], "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out start)
+                    && DateTime.TryParseExact(parts[parts.Length - 1], "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out end))
+                {
+                    periods.Add(Tuple.Create(FromGmt(equipment, start).LocalTime, FromGmt(equipment, end).LocalTime));
+                }
+            }
+            return periods;
         }
 
         /// <summary>A GMT time of a registered equipment as a moment with the equipment's time zone and summer time.</summary>

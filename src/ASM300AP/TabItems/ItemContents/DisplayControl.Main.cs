@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
@@ -337,11 +338,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// Asked for the time range the time line of the selected camera shows (only logged).
+        /// Asks, on a thread of its own, the recorder of the selected area's camera what the camera recorded between two
+        /// times, and shows it on the time line of the tab.
         /// </summary>
         public void StartTimeLineDataGetThread(DateTime from, DateTime to)
         {
             APLog.Print("DisplayControl", APLog.LogLevel.Debug, "StartTimeLineDataGetThread() " + from + " - " + to);
+            ImageInfo info = _G._areaInfo[_G._selectArea].imageInfo;
+            int equipmentId = info.equipmentID;
+            int cameraCh = info.cameraCH;
+            Task.Run(() =>
+            {
+                List<Tuple<DateTime, DateTime>> periods = FW.Equipments.EquipmentManager.Instance.GetRecordedPeriods(equipmentId, cameraCh, from, to);
+                _owner.Dispatcher.BeginInvoke(new Action(() => _owner.TimeLine.SetRecordings(periods)));
+            });
         }
 
         /// <summary>

@@ -135,8 +135,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 
                     _G._singleAreaMode = false;
 
-                    DateTime dt = _owner.TimeLine.DisplayDate.AddDays(-1);
-                    DateTime dt2 = _owner.TimeLine.DisplayDate.AddDays(2).AddSeconds(-1);
+                    DateTime dt = _owner.Dispatcher.Invoke(() => _owner.TimeLine.DisplayDate).AddDays(-1);
+                    DateTime dt2 = _owner.Dispatcher.Invoke(() => _owner.TimeLine.DisplayDate).AddDays(2).AddSeconds(-1);
 
                     StartTimeLineDataGetThread(dt, dt2);
 
@@ -341,8 +341,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 
                     LiveIP_Assist.WcfCtl.AreaRefleshNty(true);
 
-                    DateTime dt = _owner.TimeLine.DisplayDate.AddDays(-1);
-                    DateTime dt2 = _owner.TimeLine.DisplayDate.AddDays(2).AddSeconds(-1);
+                    DateTime dt = _owner.Dispatcher.Invoke(() => _owner.TimeLine.DisplayDate).AddDays(-1);
+                    DateTime dt2 = _owner.Dispatcher.Invoke(() => _owner.TimeLine.DisplayDate).AddDays(2).AddSeconds(-1);
 
                     StartTimeLineDataGetThread(dt, dt2);
                 }

@@ -35,7 +35,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 equipmentId = equipment.EquipmentId;
                 if (equipment.CameraList != null && equipment.CameraList.Count > 0)
                 {
-                    cameraId = equipment.CameraList.Keys.First();
+                    cameraId = equipment.CameraList.Values.First().CameraId;
                 }
             }
             Write(equipmentId, cameraId, (int)effect);

@@ -40,7 +40,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// </summary>
         public void picTemporaryStop(object sender, RoutedEventArgs e, ConstantManager.CallControls callControl, bool writeLog)
         {
-            if (_G.PlayState == PlayStateType.Live || _G.PlayState == PlayStateType.STOP)
+            if (_G.PlayState == PlayStateType.Live || _G.PlayState == PlayStateType.Stop || _G.PlayState == PlayStateType.STOP)
             {
                 LiveIP_Assist.WcfCtl.EndExclusionCtlNty(callControl);
                 return;
@@ -59,7 +59,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// </summary>
         public void picStop(object sender, RoutedEventArgs e, ConstantManager.CallControls callControl, bool writeLog)
         {
-            if (_G.PlayState == PlayStateType.Live || _G.PlayState == PlayStateType.STOP)
+            if (_G.PlayState == PlayStateType.Live || _G.PlayState == PlayStateType.Stop || _G.PlayState == PlayStateType.STOP)
             {
                 LiveIP_Assist.WcfCtl.EndExclusionCtlNty(callControl);
                 return;

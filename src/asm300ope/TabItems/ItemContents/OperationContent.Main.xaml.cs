@@ -129,6 +129,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             StillPicturePath = DownloadPath;
             GraphPath = DownloadPath;
 
+            SetDeviceTree();
             FillDateTimeComboBoxes();
             FillSequenceIntervals();
             _fromMenuWidth = MenuPanel.Width;
@@ -136,7 +137,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             _toControlHeight = ControlPanel.Height;
             ControlSepalator.ChangeAllow(_isControlOpen);
             MenuSepalator.ChangeAllow(_isMenuOpen);
-            SetDeviceTree();
         }
 
         /// <summary>
@@ -470,10 +470,22 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// Shows what the tab shows at start: the start group or sequence of the settings.
+        /// Shows what the tab shows at start: the start group or sequence of the settings. The operation tab of a user
+        /// who starts on a sequence keeps it as the tab's start sequence and plays it.
         /// </summary>
         public void SetStartMonitor()
         {
+            UserDataModel user = null;
+            if (_tabName == TabNameType.OPE
+                && ASDBRemoteObjectManager.Instance.ASDB.GetUserInfo(PermissionController.Instance.LogOnUserInfo.UserSeq, ref user) == 0
+                && user.StartMonitorStatus == 1 && user.StartMonitorSequence != 0)
+            {
+                _commonData._startSequenceSeq = user.StartMonitorSequence;
+                StartMonitorSequence();
+                // starting the sequence stops the expiry watch, which watches the trial licence: it goes on watching
+                ((MasterWindow)Application.Current.MainWindow).ExpirationTimer.ExpirationStart(DateTime.Now);
+                return;
+            }
             StartMonitor();
         }
 
@@ -494,12 +506,17 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// Shows the recording play panel only while a recorder camera is selected.
+        /// Shows the recording play panel only while a recorder camera is selected (on the dispatcher of the content).
         /// </summary>
         public void DisplayPartialHddPanel()
         {
             if (_commonData == null)
             {
+                return;
+            }
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.BeginInvoke(new Action(DisplayPartialHddPanel));
                 return;
             }
             int cameraId = _commonData._areaInfo[_commonData._selectArea].imageInfo.cameraID;

@@ -64,7 +64,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             OnNotification(MethodBase.GetCurrentMethod().Name, () =>
             {
-                ASDBRemoteObjectManager.Instance.ASDB.AddSystemErrorLog("NW_LOG_HARDWARE_ERROR", equipmentId, cameraId, state);
+                ASDBRemoteObjectManager.Instance.ASDB.AddSystemErrorLog("NW_LOG_HARDWARE_ERROR", equipmentId, cameraId, 0);
                 AddErrorListItem(HardwareErrorListBox, AsDateTime.FromNow(), "NW_LOG_HARDWARE_ERROR", equipmentId, cameraId);
             });
         }

@@ -17,6 +17,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
     /// </summary>
     public partial class OperationContent
     {
+        private Point? _dragStart;
+
         /// <summary>
         /// The tab started being dragged: the live-monitor windows are moved out of sight.
         /// </summary>
@@ -170,6 +172,34 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             {
                 StartLive(item.EquipmentID, item.CameraID, ConstantManager.CallControls.Ope);
             }
+        }
+
+        /// <summary>
+        /// The left button went down on the device tree: a drag may start from there.
+        /// </summary>
+        private void DeviceTreeView_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            _dragStart = e.GetPosition(DeviceTreeView);
+        }
+
+        /// <summary>
+        /// The mouse moved over the device tree: the node pressed, once moved past the drag distance, is dragged onto an
+        /// image area.
+        /// </summary>
+        private void DeviceTreeView_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (_dragStart == null || e.LeftButton != MouseButtonState.Pressed || !IsLiveIpCreated)
+            {
+                return;
+            }
+            Vector moved = e.GetPosition(DeviceTreeView) - _dragStart.Value;
+            if (System.Math.Abs(moved.X) < SystemParameters.MinimumHorizontalDragDistance && System.Math.Abs(moved.Y) < SystemParameters.MinimumVerticalDragDistance)
+            {
+                return;
+            }
+            AsmTreeViewModel item = TreeViewItemAssistant.GetTreeViewItemFromPoint(DeviceTreeView, _dragStart.Value);
+            _dragStart = null;
+            _displayControl.tvwEquipmentsTree_MouseMove(item, e);
         }
 
         private void DownloadTreeItem_CheckChanged(object sender, RoutedEventArgs e)

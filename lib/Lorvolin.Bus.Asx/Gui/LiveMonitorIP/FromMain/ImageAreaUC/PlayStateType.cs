@@ -2,7 +2,7 @@ namespace Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC
 {
     /// <summary>
     /// Play state of the image area. The value is what the live monitor is sent as the play state;
-    /// 0 is "not playing".
+    /// 0 is "not playing", the state of a camera shown live (Stop).
     /// </summary>
     public enum PlayStateType
     {
@@ -14,7 +14,7 @@ namespace Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC
         OTHER = 5,
         Live = 6,
         Play = 7,
-        Stop = STOP,
+        Stop = NOT_PLAYING,
         PLAY = Play,
         PLAY_SEQ = 10,
         HDD = 11,
