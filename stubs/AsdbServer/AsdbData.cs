@@ -54,6 +54,8 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public Table<EquipmentModel> OffLineEquipments { get; private set; }
         public Dictionary<int, OffLineSettings> OffLineExtras { get; private set; }
         public Table<GroupSettingModel> Groups { get; private set; }
+        public List<HierarchySettingModel> HierarchyFolders { get; set; }
+        public List<HierarchyGroupModel> HierarchyGroups { get; set; }
         public Table<SequenceRecord> Sequences { get; private set; }
         public Table<MapSettingModel> Maps { get; private set; }
         public Dictionary<int, int> ControllerCameras { get; private set; }
@@ -95,6 +97,8 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             OffLineEquipments = new Table<EquipmentModel>(e => e.EquipmentId, (e, k) => e.EquipmentId = k);
             OffLineExtras = new Dictionary<int, OffLineSettings>();
             Groups = new Table<GroupSettingModel>(g => g.CameraGroupSeq, (g, k) => g.CameraGroupSeq = k);
+            HierarchyFolders = new List<HierarchySettingModel>();
+            HierarchyGroups = new List<HierarchyGroupModel>();
             Sequences = new Table<SequenceRecord>(s => s.Sequence.SequenceSeq, (s, k) => s.Sequence.SequenceSeq = k);
             Maps = new Table<MapSettingModel>(m => m.MapSeq, (m, k) => m.MapSeq = k);
             ControllerCameras = new Dictionary<int, int>();
@@ -134,7 +138,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 Users = Users.All(), Levels = Levels, Settings = Settings,
                 Equipments = Equipments.All(), OffLineEquipments = OffLineEquipments.All(),
                 OffLineExtras = OffLineExtras,
-                Groups = Groups.All(), Sequences = Sequences.All(), Maps = Maps.All(),
+                Groups = Groups.All(), HierarchyFolders = HierarchyFolders, HierarchyGroups = HierarchyGroups, Sequences = Sequences.All(), Maps = Maps.All(),
                 ControllerCameras = ControllerCameras, ControllerGroups = ControllerGroups, ControllerSequences = ControllerSequences,
                 ExternalCameras = ExternalCameras, ExternalGroups = ExternalGroups, ExternalSequences = ExternalSequences,
                 AlarmLinkages = AlarmLinkages.All(), ExDeviceLinkages = ExDeviceLinkages.All(), PosLinkages = PosLinkages,
@@ -155,6 +159,8 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             Refill(OffLineEquipments, image.OffLineEquipments);
             OffLineExtras = image.OffLineExtras;
             Refill(Groups, image.Groups);
+            HierarchyFolders = image.HierarchyFolders;
+            HierarchyGroups = image.HierarchyGroups;
             Refill(Sequences, image.Sequences);
             Refill(Maps, image.Maps);
             ControllerCameras = image.ControllerCameras;

@@ -49,8 +49,9 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 _channels.Add(channel);
             }
             Publish(new AsdbService(data, state, Path.Combine(dataFolder, CSV_FOLDER)), ASDBRemoteObjectManager.OBJECT_NAME);
-            Publish(new RegistryService(Path.Combine(dataFolder, REGISTRY_FILE)), RegistryRemoteObjectManager.OBJECT_NAME);
-            Publish(new ServiceManagerService(state, data), SMRemoteObjectManager.OBJECT_NAME);
+            RegistryService registry = new RegistryService(Path.Combine(dataFolder, REGISTRY_FILE));
+            Publish(registry, RegistryRemoteObjectManager.OBJECT_NAME);
+            Publish(new ServiceManagerService(state, data, registry), SMRemoteObjectManager.OBJECT_NAME);
             Publish(new ControlService(state), "ServiceRemoteObject");
         }
 

@@ -76,7 +76,19 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_data.Lock)
             {
+                _data.HierarchyFolders = new List<HierarchySettingModel>(hierarchySettings ?? new List<HierarchySettingModel>());
+                _data.HierarchyGroups = new List<HierarchyGroupModel>(hierarchyGroups ?? new List<HierarchyGroupModel>());
                 _data.Touch();
+                return OK;
+            }
+        }
+
+        public int GetGroupHierarchyInfo(ref List<HierarchySettingModel> hierarchySettings, ref List<HierarchyGroupModel> hierarchyGroups)
+        {
+            lock (_data.Lock)
+            {
+                hierarchySettings = new List<HierarchySettingModel>(_data.HierarchyFolders);
+                hierarchyGroups = new List<HierarchyGroupModel>(_data.HierarchyGroups);
                 return OK;
             }
         }

@@ -19,6 +19,8 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public List<EquipmentModel> OffLineEquipments;
         public Dictionary<int, OffLineSettings> OffLineExtras;
         public List<GroupSettingModel> Groups;
+        public List<HierarchySettingModel> HierarchyFolders;
+        public List<HierarchyGroupModel> HierarchyGroups;
         public List<SequenceRecord> Sequences;
         public List<MapSettingModel> Maps;
         public Dictionary<int, int> ControllerCameras;
@@ -42,5 +44,8 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         public List<MailSettingData> Mails;
         public List<LogInfoModel> Logs;
         public Dictionary<string, string> ReportTypes;
+
+        /// <summary>The values of the server's registry section ASM300_Setting (filled by the service manager).</summary>
+        public Dictionary<string, string> Registry;
     }
 }

@@ -72,6 +72,25 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             }
         }
 
+        /// <summary>A copy of the values of the section.</summary>
+        public Dictionary<string, string> GetSection(string section)
+        {
+            lock (_lock)
+            {
+                return new Dictionary<string, string>(Section(section), StringComparer.OrdinalIgnoreCase);
+            }
+        }
+
+        /// <summary>Replaces the values of the section with the given ones and writes it to the registry file.</summary>
+        public void RestoreSection(string section, Dictionary<string, string> values)
+        {
+            lock (_lock)
+            {
+                _sections[section] = new Dictionary<string, string>(values, StringComparer.OrdinalIgnoreCase);
+                SaveRegistry(section);
+            }
+        }
+
         /// <summary>Lives as long as the stand-in runs.</summary>
         public override object InitializeLifetimeService()
         {

@@ -9,6 +9,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Lorvolin.Bus.Asx.FW.HttpCommandLib;
 using Lorvolin.Bus.Asx.Logic.AsDB;
+using Lorvolin.Bus.Asx.Logic.ASMServicesManagerService;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting;
@@ -19,8 +20,9 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
     /// <summary>
     /// Answers service state and start/stop/restart requests by changing the server state (the HTTP server
     /// service listens for HTTP commands on 127.0.0.1 at the external connection setting's port); saves the
-    /// database into a file (&lt;AsdbData SyncDateTime=".."&gt;&lt;Image&gt;serialized tables&lt;/Image&gt;&lt;/AsdbData&gt;),
-    /// restores it from one, and returns it to its seed.
+    /// database with the registry section ASM300_Setting into a file
+    /// (&lt;AsdbData SyncDateTime=".."&gt;&lt;Image&gt;serialized tables&lt;/Image&gt;&lt;/AsdbData&gt;),
+    /// restores both from one, and returns the database to its seed.
     /// </summary>
     public sealed class ServiceManagerService : MarshalByRefObject, IDBMaintenance
     {
@@ -30,16 +32,24 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         private const int OK = (int)RetValue.OK;
         private const int ERR = (int)RetValue.ERR;
 
+        /// <summary>The settings of the file could not be imported.</summary>
+        private const int REGISTRY_ERROR = (int)StatusCheck.ResultValue.RegistryError;
+
+        /// <summary>The registry section the saved file carries (System GUI, drawing and HD300 settings).</summary>
+        private const string SETTING_SECTION = "ASM300_Setting";
+
         private readonly object _lock = new object();
         private readonly ServerState _state;
         private readonly AsdbData _data;
+        private readonly RegistryService _registry;
         private RestoreReport _report = new RestoreReport();
         private HttpCommandListener _httpListener;
 
-        public ServiceManagerService(ServerState state, AsdbData data)
+        public ServiceManagerService(ServerState state, AsdbData data, RegistryService registry)
         {
             _state = state;
             _data = data;
+            _registry = registry;
         }
 
         public bool StopCheckTimeLineServerService()
@@ -134,6 +144,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 image = _data.TakeImage();
                 taken = _data.LastUpdate;
             }
+            image.Registry = _registry.GetSection(SETTING_SECTION);
             try
             {
                 BinaryFormatter formatter = new BinaryFormatter();
@@ -285,6 +296,16 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             {
                 _data.RestoreImage(image);
                 _report = report;
+            }
+            try
+            {
+                _registry.RestoreSection(SETTING_SECTION, image.Registry);
+            }
+            catch (Exception ex)
+            {
+                // a file without the section, or a registry file that can't be written
+                Console.WriteLine("Restore of the settings failed: " + ex.Message);
+                return REGISTRY_ERROR;
             }
             return OK;
         }

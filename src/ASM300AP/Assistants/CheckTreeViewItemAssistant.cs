@@ -62,7 +62,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             bool isExpanded, bool isChecked, List<int> checkedGroupIds)
         {
             var items = new ObservableCollection<CheckTreeViewModel>();
-            foreach (AsmTreeViewModel group in TreeViewItemAssistant.GetGroupTreeViewItems(maxScreen, fontSize, null, isExpanded))
+            foreach (AsmTreeViewModel group in TreeViewItemAssistant.GetGroupCameraTreeViewItems(maxScreen, fontSize, null, isExpanded))
             {
                 var node = Copy(group, isExpanded);
                 node.IsChecked = isChecked || (checkedGroupIds != null && checkedGroupIds.Contains(group.GroupID));

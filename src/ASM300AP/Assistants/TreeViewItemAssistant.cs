@@ -71,10 +71,32 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         }
 
         /// <summary>
-        /// The camera group tree: the groups of the database whose screen count fits the monitor
-        /// (maxScreen, 0: any), each with its cameras.
+        /// The camera group tree of the group settings: the folders of the stored group hierarchy (up to 10 levels)
+        /// with the groups placed in them, in their stored order; groups placed in no folder follow at the top.
+        /// maxFolderNameLength is the folder name length the caller allows; the stored names are shown whole.
         /// </summary>
-        public static ObservableCollection<AsmTreeViewModel> GetGroupTreeViewItems(int maxScreen, double fontSize, RoutedEventHandler mouseDown, bool isExpanded = false)
+        public static ObservableCollection<AsmTreeViewModel> GetGroupTreeViewItems(int maxFolderNameLength, double fontSize, RoutedEventHandler mouseDown, bool isExpanded = false)
+        {
+            Collection<CameraGroupModel> groups = null;
+            ASDBRemoteObjectManager.Instance.ASDB.GetGroupList(ref groups);
+            List<HierarchySettingModel> folders = null;
+            List<HierarchyGroupModel> placed = null;
+            ASDBRemoteObjectManager.Instance.ASDB.GetGroupHierarchyInfo(ref folders, ref placed);
+            Dictionary<int, CameraGroupModel> bySeq = (groups ?? new Collection<CameraGroupModel>()).ToDictionary(g => g.GroupSeq);
+            placed = (placed ?? new List<HierarchyGroupModel>()).Where(p => bySeq.ContainsKey(p.GroupID)).ToList();
+            ObservableCollection<AsmTreeViewModel> items = HierarchyNodes(0, folders ?? new List<HierarchySettingModel>(), placed, bySeq, fontSize, mouseDown, isExpanded);
+            foreach (CameraGroupModel group in bySeq.Values.Where(g => !placed.Any(p => p.GroupID == g.GroupSeq)))
+            {
+                items.Add(GroupNode(group, null, fontSize, mouseDown, isExpanded));
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The camera groups of the database whose screen count fits the monitor (maxScreen, 0: any), each with
+        /// its cameras, in one list.
+        /// </summary>
+        public static ObservableCollection<AsmTreeViewModel> GetGroupCameraTreeViewItems(int maxScreen, double fontSize, RoutedEventHandler mouseDown, bool isExpanded = false)
         {
             var items = new ObservableCollection<AsmTreeViewModel>();
             Collection<CameraGroupModel> groups = null;
@@ -85,21 +107,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 {
                     continue;
                 }
-                var node = new AsmTreeViewModel
-                {
-                    ID = group.GroupSeq,
-                    GroupID = group.GroupSeq,
-                    Title = group.GroupName,
-                    GroupInfo = group,
-                    RegistFlg = 1,
-                    FontSize = fontSize,
-                    IsExpanded = isExpanded,
-                    Icon = ResourceAssistant.GetGroupIcon(group.ScreenCount),
-                    IconSelected = ResourceAssistant.GetGroupIcon(group.ScreenCount),
-                    IconExpanded = ResourceAssistant.GetGroupIcon(group.ScreenCount),
-                    IconSelectionExpanded = ResourceAssistant.GetGroupIcon(group.ScreenCount),
-                    MouseDownHandler = mouseDown,
-                };
+                var node = GroupNode(group, null, fontSize, mouseDown, isExpanded);
                 foreach (CameraGroupDataModel entry in group.CameraGroupData ?? new Collection<CameraGroupDataModel>())
                 {
                     node.Items.Add(new AsmTreeViewModel
@@ -425,6 +433,47 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 IconSelectionExpanded = ResourceAssistant.GetFolderIcon(FolderStatus.OpenSelectedExpanded),
                 MouseDownHandler = mouseDown,
                 MouseUpHandler = mouseUp,
+            };
+        }
+
+        /// <summary>The folders and groups under the folder (0: the top), by their order.</summary>
+        private static ObservableCollection<AsmTreeViewModel> HierarchyNodes(int parentId, List<HierarchySettingModel> folders, List<HierarchyGroupModel> placed,
+            Dictionary<int, CameraGroupModel> groups, double fontSize, RoutedEventHandler mouseDown, bool isExpanded)
+        {
+            var nodes = new List<KeyValuePair<int, AsmTreeViewModel>>();
+            foreach (HierarchySettingModel folder in folders.Where(f => f.ParentID == parentId))
+            {
+                var node = Folder(folder.NodeName, fontSize, isExpanded, mouseDown, null);
+                node.ID = folder.HierarchyID;
+                node.TitleDetail = folder.NodeDetail;
+                node.RegistFlg = 1;
+                node.Items = HierarchyNodes(folder.HierarchyID, folders, placed, groups, fontSize, mouseDown, isExpanded);
+                nodes.Add(new KeyValuePair<int, AsmTreeViewModel>(folder.ListOfOrder, node));
+            }
+            foreach (HierarchyGroupModel group in placed.Where(p => p.HierarchyID == parentId))
+            {
+                nodes.Add(new KeyValuePair<int, AsmTreeViewModel>(group.ListOfOrder, GroupNode(groups[group.GroupID], group.GroupDetail, fontSize, mouseDown, isExpanded)));
+            }
+            return new ObservableCollection<AsmTreeViewModel>(nodes.OrderBy(n => n.Key).Select(n => n.Value));
+        }
+
+        private static AsmTreeViewModel GroupNode(CameraGroupModel group, string detail, double fontSize, RoutedEventHandler mouseDown, bool isExpanded)
+        {
+            return new AsmTreeViewModel
+            {
+                ID = group.GroupSeq,
+                GroupID = group.GroupSeq,
+                Title = group.GroupName,
+                TitleDetail = detail,
+                GroupInfo = group,
+                RegistFlg = 1,
+                FontSize = fontSize,
+                IsExpanded = isExpanded,
+                Icon = ResourceAssistant.GetGroupIcon(group.ScreenCount),
+                IconSelected = ResourceAssistant.GetGroupIcon(group.ScreenCount),
+                IconExpanded = ResourceAssistant.GetGroupIcon(group.ScreenCount),
+                IconSelectionExpanded = ResourceAssistant.GetGroupIcon(group.ScreenCount),
+                MouseDownHandler = mouseDown,
             };
         }
 

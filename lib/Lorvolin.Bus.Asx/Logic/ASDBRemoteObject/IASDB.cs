@@ -257,6 +257,9 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Replaces the group hierarchy.</summary>
         int SetGroupHierarchyInfo(List<HierarchySettingModel> hierarchySettings, List<HierarchyGroupModel> hierarchyGroups);
 
+        /// <summary>Reads the group hierarchy: its folders and the groups placed in them.</summary>
+        int GetGroupHierarchyInfo(ref List<HierarchySettingModel> hierarchySettings, ref List<HierarchyGroupModel> hierarchyGroups);
+
         /// <summary>Deletes the audio extraction settings of the groups.</summary>
         int DeleteExtractionAudioInfo(Collection<GroupSettingModel> groups);
 

@@ -36,7 +36,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASMServicesManagerService
             /// <summary>The logs could not be restored.</summary>
             LogError = 4,
 
-            /// <summary>The settings (registry) could not be restored.</summary>
+            /// <summary>The settings (the server's registry or this PC's settings files) could not be restored.</summary>
             RegistryError = 5,
         }
 
@@ -89,10 +89,17 @@ namespace Lorvolin.Bus.Asx.Logic.ASMServicesManagerService
             SaveDBData(filePath, worker);
         }
 
-        /// <summary>Sets the worker to restore the database saved in the file.</summary>
+        /// <summary>
+        /// Sets the worker to restore the database and settings saved in the file, then this PC's settings files
+        /// (RegistryError when these can't be written back).
+        /// </summary>
         public void LoadDBData(string filePath, BackgroundWorker worker)
         {
-            Prepare(worker, w => Restore(w, () => SM.LoadDBData(filePath)));
+            Prepare(worker, w => Restore(w, () =>
+            {
+                int result = SM.LoadDBData(filePath);
+                return result == (int)ResultValue.OK && !DatabaseMaintenance.RestoreLocalFiles(filePath) ? (int)ResultValue.RegistryError : result;
+            }));
         }
 
         /// <summary>Sets the worker to take over the master data saved in the file.</summary>

@@ -12,9 +12,10 @@ using Lorvolin.Bus.Asx.Logic.Setting;
 namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
 {
     /// <summary>
-    /// The program's part of a database save and what the last restore reported: the service manager
-    /// saves the database into the file, SaveDBDataLocal then adds this PC's settings files to it
-    /// (progress 50 to 100); the restore report comes from the service manager.
+    /// The program's part of a database save and restore and what the last restore reported: the service
+    /// manager saves the database into the file, SaveDBDataLocal then adds this PC's settings files to it
+    /// (progress 50 to 100), and RestoreLocalFiles writes them back when the file is loaded; the restore
+    /// report comes from the service manager.
     /// </summary>
     public class DatabaseMaintenance : IDisposable
     {
@@ -96,6 +97,29 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
             thread.Start();
         }
 
+        /// <summary>
+        /// Writes the settings files SaveDBDataLocal added to the saved file back into this PC's settings folder;
+        /// false when they could not be written.
+        /// </summary>
+        public static bool RestoreLocalFiles(string path)
+        {
+            try
+            {
+                string settingsFolder = SettingsFolder();
+                foreach (XElement file in XDocument.Load(path).Root.Elements(LOCAL_FILES_ELEMENT).Elements("File"))
+                {
+                    Directory.CreateDirectory(settingsFolder);
+                    File.WriteAllBytes(Path.Combine(settingsFolder, (string)file.Attribute("Name")), Convert.FromBase64String(file.Value));
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                APLog.Print("DatabaseMaintenance", APLog.LogLevel.ERROR, "Local settings not restored: " + ex.Message);
+                return false;
+            }
+        }
+
         /// <summary>Sets the worker to save the timeline data into the file (the worker fails when the save does).</summary>
         public void SaveTLDBData(string filePath, BackgroundWorker worker)
         {
@@ -152,8 +176,7 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
         {
             try
             {
-                string folder = ConstantManager.Instance.CheckKey("SettingsINIFilePath") ? ConstantManager.Instance.GetAsString("SettingsINIFilePath") : string.Empty;
-                string settingsFolder = Path.Combine(ConstantManager.GetAssemblyPath(), folder);
+                string settingsFolder = SettingsFolder();
                 List<string> files = Directory.Exists(settingsFolder) ? Directory.GetFiles(settingsFolder).ToList() : new List<string>();
                 if (string.IsNullOrEmpty(path) || !File.Exists(path))
                 {
@@ -179,6 +202,13 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
             {
                 _progress = 100;
             }
+        }
+
+        /// <summary>This PC's settings folder (the setting SettingsINIFilePath beside the program).</summary>
+        private static string SettingsFolder()
+        {
+            string folder = ConstantManager.Instance.CheckKey("SettingsINIFilePath") ? ConstantManager.Instance.GetAsString("SettingsINIFilePath") : string.Empty;
+            return Path.Combine(ConstantManager.GetAssemblyPath(), folder);
         }
     }
 }

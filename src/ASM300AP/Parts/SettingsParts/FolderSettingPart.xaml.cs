@@ -13,7 +13,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
         public FolderSettingPart()
         {
             InitializeComponent();
-            GroupTreeView.ItemsSource = TreeViewItemAssistant.GetGroupTreeViewItems(0, ResourceAssistant.GetMiddleFontSize(), null, true);
+            GroupTreeView.ItemsSource = TreeViewItemAssistant.GetGroupCameraTreeViewItems(0, ResourceAssistant.GetMiddleFontSize(), null, true);
         }
     }
 }

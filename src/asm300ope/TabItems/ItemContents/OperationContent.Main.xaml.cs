@@ -377,7 +377,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// </summary>
         public void SetGroupTree()
         {
-            GroupTreeView.ItemsSource = TreeViewItemAssistant.GetGroupTreeViewItems(_commonData._operationMaxScreenNumber,
+            GroupTreeView.ItemsSource = TreeViewItemAssistant.GetGroupCameraTreeViewItems(_commonData._operationMaxScreenNumber,
                 ResourceAssistant.GetMiddleFontSize(), GroupListBoxItem_PreviewMouseLeftButtonDown);
         }
 
