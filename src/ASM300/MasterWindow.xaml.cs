@@ -92,6 +92,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             opeItem.IsSelected = true;
             opeItem.OperationTabItemContent.SearchButton.Click += new RoutedEventHandler(SearchButton_Click);
             opeItem.OperationTabItemContent.SearchListView.ItemMouseDown += new RoutedEventHandler(SearchListView_ItemMouseDown);
+            DownloadCommonControl.StartupConnect();
 
             _alarmEventControl = new AlarmEventControl(this, this.opeItem.OperationTabItemContent._commonData);
 

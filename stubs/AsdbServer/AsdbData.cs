@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Linq;
+using Lorvolin.Bus.Asx.FW.DateLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.Equipments;
@@ -320,6 +321,9 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                     case "AlarmLog":
                         LogInfoModel log = Fill(new LogInfoModel(), element);
                         log.CategoryDiv = LOG_ALARM;
+                        // the local time and day of week (1: Sunday) of the event, as the report searches and shows them
+                        log.SearchDateTime = new AsDateTime(log.OutbreakTime, log.TimeZone, log.SummerTimeFlag).LocalTime;
+                        log.SearchDayOfWeek = (int)log.SearchDateTime.DayOfWeek + 1;
                         Logs.Insert(log);
                         break;
                     case "TimeLine":

@@ -324,7 +324,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             lock (_data.Lock)
             {
                 logInfoModels = new Collection<LogInfoModel>(_data.Logs
-                    .Where(l => l.CategoryDiv == AsdbData.LOG_ALARM && (!reportedOnly || l.RepFlag))
+                    .Where(l => l.CategoryDiv == AsdbData.LOG_ALARM && (!reportedOnly || l.ReportId != 0))
                     .OrderByDescending(l => l.OutbreakTime).ToList());
                 return OK;
             }
@@ -335,14 +335,15 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             Collection<int> ageList, Collection<int> groupList, Collection<int> resultList,
             Dictionary<int, Collection<int>> conditionList, ref Collection<LogInfoModel> logInfoModels)
         {
-            DateTime from = new DateTime(fromMonth.Year, fromMonth.Month, 1);
-            DateTime to = new DateTime(toMonth.Year, toMonth.Month, 1).AddMonths(1);
+            // the days from..to (whole days), on the local time of the events; day bits as SearchDayOfWeek (1: Sunday)
+            DateTime from = fromMonth.Date;
+            DateTime to = toMonth.Date.AddDays(1);
             lock (_data.Lock)
             {
                 logInfoModels = new Collection<LogInfoModel>(_data.Logs.Where(l =>
-                        l.CategoryDiv == AsdbData.LOG_ALARM && (!reportedOnly || l.RepFlag)
-                        && l.OutbreakTime >= from && l.OutbreakTime < to
-                        && (dayOfWeek == 0 || (dayOfWeek & (1 << (int)l.OutbreakTime.DayOfWeek)) != 0)
+                        l.CategoryDiv == AsdbData.LOG_ALARM && (!reportedOnly || l.ReportId != 0)
+                        && l.SearchDateTime >= from && l.SearchDateTime < to
+                        && (dayOfWeek == 0 || (dayOfWeek & (1 << (l.SearchDayOfWeek - 1))) != 0)
                         && AnyOf(cameraList, l.DispCameraName)
                         && (IsEmpty(alarmTypeList) || alarmTypeList.Contains(l.ReportId) || alarmTypeList.Contains(l.ReportId | (l.AlarmType << 24)))
                         && AnyOf(countryList, l.CountryId) && AnyOf(ageList, l.AgeId)
@@ -372,7 +373,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 log.CountryId = countryId;
                 log.SearchDayOfWeek = dayOfWeek;
                 log.ResultId = resultId;
-                log.RepFlag = true;
                 _data.Logs.Update(log);
                 _data.Touch();
                 return OK;

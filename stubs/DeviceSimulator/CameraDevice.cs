@@ -1,6 +1,6 @@
 // Stand-in for a network camera: its capability list (GET /cgi-bin/getinfo?FILE=capability and
 // FILE=capability_version), its picture (GET /cgi-bin/camera), its settings (see HttpDevice) and the recordings of its SD memory card
-// (GET /cgi-bin/sd_session, GET /cgi-bin/sd_filelist).
+// (GET /cgi-bin/sd_session, GET /cgi-bin/sd_filelist, and the recording of a start in the session: GET /cgi-bin/sd_download?uid=..&time=..).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -71,6 +71,18 @@ namespace DeviceSimulator
                     _sessionUid = Guid.NewGuid().ToString("N");
                 }
                 return DeviceResponse.Values(new[] { Pair("UID", _sessionUid) });
+            }
+            if (path == "/cgi-bin/sd_download")
+            {
+                DateTime start;
+                Tuple<DateTime, DateTime> recording = TryTime(request.Query["time"], out start) && _sessionUid != null && request.Query["uid"] == _sessionUid
+                    ? SdRecording.Segments(start, start.AddSeconds(1)).FirstOrDefault(r => r.Item1 == start) : null;
+                if (recording == null)
+                {
+                    return DeviceResponse.Text("Not Found\r\n", 404);
+                }
+                string data = string.Format(CultureInfo.InvariantCulture, "RECORDING model={0} sd from={1:yyyyMMddHHmmss} to={2:yyyyMMddHHmmss}\n", Model, recording.Item1, recording.Item2);
+                return new DeviceResponse { ContentType = "video/mp4", Body = System.Text.Encoding.ASCII.GetBytes(data) };
             }
             if (path == "/cgi-bin/sd_filelist")
             {

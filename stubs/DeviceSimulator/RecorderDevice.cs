@@ -1,5 +1,6 @@
-// Stand-in for a network recorder: its cameras in the catalog and their pictures (GET /cgi-bin/camera?ch=N), the search of its recordings
-// (GET /cgi-bin/search) and their download (GET /cgi-bin/download),
+// Stand-in for a network recorder: its cameras in the catalog and their pictures (GET /cgi-bin/camera?ch=N, and of the recording
+// at a time with &time=yyyyMMddHHmmss, UTC), the search of its recordings (GET /cgi-bin/search) and their download
+// (GET /cgi-bin/download?file=...: a name as the search gives it, or without its address prefix as the program passes it on),
 // its setting file (GET /cgi-bin/setup_download, POST /cgi-bin/setup_upload) and HTTPS switch (GET /cgi-bin/set_https),
 // and its events: a SCHEDULE event where each recorded segment starts, events from its inputs
 // (GET /cgi-bin/event_input?kind=SITE&ch=1&text=..., VMD with area=1..4&level=1..10), searched with
@@ -23,6 +24,11 @@ namespace DeviceSimulator
             Channels = channels;
             Recording = new RecordingClock(() => Started, 10);
             _setupFile = "MODEL=" + model + "\r\nCHANNELS=" + channels + "\r\n";
+            if (port > 0)
+            {
+                // A recorder on a given port keeps its MAC address from one start to the next (the database seed names it).
+                Mac = string.Format(CultureInfo.InvariantCulture, "00-80-45-00-{0:X2}-{1:X2}", (port >> 8) & 0xFF, port & 0xFF);
+            }
         }
 
         /// <summary>Number of cameras connected.</summary>
@@ -63,11 +69,20 @@ namespace DeviceSimulator
                     return Download(request.Query["file"]);
                 case "/cgi-bin/camera":
                     int channel;
+                    DateTime time;
                     if (!int.TryParse(request.Query["ch"] ?? "1", NumberStyles.None, CultureInfo.InvariantCulture, out channel) || channel < 1 || channel > Channels)
                     {
                         return DeviceResponse.Text("NG\r\n", 400);
                     }
-                    return Snapshot.Take("Camera " + channel, channel);
+                    if (request.Query["time"] == null)
+                    {
+                        return Snapshot.Take("Camera " + channel, channel);
+                    }
+                    if (!CameraDevice.TryTime(request.Query["time"], out time) || !Recording.Recorded(time, time.AddSeconds(1)))
+                    {
+                        return DeviceResponse.Text("Not Found\r\n", 404);
+                    }
+                    return Snapshot.Take("Camera " + channel, channel, time);
                 case "/cgi-bin/event_input":
                     return EventInput(request);
                 case "/cgi-bin/event_search":
@@ -217,11 +232,11 @@ namespace DeviceSimulator
             return DeviceResponse.Values(values);
         }
 
-        /// <summary>Name of a recording file: TITLE_CHnn_start_end.ext (UTC times).</summary>
+        /// <summary>Name of a recording file: ADDRESS_CHnn_start_end.ext (the recorder's address, UTC times).</summary>
         private string FileName(int ch, DateTime start, DateTime end, string extension)
         {
             return string.Format(CultureInfo.InvariantCulture, "{0}_CH{1:00}_{2:yyyyMMddHHmmss}_{3:yyyyMMddHHmmss}.{4}",
-                Model.Replace("_", "-"), ch, start, end, extension);
+                IpAddress, ch, start, end, extension);
         }
 
         private DeviceResponse Download(string file)
@@ -229,7 +244,7 @@ namespace DeviceSimulator
             string[] parts = (file ?? string.Empty).Split('_');
             int ch;
             DateTime start, end;
-            if (parts.Length < 4
+            if (parts.Length < 3
                 || !int.TryParse(parts[parts.Length - 3].Replace("CH", string.Empty), NumberStyles.None, CultureInfo.InvariantCulture, out ch)
                 || ch < 1 || ch > Channels
                 || !CameraDevice.TryTime(parts[parts.Length - 2], out start)

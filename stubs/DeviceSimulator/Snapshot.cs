@@ -1,5 +1,5 @@
 // Stand-in for the picture a camera takes: a frame showing the camera's name, channel and the time it was taken,
-// answered as a JPEG to GET /cgi-bin/camera?ch=N.
+// answered as a JPEG to GET /cgi-bin/camera?ch=N (a recorder's recorded picture shows the time of the recording).
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -10,8 +10,8 @@ namespace DeviceSimulator
 {
     public static class Snapshot
     {
-        /// <summary>A JPEG of what the camera of a channel sees now.</summary>
-        public static DeviceResponse Take(string name, int channel)
+        /// <summary>A JPEG of what the camera of a channel sees now, or saw at a recorded time (UTC).</summary>
+        public static DeviceResponse Take(string name, int channel, DateTime? recorded = null)
         {
             using (var bitmap = new Bitmap(320, 240))
             using (Graphics g = Graphics.FromImage(bitmap))
@@ -20,7 +20,9 @@ namespace DeviceSimulator
             {
                 g.Clear(Color.DimGray);
                 g.DrawString(name + " ch" + channel, font, Brushes.White, 8, 8);
-                g.DrawString(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture), font, Brushes.White, 8, 216);
+                string time = recorded == null ? DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)
+                    : recorded.Value.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture) + " UTC";
+                g.DrawString(time, font, Brushes.White, 8, 216);
                 bitmap.Save(memory, ImageFormat.Jpeg);
                 return new DeviceResponse { ContentType = "image/jpeg", Body = memory.ToArray() };
             }

@@ -1,5 +1,6 @@
 // Stand-in for the download-queue process: hosts DownloadQueueService at the address the program's
-// setting DownloadQueueWcfAddress gives.
+// setting DownloadQueueWcfAddress gives. The equipment is read from the database service (AsdbServer) at
+// 127.0.0.1:50101, or where a Constant.xml beside the stand-in points RemoteObjectServer and ASDBRemoteObjectPort.
 using System;
 using System.Globalization;
 using System.ServiceModel;

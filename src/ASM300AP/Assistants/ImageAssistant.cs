@@ -23,8 +23,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             PNG,
         }
 
-        /// <summary>A still image of the camera of the equipment; null when it cannot be got.</summary>
-        public static Bitmap GetSnapshot(EquipmentModel equipment, CameraModel camera)
+        /// <summary>A still image of the camera of the equipment (of its recording at a GMT time when one is given); null when it cannot be got.</summary>
+        public static Bitmap GetSnapshot(EquipmentModel equipment, CameraModel camera, DateTime? gmt = null)
         {
             if (equipment == null || camera == null)
             {
@@ -35,7 +35,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 UserId = equipment.EquipmentLoginId,
                 Password = SecureStringConverter.Encode(equipment.EquipmentLoginPass),
             };
-            return Snapshot(connection, camera.ChannelId);
+            return Snapshot(connection, camera.ChannelId, gmt);
         }
 
         /// <summary>
@@ -153,11 +153,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             }
         }
 
-        private static Bitmap Snapshot(HttpConnection connection, int channel)
+        private static Bitmap Snapshot(HttpConnection connection, int channel, DateTime? gmt = null)
         {
             try
             {
-                byte[] jpeg = SnapshotCgiSender.GetSnapshot(connection, channel);
+                byte[] jpeg = SnapshotCgiSender.GetSnapshot(connection, channel, gmt);
                 if (jpeg == null || jpeg.Length == 0)
                 {
                     return null;

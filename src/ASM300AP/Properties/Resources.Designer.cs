@@ -401,7 +401,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "The report could not be saved.".
+        ///   Looks up "These reporting tables could not be read:".
         /// </summary>
         internal static string REPORTING_MESSAGE_0002 {
             get {
@@ -410,7 +410,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "The report has been saved.".
+        ///   Looks up "The reporting tables of the priority folder were not found; the standard tables are used.".
         /// </summary>
         internal static string REPORTING_MESSAGE_0003 {
             get {
@@ -419,7 +419,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "Saving the image...".
+        ///   Looks up "Deleting the logs...".
         /// </summary>
         internal static string REPORTING_MESSAGE_0004 {
             get {
@@ -428,7 +428,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "Save the image".
+        ///   Looks up "Delete logs".
         /// </summary>
         internal static string REPORTING_MESSAGE_0005 {
             get {

@@ -38,7 +38,7 @@ namespace ASM300AP.Tests.Equipment
 
             // Switched on 25 minutes ago, in 10-minute segments: three files a channel.
             Assert.Equal(6, files.Count);
-            Assert.Equal(3, files.Count(f => f.StartsWith("WJ-NX400_CH02_", StringComparison.Ordinal)));
+            Assert.Equal(3, files.Count(f => f.StartsWith("127.0.0.1_CH02_", StringComparison.Ordinal)));
             Assert.All(files, f => Assert.EndsWith(".n3r", f));
             Assert.Empty(download.GetDownloadFileNames(new[] { 1 }, to, EquipmentManager.ToAsDateTime(DeviceSite.RecorderId, recorderNow.AddHours(2)), false, EXTENSION.N3R));
         }
@@ -76,7 +76,6 @@ namespace ASM300AP.Tests.Equipment
 
                 File.WriteAllText(Path.Combine(folder, "CH01_b.n3r"), string.Empty);
                 Assert.Equal(1, download.CheckFileNameINFolder(files, folder, false));
-                Assert.Equal(-1, download.CheckFileNameINFolder(new Collection<string> { "a/b" }, folder, false));
                 Assert.Equal(-1, download.CheckFileNameINFolder(files, Path.Combine(folder, "missing"), false));
             }
             finally

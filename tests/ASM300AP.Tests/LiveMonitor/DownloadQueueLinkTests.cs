@@ -16,7 +16,7 @@ namespace ASM300AP.Tests.LiveMonitor
     /// </summary>
     public sealed class DownloadQueueLinkTests : IDisposable
     {
-        private static readonly string[] Assemblies = { "ASM300AP.exe", "Lorvolin.Bus.Asx.dll", "DownloadQueue.exe", "ASM300AP.Tests.dll" };
+        private static readonly string[] Assemblies = { "ASM300AP.exe", "Lorvolin.Bus.Asx.dll", "DownloadQueue.exe", "DeviceSimulator.exe", "ASM300AP.Tests.dll" };
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "DownloadQueueTest_" + Guid.NewGuid().ToString("N"));
         private readonly AppDomain _domain;
@@ -48,15 +48,18 @@ namespace ASM300AP.Tests.LiveMonitor
         }
 
         [Fact]
-        public void QueuedDownloadsAreCountedByTheQueue()
+        public void QueuedRecordingsAreFetchedFromTheRecorderIntoTheFolder()
         {
-            _site.OpenQueue(3);
+            _site.OpenQueue(10);
+            string target = Directory.CreateDirectory(Path.Combine(_folder, "Download")).FullName;
 
-            DownloadQueueSite.Result result = _site.QueueTwoDownloads();
+            string[][] result = _site.DownloadRecordings(target);
 
-            Assert.True(result.Connected);
-            Assert.Equal(2, result.Count);
-            Assert.Equal(3, result.Max);
+            // Switched on 25 minutes ago, in 10-minute segments: three files, named after the recorder's address.
+            Assert.Equal(3, result[0].Length);
+            Assert.All(result[0], name => Assert.StartsWith("127.0.0.1_CH02_", name));
+            Assert.Equal(result[0].OrderBy(n => n), result[1].OrderBy(n => n));
+            Assert.StartsWith("RECORDING model=WJ-NX400 ch=2", File.ReadAllText(Path.Combine(target, result[1][0])));
         }
 
         [Fact]

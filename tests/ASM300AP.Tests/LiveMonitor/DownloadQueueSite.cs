@@ -1,17 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
 using System.ServiceModel;
+using System.Threading;
+using DeviceSimulator;
 using DownloadQueue;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.Equipments;
+using Lorvolin.Bus.Asx.FW.DateLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Manager;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.WcfDownloadQueue.Server;
 
 namespace ASM300AP.Tests.LiveMonitor
 {
     /// <summary>
     /// Runs in the download-queue test's application domain: hosts the stand-in at the address of the
-    /// setting and queues downloads the way DownloadCommonControl.DownloadQueueing does.
+    /// setting and queues downloads through the program's queue client.
     /// </summary>
     public class DownloadQueueSite : MarshalByRefObject
     {
@@ -30,6 +37,42 @@ namespace ASM300AP.Tests.LiveMonitor
             if (_host != null)
             {
                 _host.Abort();
+            }
+        }
+
+        /// <summary>
+        /// Queues the recordings of a channel of a recorder stand-in (switched on 25 minutes ago), as the recorder names
+        /// them to the program (EquipmentManager's download command), through the program's queue client; then waits
+        /// for the queue to fetch them into the folder.
+        /// </summary>
+        /// <returns>The names queued and the files in the folder.</returns>
+        public string[][] DownloadRecordings(string folder)
+        {
+            using (var recorder = new RecorderDevice("WJ-NX400", 0, 2) { Started = DateTime.UtcNow.AddMinutes(-25) })
+            {
+                recorder.Start();
+                EquipmentManager.Instance.Load(new[]
+                {
+                    new EquipmentModel
+                    {
+                        EquipmentId = 1, EquipmentType = 0, CatalogName = recorder.Model, IPAddress = "127.0.0.1", HttpPortNo = recorder.Port,
+                        EquipmentLoginId = recorder.User, EquipmentLoginPass = recorder.Password,
+                    },
+                });
+                var download = (IFtpDownload)EquipmentManager.Instance.QueryCommand(1, "Download").Command;
+                Collection<string> names = download.GetDownloadFileNames(new[] { 2 }, new AsDateTime(DateTime.UtcNow.AddMinutes(-30), 0, false),
+                    new AsDateTime(DateTime.UtcNow, 0, false), false, EXTENSION.N3R);
+                DownloadQueueClientWcfCtrl queue = DownloadQueueClientWcfCtrl.Instance;
+                queue.Connect(100);
+                foreach (string name in names)
+                {
+                    queue.SvDownloadInformationNty(1, folder, name, false, false, false, false, name, "Recorder", "Camera 2", 0, null, string.Empty, string.Empty, false, 0, 0);
+                }
+                for (int i = 0; i < 100 && Directory.GetFiles(folder).Length < names.Count; i++)
+                {
+                    Thread.Sleep(100);
+                }
+                return new[] { names.ToArray(), Directory.GetFiles(folder).Select(Path.GetFileName).ToArray() };
             }
         }
 

@@ -9,7 +9,10 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
     /// </summary>
     internal static class DownloadFolder
     {
-        /// <summary>0: no file of the list is in the folder; 1: one or more are; -1: the folder does not exist or a name is no file name.</summary>
+        /// <summary>
+        /// 0: no file of the list is in the folder; 1: one or more are; -1: the folder does not exist or a name is empty.
+        /// A name that is not a file name (an SD recording named by its time) is in no folder.
+        /// </summary>
         public static int Check(IEnumerable<string> files, string folder)
         {
             if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
@@ -18,11 +21,11 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
             }
             char[] invalid = Path.GetInvalidFileNameChars();
             var names = (files ?? Enumerable.Empty<string>()).ToList();
-            if (names.Any(n => string.IsNullOrEmpty(n) || n.IndexOfAny(invalid) >= 0))
+            if (names.Any(string.IsNullOrEmpty))
             {
                 return -1;
             }
-            return names.Any(n => File.Exists(Path.Combine(folder, n))) ? 1 : 0;
+            return names.Any(n => n.IndexOfAny(invalid) < 0 && File.Exists(Path.Combine(folder, n))) ? 1 : 0;
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
     /// <summary>
     /// The HTTP connection to a registered equipment, from its address, port, login and authentication.
     /// </summary>
-    internal static class EquipmentConnection
+    public static class EquipmentConnection
     {
         /// <summary>Connection to an equipment.</summary>
         public static HttpConnection Create(EquipmentModel equipment)

@@ -34,7 +34,8 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
             this._connection = EquipmentConnection.Create(recorder);
         }
 
-        /// <summary>Events of cameras between two times (none when the recorder has none or gave no answer).</summary>
+        /// <summary>Events of cameras between two times.</summary>
+        /// <exception cref="InvalidOperationException">the recorder gave no answer or refused the search</exception>
         public Collection<RecEventInfo> SearchEvents(int[] cameraCh, AsDateTime from, AsDateTime to, string[] eventKinds, string text)
         {
             string path = string.Format(CultureInfo.InvariantCulture, "{0}?ch={1}&from={2:yyyyMMddHHmmss}&to={3:yyyyMMddHHmmss}&kind={4}&text={5}",
@@ -43,7 +44,8 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
             return this.Search(path);
         }
 
-        /// <summary>Motion detections of a camera between two times (none when the recorder has none or gave no answer).</summary>
+        /// <summary>Motion detections of a camera between two times.</summary>
+        /// <exception cref="InvalidOperationException">the recorder gave no answer or refused the search</exception>
         public Collection<RecEventInfo> SearchVmd(int cameraCh, AsDateTime from, AsDateTime to, int[] sensitivity, int maskInterval)
         {
             string path = string.Format(CultureInfo.InvariantCulture, "{0}?ch={1}&from={2:yyyyMMddHHmmss}&to={3:yyyyMMddHHmmss}&sens={4}&mask={5}",
@@ -58,8 +60,9 @@ namespace Lorvolin.Bus.Asx.FW.Equipments
             HttpStatusCode? status = this._connection.Get(path, out text);
             if (status != HttpStatusCode.OK)
             {
-                APLog.Print("RecorderEventSearchComponent", APLog.LogLevel.WARN, "Search() " + (status == null ? "no answer" : status.ToString()));
-                return events;
+                string reason = status == null ? "no answer" : status.ToString();
+                APLog.Print("RecorderEventSearchComponent", APLog.LogLevel.WARN, "Search() " + reason);
+                throw new InvalidOperationException("The recorder " + this._recorder.IPAddress + " was not searched: " + reason);
             }
             var answer = new CgiAnswer(text);
             int count = answer.GetInt("COUNT");

@@ -77,10 +77,11 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Appends an operation log entry of the logged-on user.</summary>
         int AddOperationLog(string messageId, int equipmentId, int cameraId, string formName, string detail, int userSeq);
 
-        /// <summary>Reads the alarm log (newest first); only the entries with report data when reportedOnly.</summary>
+        /// <summary>Reads the alarm log (newest first); only the entries with a report (ReportId set) when reportedOnly.</summary>
         int GetAlarmLog2(bool reportedOnly, ref Collection<LogInfoModel> logInfoModels);
 
-        /// <summary>Searches the alarm log for the report: months from..to, days of week (bit 0 Sunday..., 0: all),
+        /// <summary>Searches the alarm log for the report: days from..to on the events' local time (SearchDateTime),
+        /// days of week (bit 0 Sunday..., 0: all),
         /// camera names, report ids (with the alarm type in the bits from 24), countries, ages, groups, results
         /// (empty: any) and the cameras by equipment (conditionList, empty: any).</summary>
         int GetAlarmLogForReporting(bool reportedOnly, DateTime fromMonth, DateTime toMonth, int dayOfWeek,

@@ -315,6 +315,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             image.cameraName = row.CameraName;
             image.type = "NW";
             image.iconType = EquipmentManager.Instance.GetInfo(row.EquipmentID, "IconType");
+            image.streamType = row.Stream == Properties.MainAPResource.REC_SEARCH_STREAM2 ? 1 : 0;
             SdSearchStatus status = row.EventName == SearchManager.EVENT_NAME_SD ? SdSearchStatus.SD : SdSearchStatus.NONE;
             startPlay(image, new FW.DateLib.AsDateTime(row.Gmt, row.TimeZone, row.SummerTime), status, true, ConstantManager.CallControls.SearchModeControl);
         }

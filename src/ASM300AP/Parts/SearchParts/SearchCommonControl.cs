@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Controls;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.FW.DateLib;
@@ -87,6 +88,24 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
                 return null;
             }
             return date.Value.Date.AddHours(hourIndex).AddMinutes(minute);
+        }
+
+        /// <summary>
+        /// The still picture of a camera its recorder gives: of now, or of its recording at a time.
+        /// </summary>
+        /// <param name="equipmentId">The recorder.</param>
+        /// <param name="cameraId">The camera.</param>
+        /// <param name="localTime">Time of the recording on the recorder's clock (null: now).</param>
+        /// <returns>The picture; null when the recorder gives none.</returns>
+        public static System.Drawing.Bitmap GetCameraImage(int equipmentId, int cameraId, DateTime? localTime)
+        {
+            Logic.DataModel.OperationDataModel.EquipmentModel equipment = FW.Equipments.EquipmentManager.Instance.GetEquipment(equipmentId);
+            if (equipment == null)
+            {
+                return null;
+            }
+            return Assistants.ImageAssistant.GetSnapshot(equipment, equipment.CameraList.Values.FirstOrDefault(c => c.CameraId == cameraId),
+                localTime == null ? (DateTime?)null : FW.Equipments.EquipmentManager.ToAsDateTime(equipmentId, localTime.Value).Gmt);
         }
 
         /// <summary>

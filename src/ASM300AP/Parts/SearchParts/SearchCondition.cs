@@ -48,13 +48,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         /// <summary>Cameras searched.</summary>
         public SearchTargetEquipmentInfoCollection Targets { get; set; } = new SearchTargetEquipmentInfoCollection();
 
-        /// <summary>VMD sensitivity of the four areas (VMD search, 0: level 1).</summary>
+        /// <summary>VMD sensitivity level of the four areas (VMD search, index of the level: 0 for Level 1 to 3 for Level 4).</summary>
         public int[] Sensitivity { get; set; } = new int[4];
 
         /// <summary>Which of the four VMD areas are searched.</summary>
         public bool[] VmdAreas { get; set; } = { true, true, true, true };
 
-        /// <summary>Index of the VMD mask interval.</summary>
+        /// <summary>Index of the VMD mask interval (0: 15 minutes to 8: 48 hours).</summary>
         public int MaskInterval { get; set; }
 
         /// <summary>

@@ -30,6 +30,16 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         private const string DATE_TIME_FORMAT = "yyyy/MM/dd HH:mm:ss";
 
         /// <summary>
+        /// Sensitivity the recorder takes (1 to 10) for each level of the screen (Level 1 to Level 4).
+        /// </summary>
+        private static readonly int[] VMD_SENSITIVITY = { 1, 4, 7, 10 };
+
+        /// <summary>
+        /// Seconds of each mask interval of the screen (15 minutes to 48 hours).
+        /// </summary>
+        private static readonly int[] VMD_MASK_SECONDS = { 900, 1800, 3600, 7200, 14400, 28800, 43200, 86400, 172800 };
+
+        /// <summary>
         /// Creates a manager that asks the recorders through the equipment manager.
         /// </summary>
         public SearchManager()
@@ -74,12 +84,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         /// <returns>The matching events, newest first.</returns>
         public SearchResultCollection SearchVmd(SearchCondition condition)
         {
+            // An area not searched goes as sensitivity 0 (off).
+            int[] sensitivity = Enumerable.Range(0, 4).Select(i => condition.VmdAreas[i] ? VMD_SENSITIVITY[condition.Sensitivity[i]] : 0).ToArray();
             return Search(condition, (search, targets, from, to) =>
             {
                 var all = new Collection<RecEventInfo>();
                 foreach (SearchTargetEquipmentInfo target in targets)
                 {
-                    foreach (RecEventInfo info in search.SearchVmd(target.ChannelId, from, to, condition.Sensitivity, condition.MaskInterval))
+                    foreach (RecEventInfo info in search.SearchVmd(target.ChannelId, from, to, sensitivity, VMD_MASK_SECONDS[condition.MaskInterval]))
                     {
                         all.Add(info);
                     }

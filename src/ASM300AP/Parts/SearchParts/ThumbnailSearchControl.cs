@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
@@ -15,6 +17,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
     {
         /// <summary>Thumbnails a search shows.</summary>
         public const int THUMBNAIL_COUNT = 24;
+
+        private const string THUMBNAIL_TIME_FORMAT = "yyyy/MM/dd HH:mm";
 
         private ThumbnailSearchPart _part;
 
@@ -106,13 +110,30 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             _part.StopElseImageArea?.Invoke();
             _part.ClearOperationMonitorImageArea?.Invoke();
             Thumbnails.Clear();
-            foreach (DateTime time in GetThumbnailTimes(condition.StartTime, condition.MaskInterval, THUMBNAIL_COUNT))
+            SearchTargetEquipmentInfo target = condition.Targets[0];
+            Mouse.OverrideCursor = Cursors.Wait;
+            try
             {
-                Thumbnails.Add(new ThumbnailListPartViewModel
+                foreach (DateTime time in GetThumbnailTimes(condition.StartTime, condition.MaskInterval, THUMBNAIL_COUNT))
                 {
-                    ThumbnailTime = time.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture),
-                    View = time,
-                });
+                    // The recorder's picture of the camera's recording at that time (none where nothing was recorded).
+                    var view = new Image
+                    {
+                        Source = Assistants.ImageAssistant.ConvertBitmapToBitmapImage(SearchCommonControl.GetCameraImage(target.EquipmentId, target.CameraId, time),
+                            Assistants.ImageAssistant.ConvertImageFormat.JPG),
+                        Stretch = Stretch.Uniform,
+                    };
+                    Thumbnails.Add(new ThumbnailListPartViewModel
+                    {
+                        ThumbnailTime = time.ToString(THUMBNAIL_TIME_FORMAT, CultureInfo.InvariantCulture),
+                        ActiveXForThumbNailImage = view,
+                        View = view,
+                    });
+                }
+            }
+            finally
+            {
+                Mouse.OverrideCursor = null;
             }
             var info = SearchInfo;
             info.searchType = SearchCommonControl.KindOfSearch.Thum;
@@ -129,7 +150,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
                 return;
             }
             SearchTargetEquipmentInfo target = condition.Targets[0];
-            var time = FW.Equipments.EquipmentManager.ToAsDateTime(target.EquipmentId, (DateTime)thumbnail.View);
+            var time = FW.Equipments.EquipmentManager.ToAsDateTime(target.EquipmentId,
+                DateTime.ParseExact(thumbnail.ThumbnailTime, THUMBNAIL_TIME_FORMAT, CultureInfo.InvariantCulture));
             var row = new SearchListViewItemViewModel(time.LocalTime, time.Gmt, thumbnail.ThumbnailTime, time.TimeZone, time.Summertime,
                 target.EquipmentName, target.CameraName, string.Empty, target.EquipmentId, target.CameraId, target.ChannelId);
             RECEventSearchControl.PlayResult(row, _part.StartPlay);

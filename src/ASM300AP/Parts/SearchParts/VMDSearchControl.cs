@@ -156,7 +156,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
                 Math.Max(0, _part.cboSensitive3.SelectedIndex), Math.Max(0, _part.cboSensitive4.SelectedIndex),
             };
             condition.MaskInterval = Math.Max(0, _part.cboMaskInterval.SelectedIndex);
-            condition.VmdAreas = Enumerable.Range(0, 4).Select(i => _image != null && _image.GetArea(i) != null).ToArray();
+            bool[] drawn = Enumerable.Range(0, 4).Select(i => _image != null && _image.GetArea(i) != null).ToArray();
+            if (drawn.Any(area => area))
+            {
+                // With no area drawn the whole image is searched (every area).
+                condition.VmdAreas = drawn;
+            }
             CheckTreeViewModel camera = GetCheckedCamera();
             if (camera != null)
             {
@@ -177,6 +182,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             _image.ClearVideoImage();
             CheckTreeViewModel camera = GetCheckedCamera();
             _part.lblImageInfomation.Text = camera == null ? string.Empty : camera.Title;
+            if (camera != null)
+            {
+                // The recorder's still picture of the camera, to draw the areas on.
+                _image.Image = SearchCommonControl.GetCameraImage(camera.EquipmentID, camera.CameraID, null);
+            }
             _part.btnDeleteWhite.IsEnabled = true;
             _part.btnDeleteBlue.IsEnabled = true;
             _part.btnDeleteGreen.IsEnabled = true;

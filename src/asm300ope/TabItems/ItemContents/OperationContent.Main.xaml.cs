@@ -836,7 +836,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             var logs = new System.Collections.ObjectModel.Collection<LogInfoModel>();
             if (ASDBRemoteObjectManager.Instance.ASDB.GetAlarmLog2(false, ref logs) == 0)
             {
-                int unreported = logs.Count(log => !log.RepFlag);
+                int unreported = logs.Count(log => log.ReportId == 0);
                 ReportingButton.Content = Properties.Resources.OPERATION_CONTENT_ALARMLOG + " (" + unreported.ToString(CultureInfo.InvariantCulture) + ")";
             }
         }

@@ -24,6 +24,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
             base(SETTINGS_LIST, isWindowable)
         {
             InitializeComponent();
+            this.TabHeaderText.Text = Properties.Resources.OPERATION_CONTENT_SEARCH;
 
             this.TabDragStarted += SearchContent.ItemTabDragStarted;
             this.TabDragCompleted += SearchContent.ItemTabDragCompleted;

@@ -577,6 +577,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     _searchTabItem.SearchContent.ThumbnailSearch.StartPlay += new StartPlayEvent(Search_OneStrokePlayForSearchEvent);
                     _searchTabItem.SearchContent.ThumbnailSearch.StopPlay += Search_StopPlayEvent;
                     _searchTabItem.SearchContent.ThumbnailSearch.TabView += ThumbnailSearch_TabView;
+                    _searchTabItem.SearchContent.ThumbnailSearch.ThumbnailListBox.MouseDoubleClick += (s, a) => SaveResearchInfoForThumbnail();
 
                     _searchTabItem.IsSelected = true;
                 }
