@@ -1004,7 +1004,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "Not searched: the recorder did not answer".
+        ///   Looks up "Not searched: the recorder did not answer or refused the search".
         /// </summary>
         internal static string SEARCH_RECORDER_NG {
             get {
