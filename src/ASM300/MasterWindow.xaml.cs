@@ -230,6 +230,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             this._menuFlyout.LogoutButton.Click += new RoutedEventHandler(LogoutButton_Click);
             this._menuFlyout.SetupButton.Click += new RoutedEventHandler(SettingTabButton_Click);
             this._menuFlyout.HelpButton.Click += new RoutedEventHandler(HelpButton_Click);
+            this.MenuButton.Click += new RoutedEventHandler(MenuButton_Click);
 
             // 自動でログオフする機能を使うなら以下
             SetAutoLogoff();

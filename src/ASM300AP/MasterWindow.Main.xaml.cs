@@ -207,7 +207,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             Tab_Dragablez.DragablzDragStarted += ItemDragStarted;
             Tab_Dragablez.DragablzDragCompleted += ItemDragCompleted;
             Tab_Dragablez.SelectionChanged += Tab_Dragablez_SelectionChanged;
-            MenuButton.Click += MenuButton_Click;
         }
 
         #region properties
@@ -468,6 +467,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         /// <summary>Asks before closing (MasterWindow_MClosing); when the close goes on, closes the session down.</summary>
         private void MasterWindow_Closing(object sender, CancelEventArgs e)
         {
+            if (opeItem != null)
+            {
+                // MasterWindow_MClosing reads the flag from the operation tab's data
+                opeItem.OperationTabItemContent._commonData._frmClosingFlg = _frmClosingFlg;
+            }
             MasterWindow_MClosing(sender, e);
             if (e.Cancel)
             {
@@ -527,6 +531,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             Left = info.Left;
             Width = info.Width;
             Height = info.Height;
+            // a maximized window is checked by the place it had before it was maximized
+            _windowLastPos = new System.Windows.Point(info.Left, info.Top);
             WindowState = (WindowState)info.WindowStatus == WindowState.Minimized ? WindowState.Normal : (WindowState)info.WindowStatus;
             if (info.Scale > 0)
             {

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using Lorvolin.Bus.Asx.FW.APLogLib;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
@@ -26,6 +27,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             APLog.PrintEx("ASM300", APLog.LogLevel.Info, "Settings changed: " + type);
             if (Application.Current == null)
             {
+                return;
+            }
+            if (type == SettingsType.RebootChild && App.MasterWindow != null)
+            {
+                // the live monitors restart one after another under the main window's progress, and the live
+                // tabs the user may no longer show close
+                App.MasterWindow.RestartProgressStart(MainAPResource.MF_MSG_LIVE_RESTART_TITLE, MainAPResource.MF_MSG_LIVE_RESTART);
                 return;
             }
             foreach (AsmTabItem tab in GetTabs())

@@ -26,7 +26,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 
         /// <summary>
         /// Saves the state of the open windows: the main window, the child windows, and the face search
-        /// monitor and reporting window when they are open.
+        /// monitor and reporting window when they are open. Before the log-on the main window holds none of the
+        /// saved tabs yet, and the saved state is kept.
         /// </summary>
         public static void WriteWindowStateInfo()
         {
@@ -44,7 +45,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                     state.ChildWindows.Add(CaptureTabWindow(childWindow, childWindow.Tab_Dragablez, childWindow.IsFullscreenMode, App.MasterWindow));
                 }
             }
-            if (state.MasterWindowInfo == null)
+            if (state.MasterWindowInfo == null || master.OpeItem == null)
             {
                 return;
             }
@@ -101,7 +102,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             };
         }
 
-        private static int LiveMonitorNumber(AsmTabItem tab, MasterWindow master)
+        /// <summary>The number (1 to 4) of the main window's live monitor the tab is; 0 for another tab.</summary>
+        internal static int LiveMonitorNumber(AsmTabItem tab, MasterWindow master)
         {
             if (master == null)
             {

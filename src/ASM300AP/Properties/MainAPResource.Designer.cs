@@ -527,6 +527,24 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
+        ///   Looks up "The live monitors are restarting with the new settings...".
+        /// </summary>
+        internal static string MF_MSG_LIVE_RESTART {
+            get {
+                return ResourceManager.GetString("MF_MSG_LIVE_RESTART", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Restarting the live monitors".
+        /// </summary>
+        internal static string MF_MSG_LIVE_RESTART_TITLE {
+            get {
+                return ResourceManager.GetString("MF_MSG_LIVE_RESTART_TITLE", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up "Do you want to log off?".
         /// </summary>
         internal static string MF_MSG_LOGOFF {

@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
 using MahApps.Metro.Controls;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
 {
@@ -104,10 +105,31 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
             {
                 if (item is AsmTabItem tab)
                 {
+                    // kept so that the menu opens the tab again in a window where this one stood
+                    BackupTabType? type = BackupTypeOf(tab);
+                    if (type != null)
+                    {
+                        WindowStateBackupAssistant.BackupWindowStateInfo(type.Value, this);
+                    }
                     tab.ExecTabClosing(false);
                     tab.ExecParentClosing();
                 }
             }
+        }
+
+        /// <summary>The kind under which a closed tab's window is kept; null for a tab that is not opened again.</summary>
+        private static BackupTabType? BackupTypeOf(AsmTabItem tab)
+        {
+            if (tab is MapTabItem)
+            {
+                return BackupTabType.MapMonitor;
+            }
+            if (tab is SearchTabItem)
+            {
+                return BackupTabType.SearchScreen;
+            }
+            int live = WindowStateAssistant.LiveMonitorNumber(tab, App.MasterWindow);
+            return live > 0 ? BackupTabType.LiveMonitor1 + (live - 1) : (BackupTabType?)null;
         }
 
         private void ForEachTab(Action<AsmTabItem> action)

@@ -321,7 +321,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                         App.MasterWindow.CalLogin = MasterWindow.CalLoginState.Login;
                     }
 
-                    if (this.PasswordChangeCheckBox.IsChecked == true)
+                    if (this.PasswordChangeCheckBox.IsChecked == true && result == LoginResult.OK)
                     {
                         _result = LoginResult.PasswordChange;
                     }
