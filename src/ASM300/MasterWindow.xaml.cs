@@ -71,7 +71,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             {
                 // ログイン成功時（LiveMenuControlのインスタンスがDetectionArea.xamlの呼び出しより後にあるとスナップショットの画像が表示されないため追加）
                 this._asLogic.AfterLogOn();
-                HealthCheckManager.Instance.StartHealthCheck();
                 FailOverManager.Instance.Start();
             }
 
@@ -99,6 +98,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             this._isTabWindowable = (RegistryAssistant.Instance.TabFixedSetting == 0 ? false : true);
             MasterWindow master = (MasterWindow)Application.Current.MainWindow;
             master.EventConnect();
+            HealthCheckManager.Instance.StartHealthCheck();
             master.RemoteObjectConnect();
             VisibilityEnhancementEventManager.Instance.ConnectImageEnhancemnetEventHandler(VisibilityEnhancementControl.Instance.VisibilityEnhancementEventHandler);
             if (opeItem != null && opeItem.OperationTabItemContent != null && opeItem.OperationTabItemContent.commonControl != null)

@@ -503,6 +503,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             }
             _expirationTimer?.ExpirationStop();
             _pcAutoRebootTimer?.Stop();
+            // the next session hears again of an equipment that is still down
+            HealthCheckManager.Instance.ResetHealthCheck();
+            FailOverStop();
             if (_autoLogoffWindow != null)
             {
                 _autoLogoffWindow.ForcedClose();

@@ -64,12 +64,18 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// <summary>Starts the checks anew, forgetting what was known of the equipments.</summary>
         public void RestartHealthCheck()
         {
+            ResetHealthCheck();
+            StartHealthCheck();
+        }
+
+        /// <summary>Stops the checks and forgets what was known of the equipments (the session ended).</summary>
+        public void ResetHealthCheck()
+        {
             StopHealthCheck();
             lock (_lock)
             {
                 _reachable.Clear();
             }
-            StartHealthCheck();
         }
 
         /// <summary>Checks every registered equipment once and tells the changes.</summary>

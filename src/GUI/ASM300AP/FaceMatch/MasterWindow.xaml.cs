@@ -152,7 +152,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
     /// <param name="sender"></param>
     private void SettingTabButton_Click(object sender, RoutedEventArgs e)
     {
-      if (SettingContent.IsSettingShown == false)
+      if (SettingContent.IsSettingShown == false && FW.Account.PermissionController.Instance.QueryCommandCategory(UserLevelControl.CATEGORY_TYPE_SETTING_REF))
       {
         // 2017/10/04 Ⅴ5.1 #4 設定画面移動の追加
         if (ConstantManager.Lineup == ConstantManager.LineupID.CAP30)
