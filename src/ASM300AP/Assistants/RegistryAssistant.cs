@@ -3,6 +3,7 @@ using System.Globalization;
 using Microsoft.Win32;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.DateLib;
+using Lorvolin.Bus.Asx.Logic.RegistryRemoteObject;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
 {
@@ -16,6 +17,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
     {
         /// <summary>Registry key of the program under HKEY_CURRENT_USER.</summary>
         public const string ROOT_KEY = @"Software\Lorvolin\ASM300AP";
+
+        /// <summary>Section of the server PC's registry holding the settings of the controller page.</summary>
+        private const string SERVER_SECTION = "ASM300_Setting";
 
         /// <summary>How the operation monitor comes up after log-on.</summary>
         public enum StartScreenModeType
@@ -89,11 +93,17 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// <summary>Whether play goes on when the shown cameras change.</summary>
         public bool PlayContiniue { get; private set; }
 
-        /// <summary>Whether the HTTP command port is opened.</summary>
-        public bool HttpCommand { get; private set; }
+        /// <summary>Whether the HTTP command port is opened: the outer interface of the controller page, kept in the server PC's registry.</summary>
+        public bool HttpCommand
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "OuterInterface") == 1; }
+        }
 
-        /// <summary>Port of the HTTP commands.</summary>
-        public int HttpCommandPort { get; private set; }
+        /// <summary>Port of the HTTP commands: the outer interface port of the controller page, kept in the server PC's registry.</summary>
+        public int HttpCommandPort
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "OuterInterfacePort"); }
+        }
 
         /// <summary>Whether the group tree shows folders.</summary>
         public bool IsHierarchyTree { get; private set; }
@@ -153,8 +163,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 ImageDisplayMethod = GetInt(root, nameof(ImageDisplayMethod), 0);
                 SmoothFastPlay = GetBool(root, nameof(SmoothFastPlay), false);
                 PlayContiniue = GetBool(root, nameof(PlayContiniue), false);
-                HttpCommand = GetBool(root, nameof(HttpCommand), false);
-                HttpCommandPort = GetInt(root, nameof(HttpCommandPort), 8080);
                 IsHierarchyTree = GetBool(root, nameof(IsHierarchyTree), true);
                 MapCamNameFlag = GetBool(root, nameof(MapCamNameFlag), true);
                 LiveMaxScreenNumber = GetInt(root, nameof(LiveMaxScreenNumber), 16);
