@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml;
 using System.Xml.Linq;
-using Lorvolin.Bus.Asx.FW.HttpCommandLib;
 using Lorvolin.Bus.Asx.Logic.AsDB;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
@@ -18,7 +17,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 {
     /// <summary>
     /// Answers service state and start/stop/restart requests by changing the server state (the HTTP server
-    /// service listens for HTTP commands on 127.0.0.1 at the external connection setting's port); saves the
+    /// service, HttpServerService, serves as the external connection and access log settings say); saves the
     /// database into a file (&lt;AsdbData SyncDateTime=".."&gt;&lt;Image&gt;serialized tables&lt;/Image&gt;&lt;/AsdbData&gt;),
     /// restores it from one, and returns it to its seed.
     /// </summary>
@@ -34,7 +33,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         private readonly ServerState _state;
         private readonly AsdbData _data;
         private RestoreReport _report = new RestoreReport();
-        private HttpCommandListener _httpListener;
+        private HttpServerService _httpServer;
 
         public ServiceManagerService(ServerState state, AsdbData data)
         {
@@ -67,7 +66,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_lock)
             {
-                return _httpListener != null && _httpListener.IsListening;
+                return _httpServer == null || !_httpServer.IsListening;
             }
         }
 
@@ -75,28 +74,26 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_lock)
             {
-                if (_httpListener != null)
+                if (_httpServer != null)
                 {
                     return;
                 }
-                ExternalConnInfoSettingModel setting;
+                HttpServerService server;
                 lock (_data.Lock)
                 {
-                    setting = _data.GetSetting<ExternalConnInfoSettingModel>();
+                    server = new HttpServerService(_data.GetSetting<ExternalConnInfoSettingModel>(), _data.GetSetting<ExternalAccessLogModel>());
                 }
-                HttpCommandListener listener = new HttpCommandListener { ListeningUri = "http://127.0.0.1", ListeningPort = setting.Port };
-                listener.HttpCommandArrval += (sender, e) => Console.WriteLine("{0:HH:mm:ss} HTTP command: {1}", DateTime.Now, e);
                 try
                 {
-                    listener.Start();
+                    server.Start();
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("HTTP server service not started on port {0}: {1}", setting.Port, ex.Message);
-                    listener.Dispose();
+                    Console.WriteLine("HTTP server service not started: " + ex.Message);
+                    server.Dispose();
                     return;
                 }
-                _httpListener = listener;
+                _httpServer = server;
             }
         }
 
@@ -104,10 +101,10 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
         {
             lock (_lock)
             {
-                if (_httpListener != null)
+                if (_httpServer != null)
                 {
-                    _httpListener.Dispose();
-                    _httpListener = null;
+                    _httpServer.Dispose();
+                    _httpServer = null;
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
         /// <summary>Stops and starts the timeline server service.</summary>
         void ReStartTimeLineServerService();
 
-        /// <summary>Whether the HTTP server service (external connection) is running.</summary>
+        /// <summary>Whether the HTTP server service (external connection) is stopped.</summary>
         bool StopCheckHttpServerService();
 
         /// <summary>Starts the HTTP server service.</summary>
