@@ -213,6 +213,11 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             {
                 if (update)
                 {
+                    if (linkage.ExDeviceLinkageID == 0)
+                    {
+                        // a new linkage overwriting the one its registration was answered with
+                        linkage.ExDeviceLinkageID = id;
+                    }
                     if (!_data.ExDeviceLinkages.Update(linkage))
                     {
                         return ERR;
@@ -221,6 +226,15 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 }
                 else
                 {
+                    // the same alarm of the same source driving the same target is registered once
+                    ExDeviceLinkageModel same = _data.ExDeviceLinkages.Where(l => l.AlarmType == linkage.AlarmType
+                        && l.EquipmentID == linkage.EquipmentID && l.CameraID == linkage.CameraID && l.Category == linkage.Category
+                        && l.Action == linkage.Action && l.ActionTargetID == linkage.ActionTargetID).FirstOrDefault();
+                    if (same != null)
+                    {
+                        id = same.ExDeviceLinkageID;
+                        return DUPLICATE;
+                    }
                     linkage.ExDeviceLinkageID = 0;
                     id = _data.ExDeviceLinkages.Insert(linkage);
                 }
@@ -257,6 +271,14 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             }
             lock (_data.Lock)
             {
+                // one group is shown for an alarm of a source
+                AlarmLinkageModel same = _data.AlarmLinkages.Where(l => l.AlarmType == alarmLinkage.AlarmType
+                    && l.EquipmentID == alarmLinkage.EquipmentID && l.CameraID == alarmLinkage.CameraID).FirstOrDefault();
+                if (same != null)
+                {
+                    id = same.AlarmLinkageID;
+                    return DUPLICATE;
+                }
                 alarmLinkage.AlarmLinkageID = 0;
                 id = _data.AlarmLinkages.Insert(alarmLinkage);
                 _data.Touch();
@@ -288,6 +310,24 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             {
                 _data.AlarmLinkages.DeleteWhere(l => idList.Contains(l.AlarmLinkageID));
                 _data.Touch();
+                return OK;
+            }
+        }
+
+        public int GetAlarmLinkageSettingList(ref Collection<AlarmLinkageModel> alarmLinkages)
+        {
+            lock (_data.Lock)
+            {
+                alarmLinkages = new Collection<AlarmLinkageModel>(_data.AlarmLinkages.All());
+                return OK;
+            }
+        }
+
+        public int GetExDeviceLinkageList(ref Collection<ExDeviceLinkageModel> exDeviceLinkages)
+        {
+            lock (_data.Lock)
+            {
+                exDeviceLinkages = new Collection<ExDeviceLinkageModel>(_data.ExDeviceLinkages.All());
                 return OK;
             }
         }

@@ -351,7 +351,10 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Reads the alarm input/output unit settings.</summary>
         int GetExDeviceSetting(ref ExDeviceSetting exDeviceSetting);
 
-        /// <summary>Registers (update false) or rewrites an external device linkage; its id is returned.</summary>
+        /// <summary>
+        /// Registers (update false) or rewrites an external device linkage (one without id: the one of id); its id is
+        /// returned. RetValue.DUPLICATE: the same alarm of the same source already drives the same target (its id returned).
+        /// </summary>
         int SetExDeviceLinkage(ExDeviceLinkageModel linkage, bool update, ref int id);
 
         /// <summary>Deletes the external device linkages.</summary>
@@ -360,7 +363,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Deletes the external device linkages of equipments that no longer exist.</summary>
         int DeleteExDeviceLinkageFromEquipment();
 
-        /// <summary>Registers an alarm linkage; its id is returned.</summary>
+        /// <summary>Registers an alarm linkage; its id is returned. RetValue.DUPLICATE: the alarm of the source has one (its id returned).</summary>
         int AddAlarmLinkageSetting(AlarmLinkageModel alarmLinkage, ref int id);
 
         /// <summary>Rewrites an alarm linkage; its id is returned.</summary>
@@ -368,6 +371,12 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
 
         /// <summary>Deletes the alarm linkages.</summary>
         int DeleteAlarmLinkageSetting(Collection<int> idList);
+
+        /// <summary>Reads the alarm linkages.</summary>
+        int GetAlarmLinkageSettingList(ref Collection<AlarmLinkageModel> alarmLinkages);
+
+        /// <summary>Reads the external device linkages.</summary>
+        int GetExDeviceLinkageList(ref Collection<ExDeviceLinkageModel> exDeviceLinkages);
 
         /// <summary>Registers a POS terminal (an equipment) with its linked cameras.</summary>
         int AddPOSInfo(EquipmentModel equipment, Dictionary<int, POSLinkageCameraModel> linkageCameras);
