@@ -1,6 +1,7 @@
 // Stand-in for a face-matching server (ASF900/ASF950): its server data (version, interface version,
 // operation mode, particular-person list) and the cameras it matches, named by GUID, in its catalog.
-// Cameras are added to it with GET /cgi-bin/set_matching_camera?ip=ADDRESS&port=PORT.
+// Cameras are added to it with GET /cgi-bin/set_matching_camera?ip=ADDRESS&port=PORT, or with the simulator's
+// console line "face PORT ip=ADDRESS port=PORT".
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,14 +1,18 @@
 // Stand-in for the devices of a site, in one process: starts the cameras, recorders, decoders, POS terminal
 // servers and face-matching servers named on the command line, each on its loopback port, and the detection
-// answer; then takes console lines to play the CU950 controller and the HTTP command peer.
+// answer; then takes console lines to play the CU950 controller and the HTTP command peer, and to feed a
+// recorder its input events and a face-matching server its cameras.
 //
-//   DeviceSimulator camera=8081 recorder=8082,channels=4 decoder=8083 pos=8084,registers=2 fmserver=8085
+//   DeviceSimulator camera=8081 recorder=8082,channels=4 decoder=8083 pos=80,registers=2 fmserver=8085
 //                   detection=10670 cu950=127.0.0.1:10700 command=127.0.0.1:8088
 //
 // Device options after the port: model=, user=, password=, auth=digest|basic|none, channels=, registers=.
-// Console lines: "key FUNCTION NUMBER", "joy start|end PAN TILT ZOOM DIRECTION", "command NAME k=v ...", "quit".
+// Console lines: "key FUNCTION NUMBER", "joy start|end PAN TILT ZOOM DIRECTION", "command NAME k=v ...",
+// "event PORT kind=SITE ch=N [text=..]" (an input event of the recorder on PORT),
+// "face PORT ip=ADDRESS [port=N]" (a camera of the face-matching server on PORT), "quit".
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 
@@ -98,6 +102,24 @@ namespace DeviceSimulator
                         else if (words[0] == "command" && peer != null && words.Length >= 2)
                         {
                             Console.WriteLine(peer.Send(string.Join(" ", words.Skip(1))));
+                        }
+                        else if ((words[0] == "event" || words[0] == "face") && words.Length >= 3)
+                        {
+                            // the request of the recorder's input or of the face server's camera setting, taken by the device on the port
+                            int port = int.Parse(words[1], CultureInfo.InvariantCulture);
+                            HttpDevice device = devices.FirstOrDefault(d => d.Port == port && d.Kind == (words[0] == "event" ? "recorder" : "fmserver"));
+                            var query = new NameValueCollection();
+                            foreach (string[] pair in words.Skip(2).Select(w => w.Split(new[] { '=' }, 2)))
+                            {
+                                query[pair[0]] = pair.Length > 1 ? pair[1] : string.Empty;
+                            }
+                            Console.WriteLine(device == null ? "?" : device.Handle(new DeviceRequest
+                            {
+                                Method = "GET",
+                                Path = words[0] == "event" ? "/cgi-bin/event_input" : "/cgi-bin/set_matching_camera",
+                                Query = query,
+                                Body = new byte[0],
+                            }).Status.ToString(CultureInfo.InvariantCulture));
                         }
                         else
                         {
