@@ -98,18 +98,19 @@ namespace Lorvolin.Bus.Asx.FW.APLogLib
             {
                 if (_threshold == null)
                 {
-                    _threshold = LogLevel.ALL;
+                    LogLevel threshold = LogLevel.ALL;
                     try
                     {
                         if (ConstantManager.Instance.CheckKey(LEVEL_KEY))
                         {
-                            _threshold = (LogLevel)ConstantManager.Instance.GetAsInt(LEVEL_KEY);
+                            threshold = (LogLevel)ConstantManager.Instance.GetAsInt(LEVEL_KEY);
                         }
                     }
                     catch (Exception)
                     {
                         // no settings: write every level
                     }
+                    _threshold = threshold;
                 }
                 return _threshold.Value;
             }
