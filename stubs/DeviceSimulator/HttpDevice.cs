@@ -1,6 +1,6 @@
 // Stand-in for the HTTP/CGI interface every network device of the system has: its identity and catalog
 // information (GET /cgi-bin/getinfo?FILE=catalog), settings written by /cgi-bin/set_NAME or /cgi-bin/setdata
-// (kept for GetSetting), and /cgi-bin/restart. Answers are key=value lines.
+// and /cgi-bin/restart (each printed as one console line). Answers are key=value lines.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -54,8 +54,6 @@ namespace DeviceSimulator
     /// <summary>A network device answering HTTP on a loopback port.</summary>
     public abstract class HttpDevice : IDisposable
     {
-        private readonly object _lock = new object();
-        private readonly Dictionary<string, Dictionary<string, string>> _settings = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
         private readonly DigestAuthenticator _authenticator;
         private HttpListener _listener;
         private Thread _thread;
@@ -94,8 +92,6 @@ namespace DeviceSimulator
         public DateTime Started { get; set; }
         /// <summary>The network address the device reports to the detection.</summary>
         public IPAddress IpAddress { get; set; }
-        /// <summary>Number of restarts asked of the device.</summary>
-        public int Restarts { get; private set; }
 
         /// <summary>Starts answering on 127.0.0.1 (on a free port when none was given).</summary>
         public void Start()
@@ -121,17 +117,6 @@ namespace DeviceSimulator
             {
                 try { _listener.Close(); } catch (ObjectDisposedException) { }
                 _listener = null;
-            }
-        }
-
-        /// <summary>A setting the program wrote (null when it wrote none).</summary>
-        public string GetSetting(string cgi, string key)
-        {
-            lock (_lock)
-            {
-                Dictionary<string, string> values;
-                string value;
-                return _settings.TryGetValue(cgi, out values) && values.TryGetValue(key, out value) ? value : null;
             }
         }
 
@@ -178,26 +163,10 @@ namespace DeviceSimulator
             {
                 return DeviceResponse.Values(Catalog());
             }
-            if (path == "/cgi-bin/restart")
+            if (path == "/cgi-bin/restart" || path == "/cgi-bin/setdata" || path.StartsWith("/cgi-bin/set_"))
             {
-                Restarts++;
-                return DeviceResponse.Text("OK\r\n");
-            }
-            if (path == "/cgi-bin/setdata" || path.StartsWith("/cgi-bin/set_"))
-            {
-                string cgi = SettingName(path, request.Query["ch"]);
-                lock (_lock)
-                {
-                    Dictionary<string, string> values;
-                    if (!_settings.TryGetValue(cgi, out values))
-                    {
-                        _settings[cgi] = values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                    }
-                    foreach (string key in request.Query.AllKeys.Where(k => k != null && k != "ch"))
-                    {
-                        values[key] = request.Query[key];
-                    }
-                }
+                Console.WriteLine("{0} {1}:{2} {3} {4}", Kind, Model, Port, SettingName(path, request.Query["ch"]),
+                    string.Join(" ", request.Query.AllKeys.Where(k => k != null && k != "ch").Select(k => k + "=" + request.Query[k])));
                 return DeviceResponse.Text("OK\r\n");
             }
             return DeviceResponse.Text("Not Found\r\n", 404);

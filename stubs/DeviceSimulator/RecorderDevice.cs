@@ -39,12 +39,6 @@ namespace DeviceSimulator
         /// <summary>What the recorder has recorded.</summary>
         public RecordingClock Recording { get; private set; }
 
-        /// <summary>The recorder's setting file.</summary>
-        public string SetupFile
-        {
-            get { return _setupFile; }
-        }
-
         protected override IEnumerable<KeyValuePair<string, string>> CatalogExtra()
         {
             yield return Pair("EQUIPMENT_TYPE", 0);

@@ -76,7 +76,7 @@ namespace ASM300AP.Tests.Devices
             Assert.NotNull(new RecorderBinFileComponent().UploadBinFile("127.0.0.1", _recorder.Port, _recorder.User,
                 SecureStringConverter.Encode(_recorder.Password), false, null, 0, bin.BinFilePath, NX400, false, 21));
 
-            ScheduleViewModel back = DeviceSettingAssistant.GetScheduleViewModel(NX400, RecProperties.Parse(_recorder.SetupFile));
+            ScheduleViewModel back = DeviceSettingAssistant.GetScheduleViewModel(NX400, Download(_recorder.Password).BinProperties);
             Assert.Equal(0, back.SchRec1Flag);
             Assert.Equal(0, back.SchRec2Flag);
             Assert.Equal(1, back.SchRec3Flag);

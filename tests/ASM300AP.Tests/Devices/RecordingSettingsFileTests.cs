@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using DeviceSimulator;
+using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
@@ -197,6 +198,13 @@ namespace ASM300AP.Tests.Devices
             Assert.Equal("pass1234", read["ADMIN_PASS"]);
         }
 
+        /// <summary>The recorder's settings file as the program downloads it.</summary>
+        private RecorderBinModel Download(RecorderDevice recorder)
+        {
+            return RecorderBinFile.Download(new HttpConnection("127.0.0.1", recorder.Port, null, 0, false, recorder.User,
+                SecureStringConverter.Encode(recorder.Password), false, HttpConnection.AuthenticationType.Digest), Path.Combine(_dir, "downloaded.bin"));
+        }
+
         [Fact]
         public void TheFileIsUploadedToTheRecorderOnlyWithItsAccount()
         {
@@ -209,12 +217,12 @@ namespace ASM300AP.Tests.Devices
 
                 Assert.Null(_component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, SecureStringConverter.Encode("wrong"), false,
                     null, 0, bin.BinFilePath, 0, false, 21));
-                Assert.DoesNotContain("CAM1_NAME=Gate", recorder.SetupFile);
+                Assert.False(Download(recorder).BinProperties.Contains("CAM1_NAME"));
 
                 string name = _component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, SecureStringConverter.Encode(recorder.Password), false,
                     null, 0, bin.BinFilePath, 0, false, 21);
                 Assert.Equal("upload.bin", name);
-                Assert.Contains("CAM1_NAME=Gate", recorder.SetupFile);
+                Assert.Equal("Gate", Download(recorder).BinProperties["CAM1_NAME"]);
 
                 Assert.Null(_component.UploadBinFile("127.0.0.1", recorder.Port, recorder.User, SecureStringConverter.Encode(recorder.Password), false,
                     null, 0, Path.Combine(_dir, "none.bin"), 0, false, 21));

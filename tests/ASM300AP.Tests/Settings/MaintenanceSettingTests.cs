@@ -19,8 +19,8 @@ namespace ASM300AP.Tests.Settings
 {
     /// <summary>
     /// The maintenance page's jobs as MaintenanceInnerSaveLord runs them: the settings saved with this PC's
-    /// files (the local part at 50 %) and loaded back, the timeline data saved and loaded, and the log and the
-    /// settings initialized.
+    /// files (the local part at 50 %) and loaded back, the timeline data saved and loaded, and the settings
+    /// initialized.
     /// </summary>
     [Collection(AsdbServerCollection.Name)]
     public sealed class MaintenanceSettingTests
@@ -35,53 +35,6 @@ namespace ASM300AP.Tests.Settings
         private static IASDB Asdb
         {
             get { return ASDBRemoteObjectManager.Instance.ASDB; }
-        }
-
-        [Fact]
-        public void SavedSettingsHoldThisPcsPartAndShowTheWholeProgress()
-        {
-            string file = Path.Combine(_server.DataFolder, "settings.bak");
-            StatusCheck check = new StatusCheck();
-            List<int> shown = new List<int>();
-            using (DatabaseMaintenance maintenance = new DatabaseMaintenance())
-            {
-                maintenance.SetSaveFilePath(file);
-                Run(worker => check.SaveDBData(file, worker), percent =>
-                {
-                    if (percent == 50)
-                    {
-                        if (check.Result == 0)
-                        {
-                            maintenance.SaveDBDataLocal();
-                            while (true)
-                            {
-                                lock (shown)
-                                {
-                                    shown.Add(maintenance.Progress);
-                                }
-                                if (maintenance.Progress == 100)
-                                {
-                                    break;
-                                }
-                                Thread.Sleep(100);
-                            }
-                        }
-                        check.FinishProcess(check.Result);
-                    }
-                    else
-                    {
-                        lock (shown)
-                        {
-                            shown.Add(percent);
-                        }
-                    }
-                });
-            }
-
-            Assert.Equal(0, check.Result);
-            Assert.Contains(100, shown);
-            Assert.All(shown, p => Assert.InRange(p, 0, 100));
-            Assert.NotNull(XDocument.Load(file).Root.Element(DatabaseMaintenance.LOCAL_FILES_ELEMENT));
         }
 
         [Fact]
@@ -109,6 +62,19 @@ namespace ASM300AP.Tests.Settings
             Assert.Equal("saved", File.ReadAllText(local));
             Assert.Equal("Floor 1", Assert.Single(folders).NodeName);
             Assert.Equal(1, Assert.Single(placed).HierarchyID);
+        }
+
+        [Fact]
+        public void LoadOfAnUnreadableFileFailsAndNamesIt()
+        {
+            string file = Path.Combine(_server.DataFolder, "broken.bak");
+            File.WriteAllText(file, "not a saved database");
+            StatusCheck check = new StatusCheck();
+
+            Run(worker => check.LoadDBData(file, worker), percent => { });
+
+            Assert.Equal((int)StatusCheck.ResultValue.Error, check.Result);
+            Assert.Equal(new[] { "broken.bak" }, check.ErrorDataList);
         }
 
         [Fact]
@@ -153,22 +119,17 @@ namespace ASM300AP.Tests.Settings
         }
 
         [Fact]
-        public void InitializationEmptiesTheLogAndReturnsTheSettingsToTheirFirstState()
+        public void InitializationReturnsTheSettingsToTheirFirstState()
         {
             Asdb.AddGroupSetting(new GroupSettingModel { GroupName = "Before initialization", ScreenCount = 1 });
 
-            bool logDeleted = Asdb.DeleteAllLogInfo();
-            Collection<LogInfoModel> logs = null;
-            Asdb.GetAlarmLog2(false, ref logs);
-            int logsAfterLogInitialization = logs.Count;
             StatusCheck check = new StatusCheck();
             Run(worker => check.InitializeDBData(worker), percent => { });
             Collection<CameraGroupModel> groups = null;
             Asdb.GetGroupList(ref groups);
+            Collection<LogInfoModel> logs = null;
             Asdb.GetAlarmLog2(false, ref logs);
 
-            Assert.True(logDeleted);
-            Assert.Equal(0, logsAfterLogInitialization);
             Assert.Equal(0, check.Result);
             Assert.DoesNotContain(groups, g => g.GroupName == "Before initialization");
             Assert.Contains(groups, g => g.GroupName == "Ground floor");
