@@ -437,12 +437,12 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             }
         }
 
-        /// <summary>Whether another equipment (not the one with the id) has the name or the address.</summary>
+        /// <summary>Whether another equipment (not the one with the id) has the name, or the address and port.</summary>
         private bool IsDuplicateEquipment(EquipmentModel equipment, int equipmentId)
         {
             return _data.Equipments.Where(e => e.EquipmentId != equipmentId
                 && ((!string.IsNullOrEmpty(equipment.EquipmentName) && e.EquipmentName == equipment.EquipmentName)
-                    || (!string.IsNullOrEmpty(equipment.IPAddress) && e.IPAddress == equipment.IPAddress))).Count > 0;
+                    || (!string.IsNullOrEmpty(equipment.IPAddress) && e.IPAddress == equipment.IPAddress && e.HttpPortNo == equipment.HttpPortNo))).Count > 0;
         }
 
         #endregion

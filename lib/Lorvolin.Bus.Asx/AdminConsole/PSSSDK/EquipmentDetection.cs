@@ -12,7 +12,8 @@ namespace Lorvolin.Bus.AdminConsole.PSSSDK
     /// <summary>
     /// Finds the devices on the network (see <see cref="DetectionMessage"/>): sends the search, gathers the answers
     /// for the search time, and reports progress and the devices found through <see cref="ChangeEvent"/> and
-    /// <see cref="CompEvent"/> (raised on a worker thread).
+    /// <see cref="CompEvent"/>, raised on the thread that started the detection (the window's thread, through its
+    /// synchronization context; on the worker thread when the starter has none).
     /// </summary>
     public class EquipmentDetection
     {
@@ -48,12 +49,13 @@ namespace Lorvolin.Bus.AdminConsole.PSSSDK
         /// <summary>The network interface the devices are found through.</summary>
         public EasyIpSettingInfo EasyIpSettingInfo { get; private set; }
 
-        /// <summary>Starts a detection.</summary>
+        /// <summary>Starts a detection; its events are raised through the caller's synchronization context.</summary>
         /// <param name="searchSeconds">How long answers are gathered.</param>
         /// <returns>Success when it started; Unknown when a detection is still running or the search could not be sent.</returns>
         public ErrorCode startDeviceDetection(int searchSeconds)
         {
             UdpClient client;
+            SynchronizationContext context = SynchronizationContext.Current;
             lock (this._lock)
             {
                 if (this._busy || searchSeconds <= 0)
@@ -73,7 +75,7 @@ namespace Lorvolin.Bus.AdminConsole.PSSSDK
                 this._busy = true;
             }
 
-            var thread = new Thread(() => this.Gather(client, searchSeconds)) { IsBackground = true, Name = "EquipmentDetection" };
+            var thread = new Thread(() => this.Gather(client, searchSeconds, context)) { IsBackground = true, Name = "EquipmentDetection" };
             thread.Start();
             return ErrorCode.Success;
         }
@@ -88,7 +90,7 @@ namespace Lorvolin.Bus.AdminConsole.PSSSDK
         }
 
         /// <summary>Gathers the answers for the search time, then reports the devices found.</summary>
-        private void Gather(UdpClient client, int searchSeconds)
+        private void Gather(UdpClient client, int searchSeconds, SynchronizationContext context)
         {
             var devices = new List<DeviceData>();
             var macs = new HashSet<string>();
@@ -113,15 +115,29 @@ namespace Lorvolin.Bus.AdminConsole.PSSSDK
                     if (percent >= reported + PROGRESS_STEP)
                     {
                         reported = percent - percent % PROGRESS_STEP;
-                        ChangeEvent?.Invoke(this, new DeviceDetectionProgressChangedEventArgs(reported));
+                        int percentReported = reported;
+                        Raise(context, () => ChangeEvent?.Invoke(this, new DeviceDetectionProgressChangedEventArgs(percentReported)));
                     }
                 }
             }
             if (reported < 100)
             {
-                ChangeEvent?.Invoke(this, new DeviceDetectionProgressChangedEventArgs(100));
+                Raise(context, () => ChangeEvent?.Invoke(this, new DeviceDetectionProgressChangedEventArgs(100)));
             }
-            CompEvent?.Invoke(this, new DeviceDetectionCompletedEventArgs(devices.Count > 0 ? ErrorCode.Success : ErrorCode.Unknown, devices.ToArray()));
+            Raise(context, () => CompEvent?.Invoke(this, new DeviceDetectionCompletedEventArgs(devices.Count > 0 ? ErrorCode.Success : ErrorCode.Unknown, devices.ToArray())));
+        }
+
+        /// <summary>Runs an event on the starter's context, or here when it has none.</summary>
+        private static void Raise(SynchronizationContext context, Action raise)
+        {
+            if (context == null)
+            {
+                raise();
+            }
+            else
+            {
+                context.Post(_ => raise(), null);
+            }
         }
 
         /// <summary>Reads a device's answer; null when the datagram is no answer.</summary>

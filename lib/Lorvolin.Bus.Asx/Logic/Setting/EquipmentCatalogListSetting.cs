@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using Lorvolin.Bus.AdminConsole.PSSSDK;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.CgiLib;
+using Lorvolin.Bus.Asx.FW.Equipments;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
@@ -16,7 +18,8 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
 {
     /// <summary>
     /// Reads the catalog of each device of a list (the devices to be registered or checked), in a background worker:
-    /// the equipment and its cameras as the device reports them, and the setting file of each recorder.
+    /// the equipment and its cameras as the device reports them, the capability list of each camera, and the setting
+    /// file of each recorder. A new device whose MAC address another registered equipment has is refused.
     /// </summary>
     public class EquipmentCatalogListSetting
     {
@@ -45,7 +48,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
         /// <param name="worker">The worker; its progress is the share of devices read, in percent.</param>
         /// <param name="targets">The devices.</param>
         /// <param name="isSave">Whether the devices are read to be saved (the progress text counts them).</param>
-        /// <param name="editType">Whether the devices are new or edited.</param>
+        /// <param name="editType">Whether the devices are new (checked against the registered MAC addresses) or edited.</param>
         /// <param name="readRecorderSetting">Whether the setting file of each recorder is read.</param>
         /// <param name="connectionCompleted">Told of each device's result, or null.</param>
         /// <param name="checkRecorder">Whether a device must be a recorder to be taken.</param>
@@ -56,7 +59,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
             List<EquipmentSettingDataModel> list = targets == null ? new List<EquipmentSettingDataModel>() : new List<EquipmentSettingDataModel>(targets);
             this.Start(worker, (sender, e) =>
             {
-                e.Result = this.ReadAll((BackgroundWorker)sender, list, readRecorderSetting, connectionCompleted, checkRecorder);
+                e.Result = this.ReadAll((BackgroundWorker)sender, list, editType, readRecorderSetting, connectionCompleted, checkRecorder);
             });
         }
 
@@ -219,11 +222,17 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
             return info;
         }
 
-        private List<EquipmentSettingDataInfo> ReadAll(BackgroundWorker worker, List<EquipmentSettingDataModel> targets, bool readRecorderSetting,
+        private List<EquipmentSettingDataInfo> ReadAll(BackgroundWorker worker, List<EquipmentSettingDataModel> targets,
+            EquipmentCatalogSetting.EditType editType, bool readRecorderSetting,
             Action<EquipmentSettingDataModel, EquipmentCatalogSetting.ResultType> connectionCompleted, bool checkRecorder)
         {
             List<EquipmentSettingDataInfo> result = new List<EquipmentSettingDataInfo>();
             Dictionary<string, RecorderBinModel> recorders = new Dictionary<string, RecorderBinModel>();
+            Collection<EquipmentModel> registered = new Collection<EquipmentModel>();
+            if (editType == EquipmentCatalogSetting.EditType.New)
+            {
+                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfoAllList(ref registered);
+            }
             for (int i = 0; i < targets.Count; i++)
             {
                 if (this.IsProgressCanceled)
@@ -232,7 +241,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
                 }
                 EquipmentSettingDataModel target = targets[i];
                 EquipmentSettingDataInfo info;
-                EquipmentCatalogSetting.ResultType outcome = this.ReadOne(target, readRecorderSetting, checkRecorder, recorders, out info);
+                EquipmentCatalogSetting.ResultType outcome = this.ReadOne(target, registered, readRecorderSetting, checkRecorder, recorders, out info);
                 if (info != null)
                 {
                     result.Add(info);
@@ -251,8 +260,9 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
             return result;
         }
 
-        private EquipmentCatalogSetting.ResultType ReadOne(EquipmentSettingDataModel target, bool readRecorderSetting, bool checkRecorder,
-            Dictionary<string, RecorderBinModel> recorders, out EquipmentSettingDataInfo info)
+        /// <param name="registered">The registered equipment a new device may not be (none for edited devices).</param>
+        private EquipmentCatalogSetting.ResultType ReadOne(EquipmentSettingDataModel target, Collection<EquipmentModel> registered, bool readRecorderSetting,
+            bool checkRecorder, Dictionary<string, RecorderBinModel> recorders, out EquipmentSettingDataInfo info)
         {
             info = null;
             HttpConnection connection = CreateConnection(target);
@@ -269,6 +279,24 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
                 info = null;
                 return EquipmentCatalogSetting.ResultType.ERROR_CATALOG;
             }
+            string mac = info.MacAddress;
+            if (mac.Length > 0 && registered != null && registered.Any(e => e.EquipmentId != target.OnLineEquipmentId
+                && string.Equals(e.MacAddress, mac, StringComparison.OrdinalIgnoreCase)))
+            {
+                info = null;
+                return EquipmentCatalogSetting.ResultType.CheckFailed_Mac;
+            }
+            if (info.EquipmentType == EquipmentSettingType.Camera && HasCapabilityList(info.RecorderInfo.CatalogName))
+            {
+                // The camera's list tells its pan/tilt type; the camera is taken without it when the list lacks it.
+                CapabilityInfoItem capability = CapabilityCgiSender.Send(connection);
+                if (capability == null || capability.Result != CapabilityCgiResult.OK || !CapabilityInfoCommon.CheckCamera(capability.ConvertedData)
+                    || !CapabilityInfoCommon.CheckDefaultPanTiltType(capability.ConvertedData))
+                {
+                    return EquipmentCatalogSetting.ResultType.LACK_OF_PTZ_INFORMATION;
+                }
+                CapabilityInfoManager.Instance.AddTemp(info.ModelName, info.Version, capability.Data);
+            }
             if (readRecorderSetting && info.EquipmentType == EquipmentSettingType.Recorder && !string.IsNullOrEmpty(info.MacAddress))
             {
                 RecorderBinModel bin = RecorderBinFile.Download(connection, RecorderBinFile.LocalPath(info.MacAddress));
@@ -279,6 +307,13 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
                 recorders[info.MacAddress] = bin;
             }
             return outcome;
+        }
+
+        /// <summary>Whether the equipment catalog says the model gives a capability list.</summary>
+        private static bool HasCapabilityList(string catalogName)
+        {
+            EquipmentType model = EquipmentManager.Instance.GetEquipmentType(catalogName);
+            return model != null && string.Equals(model.GetInfo("CapabilityInfo"), bool.TrueString, StringComparison.OrdinalIgnoreCase);
         }
 
         private void Start(BackgroundWorker worker, DoWorkEventHandler work)

@@ -47,7 +47,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
         {
             this._getInfo = new SetupSettingInnerGetInfo();
             this._getInfo.DelegateNoticeCompletedGetInfo = this.Saved;
-            this._getInfo.SetEquipmentInfo(eqModelList, this._window, true, true);
+            this._getInfo.SetEquipmentInfo(eqModelList, this._window, true, false);
         }
 
         /// <summary>The information was got (and the devices saved, or the user stopped): the list is usable again.</summary>

@@ -20,7 +20,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         private string _modelName = string.Empty;
         private string _version = string.Empty;
         private string _cameraName = string.Empty;
-        private EquipmentSettingType _equipmentType;
+        private EquipmentSettingType _equipmentType = EquipmentSettingType.Unknown;
         private string _ipAddress = string.Empty;
         private int _httpPort = 80;
         private int _ftpPort = 21;

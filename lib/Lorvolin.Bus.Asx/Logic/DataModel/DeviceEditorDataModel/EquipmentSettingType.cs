@@ -7,23 +7,25 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
     /// The screens of each version spell the main kinds their own way (Recorder, Recoder, RECORDER...); such names
     /// share a value. A camera or encoder registered on its own (Independence...) is of the same kind as one behind a recorder.
     /// The main kinds are in the order the device editor sorts them: recorder, camera, encoder, decoder, microphone.
+    /// Their values are those of the database's equipment type (EquipmentModel.EquipmentType: recorder 0, camera 1,
+    /// encoder 2, microphone 4), so a stored type is cast to a kind; a node of no kind is <see cref="Unknown"/>.
     /// </remarks>
     [Serializable]
     public enum EquipmentSettingType
     {
-        NONE = 0,
+        NONE = -1,
         Unknown = NONE,
-        Recorder = 1,
+        Recorder = 0,
         Recoder = Recorder,
         RECORDER = Recorder,
-        Camera = 2,
+        Camera = 1,
         CAMERA = Camera,
-        Encoder = 3,
+        Encoder = 2,
         Encorder = Encoder,
         ENCODER = Encoder,
-        Decoder = 4,
+        Decoder = 3,
         DECODER = Decoder,
-        NetworkMic = 5,
+        NetworkMic = 4,
         Mic = NetworkMic,
         MIC = NetworkMic,
         NetworkMicrophone = NetworkMic,

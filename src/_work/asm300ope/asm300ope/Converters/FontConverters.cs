@@ -59,7 +59,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Converters
 		{
 			switch ((DeviceEditorDataModel.EquipmentSettingType)value)
 			{
-				case DeviceEditorDataModel.EquipmentSettingType.RECORDER:	//レコーダ
+				case DeviceEditorDataModel.EquipmentSettingType.CAMERA:	//カメラ
 					return SettingResource.EQUIPMENT_DIV_CAMERA;
 
 				case DeviceEditorDataModel.EquipmentSettingType.DECODER:	//デコーダ
@@ -71,6 +71,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Converters
 				case DeviceEditorDataModel.EquipmentSettingType.MIC:	//MIC
 					return SettingResource.EQUIPMENT_DIV_MIC;
 
+				case DeviceEditorDataModel.EquipmentSettingType.RECORDER:	//レコーダ
 				case DeviceEditorDataModel.EquipmentSettingType.SLAVE:      //SLAVE
 					return SettingResource.EQUIPMENT_DIV_RECORDER;
 
