@@ -510,7 +510,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 											}
 											this.RegistTree.Dispatcher.BeginInvoke(new System.Action(delegate
 											{
-												((TreeViewItemExp)this.RegistTree.ItemContainerGenerator.ContainerFromItem(dropTarget)).Focus();
+												ContainerFromNode(dropTarget)?.Focus();
 											}), DispatcherPriority.Loaded);
 											return;
 										}
@@ -528,7 +528,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 						treeViewItemFromPoint.IsExpanded = true;
 						this.RegistTree.Dispatcher.BeginInvoke(new System.Action(delegate
 						{
-							((TreeViewItemExp)this.RegistTree.ItemContainerGenerator.ContainerFromItem(dropTarget)).Focus();
+							ContainerFromNode(dropTarget)?.Focus();
 						}), DispatcherPriority.Loaded);
 					}
 				}

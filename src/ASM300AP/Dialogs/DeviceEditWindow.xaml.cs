@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Windows;
 using Lorvolin.Bus.Asx.Gui.GuiLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
@@ -42,7 +43,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
         {
             InitializeComponent();
             _mode = mode;
-            EqModelList = targets ?? new List<EquipmentSettingDataModel>();
+            EqModelList = (targets ?? new List<EquipmentSettingDataModel>()).Select(device => device.Copy()).ToList();
             foreach (EquipmentSettingDataModel device in EqModelList)
             {
                 _entries.Add(new Entry
@@ -63,7 +64,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
             ShowEntry();
         }
 
-        /// <summary>The edited devices (their values are changed only with OK).</summary>
+        /// <summary>
+        /// Copies of the devices, in their order, with the values given (changed only with OK); the devices
+        /// themselves are left as they are for the caller to check and take the copies.
+        /// </summary>
         public List<EquipmentSettingDataModel> EqModelList { get; private set; }
 
         private void ShowEntry()

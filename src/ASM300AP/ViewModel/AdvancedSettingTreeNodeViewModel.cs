@@ -32,6 +32,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel
         }
 
         private string _text;
+        private ObservableCollection<AdvancedSettingTreeNodeViewModel> _nodes;
         private bool _isExpanded;
 
         /// <summary>A node without children.</summary>
@@ -87,8 +88,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel
         /// <summary>The parent node (the recorder or encoder of a camera), null for a top node.</summary>
         public AdvancedSettingTreeNodeViewModel Parent { get; set; }
 
-        /// <summary>The child nodes.</summary>
-        public ObservableCollection<AdvancedSettingTreeNodeViewModel> Nodes { get; set; }
+        /// <summary>The child nodes (a new list is shown in its tree at once).</summary>
+        public ObservableCollection<AdvancedSettingTreeNodeViewModel> Nodes
+        {
+            get { return _nodes; }
+            set { SetProperty(ref _nodes, value); }
+        }
 
         /// <summary>Text shown in the tree.</summary>
         public string Text

@@ -3,8 +3,8 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
 {
     /// <summary>
-    /// The device manager's advanced setup: access to its first step for the easy setup, which runs
-    /// the same four steps with the network search started at once.
+    /// The device manager's advanced setup: access to its first two steps for the easy setup, which runs
+    /// the same four steps with the network search started at once and the cameras found registered at once.
     /// </summary>
     public partial class DeviceMngAdvancedSetting
     {
@@ -12,6 +12,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
         internal AdvancedSettingInnerAddDevice AddDeviceStep
         {
             get { return this._advancedSettingInnerAddDevice; }
+        }
+
+        /// <summary>The second step: the camera registration.</summary>
+        internal AdvancedSettingInnerCameraRegister CameraRegisterStep
+        {
+            get { return this._advancedSettingInnerCameraRegister; }
         }
     }
 }

@@ -8,7 +8,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
     /// <summary>
     /// The device manager's easy setup: the steps of the advanced setup (devices, camera
     /// registration, recording setup, sending the configuration), opened with the search of the
-    /// devices on the network already started, so that the devices found are registered with the
+    /// devices on the network already started, and the cameras found put on the recorders' free
+    /// channels when the camera registration opens, so that the devices found are registered with the
     /// standard settings the next steps propose.
     /// </summary>
     public class DeviceMngEasySetting : Grid
@@ -23,6 +24,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
         public DeviceMngEasySetting(Window window, FinishEquipmentSetting delegateBackEquipmentSetting, FinishEquipmentSetting delegateFinishEquipmentSetting)
         {
             this._steps = new DeviceMngAdvancedSetting(window, delegateBackEquipmentSetting, delegateFinishEquipmentSetting);
+            this._steps.CameraRegisterStep.IsEasySetting = true;
             this.Children.Add(this._steps);
         }
 

@@ -495,6 +495,14 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
             }
         }
 
+        /// <summary>A copy of the row to edit apart from it (the same equipment and lists, no listeners of its own).</summary>
+        public EquipmentSettingDataModel Copy()
+        {
+            EquipmentSettingDataModel copy = (EquipmentSettingDataModel)this.MemberwiseClone();
+            copy.PropertyChanged = null;
+            return copy;
+        }
+
         /// <summary>Called with the row when the user changes <see cref="Authentication"/>.</summary>
         public Action<EquipmentSettingDataModel> Authentication_ValueChanged { get; set; }
 

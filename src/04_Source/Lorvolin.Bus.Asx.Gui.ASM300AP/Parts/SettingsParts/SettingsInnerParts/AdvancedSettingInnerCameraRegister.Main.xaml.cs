@@ -73,15 +73,19 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         private int _RegisteredEncoder;
         private int _RegisteredMic;
 
+        /// <summary>Whether the found devices that were not chosen are left unread (and out of the cameras to register).</summary>
+        private readonly bool _skipUnregisteredCameras;
+
         #endregion
 
         /// <summary>
-        /// The step; <paramref name="readUnregisteredCameras"/> (the skipping of the unregistered
-        /// cameras' reading, false in the device editor) is not used.
+        /// The step; <paramref name="skipUnregisteredCameras"/> leaves the found devices that were not
+        /// chosen unread (false in the device editor: every found camera can be registered).
         /// </summary>
-        public AdvancedSettingInnerCameraRegister(bool readUnregisteredCameras)
+        public AdvancedSettingInnerCameraRegister(bool skipUnregisteredCameras)
         {
             InitializeComponent();
+            _skipUnregisteredCameras = skipUnregisteredCameras;
             _LicenceRecorderMax = ConstantManager.Instance.GetAsInt("MaxRecorder");
             _LicenceCameraMax = ConstantManager.Instance.GetAsInt("MaxIndependenceCamera");
             _LicenceEncoderMax = ConstantManager.Instance.GetAsInt("MaxIndependenceEncoder");
@@ -97,6 +101,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 
         /// <summary>Whether a changed setting needs the cameras to restart.</summary>
         public bool NeedChildReboot { get; set; }
+
+        /// <summary>
+        /// Whether the step is part of the easy setup: the cameras found are put on the recorders'
+        /// free channels at once, and take the easy setup's standard recording settings.
+        /// </summary>
+        public bool IsEasySetting { get; set; }
 
         /// <summary>Back to the device selection.</summary>
         public GoToAddDevice DelegateGoToAddDeviceDisplay
@@ -123,7 +133,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         /// <summary>
         /// Shows the devices of the first step: the recorders (with their cameras) and the cameras
         /// registered on their own on the right, every camera, encoder channel and microphone that
-        /// can be registered on the left.
+        /// can be registered on the left. The devices found in the first step are read first (their
+        /// equipment and cameras, as they report them), with a progress bar.
         /// </summary>
         /// <param name="eqModeList">The devices chosen for registration.</param>
         /// <param name="eqAllList">Every device of the first step.</param>
@@ -132,17 +143,49 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         {
             _window = window;
             _eqSettingInfoList = eqAllList ?? new List<EquipmentSettingDataModel>();
+            List<EquipmentSettingDataModel> chosen = eqModeList ?? new List<EquipmentSettingDataModel>();
+            List<EquipmentSettingDataModel> unread = chosen.Union(_eqSettingInfoList)
+                .Where(d => d.RecorderInfo == null && !d.OffLineFlag && (!_skipUnregisteredCameras || chosen.Contains(d))).ToList();
+            if (unread.Count == 0)
+            {
+                SetTrees(chosen);
+                return;
+            }
+            EquipmentCatalogListSetting reader = new EquipmentCatalogListSetting();
+            System.ComponentModel.BackgroundWorker bw = new System.ComponentModel.BackgroundWorker();
+            bw.ProgressChanged += bw_ProgressChanged;
+            bw.RunWorkerCompleted += (sender, e) =>
+            {
+                _progress.Close();
+                foreach (EquipmentSettingDataInfo info in reader.EqSettingInfoList)
+                {
+                    info.Source.RecorderInfo = info.RecorderInfo;
+                }
+                SetTrees(chosen);
+            };
+            reader.GetEquipmentCatalogListSetting(bw, unread, false, EquipmentCatalogSetting.EditType.New, false, null, false);
+            ShowProgressBar(SettingMessageResource.ADVANCED_SETTING_INNER_ADD_DEVICE_0023);
+        }
+
+        /// <summary>Builds both trees from the devices of the first step (see <see cref="SetEquipmentInfo"/>).</summary>
+        private void SetTrees(List<EquipmentSettingDataModel> eqModeList)
+        {
             _allDeviceDic.Clear();
             LatestNodeID = 1;
 
+            // The top nodes hang under a node of their own (0), which the trees do not show.
+            AdvancedSettingTreeNodeViewModel top = NewRoot(0, string.Empty);
             AdvancedSettingTreeNodeViewModel available = NewRoot(AVAILABLE_ROOT_NODE_ID, SettingResource.ADVANCED_SETTING_INNER_CAMERA_REGISTER_0001);
             AdvancedSettingTreeNodeViewModel recorders = NewRoot(RECORDER_ROOT_NODE_ID, SettingResource.ADVANCED_SETTING_INNER_CAMERA_REGISTER_0003);
             AdvancedSettingTreeNodeViewModel cameras = NewRoot(CAMERA_ROOT_NODE_ID, SettingResource.ADVANCED_SETTING_INNER_CAMERA_REGISTER_0004);
+            AddTreeChildNode(top, available, AVAILABLE_ROOT_NODE_ID);
+            AddTreeChildNode(top, recorders, RECORDER_ROOT_NODE_ID);
+            AddTreeChildNode(top, cameras, CAMERA_ROOT_NODE_ID);
             _RegisteredCamera = 0;
             _RegisteredEncoder = 0;
             _RegisteredMic = 0;
 
-            foreach (EquipmentSettingDataModel device in eqModeList ?? new List<EquipmentSettingDataModel>())
+            foreach (EquipmentSettingDataModel device in eqModeList)
             {
                 if (device.RecorderInfo == null)
                 {
@@ -158,6 +201,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                         child.IsRegisted = true;
                         child.IsDBRegistered = device.IsRegistered;
                         AddTreeChildNode(node, child, LatestNodeID++);
+                        SetRecordingSettings(child, EquipmentSettingType.ChildDevice, node);
                         Remember(child);
                     }
                     AddTreeChildNode(recorders, node, node.NodeID);
@@ -169,6 +213,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     {
                         node.IsRegisted = true;
                         node.IsDBRegistered = true;
+                        node.CamModel = device.RecorderInfo.CameraList.Values.FirstOrDefault();
+                        SetRecordingSettings(node, device.EquipmentType, null);
                         AddTreeChildNode(cameras, node, node.NodeID);
                     }
                 }
@@ -194,13 +240,42 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 {
                     AdvancedSettingTreeNodeViewModel camera = NewDeviceNode(device);
                     camera.CamModel = device.RecorderInfo.CameraList.Values.FirstOrDefault();
+                    SetRecordingSettings(camera, device.EquipmentType, null);
                     AddTreeChildNode(available, camera, camera.NodeID);
                 }
             }
 
             CameraTree.ItemsSource = new ObservableCollection<AdvancedSettingTreeNodeViewModel> { available };
             RegistTree.ItemsSource = new ObservableCollection<AdvancedSettingTreeNodeViewModel> { recorders, cameras };
+            if (IsEasySetting)
+            {
+                AutoRegistCamera();
+            }
             _delegateNoticeCompletedGoToCameraRegistScreen?.Invoke();
+        }
+
+        /// <summary>
+        /// Gives a camera node its recording settings, as the recording setup starts from them (the
+        /// recorder's settings file is applied to the recorder's own cameras on the way there).
+        /// </summary>
+        /// <param name="node">The node of the camera.</param>
+        /// <param name="type">The kind the settings are made for.</param>
+        /// <param name="recorder">The recorder of the camera, null for a device of its own.</param>
+        /// <param name="binProperties">The recorder's settings file, or null.</param>
+        private void SetRecordingSettings(AdvancedSettingTreeNodeViewModel node, EquipmentSettingType type, AdvancedSettingTreeNodeViewModel recorder,
+            RecProperties binProperties = null)
+        {
+            if (node.CamModel == null)
+            {
+                return;
+            }
+            AdvancedSettingTreeNodeViewModel device = recorder ?? node;
+            string version = device.OffLineFlag
+                ? RecorderSettingManager.Instance.GetRecorderLastVersion(device.ModelName).ToString("0.00", CultureInfo.InvariantCulture)
+                : device.Version;
+            node.AdvancedViewModel = DeviceSettingAssistant.GetRecorderSettingDataModel(type, node, binProperties, device.OffLineFlag,
+                new Dictionary<int, bool>(), IsEasySetting, version,
+                recorder == null ? string.Empty : recorder.RecorderInfo == null ? recorder.ModelName : recorder.RecorderInfo.DispCatalogName);
         }
 
         private AdvancedSettingTreeNodeViewModel NewRoot(int nodeID, string text)
@@ -219,6 +294,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         private void Remember(AdvancedSettingTreeNodeViewModel node)
         {
             _allDeviceDic[node.NodeID] = node;
+        }
+
+        /// <summary>The item showing a node of the registration tree, at any depth; null while it is not shown.</summary>
+        private TreeViewItem ContainerFromNode(AdvancedSettingTreeNodeViewModel node)
+        {
+            ItemsControl owner = node.Parent == null || node.Parent.NodeID == 0 ? RegistTree : ContainerFromNode(node.Parent);
+            return owner == null ? null : owner.ItemContainerGenerator.ContainerFromItem(node) as TreeViewItem;
         }
 
         private static bool IsRecorder(EquipmentSettingType type)
@@ -300,6 +382,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 node.PcMORInfoList = device.PcMORInfoList;
             }
             node.IsRegisted = device.IsRegistered;
+            node.IsChecked = device.IsChecked;
             Remember(node);
             return node;
         }
@@ -347,6 +430,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             node.IpAddress = serverDeviceInfo.IpAddress;
             node.HttpPort = serverDeviceInfo.HttpPort;
             node.Text = GetEncoderChCameraTitle(node);
+            SetRecordingSettings(node, EquipmentSettingType.Encoder, null);
             Remember(node);
             return node;
         }
@@ -389,25 +473,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     bin = ReadRecorderSetting(device);
                     binInfo[device.MacAddress] = bin;
                 }
-                string recorderVersion = device.OffLineFlag
-                    ? RecorderSettingManager.Instance.GetRecorderLastVersion(device.ModelName).ToString("0.00", CultureInfo.InvariantCulture)
-                    : device.Version;
                 if (device.Nodes.Count == 0)
                 {
-                    if (device.AdvancedViewModel == null && device.CamModel != null)
+                    if (device.AdvancedViewModel == null)
                     {
-                        device.AdvancedViewModel = DeviceSettingAssistant.GetRecorderSettingDataModel(device.EquipmentType, device, null,
-                            device.OffLineFlag, new Dictionary<int, bool>(), false, recorderVersion);
+                        SetRecordingSettings(device, device.EquipmentType, null);
                     }
                     continue;
                 }
                 foreach (AdvancedSettingTreeNodeViewModel camera in device.Nodes)
                 {
-                    if (camera.AdvancedViewModel == null && camera.CamModel != null)
+                    // the recorder's own cameras take their settings from its file
+                    if (camera.AdvancedViewModel == null || (bin != null && camera.IsRegisted))
                     {
-                        camera.AdvancedViewModel = DeviceSettingAssistant.GetRecorderSettingDataModel(EquipmentSettingType.ChildDevice, camera,
-                            bin == null ? null : bin.BinProperties, device.OffLineFlag, new Dictionary<int, bool>(), false, recorderVersion,
-                            device.RecorderInfo == null ? device.ModelName : device.RecorderInfo.DispCatalogName);
+                        SetRecordingSettings(camera, EquipmentSettingType.ChildDevice, device, bin == null ? null : bin.BinProperties);
                     }
                     if (camera.AdvancedViewModel != null)
                     {
@@ -416,7 +495,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 }
             }
             List<AdvancedSettingTreeNodeViewModel> treeInfoList = targets.ToList();
-            List<AdvancedSettingTreeNodeViewModel> eqList = GetNodeList(targets).Where(n => n.NodeID > 0).ToList();
+            List<AdvancedSettingTreeNodeViewModel> eqList = targets.ToList();
             _delegateGoToSetUpRecordingDisplay?.Invoke(treeInfoList, binInfo, eqList);
         }
 

@@ -42,8 +42,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             if (RegistTree.ItemsSource != null && CameraTree.ItemsSource != null)
             {
 
-                var registTree = (ObservableCollection<ViewModel.AdvancedSettingTreeNodeViewModel>)RegistTree.ItemsSource;
-                var availTree = (ObservableCollection<ViewModel.AdvancedSettingTreeNodeViewModel>)CameraTree.ItemsSource;
+                var registTree = GetNodeItemFromNodeID(-2).Nodes;
+                var availTree = GetNodeItemFromNodeID(-1).Nodes;
 
                 //利用可能なチャンネル情報
                 Dictionary<string, List<bool>> availChList = new Dictionary<string, List<bool>>();
@@ -70,7 +70,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 }
 
                 var allItemList = new ObservableCollection<ViewModel.AdvancedSettingTreeNodeViewModel>();
-                foreach (ViewModel.AdvancedSettingTreeNodeViewModel camInfo in CameraTree.ItemsSource)
+                foreach (ViewModel.AdvancedSettingTreeNodeViewModel camInfo in availTree)
                 {
                     //ダブルセンサーカメラとエンコーダかの判定
                     if (camInfo.EquipmentType == EquipmentSettingType.Camera &&
