@@ -260,7 +260,7 @@ namespace Lorvolin.Bus.Asx.Logic.Setting
             return result;
         }
 
-        /// <param name="registered">The registered equipment a new device may not be (none for edited devices).</param>
+        /// <summary>Reads one device; <paramref name="registered"/> holds the equipment a new device may not be (none for edited devices).</summary>
         private EquipmentCatalogSetting.ResultType ReadOne(EquipmentSettingDataModel target, Collection<EquipmentModel> registered, bool readRecorderSetting,
             bool checkRecorder, Dictionary<string, RecorderBinModel> recorders, out EquipmentSettingDataInfo info)
         {
