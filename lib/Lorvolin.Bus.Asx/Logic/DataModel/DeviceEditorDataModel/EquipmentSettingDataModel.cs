@@ -20,7 +20,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
         private string _modelName = string.Empty;
         private string _version = string.Empty;
         private string _cameraName = string.Empty;
-        private EquipmentSettingType _equipmentType;
+        private EquipmentSettingType _equipmentType = EquipmentSettingType.Unknown;
         private string _ipAddress = string.Empty;
         private int _httpPort = 80;
         private int _ftpPort = 21;
@@ -493,6 +493,14 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel
             {
                 handler(this, new PropertyChangedEventArgs(propertyName));
             }
+        }
+
+        /// <summary>A copy of the row to edit apart from it (the same equipment and lists, no listeners of its own).</summary>
+        public EquipmentSettingDataModel Copy()
+        {
+            EquipmentSettingDataModel copy = (EquipmentSettingDataModel)this.MemberwiseClone();
+            copy.PropertyChanged = null;
+            return copy;
         }
 
         /// <summary>Called with the row when the user changes <see cref="Authentication"/>.</summary>
