@@ -1,6 +1,8 @@
-// Stand-in for the live-monitor process: hosts one LiveMonitorService on a net.tcp loopback address.
+// Stand-in for the live-monitor process: hosts one LiveMonitorService on a net.tcp loopback address
+// and writes each request it takes to the console.
 using System;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server;
 
 namespace LiveMonitor
@@ -16,7 +18,11 @@ namespace LiveMonitor
         {
             Service = new LiveMonitorService();
             _host = new ServiceHost(Service);
-            _host.AddServiceEndpoint(typeof(IServer), new NetTcpBinding(), address);
+            ServiceEndpoint endpoint = _host.AddServiceEndpoint(typeof(IServer), new NetTcpBinding(), address);
+            foreach (OperationDescription operation in endpoint.Contract.Operations)
+            {
+                operation.Behaviors.Add(new RequestTrace(operation.SyncMethod));
+            }
         }
 
         /// <summary>The service object: the state of this live monitor.</summary>
@@ -29,6 +35,7 @@ namespace LiveMonitor
 
         public void Dispose()
         {
+            Service.Dispose();
             try
             {
                 _host.Close();

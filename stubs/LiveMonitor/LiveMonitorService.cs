@@ -1,10 +1,18 @@
 // Stand-in for the live-monitor process: the service the program talks to. It keeps the cameras
 // of the areas and the settings it is told, answers the requests from that state and
-// sends back through the callback channel the notifications a request implies. It renders nothing.
+// sends back through the callback channel the notifications a request implies. It renders nothing;
+// it connects to the address and port of each camera it shows, as the renderer would, to report the
+// cameras that don't answer.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Net.Sockets;
 using System.ServiceModel;
+using System.Threading;
+using Lorvolin.Bus.Asx.FW.DateLib;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Client;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Client.Data;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server;
@@ -14,16 +22,32 @@ namespace LiveMonitor
 {
     /// <summary>
     /// One live monitor: 64 areas, the selected area and what of the program's notifications a later
-    /// answer is computed from.
+    /// answer is computed from. The cameras shown are tried on their equipment's address and HTTP port
+    /// (read from the database service) when they are placed and every few seconds; a camera that stops
+    /// or starts answering is reported to the program (ClNetworkErrorNty ERROR or RECOVER).
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class LiveMonitorService : IServer
+    public class LiveMonitorService : IServer, IDisposable
     {
         /// <summary>Number of areas of the image area.</summary>
         public const int AREA_COUNT = 64;
 
+        /// <summary>How often the cameras shown are tried.</summary>
+        public const int CHECK_INTERVAL_MS = 5000;
+
+        private const int CONNECT_TIMEOUT_MS = 2000;
+
+        /// <summary>NetworkErrorStatus of the program: the camera is connected, disconnected.</summary>
+        private const int CONNECT = 0;
+        private const int DISCONNECT = 1;
+
         private readonly object _lock = new object();
         private readonly ImageAreaInfoData[] _areas = new ImageAreaInfoData[AREA_COUNT];
+        private readonly Rectangle[] _layout = new Rectangle[AREA_COUNT];
+        private readonly HashSet<Tuple<int, int>> _unreachable = new HashSet<Tuple<int, int>>();
+        private readonly Timer _checkTimer;
+        private int _checking;
+        private int _areaMode;
         private readonly int[] _decodeModes = new int[AREA_COUNT];
         private readonly Dictionary<int, Dictionary<int, string>> _presets = new Dictionary<int, Dictionary<int, string>>();
         private readonly Dictionary<int, string> _cameraTexts = new Dictionary<int, string>();
@@ -35,12 +59,16 @@ namespace LiveMonitor
         /// <summary>Raised when the program closes the live monitor (SvCloseNty).</summary>
         public event EventHandler Closed;
 
+        /// <summary>Raised when the program has connected (Initialize).</summary>
+        public event EventHandler Initialized;
+
         public LiveMonitorService()
         {
             for (int i = 0; i < AREA_COUNT; i++)
             {
                 _areas[i] = EmptyArea();
             }
+            _checkTimer = new Timer(state => CheckCameras(), null, CHECK_INTERVAL_MS, CHECK_INTERVAL_MS);
         }
 
         #region Session and exclusion
@@ -52,6 +80,7 @@ namespace LiveMonitor
             {
                 _client = client;
             }
+            Initialized?.Invoke(this, EventArgs.Empty);
         }
 
         public void EndExclusionCtlExternalNty()
@@ -94,11 +123,14 @@ namespace LiveMonitor
             lock (_lock)
             {
                 _selectArea = data.selectArea;
+                _areaMode = data.areaMode;
                 for (int i = 0; i < AREA_COUNT; i++)
                 {
                     _areas[i] = data.area != null && i < data.area.Count && data.area[i] != null ? data.area[i] : EmptyArea();
+                    _layout[i] = new Rectangle(_areas[i].locationX, _areas[i].locationY, _areas[i].width, _areas[i].height);
                 }
             }
+            CheckSoon();
         }
 
         public void SvLiveStartNty(SvLiveStartNtyData.LiveType type, SvLiveStartNtyData data)
@@ -116,6 +148,7 @@ namespace LiveMonitor
                 }
                 _drawing = true;
             }
+            CheckSoon();
         }
 
         public void SvLiveAlarmExecNty(SvLiveAlarmExecNtyData data)
@@ -131,6 +164,7 @@ namespace LiveMonitor
                     area.type = "NW";
                 }
             }
+            CheckSoon();
         }
 
         public void SvStopAllAreaNty(int value, bool isClose)
@@ -220,6 +254,7 @@ namespace LiveMonitor
         {
             lock (_lock)
             {
+                _areaMode = data.areaMode;
                 if (IsArea(data.selectArea))
                 {
                     _selectArea = data.selectArea;
@@ -513,6 +548,143 @@ namespace LiveMonitor
         public void SvMoniRestartNty(SvMoniRestartNtyData.RestartType type, SvMoniRestartNtyData data) { }
 
         #endregion
+
+        /// <summary>
+        /// A click in the window at (x, y), whose client area is width x height: the area under it, in the
+        /// places the program gave the areas of its layout (SvImageInfoNty, scaled to the window), becomes
+        /// the selected area and the program is told (ClAreaSelectNty). Outside every area nothing happens.
+        /// </summary>
+        public void AreaClick(int x, int y, int width, int height)
+        {
+            int area;
+            int areaMode;
+            lock (_lock)
+            {
+                int right = _layout.Max(r => r.Right);
+                int bottom = _layout.Max(r => r.Bottom);
+                if (width <= 0 || height <= 0 || right <= 0 || bottom <= 0)
+                {
+                    return;
+                }
+                var point = new Point(x * right / width, y * bottom / height);
+                area = Array.FindIndex(_layout, r => r.Contains(point));
+                if (area < 0)
+                {
+                    return;
+                }
+                _selectArea = area;
+                areaMode = _areaMode;
+            }
+            Console.WriteLine("click: area " + area);
+            Callback(c => c.ClAreaSelectNty(areaMode, area));
+        }
+
+        public void Dispose()
+        {
+            _checkTimer.Dispose();
+        }
+
+        /// <summary>Tries the cameras shown now (they changed) rather than at the next round.</summary>
+        private void CheckSoon()
+        {
+            _checkTimer.Change(0, CHECK_INTERVAL_MS);
+        }
+
+        /// <summary>
+        /// Tries each camera shown on its equipment's address and HTTP port and tells the program of each camera
+        /// that stopped answering (ERROR, disconnected) or answers again (RECOVER, connected).
+        /// </summary>
+        private void CheckCameras()
+        {
+            if (Interlocked.Exchange(ref _checking, 1) == 1)
+            {
+                return;
+            }
+            try
+            {
+                List<Tuple<int, int>> shown;
+                lock (_lock)
+                {
+                    shown = _areas.Where(a => a.cameraID != 0).Select(a => Tuple.Create(a.equipmentID, a.cameraID)).Distinct().ToList();
+                    _unreachable.RemoveWhere(c => !shown.Contains(c));
+                }
+                var answers = new Dictionary<int, bool?>();
+                foreach (Tuple<int, int> camera in shown)
+                {
+                    bool? answer;
+                    if (!answers.TryGetValue(camera.Item1, out answer))
+                    {
+                        answer = Answers(camera.Item1);
+                        answers[camera.Item1] = answer;
+                    }
+                    bool changed;
+                    lock (_lock)
+                    {
+                        changed = answer == true ? _unreachable.Remove(camera) : answer == false && _unreachable.Add(camera);
+                    }
+                    if (changed)
+                    {
+                        NotifyNetworkError(camera.Item1, camera.Item2, answer == true);
+                    }
+                }
+            }
+            finally
+            {
+                Interlocked.Exchange(ref _checking, 0);
+            }
+        }
+
+        /// <summary>
+        /// Whether the equipment answers on its address and HTTP port; null when the database service doesn't
+        /// give its address.
+        /// </summary>
+        private static bool? Answers(int equipmentId)
+        {
+            EquipmentModel equipment = null;
+            try
+            {
+                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(equipmentId, ref equipment);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("equipment " + equipmentId + " not read from the database service: " + ex.Message);
+                return null;
+            }
+            if (equipment == null)
+            {
+                return null;
+            }
+            using (var tcp = new TcpClient())
+            {
+                try
+                {
+                    return tcp.ConnectAsync(equipment.IPAddress, equipment.HttpPortNo).Wait(CONNECT_TIMEOUT_MS);
+                }
+                catch (AggregateException)
+                {
+                    return false;
+                }
+            }
+        }
+
+        private void NotifyNetworkError(int equipmentId, int cameraId, bool recovered)
+        {
+            AsDateTime now = AsDateTime.FromNow();
+            var data = new ClNetworkErrorNtyData
+            {
+                equipmentID = equipmentId,
+                cameraId = cameraId,
+                messageID = recovered ? "NW_LOG_CAMERAUID_OK" : "NW_LOG_CAMERA_TIMEOUT_ERR",
+                networkErrorInfo = recovered ? CONNECT : DISCONNECT,
+                occurTime = now.Gmt,
+                timeZone = now.TimeZone,
+                summertime = now.Summertime,
+                appExeState = true
+            };
+            ClNetworkErrorNtyData.NetworkErrorType type = recovered ? ClNetworkErrorNtyData.NetworkErrorType.RECOVER : ClNetworkErrorNtyData.NetworkErrorType.ERROR;
+            Console.WriteLine("network " + type + ": equipment " + equipmentId + " camera " + cameraId);
+            Callback(c => c.ClNetworkErrorNty(data, type));
+        }
 
         private static ImageAreaInfoData EmptyArea()
         {
