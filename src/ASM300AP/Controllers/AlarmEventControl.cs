@@ -11,6 +11,7 @@ using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
+using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting.Common;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
@@ -23,6 +24,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
     {
         private const double DIALOG_GAP = 4;
         private const string CAMERA_UID_OK = "NW_LOG_CAMERAUID_OK";
+
+        /// <summary>Error sounds of the error setting (TroubleSoundOutStatus): none, once, repeated.</summary>
+        private const int ERROR_SOUND_NONE = 0;
+        private const int ERROR_SOUND_REPEAT = 2;
 
         private readonly MasterWindow _master;
         private readonly List<AlarmDialog> _dialogs = new List<AlarmDialog>();
@@ -91,7 +96,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
         }
 
         /// <summary>
-        /// Shows the network error of a camera of the monitor in an alarm dialog and in the network error list of the tab.
+        /// Shows the network error of a camera of the monitor in the network error list of the tab and, as the error
+        /// setting says, in an alarm dialog with its sound.
         /// </summary>
         public void NetworkErrorPopup(OperationTabItem tab, NetworkErrorEventArgs e)
         {
@@ -102,9 +108,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             string camera = CameraName(e.CameraId);
             string message = LogText(e.MessageId);
             string date = e.OccurTime != null ? e.OccurTime.ToString() : DateTime.Now.ToString(CultureInfo.CurrentCulture);
+            ErrorSettingModel setting = ErrorSetting();
             _master.Dispatcher.BeginInvoke(new Action(() =>
             {
-                ShowAlarmDialog(MainAPResource.ERR_MSG_TITLE, message, date, camera, false);
+                if (setting.TroubleDispFlag == true)
+                {
+                    ShowAlarmDialog(MainAPResource.ERR_MSG_TITLE, message, date, camera,
+                        setting.TroubleSoundOutStatus != ERROR_SOUND_NONE, setting.TroubleSoundOutStatus == ERROR_SOUND_REPEAT);
+                }
                 OperationContent content = tab != null ? tab.OperationTabItemContent : null;
                 content?.AddErrorListItem(content.NetworkErrorListBox, e.OccurTime ?? AsDateTime.FromNow(), e.MessageId, e.EquipmentId, e.CameraId);
             }));
@@ -139,9 +150,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
         }
 
         /// <summary>Shows an alarm dialog at the top right corner of the main window, under the ones open.</summary>
-        public void ShowAlarmDialog(string title, string message, string date, string bottomMessage, bool sound)
+        public void ShowAlarmDialog(string title, string message, string date, string bottomMessage, bool sound, bool repeat = false)
         {
-            var dialog = new AlarmDialog(title, message, date, bottomMessage, sound)
+            var dialog = new AlarmDialog(title, message, date, bottomMessage, sound, repeat)
             {
                 IsEnabled = _dialogsEnabled,
                 Visibility = _dialogsVisibility,
@@ -210,6 +221,21 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
                 return string.Empty;
             }
             return LogResource.ResourceManager.GetString(messageId) ?? messageId;
+        }
+
+        /// <summary>The error setting (whether errors are shown, and their sound); shown and silent when it can't be read.</summary>
+        private static ErrorSettingModel ErrorSetting()
+        {
+            ErrorSettingModel setting = null;
+            try
+            {
+                ASDBRemoteObjectManager.Instance.ASDB.GetErrorInfoSetting(out setting);
+            }
+            catch (Exception ex)
+            {
+                APLog.PrintEx("ASM300", APLog.LogLevel.Error, "Error setting not read: " + ex.Message);
+            }
+            return setting ?? new ErrorSettingModel { TroubleDispFlag = true };
         }
 
         private static string CameraName(int cameraId)

@@ -1,5 +1,7 @@
+using System;
 using System.Media;
 using System.Windows;
+using System.Windows.Threading;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 {
@@ -8,7 +10,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
     /// </summary>
     public partial class AlarmDialog : Window
     {
-        public AlarmDialog(string title, string message, string date, string bottomMessage, bool sound)
+        private const int REPEAT_SECONDS = 3;
+
+        /// <param name="sound">True to sound when the dialog opens.</param>
+        /// <param name="repeat">True to sound again every few seconds until the dialog is closed.</param>
+        public AlarmDialog(string title, string message, string date, string bottomMessage, bool sound, bool repeat = false)
         {
             InitializeComponent();
             Title = title ?? string.Empty;
@@ -18,6 +24,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
             if (sound)
             {
                 Loaded += (sender, e) => SystemSounds.Exclamation.Play();
+            }
+            if (repeat)
+            {
+                var timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(REPEAT_SECONDS) };
+                timer.Tick += (sender, e) => SystemSounds.Exclamation.Play();
+                Loaded += (sender, e) => timer.Start();
+                Closed += (sender, e) => timer.Stop();
             }
         }
 

@@ -2030,7 +2030,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "Buzzer".
+        ///   Looks up "Once".
         /// </summary>
         internal static string EVT_CTL_AUDIO_TYPE_1 {
             get {
@@ -2039,7 +2039,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "Sound file".
+        ///   Looks up "Repeated".
         /// </summary>
         internal static string EVT_CTL_AUDIO_TYPE_2 {
             get {
