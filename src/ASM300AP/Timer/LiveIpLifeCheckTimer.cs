@@ -41,7 +41,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Timer
         }
 
         /// <summary>
-        /// Starts the tab's live monitor processes again (after one has ended) and goes on checking them.
+        /// Starts the tab's live monitor processes again (after one has ended): the old client and processes are
+        /// closed first, and the check the tab makes with its new processes takes over from this one.
         /// </summary>
         public void Reboot()
         {
@@ -50,8 +51,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Timer
                 return;
             }
             APLog.PrintEx("ASM300", APLog.LogLevel.Info, "Live monitors of tab " + _content.TabId + " are started again");
-            _content.CreateLiveIP(_content.TabName, true, _content.TabId);
-            _timer.Start();
+            _content.LiveIPAssist?.Dispose();
+            // CreateLiveIP takes the slot of a live tab (0-3), one less than its group id (1-4)
+            _content.CreateLiveIP(_content.TabName, true, _content.TabId - 1);
         }
 
         /// <summary>Ends the checks for good (the tab closes); Start and Reboot do nothing afterwards.</summary>
@@ -90,7 +92,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Timer
             }
             if (dead && _content.IsShown)
             {
-                // RebootChildControl stops this check and calls Reboot, which starts it again.
+                // RebootChildControl stops this check and calls Reboot; the check of the new processes takes over.
                 _content.RebootChildControl();
             }
         }
