@@ -183,7 +183,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             _check = new StatusCheck();
             _maintenance = new DatabaseMaintenance();
             _asLogic = new LogicMainControl(this);
-            RestartProgress = new RestartProgressControl(this, ProgressDialog_DoWork);
+            RestartProgress = new RestartProgressControl(this, (sender, e) =>
+            {
+                ProgressCount = 0;
+                ProgressDialog_DoWork(sender, e);
+            });
 
             _windowStateWriteTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(WINDOW_STATE_WRITE_DELAY) };
             _windowStateWriteTimer.Tick += WindowStateWriteTimer_Tick;

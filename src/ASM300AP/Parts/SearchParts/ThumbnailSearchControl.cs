@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -111,29 +112,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             _part.ClearOperationMonitorImageArea?.Invoke();
             Thumbnails.Clear();
             SearchTargetEquipmentInfo target = condition.Targets[0];
-            Mouse.OverrideCursor = Cursors.Wait;
-            try
+            foreach (DateTime time in GetThumbnailTimes(condition.StartTime, condition.MaskInterval, THUMBNAIL_COUNT))
             {
-                foreach (DateTime time in GetThumbnailTimes(condition.StartTime, condition.MaskInterval, THUMBNAIL_COUNT))
+                var view = new Image { Stretch = Stretch.Uniform };
+                Thumbnails.Add(new ThumbnailListPartViewModel
                 {
-                    // The recorder's picture of the camera's recording at that time (none where nothing was recorded).
-                    var view = new Image
-                    {
-                        Source = Assistants.ImageAssistant.ConvertBitmapToBitmapImage(SearchCommonControl.GetCameraImage(target.EquipmentId, target.CameraId, time),
-                            Assistants.ImageAssistant.ConvertImageFormat.JPG),
-                        Stretch = Stretch.Uniform,
-                    };
-                    Thumbnails.Add(new ThumbnailListPartViewModel
-                    {
-                        ThumbnailTime = time.ToString(THUMBNAIL_TIME_FORMAT, CultureInfo.InvariantCulture),
-                        ActiveXForThumbNailImage = view,
-                        View = view,
-                    });
-                }
-            }
-            finally
-            {
-                Mouse.OverrideCursor = null;
+                    ThumbnailTime = time.ToString(THUMBNAIL_TIME_FORMAT, CultureInfo.InvariantCulture),
+                    ActiveXForThumbNailImage = view,
+                    View = view,
+                });
+                // The recorder's picture of the camera's recording at that time (none where nothing was recorded),
+                // asked off the window's thread.
+                Task.Run(() => SearchCommonControl.GetCameraImage(target.EquipmentId, target.CameraId, time)).ContinueWith(
+                    picture => view.Source = Assistants.ImageAssistant.ConvertBitmapToBitmapImage(picture.Result, Assistants.ImageAssistant.ConvertImageFormat.JPG),
+                    TaskScheduler.FromCurrentSynchronizationContext());
             }
             var info = SearchInfo;
             info.searchType = SearchCommonControl.KindOfSearch.Thum;

@@ -161,6 +161,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 return;
             }
             Matrix toDevice = Matrix.Identity;
+            Size size = new Size(imageArea.ActualWidth, imageArea.ActualHeight);
             if (window != null)
             {
                 PresentationSource source = PresentationSource.FromVisual(window);
@@ -168,9 +169,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 {
                     toDevice = source.CompositionTarget.TransformToDevice;
                 }
+                if (imageArea.IsVisible)
+                {
+                    // the size as drawn in the window, with the window's display scale
+                    size = imageArea.TransformToAncestor(window).TransformBounds(new Rect(size)).Size;
+                }
             }
-            width = (int)Math.Round(imageArea.ActualWidth * toDevice.M11);
-            height = (int)Math.Round(imageArea.ActualHeight * toDevice.M22);
+            width = (int)Math.Round(size.Width * toDevice.M11);
+            height = (int)Math.Round(size.Height * toDevice.M22);
         }
 
         private static Point GetProcessDisplayOrigin(Window window, FrameworkElement imageArea)
