@@ -271,6 +271,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                             searchTab.SearchContent.ThumbnailSearch.StartPlay += Search_OneStrokePlayForSearchEvent;
                             searchTab.SearchContent.ThumbnailSearch.StopPlay += Search_StopPlayEvent;
                             searchTab.SearchContent.ThumbnailSearch.TabView += ThumbnailSearch_TabView;
+                            searchTab.SearchContent.ThumbnailSearch.ThumbnailListBox.MouseDoubleClick += (s, a) => SaveResearchInfoForThumbnail();
                             if (false == isFull)
                             {
                                 searchTab.IsSelected = tab.IsSelected;
