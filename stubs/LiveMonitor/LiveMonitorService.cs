@@ -591,8 +591,8 @@ namespace LiveMonitor
         }
 
         /// <summary>
-        /// Tries each camera shown on its equipment's address and HTTP port and tells the program of each camera
-        /// that stopped answering (ERROR, disconnected) or answers again (RECOVER, connected).
+        /// Tries each camera shown (and each reported down) on its equipment's address and HTTP port and tells the
+        /// program of each camera that stopped answering (ERROR, disconnected) or answers again (RECOVER, connected).
         /// </summary>
         private void CheckCameras()
         {
@@ -605,8 +605,8 @@ namespace LiveMonitor
                 List<Tuple<int, int>> shown;
                 lock (_lock)
                 {
-                    shown = _areas.Where(a => a.cameraID != 0).Select(a => Tuple.Create(a.equipmentID, a.cameraID)).Distinct().ToList();
-                    _unreachable.RemoveWhere(c => !shown.Contains(c));
+                    // a camera reported down is tried until it answers again, shown or not
+                    shown = _areas.Where(a => a.cameraID != 0).Select(a => Tuple.Create(a.equipmentID, a.cameraID)).Union(_unreachable).ToList();
                 }
                 var answers = new Dictionary<int, bool?>();
                 foreach (Tuple<int, int> camera in shown)

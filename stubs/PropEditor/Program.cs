@@ -3,10 +3,11 @@
 // file's "key=value" lines, takes changed lines typed as "key=value" until an empty line, and writes
 // the file back in its order (new keys at the end) for the program to read when the editor ends.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
+using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
+using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
+using Lorvolin.Bus.Asx.Logic.Setting;
 
 namespace PropEditor
 {
@@ -31,46 +32,30 @@ namespace PropEditor
                 return 0;
             }
 
-            var keys = new List<string>();
-            var values = new Dictionary<string, string>(StringComparer.Ordinal);
-            foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
-            {
-                Set(keys, values, line);
-            }
+            RecorderBinModel model = RecorderBinFile.Read(path);
+            RecProperties settings = model.BinProperties;
             Console.WriteLine("Recorder settings {0} (language {1}, destination {2}, version {3}):", path, args[1], args[2], args[4]);
-            foreach (string key in keys)
+            foreach (string key in settings.Keys)
             {
-                Console.WriteLine("  {0}={1}", key, values[key]);
+                Console.WriteLine("  {0}={1}", key, settings[key]);
             }
             Console.WriteLine("Type key=value to change a setting, an empty line to save and close.");
             string typed;
             while (!string.IsNullOrEmpty(typed = Console.ReadLine()))
             {
-                if (!Set(keys, values, typed))
+                RecProperties change = RecProperties.Parse(typed);
+                if (change.Keys.Count == 0)
                 {
                     Console.WriteLine("  not key=value: " + typed);
                 }
+                foreach (string key in change.Keys)
+                {
+                    settings[key] = change[key];
+                }
             }
-            File.WriteAllText(path, string.Concat(keys.Select(k => k + "=" + values[k] + "\r\n")), new UTF8Encoding(false));
-            Console.WriteLine("Saved {0} settings.", keys.Count);
+            RecorderBinFile.Write(model);
+            Console.WriteLine("Saved {0} settings.", settings.Keys.Count);
             return 0;
-        }
-
-        /// <summary>Takes a "key=value" line; false when it is none.</summary>
-        private static bool Set(List<string> keys, Dictionary<string, string> values, string line)
-        {
-            int separator = line.IndexOf('=');
-            string key = separator > 0 ? line.Substring(0, separator).Trim() : string.Empty;
-            if (key.Length == 0 || key[0] == '#')
-            {
-                return false;
-            }
-            if (!values.ContainsKey(key))
-            {
-                keys.Add(key);
-            }
-            values[key] = line.Substring(separator + 1).Trim();
-            return true;
         }
     }
 }
