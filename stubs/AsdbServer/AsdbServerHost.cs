@@ -19,7 +19,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
     /// Starts and stops the stand-in's remote objects. The data folder holds the seed (AsdbSeed.xml),
     /// the registry file the registry object saves (Registry.xml) and the CSV folder (Csv).
     /// </summary>
-    public sealed class AsdbServerHost : MarshalByRefObject
+    public sealed class AsdbServerHost
     {
         public const string SEED_FILE = "AsdbSeed.xml";
         public const string REGISTRY_FILE = "Registry.xml";
@@ -66,12 +66,6 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 ChannelServices.UnregisterChannel(channel);
             }
             _channels.Clear();
-        }
-
-        /// <summary>Lives as long as the stand-in runs.</summary>
-        public override object InitializeLifetimeService()
-        {
-            return null;
         }
 
         private void Publish(MarshalByRefObject target, string name)

@@ -89,7 +89,7 @@ namespace DeviceSimulator
         /// <summary>Minutes east of GMT.</summary>
         public int TimeZone { get; set; }
         /// <summary>When the device was switched on (its recordings start then).</summary>
-        public DateTime Started { get; set; }
+        public DateTime Started { get; private set; }
         /// <summary>The network address the device reports to the detection.</summary>
         public IPAddress IpAddress { get; set; }
 

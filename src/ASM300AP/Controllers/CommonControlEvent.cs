@@ -14,12 +14,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
         private const string FORM_MAP = "OPE_LOG_FORMNAME_MAP";
         private const string FORM_LIVE = "OPE_LOG_FORMNAME_LIVEMAIN";
 
-        /// <summary>Writes the operation on the camera, done on the operation monitor.</summary>
-        public static void OperationLogWriterLap(string logMessage, int equipmentID, int cameraID)
-        {
-            OperationLogWriter.Write(logMessage, equipmentID, cameraID, FORM_MAIN);
-        }
-
         /// <summary>Writes the operation on the camera, done on the operation monitor or in full-screen mode.</summary>
         public static void OperationLogWriterLap(string logMessage, int equipmentID, int cameraID, bool fullScreen)
         {
@@ -33,16 +27,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
         }
 
         /// <summary>
-        /// Writes the operation done on the operation monitor, for the camera of its selected area, or for every
-        /// camera shown when allInfo is set; equipment and camera tell which of the two the log names.
+        /// Writes the operation done on the operation monitor whose data is given, for the camera of its selected area,
+        /// or for every camera shown when allInfo is set; equipment and camera tell which of the two the log names.
         /// </summary>
-        public static void OperationLogWriterLap(string logMessage, bool equipment, bool camera, bool allInfo)
-        {
-            OperationContentData data = App.MasterWindow?.OpeItem?.OperationTabItemContent?._commonData;
-            OperationLogWriterLap(logMessage, equipment, camera, allInfo, data);
-        }
-
-        /// <summary>As the one above, for the monitor whose data is given.</summary>
         public static void OperationLogWriterLap(string logMessage, bool equipment, bool camera, bool allInfo, OperationContentData data)
         {
             OperationLogWriterLap(logMessage, equipment, camera, allInfo, data, false);

@@ -11,13 +11,12 @@ using Lorvolin.Bus.Asx.Stubs.AsdbServer;
 namespace ASM300AP.Tests.Database
 {
     /// <summary>
-    /// The server PC's stand-in (database, registry, service manager, control service) started in its own
-    /// application domain, from a copy of its seed, on the loopback ports the program's settings name.
+    /// The server PC's stand-in (database, registry, service manager, control service) started from a copy of
+    /// its seed, on the loopback ports the program's settings name.
     /// </summary>
     public sealed class AsdbServerFixture : IDisposable
     {
-        private readonly AppDomain _domain;
-        private readonly AsdbServerHost _host;
+        private readonly AsdbServerHost _host = new AsdbServerHost();
 
         public AsdbServerFixture()
         {
@@ -28,10 +27,6 @@ namespace ASM300AP.Tests.Database
             ConstantManager settings = ConstantManager.Instance;
             int[] ports = new[] { ASDBRemoteObjectManager.OBJECT_NAME, RegistryRemoteObjectManager.OBJECT_NAME, SMRemoteObjectManager.OBJECT_NAME, "ServiceRemoteObject" }
                 .Select(name => settings.GetAsInt(name + RemoteObjectManager.PORT_KEY_SUFFIX)).ToArray();
-
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory };
-            _domain = AppDomain.CreateDomain("AsdbServer", null, setup);
-            _host = (AsdbServerHost)_domain.CreateInstanceAndUnwrap(typeof(AsdbServerHost).Assembly.FullName, typeof(AsdbServerHost).FullName);
             _host.Start(DataFolder, ports);
         }
 
@@ -40,8 +35,6 @@ namespace ASM300AP.Tests.Database
         public void Dispose()
         {
             _host.Stop();
-            // the domain is left to end with the test process: unloading one whose sockets are still
-            // closing brings Mono down
             Directory.Delete(DataFolder, true);
         }
     }

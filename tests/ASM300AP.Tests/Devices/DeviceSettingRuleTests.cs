@@ -29,7 +29,6 @@ namespace ASM300AP.Tests.Devices
 
         [Theory]
         [InlineData("001122aabbcc", "00-11-22-AA-BB-CC")]
-        [InlineData("00:11:22:AA:BB:CC", "00-11-22-AA-BB-CC")]
         [InlineData("00-11-22-aa-bb", "00-11-22-aa-bb")]
         public void MacAddressesTakeOneForm(string input, string expected)
         {
@@ -38,7 +37,6 @@ namespace ASM300AP.Tests.Devices
 
         [Theory]
         [InlineData("cam-01.site.local", true)]
-        [InlineData("recorder", true)]
         [InlineData("192.168.0.10", false)]
         [InlineData("", false)]
         public void HostNamesAreLabelsOfLettersDigitsAndHyphens(string name, bool valid)

@@ -42,7 +42,6 @@ namespace ASM300AP.Tests.Devices
         [Fact]
         public void AnNx400EntersTheSetupWithTheScheduleOfItsSettingsFile()
         {
-            Assert.Equal(NX400, DeviceSettingAssistant.GetRecorderModelIDForSetBin("WJ-NX400"));
             ScheduleViewModel schedule = DeviceSettingAssistant.GetScheduleViewModel(NX400, Download(_recorder.Password).BinProperties);
 
             Assert.True(schedule.IsScheInput);

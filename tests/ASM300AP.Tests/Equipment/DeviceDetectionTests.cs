@@ -11,7 +11,7 @@ namespace ASM300AP.Tests.Equipment
 {
     /// <summary>
     /// The device detection and the network setting of found devices, as the add-device part runs them,
-    /// against the detection answer of the device stand-ins on a loopback UDP port.
+    /// against the detection answer of the device stand-ins on the settings' detection address and port.
     /// </summary>
     [Collection(DeviceSiteCollection.Name)]
     public class DeviceDetectionTests
@@ -28,11 +28,10 @@ namespace ASM300AP.Tests.Equipment
         [Fact]
         public void DevicesAreFoundAndGivenTheirNetworkSettings()
         {
-            using (var responder = new DetectionResponder(new HttpDevice[] { _site.Camera, _site.Recorder }, 0))
+            EquipmentDetection detection = EquipmentDetection.Instance;
+            using (var responder = new DetectionResponder(new HttpDevice[] { _site.Camera, _site.Recorder }, detection.Destination.Port))
             {
                 responder.Start();
-                EquipmentDetection detection = EquipmentDetection.Instance;
-                detection.Destination = new IPEndPoint(IPAddress.Loopback, responder.Port);
                 DeviceDetectionCompletedEventArgs completed = null;
                 int progress = 0;
                 var done = new ManualResetEventSlim();
@@ -61,7 +60,11 @@ namespace ASM300AP.Tests.Equipment
 
                 Assert.Equal(0, camera.Result);
                 Assert.Equal(IPAddressChangeStatus.ChangeSuccess, camera.IPAddressChangeStatus);
-                Assert.Equal(IPAddress.Parse("192.168.1.20"), _site.Camera.IpAddress);
+                done.Reset();
+                Assert.Equal(ErrorCode.Success, detection.startDeviceDetection(1));
+                Assert.True(done.Wait(Wait));
+                detection.DeviceDetectionCompleted();
+                Assert.Equal(IPAddress.Parse("192.168.1.20"), completed.Devices.Single(d => d.HTTPPort == _site.Camera.Port).IPAddress);
                 Assert.Equal(ErrorCode.Unknown, new IPSetting().SetupIPAddress(new DeviceData[0], null, null));
             }
         }

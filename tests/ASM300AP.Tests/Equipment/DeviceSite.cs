@@ -10,7 +10,7 @@ using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 namespace ASM300AP.Tests.Equipment
 {
     /// <summary>
-    /// A site of device stand-ins on free loopback ports (a camera, a recorder switched on 25 minutes ago,
+    /// A site of device stand-ins on free loopback ports (a camera, a recorder recording since the site started,
     /// a face-matching server); the recorder and the camera registered with the program's EquipmentManager as the database would give them.
     /// </summary>
     public sealed class DeviceSite : IDisposable
@@ -22,8 +22,7 @@ namespace ASM300AP.Tests.Equipment
         public DeviceSite()
         {
             Camera = new CameraDevice("WV-S1131", 0);
-            Recorder = new RecorderDevice("WJ-NX400", 0, 4) { Started = DateTime.UtcNow.AddMinutes(-25) };
-            Camera.Started = DateTime.UtcNow.AddMinutes(-25);
+            Recorder = new RecorderDevice("WJ-NX400", 0, 4);
             FaceServer = new FaceServerDevice("ASF950", 0);
             Camera.Start();
             Recorder.Start();

@@ -36,9 +36,9 @@ namespace ASM300AP.Tests.Equipment
             var download = (IFtpDownload)commandInfo.Command;
             Collection<string> files = download.GetDownloadFileNames(new[] { 2, 3 }, from, to, false, EXTENSION.N3R);
 
-            // Switched on 25 minutes ago, in 10-minute segments: three files a channel.
-            Assert.Equal(6, files.Count);
-            Assert.Equal(3, files.Count(f => f.StartsWith("127.0.0.1_CH02_", StringComparison.Ordinal)));
+            // Recording since the site started, in 10-minute segments: one file a channel so far.
+            Assert.Equal(2, files.Count);
+            Assert.Single(files, f => f.StartsWith("127.0.0.1_CH02_", StringComparison.Ordinal));
             Assert.All(files, f => Assert.EndsWith(".n3r", f));
             Assert.Empty(download.GetDownloadFileNames(new[] { 1 }, to, EquipmentManager.ToAsDateTime(DeviceSite.RecorderId, recorderNow.AddHours(2)), false, EXTENSION.N3R));
         }
@@ -57,7 +57,7 @@ namespace ASM300AP.Tests.Equipment
             CommandInfo commandInfo = EquipmentManager.Instance.QueryCommand(DeviceSite.RecorderId, "EventSearch");
             var search = (IEventSearch)commandInfo.Command;
 
-            Assert.Equal(3, search.SearchEvents(new[] { 2 }, from, to, new string[0], string.Empty).Count(e => e.EventKind == "SCHEDULE"));
+            Assert.Single(search.SearchEvents(new[] { 2 }, from, to, new string[0], string.Empty), e => e.EventKind == "SCHEDULE");
 
             Assert.Equal(2, search.SearchVmd(4, from, to, new[] { 5, 0, 0, 0 }, 0).Count);
             Assert.Single(search.SearchVmd(4, from, to, new[] { 5, 0, 0, 0 }, 3600));
@@ -105,13 +105,12 @@ namespace ASM300AP.Tests.Equipment
             Assert.True(camera.getMp4List(from, DateTime.UtcNow.AddHours(1).ToString("yyyyMMddHHmmss"), true, ref list));
 
             Assert.Equal(0, list.Error);
-            Assert.Equal(3, list.StreamNum);
+            Assert.Equal(1, list.StreamNum);
             string fileName = "", dir = "", time = "", dispTime = "", listType = "";
             list.GetRecord(0, ref fileName, ref dir, ref time, ref dispTime, ref listType);
             Assert.Equal("S2_" + time + ".mp4", fileName);
             Assert.Equal(DateTime.ParseExact(time, "yyyyMMddHHmmss", null).ToString("yyyy/MM/dd HH:mm:ss"), dispTime);
             Assert.Equal("MN/SC", listType);
-            list.GetRecord(2, ref fileName, ref dir, ref time, ref dispTime, ref listType);
             Assert.Equal(time, list.LatestRecording);
             camera.getMp4List("yesterday", from, false, ref list);
             Assert.NotEqual(0, list.Error);

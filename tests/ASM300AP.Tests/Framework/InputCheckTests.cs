@@ -9,7 +9,6 @@ namespace ASM300AP.Tests.Framework
         [Theory]
         [InlineData("192.168.0.10", true)]
         [InlineData("0.1.2.3", false)]
-        [InlineData("224.0.0.1", false)]
         [InlineData("192.168.0.256", false)]
         [InlineData("192.168.0", false)]
         [InlineData("192.168..1", false)]

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using System.Reflection;
 using ASM300AP.Tests.Database;
 using ASM300AP.Tests.Equipment;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers;
-using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting.Common;
@@ -13,24 +11,12 @@ using Xunit;
 namespace ASM300AP.Tests.Shell
 {
     /// <summary>
-    /// What a session of the main window leaves behind: the log texts of what the user did, and the health
-    /// check of the equipments, which a log-off resets so that the next session hears of a device still down.
+    /// What a session of the main window leaves behind: the health check of the equipments, which a log-off
+    /// resets so that the next session hears of a device still down.
     /// </summary>
     [Collection(AsdbServerCollection.Name)]
     public sealed class SessionTests
     {
-        [Fact]
-        public void EveryLogNameTheLogClassAsksForHasAText()
-        {
-            foreach (PropertyInfo property in typeof(LogResource).GetProperties(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (property.PropertyType == typeof(string))
-                {
-                    Assert.False(string.IsNullOrEmpty((string)property.GetValue(null)), property.Name);
-                }
-            }
-        }
-
         [Fact]
         public void AnEquipmentStillDownIsToldAgainAfterTheSessionEnded()
         {

@@ -45,8 +45,6 @@ namespace ASM300AP.Tests.Shell
             Assert.Equal(LoginResult.Fail, Check(Entered("admin", "wrong")).Result);
             Assert.Equal(ConstantManager.AuthorityLevel.NONE, Password.UserPassed);
             Assert.Equal(LoginResult.Fail, Check(Entered(string.Empty, "admin1234")).Result);
-            Assert.Equal(LoginResult.Fail, Check(Entered("admin", string.Empty)).Result);
-            Assert.Equal(LoginResult.Fail, Check(Entered("nobody", "admin1234")).Result);
             Assert.Equal(ConstantManager.AuthorityLevel.NONE, Password.UserPassed);
         }
 

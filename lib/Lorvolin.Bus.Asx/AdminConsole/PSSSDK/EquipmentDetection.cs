@@ -44,7 +44,7 @@ namespace Lorvolin.Bus.AdminConsole.PSSSDK
         public static DeviceDetectionCompletedEventHandler CompEvent { get; set; }
 
         /// <summary>Where the search is sent (the detection address and port of the settings).</summary>
-        public IPEndPoint Destination { get; set; }
+        public IPEndPoint Destination { get; private set; }
 
         /// <summary>The network interface the devices are found through.</summary>
         public EasyIpSettingInfo EasyIpSettingInfo { get; private set; }

@@ -45,12 +45,6 @@ namespace Lorvolin.Bus.Asx.FW.HttpCommandLib
         /// <summary>Scheme and host listened on, e.g. http://+ or http://127.0.0.1.</summary>
         public string ListeningUri { get; set; }
 
-        /// <summary>Whether the listener runs.</summary>
-        public bool IsListening
-        {
-            get { return this._listener != null && this._listener.IsListening; }
-        }
-
         /// <summary>Whether no other program holds a port.</summary>
         public bool CheckUsableListenePort(int port)
         {

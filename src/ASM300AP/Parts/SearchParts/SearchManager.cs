@@ -40,21 +40,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         private static readonly int[] VMD_MASK_SECONDS = { 900, 1800, 3600, 7200, 14400, 28800, 43200, 86400, 172800 };
 
         /// <summary>
-        /// Creates a manager that asks the recorders through the equipment manager.
-        /// </summary>
-        public SearchManager()
-        {
-            GetEventSearch = equipmentId =>
-            {
-                CommandInfo info = EquipmentManager.Instance.QueryCommand(equipmentId, EquipmentManager.COMMAND_EVENT_SEARCH);
-                return info.CommandStatus == CommandStatus.Success ? info.Command as IEventSearch : null;
-            };
-        }
-
-        /// <summary>
         /// Gives the event search command of a recorder (null when it has none).
         /// </summary>
-        public Func<int, IEventSearch> GetEventSearch { get; set; }
+        private static IEventSearch GetEventSearch(int equipmentId)
+        {
+            CommandInfo info = EquipmentManager.Instance.QueryCommand(equipmentId, EquipmentManager.COMMAND_EVENT_SEARCH);
+            return info.CommandStatus == CommandStatus.Success ? info.Command as IEventSearch : null;
+        }
 
         /// <summary>
         /// Recorders that could not be asked in the last search.

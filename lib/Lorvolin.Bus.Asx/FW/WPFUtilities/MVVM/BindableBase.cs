@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
@@ -14,19 +13,6 @@ namespace Lorvolin.Bus.Asx.FW.WPFUtilities.MVVM
         protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
-        /// <summary>Sets a property's field and tells the bindings, when the value differs.</summary>
-        /// <returns>true when the value changed</returns>
-        protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(storage, value))
-            {
-                return false;
-            }
-            storage = value;
-            RaisePropertyChanged(propertyName);
-            return true;
         }
     }
 }
