@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
+using Dragablz;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Lorvolin.Bus.Asx.FW.Account;
@@ -37,7 +38,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
     /// The main window: the tabs of the operation, live, map, search and settings screens. It opens with the
     /// log-on dialog over it; after a log-on it restores the windows and tabs of the last session.
     /// </summary>
-    public partial class MasterWindow : MetroWindow, System.Windows.Forms.IWin32Window
+    public partial class MasterWindow : MetroWindow, System.Windows.Forms.IWin32Window, IInterTabClient
     {
         #region constants
 
@@ -211,6 +212,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             Tab_Dragablez.DragablzDragStarted += ItemDragStarted;
             Tab_Dragablez.DragablzDragCompleted += ItemDragCompleted;
             Tab_Dragablez.SelectionChanged += Tab_Dragablez_SelectionChanged;
+            Tab_Dragablez.ClosingItemCallback = ClosingTabItem;
+            Tab_Dragablez.InterTabController = new InterTabController { InterTabClient = this };
         }
 
         #region properties
@@ -302,6 +305,43 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 
         /// <summary>The restart of the live monitors with its progress bar.</summary>
         public RestartProgressControl RestartProgress { get; private set; }
+
+        #endregion
+
+        #region tabs
+
+        /// <summary>
+        /// A tab closes from its header when its content lets it: the settings tab asks about unsaved changes
+        /// and may stay open.
+        /// </summary>
+        internal static void ClosingTabItem(ItemActionCallbackArgs<TabablzControl> args)
+        {
+            var tab = args.DragablzItem.Content as AsmTabItem;
+            if (tab == null || !tab.ExecTabClosing(true))
+            {
+                args.Cancel();
+            }
+        }
+
+        /// <summary>
+        /// Makes the window a windowable tab dragged out of a tab strip opens in, at the scale of the window it
+        /// leaves, as TabRegenerate makes one. A tab that is not windowable stays where it is (none).
+        /// </summary>
+        public INewTabHost<Window> GetNewHost(IInterTabClient interTabClient, object partition, TabablzControl source)
+        {
+            var tab = source.SelectedItem as AsmTabItem;
+            if (tab == null || !tab.IsWindowable)
+            {
+                return null;
+            }
+            var model = Window.GetWindow(source).DataContext as AsmWindowViewModel;
+            double scale = model != null ? model.ScaleX : 1.0;
+            var ch = new ChildWindow(scale, scale);
+            ch.WindowStartupLocation = WindowStartupLocation.Manual;
+            ch.ChangeScale(scale);
+            ch.Tag = _tagCount++;
+            return new NewTabHost<Window>(ch, ch.Tab_Dragablez);
+        }
 
         #endregion
 

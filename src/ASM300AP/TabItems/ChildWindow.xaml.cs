@@ -2,14 +2,17 @@ using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Threading;
+using Dragablz;
 using MahApps.Metro.Controls;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
 {
     /// <summary>
-    /// A window holding tabs moved out of the main window (restored from the saved window state). It closes
-    /// with its last tab, and can show its selected tab over the whole screen.
+    /// A window holding tabs moved out of the main window (dragged out of it, or restored from the saved window
+    /// state). Its tabs close from their headers and go back when dropped onto the main window's tab strip; it
+    /// closes with its last tab, and can show its selected tab over the whole screen.
     /// </summary>
     public partial class ChildWindow : MetroWindow
     {
@@ -28,13 +31,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
             LocationChanged += (sender, e) => ForEachTab(tab => tab.ExecParentMoving());
             SizeChanged += (sender, e) => ForEachTab(tab => tab.ExecParentSizing());
             Closing += ChildWindow_Closing;
-            ((INotifyCollectionChanged)Tab_Dragablez.Items).CollectionChanged += (sender, e) =>
+            Tab_Dragablez.ClosingItemCallback = ClosingTabItem;
+            // closed after a tab moved out has taken its live-monitor windows along (placed at Loaded priority)
+            ((INotifyCollectionChanged)Tab_Dragablez.Items).CollectionChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(() =>
             {
                 if (Tab_Dragablez.Items.Count == 0 && IsLoaded)
                 {
                     Close();
                 }
-            };
+            }), DispatcherPriority.Background);
         }
 
         /// <summary>Whether the window shows its selected tab over the whole screen.</summary>
@@ -115,6 +120,18 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
                     tab.ExecParentClosing();
                 }
             }
+        }
+
+        /// <summary>A tab closing from its header keeps this window's place for the menu, as the window's closing does.</summary>
+        private void ClosingTabItem(ItemActionCallbackArgs<TabablzControl> args)
+        {
+            var tab = args.DragablzItem.Content as AsmTabItem;
+            BackupTabType? type = tab != null ? BackupTypeOf(tab) : null;
+            if (type != null)
+            {
+                WindowStateBackupAssistant.BackupWindowStateInfo(type.Value, this);
+            }
+            MasterWindow.ClosingTabItem(args);
         }
 
         /// <summary>The kind under which a closed tab's window is kept; null for a tab that is not opened again.</summary>

@@ -136,10 +136,16 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             int height;
             GetProcessDisplayArea(window, imageArea, out width, out height);
             Point origin = GetProcessDisplayOrigin(window, imageArea);
+            // the tab may have moved to another window since the processes started
+            IntPtr parent = window != null ? new System.Windows.Interop.WindowInteropHelper(window).Handle : IntPtr.Zero;
             foreach (Process prc in _liveIP)
             {
                 if (prc.MainWindowHandle != IntPtr.Zero)
                 {
+                    if (parent != IntPtr.Zero)
+                    {
+                        SetParent(prc.MainWindowHandle, parent);
+                    }
                     MoveWindow(prc.MainWindowHandle, (int)origin.X, (int)origin.Y, width, height, true);
                 }
             }

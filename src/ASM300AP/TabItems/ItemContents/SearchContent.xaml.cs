@@ -75,6 +75,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         public bool ItemTabClosing(bool bMessageCheck)
         {
             CloseSearches();
+            // the database sync check stopped while the tab was open starts again
+            MasterWindow.dbSyncCheckTimerStartStop();
             return true;
         }
 

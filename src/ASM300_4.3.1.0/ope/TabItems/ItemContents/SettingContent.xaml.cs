@@ -308,6 +308,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             }
 
 
+            // a tab the user keeps open on the question stays shown
+            IS_SETTING_SHOWN = bMessageCheck && !sCheck;
+
             //MasterWindow._dbシンクチェック
             Dispatcher.Invoke(new Action(MasterWindow.dbSyncCheckTimerStartStop));
 
