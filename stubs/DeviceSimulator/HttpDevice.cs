@@ -1,6 +1,7 @@
 // Stand-in for the HTTP/CGI interface every network device of the system has: its identity and catalog
 // information (GET /cgi-bin/getinfo?FILE=catalog), settings written by /cgi-bin/set_NAME or /cgi-bin/setdata
-// and /cgi-bin/restart (each printed as one console line). Answers are key=value lines.
+// and /cgi-bin/restart (each printed as one console line, taken or refused as the device does: see Take).
+// Answers are key=value lines.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -165,11 +166,30 @@ namespace DeviceSimulator
             }
             if (path == "/cgi-bin/restart" || path == "/cgi-bin/setdata" || path.StartsWith("/cgi-bin/set_"))
             {
-                Console.WriteLine("{0} {1}:{2} {3} {4}", Kind, Model, Port, SettingName(path, request.Query["ch"]),
-                    string.Join(" ", request.Query.AllKeys.Where(k => k != null && k != "ch").Select(k => k + "=" + request.Query[k])));
-                return DeviceResponse.Text("OK\r\n");
+                bool taken = Take(path.Substring("/cgi-bin/".Length), request.Query);
+                Console.WriteLine("{0} {1}:{2} {3} {4}{5}", Kind, Model, Port, SettingName(path, request.Query["ch"]),
+                    string.Join(" ", request.Query.AllKeys.Where(k => k != null && k != "ch").Select(k => k + "=" + request.Query[k])), taken ? "" : " refused");
+                return taken ? DeviceResponse.Text("OK\r\n") : DeviceResponse.Text("NG\r\n", 400);
             }
             return DeviceResponse.Text("Not Found\r\n", 404);
+        }
+
+        /// <summary>
+        /// Takes a setting request (set_NAME, setdata) or a restart; false when the device refuses it. A setting
+        /// needs a value; a camera title (cam_title) becomes the name the catalog reports. A device restarts
+        /// only on a settings file it holds (see RecorderDevice).
+        /// </summary>
+        protected virtual bool Take(string cgi, NameValueCollection values)
+        {
+            if (cgi == "restart" || values.AllKeys.All(k => k == null || k == "ch"))
+            {
+                return false;
+            }
+            if (values["cam_title"] != null)
+            {
+                Name = values["cam_title"];
+            }
+            return true;
         }
 
         private IEnumerable<KeyValuePair<string, string>> Catalog()

@@ -1,12 +1,15 @@
 // Stand-in for a network recorder: its cameras in the catalog and their pictures (GET /cgi-bin/camera?ch=N, and of the recording
 // at a time with &time=yyyyMMddHHmmss, UTC), the search of its recordings (GET /cgi-bin/search) and their download
 // (GET /cgi-bin/download?file=...: a name as the search gives it, or without its address prefix as the program passes it on),
-// its setting file (GET /cgi-bin/setup_download, POST /cgi-bin/setup_upload) and HTTPS switch (GET /cgi-bin/set_https),
+// its setting file (GET /cgi-bin/setup_download, POST /cgi-bin/setup_upload), named after its MAC address as the program
+// names it, its HTTPS switch (GET /cgi-bin/set_https?file=..&forced_passive=0|1, kept as FORCED_PASSIVE in the file) and
+// its restart on that file (GET /cgi-bin/restart?file=..&model=ID),
 // and its events: a SCHEDULE event where each recorded segment starts, events from its inputs
 // (GET /cgi-bin/event_input?kind=SITE&ch=1&text=..., VMD with area=1..4&level=1..10), searched with
 // GET /cgi-bin/event_search and GET /cgi-bin/vmd_search.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -96,6 +99,29 @@ namespace DeviceSimulator
                     return DeviceResponse.Text("OK\r\n");
                 default:
                     return null;
+            }
+        }
+
+        /// <summary>HTTPS switch and restart, on the recorder's own settings file only (other settings as every device).</summary>
+        protected override bool Take(string cgi, NameValueCollection values)
+        {
+            bool ownFile = string.Equals(values["file"], Mac.Replace("-", string.Empty) + ".bin", StringComparison.OrdinalIgnoreCase);
+            int model;
+            switch (cgi)
+            {
+                case "set_https":
+                    string forced = values["forced_passive"];
+                    if (!ownFile || (forced != "0" && forced != "1"))
+                    {
+                        return false;
+                    }
+                    _setupFile = string.Join("\r\n", _setupFile.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries)
+                        .Where(line => !line.StartsWith("FORCED_PASSIVE=", StringComparison.Ordinal)).Concat(new[] { "FORCED_PASSIVE=" + forced })) + "\r\n";
+                    return true;
+                case "restart":
+                    return ownFile && int.TryParse(values["model"], NumberStyles.None, CultureInfo.InvariantCulture, out model) && model > 0;
+                default:
+                    return base.Take(cgi, values);
             }
         }
 

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Gui.GuiLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using MahApps.Metro.Controls;
@@ -165,6 +167,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     device.CameraName = entry.Name;
                     device.UserName = entry.UserName;
                     device.Password = entry.Password;
+                    // the row's password cell shows and gives back the same password (as the add path sets them)
+                    PasswordBox box = device.PassBox as PasswordBox;
+                    if (box != null)
+                    {
+                        box.Password = entry.Password;
+                        device.ViewPassword = AdvancedSettingInnerAddDevice.ConvertPasswordChar(entry.Password, box.PasswordChar);
+                    }
                 }
             }
             DialogResult = true;

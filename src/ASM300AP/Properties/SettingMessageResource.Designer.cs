@@ -743,7 +743,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "Unsupported version".
+        ///   Looks up "Fail-over standby recorder: not set".
         /// </summary>
         internal static string ADVANCED_SETTING_INNER_SEND_CONFIG_0009 {
             get {

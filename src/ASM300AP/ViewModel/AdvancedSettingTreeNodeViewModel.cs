@@ -185,11 +185,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel
 
         /// <summary>
         /// A copy of the node for editing: its own settings (a copy of AdvancedViewModel), its own
-        /// lists and its own list of the same children, so the original is left as it was.
+        /// lists and its own list of the same children, so the original is left as it was. The copy
+        /// has no parent until it is placed in a tree (a copied top device is a top node).
         /// </summary>
         public AdvancedSettingTreeNodeViewModel GetCopy()
         {
             AdvancedSettingTreeNodeViewModel copy = (AdvancedSettingTreeNodeViewModel)MemberwiseClone();
+            copy.Parent = null;
             copy.Nodes = new ObservableCollection<AdvancedSettingTreeNodeViewModel>(Nodes ?? Enumerable.Empty<AdvancedSettingTreeNodeViewModel>());
             copy.AdvancedViewModel = AdvancedViewModel == null ? null : AdvancedViewModel.GetCopy();
             copy.Cgis = Cgis == null ? null : Cgis.ToDictionary(c => c.Key, c => new Dictionary<string, string>(c.Value));

@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using DeviceSimulator;
 using Lorvolin.Bus.Asx.FW.CgiLib;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
+using Lorvolin.Bus.Asx.Logic.Equipments;
+using Lorvolin.Bus.Asx.Logic.Equipments.Common;
+using Lorvolin.Bus.Asx.Logic.Setting;
 using Xunit;
 
 namespace ASM300AP.Tests.Devices
@@ -34,7 +38,7 @@ namespace ASM300AP.Tests.Devices
         }
 
         [Fact]
-        public void EachCgiListReachesTheCamera()
+        public void TheCameraTitleSentIsTheOneTheCameraReports()
         {
             Send(new Dictionary<string, Dictionary<string, string>>
             {
@@ -42,6 +46,11 @@ namespace ASM300AP.Tests.Devices
                 { DeviceSettingAssistant.Camera_Setting_H264_2_Cgi + "_Ch3", new Dictionary<string, string> { { "h264_transmit", "1" } } },
                 { DeviceSettingAssistant.Camera_Setting_Vmdarea_Cgi, new Dictionary<string, string>() },
             }, _camera.Password);
+
+            EquipmentCatalogInfo catalog;
+            Assert.Equal(CatalogInfoCallCgiResult.OK, CatalogInfoCgiSender.Send(new HttpConnection("127.0.0.1", _camera.Port, null, 0, false, _camera.User,
+                SecureStringConverter.Encode(_camera.Password), false, HttpConnection.AuthenticationType.Digest), out catalog));
+            Assert.Equal("Gate", catalog.CameraCatalogInfoCollection[0].CameraTitle);
         }
 
         [Fact]
@@ -61,18 +70,30 @@ namespace ASM300AP.Tests.Devices
         }
 
         [Fact]
-        public void TheRecorderSwitchesHttpsAndRestartsOnlyWithItsAccount()
+        public void TheRecorderSwitchesHttpsOnTheUploadedFileKeepsItAndRestartsOnlyWithItsAccount()
         {
             var sender = new SendCgiForEquipmentSetting(_recorder.User, _recorder.Password, "");
+            var connection = new HttpConnection("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, SecureStringConverter.Encode(_recorder.Password),
+                false, HttpConnection.AuthenticationType.Digest);
+            string local = RecorderBinFile.LocalPath(_recorder.Mac);
+            Assert.NotNull(RecorderBinFile.Download(connection, local));
+            string file = new RecorderBinFileComponent().UploadBinFile("127.0.0.1", _recorder.Port, _recorder.User, SecureStringConverter.Encode(_recorder.Password),
+                false, null, 0, local, 20011, false, 0);
 
-            Assert.True(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, "setup.bin", false, "1",
+            Assert.False(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, "setup.bin", false, "1",
                 HttpConnection.AuthenticationType.Digest));
+            Assert.False(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, file, false, "2",
+                HttpConnection.AuthenticationType.Digest));
+            Assert.True(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, file, false, "1",
+                HttpConnection.AuthenticationType.Digest));
+            Assert.Equal("1", RecorderBinFile.Download(connection, local).BinProperties["FORCED_PASSIVE"]);
+            File.Delete(local);
 
             Assert.True(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, SecureStringConverter.Encode(_recorder.Password),
-                "setup.bin", 20011, false, HttpConnection.AuthenticationType.Digest));
+                file, 20011, false, HttpConnection.AuthenticationType.Digest));
 
             Assert.False(sender.SendCgiRestartRecorder("127.0.0.1", _recorder.Port, null, 0, false, _recorder.User, SecureStringConverter.Encode("wrong"),
-                "setup.bin", 20011, false, HttpConnection.AuthenticationType.Digest));
+                file, 20011, false, HttpConnection.AuthenticationType.Digest));
         }
     }
 }

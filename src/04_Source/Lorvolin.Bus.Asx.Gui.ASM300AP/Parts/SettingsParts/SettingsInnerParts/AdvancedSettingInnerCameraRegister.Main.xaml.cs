@@ -56,6 +56,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         /// <summary>Every node of both trees by node number.</summary>
         private Dictionary<int, AdvancedSettingTreeNodeViewModel> _allDeviceDic = new Dictionary<int, AdvancedSettingTreeNodeViewModel>();
 
+        /// <summary>What each device read by this step was read with (address, port, name, account), by what was read.</summary>
+        private readonly Dictionary<EquipmentModel, string> _readWith = new Dictionary<EquipmentModel, string>();
+
         /// <summary>Where the mouse went down on the registration tree (start of a drag).</summary>
         private Point _prevDownPoint;
 
@@ -145,7 +148,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             _eqSettingInfoList = eqAllList ?? new List<EquipmentSettingDataModel>();
             List<EquipmentSettingDataModel> chosen = eqModeList ?? new List<EquipmentSettingDataModel>();
             List<EquipmentSettingDataModel> unread = chosen.Union(_eqSettingInfoList)
-                .Where(d => d.RecorderInfo == null && !d.OffLineFlag && (!_skipUnregisteredCameras || chosen.Contains(d))).ToList();
+                .Where(d => (d.RecorderInfo == null || (_readWith.ContainsKey(d.RecorderInfo) && _readWith[d.RecorderInfo] != ReadKey(d)))
+                    && !d.OffLineFlag && (!_skipUnregisteredCameras || chosen.Contains(d))).ToList();
             if (unread.Count == 0)
             {
                 SetTrees(chosen);
@@ -160,11 +164,18 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 foreach (EquipmentSettingDataInfo info in reader.EqSettingInfoList)
                 {
                     info.Source.RecorderInfo = info.RecorderInfo;
+                    _readWith[info.RecorderInfo] = ReadKey(info.Source);
                 }
                 SetTrees(chosen);
             };
             reader.GetEquipmentCatalogListSetting(bw, unread, false, EquipmentCatalogSetting.EditType.New, false, null, false);
             ShowProgressBar(SettingMessageResource.ADVANCED_SETTING_INNER_ADD_DEVICE_0023);
+        }
+
+        /// <summary>The values a device is read with: a row edited since it was read is read again.</summary>
+        private static string ReadKey(EquipmentSettingDataModel device)
+        {
+            return string.Join("\n", device.IpAddress, device.HttpPort, device.CameraName, device.UserName, device.Password);
         }
 
         /// <summary>Builds both trees from the devices of the first step (see <see cref="SetEquipmentInfo"/>).</summary>
@@ -229,6 +240,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 if (device.EquipmentType == EquipmentSettingType.Encoder)
                 {
                     AdvancedSettingTreeNodeViewModel encoder = NewDeviceNode(device);
+                    encoder.CamModel = device.RecorderInfo.CameraList.Values.FirstOrDefault();
                     foreach (CameraModel camera in device.RecorderInfo.CameraList.Values)
                     {
                         AdvancedSettingTreeNodeViewModel channel = CreateTreeNodeEncorderChItem(device, device.RecorderInfo, camera);
