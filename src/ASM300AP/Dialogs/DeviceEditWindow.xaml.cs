@@ -167,11 +167,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     device.CameraName = entry.Name;
                     device.UserName = entry.UserName;
                     device.Password = entry.Password;
-                    // the row's password cell shows and gives back the same password (as the add path sets them)
+                    // the row's password cell shows and gives back the same password (as the add path sets them);
+                    // the copy gets a box of its own, the device's box being left to the device
                     PasswordBox box = device.PassBox as PasswordBox;
                     if (box != null)
                     {
-                        box.Password = entry.Password;
+                        device.PassBox = new PasswordBox { Password = entry.Password, MaxLength = box.MaxLength, Style = box.Style, FontFamily = box.FontFamily };
                         device.ViewPassword = AdvancedSettingInnerAddDevice.ConvertPasswordChar(entry.Password, box.PasswordChar);
                     }
                 }
