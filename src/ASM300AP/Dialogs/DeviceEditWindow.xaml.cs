@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Gui.GuiLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
 using MahApps.Metro.Controls;
@@ -165,6 +167,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     device.CameraName = entry.Name;
                     device.UserName = entry.UserName;
                     device.Password = entry.Password;
+                    // the row's password cell shows and gives back the same password (as the add path sets them);
+                    // the copy gets a box of its own, the device's box being left to the device
+                    PasswordBox box = device.PassBox as PasswordBox;
+                    if (box != null)
+                    {
+                        device.PassBox = new PasswordBox { Password = entry.Password, MaxLength = box.MaxLength, Style = box.Style, FontFamily = box.FontFamily };
+                        device.ViewPassword = AdvancedSettingInnerAddDevice.ConvertPasswordChar(entry.Password, box.PasswordChar);
+                    }
                 }
             }
             DialogResult = true;
