@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using System.Threading;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Logic.WcfLiveIP.Client.Data;
 
@@ -8,11 +9,15 @@ namespace Lorvolin.Bus.Asx.Logic.WcfLiveIP.Client
     /// <summary>
     /// The program's side of the live-monitor callback channel: each notification of the live
     /// monitor raises the event of the same name, to which the operation content subscribes.
-    /// Callbacks run on the channel's own threads, not on the UI thread.
+    /// Callbacks come on the channel's own threads; each event is raised on the thread that created the client
+    /// (the window's), posted to its synchronization context so that the channel's thread never waits for it.
     /// </summary>
     [CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
     public class ClientImpl : IClient
     {
+        /// <summary>Context of the thread that created the client; none: the events are raised at once.</summary>
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
+
         /// <summary>AVMD frame display chosen in the live monitor.</summary>
         public event Action<ClAVMDFrameVisibleNtyData> ClAVMDFrameVisibleNtyEvent;
 
@@ -133,235 +138,246 @@ namespace Lorvolin.Bus.Asx.Logic.WcfLiveIP.Client
         /// <inheritdoc/>
         public void ClAVMDFrameVisibleNty(ClAVMDFrameVisibleNtyData data)
         {
-            ClAVMDFrameVisibleNtyEvent?.Invoke(data);
+            Deliver(() => ClAVMDFrameVisibleNtyEvent?.Invoke(data));
         }
 
         /// <inheritdoc/>
         public void ClAlarmResetNty()
         {
-            ClAlarmResetNtyEvent?.Invoke();
+            Deliver(() => ClAlarmResetNtyEvent?.Invoke());
         }
 
         /// <inheritdoc/>
         public void ClVideoOffNty(int value)
         {
-            ClVideoOffNtyEvent?.Invoke(value);
+            Deliver(() => ClVideoOffNtyEvent?.Invoke(value));
         }
 
         /// <inheritdoc/>
         public void ClLiveCloseNty()
         {
-            ClLiveCloseNtyEvent?.Invoke();
+            Deliver(() => ClLiveCloseNtyEvent?.Invoke());
         }
 
         /// <inheritdoc/>
         public void ClFullScreenNty(ClFullScreenNtyData data)
         {
-            ClFullScreenNtyEvent?.Invoke(data);
+            Deliver(() => ClFullScreenNtyEvent?.Invoke(data));
         }
 
         /// <inheritdoc/>
         public void ClGroupChangeNty(ClGroupChangeNtyData data)
         {
-            ClGroupChangeNtyEvent?.Invoke(data);
+            Deliver(() => ClGroupChangeNtyEvent?.Invoke(data));
         }
 
         /// <inheritdoc/>
         public void ClSequenceNty(ClSequenceNtyData data, ClSequenceNtyData.SequenceType type)
         {
-            ClSequenceNtyEvent?.Invoke(data, type);
+            Deliver(() => ClSequenceNtyEvent?.Invoke(data, type));
         }
 
         /// <inheritdoc/>
         public void ClMoniVisibleNty(int value)
         {
-            ClMoniVisibleNtyEvent?.Invoke(value);
+            Deliver(() => ClMoniVisibleNtyEvent?.Invoke(value));
         }
 
         /// <inheritdoc/>
         public void ClNetworkErrorNty(ClNetworkErrorNtyData data, ClNetworkErrorNtyData.NetworkErrorType type)
         {
-            ClNetworkErrorNtyEvent?.Invoke(data, type);
+            Deliver(() => ClNetworkErrorNtyEvent?.Invoke(data, type));
         }
 
         /// <inheritdoc/>
         public void ClHardwareErrorNty(int equipmentId, int cameraId, int state)
         {
-            ClHardwareErrorNtyEvent?.Invoke(equipmentId, cameraId, state);
+            Deliver(() => ClHardwareErrorNtyEvent?.Invoke(equipmentId, cameraId, state));
         }
 
         /// <inheritdoc/>
         public void ClForcusCamExistChkNty()
         {
-            ClForcusCamExistChkNtyEvent?.Invoke();
+            Deliver(() => ClForcusCamExistChkNtyEvent?.Invoke());
         }
 
         /// <inheritdoc/>
         public void ClFlgDownloadNty(int flg)
         {
-            ClFlgDownloadNtyEvent?.Invoke(flg);
+            Deliver(() => ClFlgDownloadNtyEvent?.Invoke(flg));
         }
 
         /// <inheritdoc/>
         public void ClJudgeContinueNty(bool judge)
         {
-            ClJudgeContinueNtyEvent?.Invoke(judge);
+            Deliver(() => ClJudgeContinueNtyEvent?.Invoke(judge));
         }
 
         /// <inheritdoc/>
         public void ClPopupNty(int equipmentId, int cameraId)
         {
-            ClPopupNtyEvent?.Invoke(equipmentId, cameraId);
+            Deliver(() => ClPopupNtyEvent?.Invoke(equipmentId, cameraId));
         }
 
         /// <inheritdoc/>
         public void ClFormEnableSetNty(bool enable)
         {
-            ClFormEnableSetNtyEvent?.Invoke(enable);
+            Deliver(() => ClFormEnableSetNtyEvent?.Invoke(enable));
         }
 
         /// <inheritdoc/>
         public void ClFaceTrackStartNty(int equipmentId, int cameraId)
         {
-            ClFaceTrackStartNtyEvent?.Invoke(equipmentId, cameraId);
+            Deliver(() => ClFaceTrackStartNtyEvent?.Invoke(equipmentId, cameraId));
         }
 
         /// <inheritdoc/>
         public void ClMainExitNty()
         {
-            ClMainExitNtyEvent?.Invoke();
+            Deliver(() => ClMainExitNtyEvent?.Invoke());
         }
 
         /// <inheritdoc/>
         public void ClCroppingAreaClickNty(string msgdata)
         {
-            ClCroppingAreaClickNtyEvent?.Invoke(msgdata);
+            Deliver(() => ClCroppingAreaClickNtyEvent?.Invoke(msgdata));
         }
 
         /// <inheritdoc/>
         public void ClJudgeCroppingModeNty(int mode)
         {
-            ClJudgeCroppingModeNtyEvent?.Invoke(mode);
+            Deliver(() => ClJudgeCroppingModeNtyEvent?.Invoke(mode));
         }
 
         /// <inheritdoc/>
         public void ClPcMorModeNty(int mode)
         {
-            ClPcMorModeNtyEvent?.Invoke(mode);
+            Deliver(() => ClPcMorModeNtyEvent?.Invoke(mode));
         }
 
         /// <inheritdoc/>
         public void ClDistortionCorrectionNty(bool correction)
         {
-            ClDistortionCorrectionNtyEvent?.Invoke(correction);
+            Deliver(() => ClDistortionCorrectionNtyEvent?.Invoke(correction));
         }
 
         /// <inheritdoc/>
         public void ClMorRectEditPrevAreaModeNty(int areaMode)
         {
-            ClMorRectEditPrevAreaModeNtyEvent?.Invoke(areaMode);
+            Deliver(() => ClMorRectEditPrevAreaModeNtyEvent?.Invoke(areaMode));
         }
 
         /// <inheritdoc/>
         public void ClStateChangeNty(int state)
         {
-            ClStateChangeNtyEvent?.Invoke(state);
+            Deliver(() => ClStateChangeNtyEvent?.Invoke(state));
         }
 
         /// <inheritdoc/>
         public void ClDownloadNty(int equipmentId, int cameraId)
         {
-            ClDownloadNtyEvent?.Invoke(equipmentId, cameraId);
+            Deliver(() => ClDownloadNtyEvent?.Invoke(equipmentId, cameraId));
         }
 
         /// <inheritdoc/>
         public void ClAreaSelectNty(int areaMode, int selectArea)
         {
-            ClAreaSelectNtyEvent?.Invoke(areaMode, selectArea);
+            Deliver(() => ClAreaSelectNtyEvent?.Invoke(areaMode, selectArea));
         }
 
         /// <inheritdoc/>
         public void ClAreaClearNty(int area)
         {
-            ClAreaClearNtyEvent?.Invoke(area);
+            Deliver(() => ClAreaClearNtyEvent?.Invoke(area));
         }
 
         /// <inheritdoc/>
         public void ClSdStreamErrorNty(int equipmentId, int cameraId)
         {
-            ClSdStreamErrorNtyEvent?.Invoke(equipmentId, cameraId);
+            Deliver(() => ClSdStreamErrorNtyEvent?.Invoke(equipmentId, cameraId));
         }
 
         /// <inheritdoc/>
         public void ClSequenceCloseNty(ConstantManager.CallControls callControl)
         {
-            ClSequenceCloseNtyEvent?.Invoke(callControl);
+            Deliver(() => ClSequenceCloseNtyEvent?.Invoke(callControl));
         }
 
         /// <inheritdoc/>
         public void ClChangeRaiseNumberOfAreaNty(int areaMode, int selectArea)
         {
-            ClChangeRaiseNumberOfAreaNtyEvent?.Invoke(areaMode, selectArea);
+            Deliver(() => ClChangeRaiseNumberOfAreaNtyEvent?.Invoke(areaMode, selectArea));
         }
 
         /// <inheritdoc/>
         public void ClGetEnhancementNty(int equipmentId, int cameraId)
         {
-            ClGetEnhancementNtyEvent?.Invoke(equipmentId, cameraId);
+            Deliver(() => ClGetEnhancementNtyEvent?.Invoke(equipmentId, cameraId));
         }
 
         /// <inheritdoc/>
         public void ClCamCtlJudgeImaegNty(ClCamCtlJudgeImaegNtyData.MethodType type, ClCamCtlJudgeImaegNtyData data)
         {
-            ClCamCtlJudgeImaegNtyEvent?.Invoke(type, data);
+            Deliver(() => ClCamCtlJudgeImaegNtyEvent?.Invoke(type, data));
         }
 
         /// <inheritdoc/>
         public void ClGetStatusNty(int equipmentId, int cameraId, int status)
         {
-            ClGetStatusNtyEvent?.Invoke(equipmentId, cameraId, status);
+            Deliver(() => ClGetStatusNtyEvent?.Invoke(equipmentId, cameraId, status));
         }
 
         /// <inheritdoc/>
         public void ClPresetSuccessNty(int presetId)
         {
-            ClPresetSuccessNtyEvent?.Invoke(presetId);
+            Deliver(() => ClPresetSuccessNtyEvent?.Invoke(presetId));
         }
 
         /// <inheritdoc/>
         public void ClCamTextReqNty(ClCamTextReqNtyData data)
         {
-            ClCamTextReqNtyEvent?.Invoke(data);
+            Deliver(() => ClCamTextReqNtyEvent?.Invoke(data));
         }
 
         /// <inheritdoc/>
         public void ClSetSequenceTimerNty(int tabId)
         {
-            ClSetSequenceTimerNtyEvent?.Invoke(tabId);
+            Deliver(() => ClSetSequenceTimerNtyEvent?.Invoke(tabId));
         }
 
         /// <inheritdoc/>
         public void ClEndExclusionCtlEventNty()
         {
-            ClEndExclusionCtlEventNtyEvent?.Invoke();
+            Deliver(() => ClEndExclusionCtlEventNtyEvent?.Invoke());
         }
 
         /// <inheritdoc/>
         public void ClEndExclusionCtlGuiNty()
         {
-            ClEndExclusionCtlGuiNtyEvent?.Invoke();
+            Deliver(() => ClEndExclusionCtlGuiNtyEvent?.Invoke());
         }
 
         /// <inheritdoc/>
         public void ClEndExclusionCtlExternalNty()
         {
-            ClEndExclusionCtlExternalNtyEvent?.Invoke();
+            Deliver(() => ClEndExclusionCtlExternalNtyEvent?.Invoke());
         }
 
         /// <inheritdoc/>
         public void ClCheckExclusionControlNty()
         {
-            ClCheckExclusionControlNtyEvent?.Invoke();
+            Deliver(() => ClCheckExclusionControlNtyEvent?.Invoke());
+        }
+
+        /// <summary>Raises an event on the client's thread without waiting for it (Post, not Send).</summary>
+        private void Deliver(Action raise)
+        {
+            if (_context == null)
+            {
+                raise();
+                return;
+            }
+            _context.Post(state => raise(), null);
         }
     }
 }
