@@ -25,6 +25,8 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             lock (_data.Lock)
             {
                 equipment = _data.Equipments.Get(equipmentId);
+                // the equipment alone: its callers add the cameras they show (GetCameraList reads them)
+                equipment?.CameraList.Clear();
                 return equipment != null ? OK : ERR;
             }
         }

@@ -51,6 +51,24 @@ namespace ASM300AP.Tests.Operation
             Asdb.GetGroupList(ref groups);
             Assert.NotEmpty(groups.Single(g => g.GroupSeq == groupSeq).CameraGroupData);
         }
+
+        [Fact]
+        public void ACameraDraggedFromTheDeviceTreeIsHandedToTheLiveMonitorAlone()
+        {
+            // as the device tree's drag builds it: the equipment read, then the dragged camera added to its list
+            EquipmentModel dragged = null;
+            CameraModel camera = null;
+            Assert.Equal(0, Asdb.GetEquipmentInfo(1, ref dragged));
+            Assert.Equal(0, Asdb.GetCameraInfo(2, ref camera));
+            dragged.CameraList.Add(camera.ChannelId, camera);
+            DragDropMemoryMap.WriteMemoryMap(dragged, System.Windows.Forms.DragDropEffects.Copy);
+
+            using (var map = System.IO.MemoryMappedFiles.MemoryMappedFile.OpenExisting(DragDropMemoryMap.MAP_NAME))
+            using (var view = map.CreateViewAccessor(0, 8))
+            {
+                Assert.Equal(new[] { 1, 2 }, new[] { view.ReadInt32(0), view.ReadInt32(4) });
+            }
+        }
     }
 
     /// <summary>
