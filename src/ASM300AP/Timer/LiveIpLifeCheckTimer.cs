@@ -52,8 +52,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Timer
             }
             APLog.PrintEx("ASM300", APLog.LogLevel.Info, "Live monitors of tab " + _content.TabId + " are started again");
             _content.LiveIPAssist?.Dispose();
-            // CreateLiveIP takes the slot of a live tab (0-3), one less than its group id (1-4)
-            _content.CreateLiveIP(_content.TabName, true, _content.TabId - 1);
+            // CreateLiveIP takes the slot of a live tab (0-3), one less than its group id (1-4); the areas are kept,
+            // so that ResetLiveIpForOpe sends their cameras to the new processes
+            _content.CreateLiveIP(_content.TabName, true, _content.TabId - 1, false);
         }
 
         /// <summary>Ends the checks for good (the tab closes); Start and Reboot do nothing afterwards.</summary>
