@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
 using Lorvolin.Bus.Asx.FW.Common;
@@ -21,13 +22,17 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// <summary>The recordings listed, as the download takes them.</summary>
         private readonly List<LogListInfo> _sdLogList = new List<LogListInfo>();
 
+        /// <summary>The rows of the SD grid, which the grid edits when a row is ticked.</summary>
+        private readonly ObservableCollection<sdlogfile> _sdLogRows = new ObservableCollection<sdlogfile>();
+
         /// <summary>The camera the list is of.</summary>
         private ImageInfo _sdLogCamera;
 
         private void SdListButton_Click(object sender, RoutedEventArgs e)
         {
             _sdLogList.Clear();
-            SdLogDataGrid.Items.Clear();
+            _sdLogRows.Clear();
+            SdLogDataGrid.ItemsSource = _sdLogRows;
             _sdLogCamera = _commonData._areaInfo[_commonData._selectArea].imageInfo;
             CommandInfo commandInfo = EquipmentManager.Instance.QueryCommand(_sdLogCamera.equipmentID, COMMAND_TYPE_CAMERA_SDCGIDOWNLOAD);
             if (commandInfo.CommandStatus != CommandStatus.Success)
@@ -54,7 +59,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 {
                     _sdLogList[i - 1].RecEndDate = time;
                 }
-                SdLogDataGrid.Items.Add(new sdlogfile { check = false, TimeDate = dispTime });
+                _sdLogRows.Add(new sdlogfile { check = false, TimeDate = dispTime });
             }
         }
 
