@@ -12,13 +12,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
     /// display settings read at start, and the state of the operation and live monitors that the program
     /// keeps for its next start (panels, frames, and what was shown before a remote restart).
     /// A value missing from the registry takes its default.
+    /// The settings the system and controller pages save are read from the server PC's registry at each use.
     /// </summary>
     public sealed class RegistryAssistant
     {
         /// <summary>Registry key of the program under HKEY_CURRENT_USER.</summary>
         public const string ROOT_KEY = @"Software\Lorvolin\ASM300AP";
 
-        /// <summary>Section of the server PC's registry holding the settings of the controller page.</summary>
+        /// <summary>Section of the server PC's registry holding the settings of the controller and system pages.</summary>
         private const string SERVER_SECTION = "ASM300_Setting";
 
         /// <summary>How the operation monitor comes up after log-on.</summary>
@@ -66,14 +67,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// <summary>Language of the help: "ja" or another language code.</summary>
         public string Culture { get; private set; }
 
-        /// <summary>Whether the maker's logo is shown in the title bar (1) or not (0).</summary>
-        public int Logo { get; private set; }
+        /// <summary>Whether the maker's logo is shown in the title bar (1) or not (0): the GUI page's setting, kept in the server PC's registry.</summary>
+        public int Logo
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "Logo"); }
+        }
 
         /// <summary>0: tabs stay in the main window; otherwise tabs can be dragged out into windows of their own.</summary>
         public int TabFixedSetting { get; private set; }
 
-        /// <summary>Whether a border is drawn around the selected camera image.</summary>
-        public bool CameraBorder { get; private set; }
+        /// <summary>Whether a border is drawn around the selected camera image: the GUI page's setting, kept in the server PC's registry.</summary>
+        public bool CameraBorder
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "CameraBorder") != 0; }
+        }
 
         /// <summary>Order of year, month and day in dates shown.</summary>
         public AsDateFormat DateFormat { get; private set; }
@@ -81,14 +88,23 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// <summary>24-hour (0) or 12-hour (1) clock.</summary>
         public int TimeNotation { get; private set; }
 
-        /// <summary>How fisheye images are decoded.</summary>
-        public int FishEyeDecodeMode { get; private set; }
+        /// <summary>How fisheye images are decoded: the drawing page's setting, kept in the server PC's registry.</summary>
+        public int FishEyeDecodeMode
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "FishEyeDecodeMode"); }
+        }
 
-        /// <summary>How images are drawn.</summary>
-        public int ImageDisplayMethod { get; private set; }
+        /// <summary>How images are drawn: the drawing page's setting, kept in the server PC's registry.</summary>
+        public int ImageDisplayMethod
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "ImageDisplayMethodSetting"); }
+        }
 
-        /// <summary>Whether fast play is drawn smoothly.</summary>
-        public bool SmoothFastPlay { get; private set; }
+        /// <summary>Whether fast play is drawn smoothly: the drawing page's setting, kept in the server PC's registry.</summary>
+        public bool SmoothFastPlay
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "SmoothFastPlay") != 0; }
+        }
 
         /// <summary>Whether play goes on when the shown cameras change.</summary>
         public bool PlayContiniue { get; private set; }
@@ -105,11 +121,17 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "OuterInterfacePort"); }
         }
 
-        /// <summary>Whether the group tree shows folders.</summary>
-        public bool IsHierarchyTree { get; private set; }
+        /// <summary>Whether the group tree shows folders: the drawing page's tree setting, kept in the server PC's registry.</summary>
+        public bool IsHierarchyTree
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "HierarchyMode") != 0; }
+        }
 
-        /// <summary>Whether camera names are shown on the maps.</summary>
-        public bool MapCamNameFlag { get; private set; }
+        /// <summary>Whether camera names are shown on the maps: the GUI page's camera name setting, kept in the server PC's registry.</summary>
+        public bool MapCamNameFlag
+        {
+            get { return RegistryRemoteObjectManager.Instance.ASDB.GetIntRegistry(SERVER_SECTION, "CameraNameDisplay") != 0; }
+        }
 
         /// <summary>Largest number of screens of a live monitor.</summary>
         public int LiveMaxScreenNumber { get; private set; }
@@ -154,17 +176,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             {
                 AutoLogoff = GetInt(root, nameof(AutoLogoff), 0);
                 Culture = GetString(root, nameof(Culture), CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
-                Logo = GetInt(root, nameof(Logo), 1);
                 TabFixedSetting = GetInt(root, nameof(TabFixedSetting), 1);
-                CameraBorder = GetBool(root, nameof(CameraBorder), true);
                 DateFormat = (AsDateFormat)GetInt(root, nameof(DateFormat), 0);
                 TimeNotation = GetInt(root, nameof(TimeNotation), 0);
-                FishEyeDecodeMode = GetInt(root, nameof(FishEyeDecodeMode), 0);
-                ImageDisplayMethod = GetInt(root, nameof(ImageDisplayMethod), 0);
-                SmoothFastPlay = GetBool(root, nameof(SmoothFastPlay), false);
                 PlayContiniue = GetBool(root, nameof(PlayContiniue), false);
-                IsHierarchyTree = GetBool(root, nameof(IsHierarchyTree), true);
-                MapCamNameFlag = GetBool(root, nameof(MapCamNameFlag), true);
                 LiveMaxScreenNumber = GetInt(root, nameof(LiveMaxScreenNumber), 16);
                 OperationMaxScreenNumber = GetInt(root, nameof(OperationMaxScreenNumber), 16);
                 StartScreenMode = (StartScreenModeType)GetInt(root, nameof(StartScreenMode), (int)StartScreenModeType.NormalStart);

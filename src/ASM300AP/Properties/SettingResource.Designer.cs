@@ -741,5 +741,275 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
                 return ResourceManager.GetString("USER_SETTING_PART_0019", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up "Level".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0001 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0001", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "View settings".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0002 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0002", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Alarm reset".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0003 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0003", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Print and still picture".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0004 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0004", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "File conversion".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0005 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0005", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Download / upload".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0006 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0006", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Manual recording start / stop".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0007 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0007", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Playback".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0008 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0008", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Preset registration".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0009 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0009", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "SD / memory card operation".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0010 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0010", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Camera control".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0011 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0011", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Preset names".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0012 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0012", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "AUX names".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0013 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0013", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Personal data with audio: change and extraction".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0014 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0014", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Audio playback".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0015 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0015", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "View alarm log".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0016 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0016", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Delete alarm log".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0017 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0017", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "View equipment error log".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0018 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0018", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "View network error log".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0019 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0019", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Face registration".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0020 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0020", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Face alarm / face search".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0021 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0021", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Delete face alarms".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0022 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0022", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Export face alarms".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0023 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0023", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Face recognition area".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0024 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0024", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Particular person search".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0025 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0025", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Particular person search output".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0026 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0026", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Face alarm mail".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0027 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0027", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Visibility enhancement".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0028 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0028", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "POS search".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0029 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0029", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "PC output (MOR)".
+        /// </summary>
+        internal static string USER_INNER_LEVEL_0030 {
+            get {
+                return ResourceManager.GetString("USER_INNER_LEVEL_0030", resourceCulture);
+            }
+        }
     }
 }

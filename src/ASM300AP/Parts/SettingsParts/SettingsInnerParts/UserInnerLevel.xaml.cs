@@ -15,6 +15,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
     /// The level page of the user settings: one row of functions for each operation level. The
     /// administrators' level (LV0) has every function and is shown for reference; levels LV1 to LV10 are
     /// read from and saved to the database.
+    /// A heading row above the rows names the function of each column.
     /// </summary>
     public partial class UserInnerLevel : Grid
     {
@@ -36,6 +37,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             UserLevelControl administrators = new UserLevelControl { Level = Level.LV0, TextColumnWidth = LEVEL_COLUMN_WIDTH, IsEnabled = false };
             administrators.SetUserLevelZero();
             LevelList.Children.Add(administrators);
+            LineUp(administrators);
+            // a heading over each function column the rows show (the rows' cells are in column order)
+            foreach (UIElement heading in LevelHeading.Children)
+            {
+                heading.Visibility = administrators.Children[Grid.GetColumn(heading)].Visibility;
+            }
 
             foreach (Level level in Enum.GetValues(typeof(Level)))
             {
@@ -48,11 +55,21 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 UserLevelControl control = new UserLevelControl { Level = level, TextColumnWidth = LEVEL_COLUMN_WIDTH };
                 control.SetUserLevel(levelSetting);
                 LevelList.Children.Add(control);
+                LineUp(control);
             }
 
             UserDataModel user = null;
             ASDBRemoteObjectManager.Instance.ASDB.GetUserInfo(PermissionController.Instance.LogOnUserInfo.UserSeq, ref user);
             SaveBtn.IsEnabled = user.AdminFlag != 0;
+        }
+
+        /// <summary>Gives the row's columns the widths of the heading's columns they stand under.</summary>
+        private void LineUp(UserLevelControl row)
+        {
+            for (int i = 0; i < row.ColumnDefinitions.Count; i++)
+            {
+                row.ColumnDefinitions[i].SharedSizeGroup = LevelHeading.ColumnDefinitions[i].SharedSizeGroup;
+            }
         }
 
         private async void SaveBtn_Click(object sender, RoutedEventArgs e)
