@@ -145,8 +145,11 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 ScreenCount = group.ScreenCount,
                 CameraGroupData = new Collection<CameraGroupDataModel>(),
             };
-            foreach (GroupSettingInfoModel info in group.SettingInfoCollection)
+            // one entry per screen of the layout (201: 2 screens, 401: 4...), an empty one where a screen holds no camera
+            int screens = group.ScreenCount >= 100 ? group.ScreenCount / 100 : group.ScreenCount;
+            for (int areaNo = 1; areaNo <= screens; areaNo++)
             {
+                GroupSettingInfoModel info = group.SettingInfoCollection.FirstOrDefault(i => i.AreaNo == areaNo) ?? new GroupSettingInfoModel { AreaNo = areaNo };
                 CameraModel camera = _data.FindCamera(info.CameraId);
                 model.CameraGroupData.Add(new CameraGroupDataModel
                 {

@@ -169,14 +169,12 @@ namespace LiveMonitor
 
         public void SvStopAllAreaNty(int value, bool isClose)
         {
+            // a stop-all stops what was shown, whether the monitor closes next (isClose) or shows other cameras
             lock (_lock)
             {
-                if (isClose)
+                for (int i = 0; i < AREA_COUNT; i++)
                 {
-                    for (int i = 0; i < AREA_COUNT; i++)
-                    {
-                        _areas[i] = EmptyArea();
-                    }
+                    _areas[i] = EmptyArea();
                 }
             }
         }

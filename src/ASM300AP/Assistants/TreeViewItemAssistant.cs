@@ -108,7 +108,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                     continue;
                 }
                 var node = GroupNode(group, null, fontSize, mouseDown, isExpanded);
-                foreach (CameraGroupDataModel entry in group.CameraGroupData ?? new Collection<CameraGroupDataModel>())
+                foreach (CameraGroupDataModel entry in (group.CameraGroupData ?? new Collection<CameraGroupDataModel>()).Where(c => c.CameraId != 0))
                 {
                     node.Items.Add(new AsmTreeViewModel
                     {

@@ -732,5 +732,41 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
                 return ResourceManager.GetString("UPDATE_CHECK_0001", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up "Wiper high".
+        /// </summary>
+        internal static string OPERATION_CONTENT_WIPER_HIGH {
+            get {
+                return ResourceManager.GetString("OPERATION_CONTENT_WIPER_HIGH", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Wiper low".
+        /// </summary>
+        internal static string OPERATION_CONTENT_WIPER_LOW {
+            get {
+                return ResourceManager.GetString("OPERATION_CONTENT_WIPER_LOW", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Wiper interval".
+        /// </summary>
+        internal static string OPERATION_CONTENT_WIPER_INT {
+            get {
+                return ResourceManager.GetString("OPERATION_CONTENT_WIPER_INT", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "Wiper preset".
+        /// </summary>
+        internal static string OPERATION_CONTENT_WIPER_PRESET {
+            get {
+                return ResourceManager.GetString("OPERATION_CONTENT_WIPER_PRESET", resourceCulture);
+            }
+        }
     }
 }

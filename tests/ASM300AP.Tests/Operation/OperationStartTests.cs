@@ -40,7 +40,8 @@ namespace ASM300AP.Tests.Operation
             timer.ShowNextGroup(true);
 
             Assert.Equal(2, shown.Count);
-            Assert.All(shown, g => Assert.Equal(new[] { 1, 2 }, g.CameraGroupData.Select(c => c.CameraId)));
+            // one entry per screen of the group's 4, as the CU950 group key reads them: an empty one where no camera is
+            Assert.All(shown, g => Assert.Equal(new[] { 1, 2, 0, 0 }, g.CameraGroupData.Select(c => c.CameraId)));
             SequenceListModel byController;
             Assert.Equal(0, Asdb.GetControllerSequenceInfo(1, out byController));
             Assert.Equal("Ground floor", byController.SeqCameraGroupData.Single().GroupName);

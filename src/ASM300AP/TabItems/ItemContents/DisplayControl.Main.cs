@@ -487,7 +487,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             LiveIP_Assist.WcfCtl.HddCommandNty(SvHddCommandNtyData.CommandType.STOP, IntPtr.Zero);
             LiveIP_Assist.WcfCtl.RestartAllAreaNty((int)PlayStateType.Live);
-            _G.PlayState = PlayStateType.Live;
+            _G.PlayState = PlayStateType.Stop;
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             LiveIP_Assist.WcfCtl.HddCommandNty(SvHddCommandNtyData.CommandType.GO_LIVE, System.IntPtr.Zero);
             LiveIP_Assist.WcfCtl.RestartAllAreaNty((int)PlayStateType.Live);
-            _G.PlayState = PlayStateType.Live;
+            _G.PlayState = PlayStateType.Stop;
             if (writeLog)
             {
                 CommonControlEvent.OperationLogWriterLap("OPE_LOG_PLAY_CLICK_GOLIVE", false, false, false, _G);

@@ -5,7 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Lorvolin.Bus.Asx.FW.APLogLib;
+using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
@@ -42,6 +44,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 
         private readonly Dictionary<int, Button> _cameraIcons = new Dictionary<int, Button>();
         private readonly HashSet<int> _errorCameras = new HashSet<int>();
+        private readonly List<Button> _mapLinks = new List<Button>();
         private AsmTreeViewModel _shownMap;
 
         /// <summary>
@@ -233,6 +236,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 MapCanvas.Children.Remove(icon);
             }
             _cameraIcons.Clear();
+            foreach (Button link in _mapLinks)
+            {
+                MapCanvas.Children.Remove(link);
+            }
+            _mapLinks.Clear();
             _shownMap = map;
             if (map == null)
             {
@@ -257,20 +265,39 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             foreach (MapMonitorInfoCameraModel camera in map.MapCameraData)
             {
                 Button icon = CreateCameraIcon(camera, map.MapCameraScale);
-                Point position = GetIconPosition(camera.XPosition, camera.YPosition, MapCanvas.Width, MapCanvas.Height);
-                Canvas.SetLeft(icon, position.X);
-                Canvas.SetTop(icon, position.Y);
-                MapCanvas.Children.Add(icon);
-                // the stored point is the centre of the icon: shift it once the icon is laid out
-                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, new Action(() =>
-                {
-                    Canvas.SetLeft(icon, position.X - icon.ActualWidth / 2);
-                    Canvas.SetTop(icon, position.Y - icon.ActualHeight / 2);
-                }));
+                PlaceIcon(icon, camera.XPosition, camera.YPosition);
                 _cameraIcons[camera.CameraId] = icon;
                 SetIconError(icon, _errorCameras.Contains(camera.CameraId));
             }
+            // the links to other maps placed on this map: a click opens the linked map
+            foreach (MapIconDataModel link in map.MapIconData)
+            {
+                var button = new Button { Tag = link.MapIconSeq, ToolTip = link.ParentMapName, Padding = new Thickness(1) };
+                button.Content = new Image { Source = new BitmapImage(new Uri(ConstantManager.Instance.GetFileNameOfMapIconOnMap())), Stretch = Stretch.None };
+                button.Click += MapLink_Click;
+                PlaceIcon(button, link.MapXPosition, link.MapYPosition);
+                _mapLinks.Add(button);
+            }
             APLog.Print("MapContent", APLog.LogLevel.Debug, "ShowMap() map=" + map.MapID + " cameras=" + _cameraIcons.Count);
+        }
+
+        private void PlaceIcon(Button icon, int x, int y)
+        {
+            Point position = GetIconPosition(x, y, MapCanvas.Width, MapCanvas.Height);
+            Canvas.SetLeft(icon, position.X);
+            Canvas.SetTop(icon, position.Y);
+            MapCanvas.Children.Add(icon);
+            // the stored point is the centre of the icon: shift it once the icon is laid out
+            Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, new Action(() =>
+            {
+                Canvas.SetLeft(icon, position.X - icon.ActualWidth / 2);
+                Canvas.SetTop(icon, position.Y - icon.ActualHeight / 2);
+            }));
+        }
+
+        private void MapLink_Click(object sender, RoutedEventArgs e)
+        {
+            ShowMap(FindMap(MapTreeView.ItemsSource as IEnumerable<AsmTreeViewModel>, (int)((Button)sender).Tag));
         }
 
         private Button CreateCameraIcon(MapMonitorInfoCameraModel camera, double scale)
@@ -283,7 +310,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             }
             else
             {
-                icon.Content = camera.CameraName;
+                // no image of its own: the state icon of its kind (fixed or pan-tilt), as the map settings page draws it
+                CameraModel cameraInfo = null;
+                ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(camera.CameraId, ref cameraInfo);
+                int pantiltType = cameraInfo != null ? cameraInfo.PanTiltType : 0;
+                BitmapImage image = StateIcon(pantiltType, CameraIconState.NORMAL);
+                icon.Content = new Image { Source = image, Width = image.Width * scale, Height = image.Height * scale, Tag = pantiltType };
             }
             icon.Click += CameraIcon_Click;
 
@@ -325,14 +357,25 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             {
                 return;
             }
+            // the AUX terminal is the camera's terminal (channel) on its equipment; the operation type carries on/off
             var args = new MasterWindow.MainApEquipmentAuxEventArgs(cameraInfo.CameraName, cameraInfo.CameraId, cameraInfo.ChannelId,
-                equipmentInfo.EquipmentName, equipmentInfo.EquipmentId, equipmentInfo.EquipmentType, on ? 1 : 0, true);
+                equipmentInfo.EquipmentName, equipmentInfo.EquipmentId, equipmentInfo.EquipmentType, cameraInfo.ChannelId, on);
             CameraIconOperateAux?.Invoke(this, args);
         }
 
         private static void SetIconError(Button icon, bool isError)
         {
             icon.BorderBrush = isError ? Brushes.Red : Brushes.Transparent;
+            var image = icon.Content as Image;
+            if (image != null && image.Tag is int)
+            {
+                image.Source = StateIcon((int)image.Tag, isError ? CameraIconState.ERROR : CameraIconState.NORMAL);
+            }
+        }
+
+        private static BitmapImage StateIcon(int pantiltType, CameraIconState state)
+        {
+            return new BitmapImage(new Uri(ConstantManager.Instance.GetFileNameOfCameraIconOnMapNew(pantiltType, (int)state)));
         }
 
         private IEnumerable<MapMonitorInfoCameraModel> GetMapCameras()

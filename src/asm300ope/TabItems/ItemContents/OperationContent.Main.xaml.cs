@@ -808,6 +808,53 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             _hddControl.picGoToLast(sender, e, ConstantManager.CallControls.Ope, true);
         }
 
+        // camera operation panel: a pan/tilt, zoom or focus button moves the camera of the selected area while held down
+
+        /// <summary>Selected area as the live monitor takes it for camera operations (0 in the single-area layout).</summary>
+        private int CameraOperationArea
+        {
+            get { return _commonData._areaMode == AreaModeType.SINGLE_AREA ? 0 : _commonData._selectArea; }
+        }
+
+        private void PanTiltButton_Down(object sender, MouseButtonEventArgs e)
+        {
+            int[] direction = ((string)((FrameworkElement)sender).Tag).Split(',').Select(int.Parse).ToArray();
+            _liveIP_Assist.WcfCtl.CamPantiltNty(SvCamPantiltNtyData.PantiltPantiltType.MOVE, (int)_commonData._areaMode, CameraOperationArea, direction[0], direction[1]);
+        }
+
+        private void PanTiltButton_Up(object sender, MouseButtonEventArgs e)
+        {
+            _liveIP_Assist.WcfCtl.CamPantiltNty(SvCamPantiltNtyData.PantiltPantiltType.STOP, (int)_commonData._areaMode, CameraOperationArea, 0, 0);
+        }
+
+        private void ZoomButton_Down(object sender, MouseButtonEventArgs e)
+        {
+            var type = (SvCamZoomNtyData.ZoomType)Enum.Parse(typeof(SvCamZoomNtyData.ZoomType), (string)((FrameworkElement)sender).Tag);
+            _liveIP_Assist.WcfCtl.CamZoomNty(type, (int)_commonData._areaMode, CameraOperationArea);
+        }
+
+        private void ZoomButton_Up(object sender, MouseButtonEventArgs e)
+        {
+            _liveIP_Assist.WcfCtl.CamZoomNty(SvCamZoomNtyData.ZoomType.STOP, (int)_commonData._areaMode, CameraOperationArea);
+        }
+
+        private void FocusButton_Down(object sender, MouseButtonEventArgs e)
+        {
+            var type = (SvCamFocusNtyData.FocusType)Enum.Parse(typeof(SvCamFocusNtyData.FocusType), (string)((FrameworkElement)sender).Tag);
+            _liveIP_Assist.WcfCtl.CamFocusNty(type, (int)_commonData._areaMode, CameraOperationArea);
+        }
+
+        private void FocusButton_Up(object sender, MouseButtonEventArgs e)
+        {
+            _liveIP_Assist.WcfCtl.CamFocusNty(SvCamFocusNtyData.FocusType.STOP, (int)_commonData._areaMode, CameraOperationArea);
+        }
+
+        private void LumiButton_Click(object sender, RoutedEventArgs e)
+        {
+            var type = (SvCamLumiNtyData.LumiType)Enum.Parse(typeof(SvCamLumiNtyData.LumiType), (string)((FrameworkElement)sender).Tag);
+            _liveIP_Assist.WcfCtl.CamLumiNty(type, (int)_commonData._areaMode, CameraOperationArea);
+        }
+
         private void DownloadBtn_Click(object sender, RoutedEventArgs e)
         {
             _downloadCommonControl.DownloadProcess(DownloadTreeView, DLStartDatePicker, DLStartHourComboBox, DLStartMinComboBox, DLStartSecComboBox,
