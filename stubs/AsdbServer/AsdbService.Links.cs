@@ -213,10 +213,19 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             {
                 if (update)
                 {
-                    if (linkage.ExDeviceLinkageID == 0)
+                    if (id != 0)
                     {
-                        // a new linkage overwriting the one its registration was answered with
+                        // a linkage overwriting the one its registration or update was answered with
                         linkage.ExDeviceLinkageID = id;
+                    }
+                    // moved onto another linkage's alarm, source and target: answered as an add is
+                    ExDeviceLinkageModel other = _data.ExDeviceLinkages.Where(l => l.ExDeviceLinkageID != linkage.ExDeviceLinkageID
+                        && l.AlarmType == linkage.AlarmType && l.EquipmentID == linkage.EquipmentID && l.CameraID == linkage.CameraID
+                        && l.Category == linkage.Category && l.Action == linkage.Action && l.ActionTargetID == linkage.ActionTargetID).FirstOrDefault();
+                    if (other != null)
+                    {
+                        id = other.ExDeviceLinkageID;
+                        return DUPLICATE;
                     }
                     if (!_data.ExDeviceLinkages.Update(linkage))
                     {
@@ -294,6 +303,14 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             }
             lock (_data.Lock)
             {
+                // moved onto another linkage's alarm and source: answered as an add is
+                AlarmLinkageModel other = _data.AlarmLinkages.Where(l => l.AlarmLinkageID != alarmLinkage.AlarmLinkageID && l.AlarmType == alarmLinkage.AlarmType
+                    && l.EquipmentID == alarmLinkage.EquipmentID && l.CameraID == alarmLinkage.CameraID).FirstOrDefault();
+                if (other != null)
+                {
+                    id = other.AlarmLinkageID;
+                    return DUPLICATE;
+                }
                 if (!_data.AlarmLinkages.Update(alarmLinkage))
                 {
                     return ERR;

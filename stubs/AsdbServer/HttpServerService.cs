@@ -132,7 +132,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 return;
             }
             Directory.CreateDirectory(AccessLogFolder);
-            if (File.Exists(LogFile(0)) && new FileInfo(LogFile(0)).Length >= _log.Size * 1024L)
+            if (File.Exists(LogFile(0)) && new FileInfo(LogFile(0)).Length >= _log.Size * 1024L * 1024L)
             {
                 File.Delete(LogFile(Math.Max(_log.FileNumber, 1) - 1));
                 for (int i = _log.FileNumber - 2; i >= 0; i--)

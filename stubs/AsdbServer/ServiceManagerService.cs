@@ -53,7 +53,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 
         public bool StopCheckTimeLineServerService()
         {
-            return _state.TimeLineServiceRunning;
+            return !_state.TimeLineServiceRunning;
         }
 
         public void StartTimeLineServerService()

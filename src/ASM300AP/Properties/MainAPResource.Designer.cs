@@ -104,7 +104,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "This function cannot be used with the current licence.".
+        ///   Looks up "The value is out of range.".
         /// </summary>
         internal static string COM_MSG_TEXT_OUTOFUSE {
             get {
@@ -1216,6 +1216,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         internal static string VMD_SEARCH_PART_0014 {
             get {
                 return ResourceManager.GetString("VMD_SEARCH_PART_0014", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up "This function cannot be used with the current licence.".
+        /// </summary>
+        internal static string COM_MSG_TEXT_LICENCE_OUTOFUSE {
+            get {
+                return ResourceManager.GetString("COM_MSG_TEXT_LICENCE_OUTOFUSE", resourceCulture);
             }
         }
     }

@@ -356,7 +356,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         int GetExDeviceSetting(ref ExDeviceSetting exDeviceSetting);
 
         /// <summary>
-        /// Registers (update false) or rewrites an external device linkage (one without id: the one of id); its id is
+        /// Registers (update false) or rewrites an external device linkage (given an id: the one of id); its id is
         /// returned. RetValue.DUPLICATE: the same alarm of the same source already drives the same target (its id returned).
         /// </summary>
         int SetExDeviceLinkage(ExDeviceLinkageModel linkage, bool update, ref int id);
@@ -370,7 +370,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Registers an alarm linkage; its id is returned. RetValue.DUPLICATE: the alarm of the source has one (its id returned).</summary>
         int AddAlarmLinkageSetting(AlarmLinkageModel alarmLinkage, ref int id);
 
-        /// <summary>Rewrites an alarm linkage; its id is returned.</summary>
+        /// <summary>Rewrites an alarm linkage; its id is returned. RetValue.DUPLICATE: another has the alarm of the source (its id returned).</summary>
         int UpdateAlarmLinkageSetting(AlarmLinkageModel alarmLinkage, ref int id);
 
         /// <summary>Deletes the alarm linkages.</summary>

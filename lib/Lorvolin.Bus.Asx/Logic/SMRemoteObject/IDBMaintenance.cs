@@ -7,7 +7,7 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
     /// </summary>
     public interface IDBMaintenance
     {
-        /// <summary>Whether the timeline server service is running.</summary>
+        /// <summary>Whether the timeline server service is stopped.</summary>
         bool StopCheckTimeLineServerService();
 
         /// <summary>Starts the timeline server service.</summary>

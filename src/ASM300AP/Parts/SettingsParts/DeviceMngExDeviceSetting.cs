@@ -37,13 +37,17 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
             }
             else
             {
-                this.Children.Add(new TextBlock { Text = MainAPResource.COM_MSG_TEXT_OUTOFUSE, Margin = new Thickness(10) });
+                this.Children.Add(new TextBlock { Text = MainAPResource.COM_MSG_TEXT_LICENCE_OUTOFUSE, Margin = new Thickness(10) });
             }
             this.Unloaded += this.OnUnloaded;
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
+            // a main-tab switch unloads the part inside its window: it is closed for good once it no longer reaches one
+            DependencyObject top = this;
+            while (LogicalTreeHelper.GetParent(top) != null) top = LogicalTreeHelper.GetParent(top);
+            if (top is Window) return;
             ((IDisposable)this._inner)?.Dispose();
         }
     }

@@ -9,7 +9,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel
         /// <summary>Whether the log is written (1) or not (0).</summary>
         public int ExternalAccessLogFlg { get; set; }
 
-        /// <summary>Size of one log file in kilobytes.</summary>
+        /// <summary>Size of one log file in megabytes.</summary>
         public int Size { get; set; }
 
         /// <summary>Number of log files kept.</summary>
