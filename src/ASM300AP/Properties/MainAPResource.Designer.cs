@@ -302,7 +302,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "AUX off".
+        ///   Looks up "AUX external output".
         /// </summary>
         internal static string MAP_CONTENT_AUX_OFF {
             get {
@@ -311,7 +311,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         }
 
         /// <summary>
-        ///   Looks up "AUX on".
+        ///   Looks up "AUX on/off".
         /// </summary>
         internal static string MAP_CONTENT_AUX_ON {
             get {

@@ -357,7 +357,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             {
                 return;
             }
-            // the AUX terminal is the camera's terminal (channel) on its equipment; the operation type carries on/off
+            // the AUX terminal is the camera's terminal (channel) on its equipment; the operation type: true on/off, false external output
             var args = new MasterWindow.MainApEquipmentAuxEventArgs(cameraInfo.CameraName, cameraInfo.CameraId, cameraInfo.ChannelId,
                 equipmentInfo.EquipmentName, equipmentInfo.EquipmentId, equipmentInfo.EquipmentType, cameraInfo.ChannelId, on);
             CameraIconOperateAux?.Invoke(this, args);
