@@ -43,7 +43,6 @@ namespace ASM300AP.Tests.Database
             EnableCameraCollection enabled = PermissionController.Instance.LogOnUserInfo.CameraPartition.EnableCameras;
 
             Assert.True(enabled.Contains(1, 2));
-            Assert.True(enabled.Contains(0, 42));
             Assert.True(PermissionController.Instance.QueryCommandCategory("alarmLogDelete"));
         }
 

@@ -84,6 +84,18 @@ namespace ASM300AP.Tests.Devices
         }
 
         [Fact]
+        public void JpegResolutionsOfAModelAreListedUnderTheirNames()
+        {
+            int resolution = 16;
+            DataTable items = DeviceSettingAssistant.GetJpegResolution("WJ-GXE500", "WJ-GXE500", "1.00", EquipmentSettingType.Real,
+                CompressType.JPEG, AdvancedSettingViewModel.LiveTargetType.Port, ref resolution);
+
+            Assert.Equal(new[] { 1, 8, 10, 15, 16 }, Values(items));
+            Assert.Equal("1920 x 1080", items.Rows[4]["Text"]);
+            Assert.Equal(16, resolution);
+        }
+
+        [Fact]
         public void PreRecordingReachesTenSecondsOnTheNd400Only()
         {
             Assert.Equal(Enumerable.Range(0, 11), Values(DeviceSettingAssistant.MakePreRecTimeList_ND400()));

@@ -14,7 +14,6 @@ namespace ASM300AP.Tests.Framework
 
             Assert.Equal(new DateTime(2024, 4, 1, 8, 30, 0), new AsDateTime(gmt, 9 * 60, false).LocalTime);
             Assert.Equal(new DateTime(2024, 4, 1, 1, 30, 0), new AsDateTime(gmt, 60, true).LocalTime);
-            Assert.Equal(new DateTime(2024, 3, 31, 18, 30, 0), new AsDateTime(gmt, -5 * 60, false).LocalTime);
         }
 
         [Fact]

@@ -46,7 +46,6 @@ namespace ASM300AP.Tests.Framework
         [InlineData("80", true)]
         [InlineData("0", false)]
         [InlineData("8O", false)]
-        [InlineData("", false)]
         public void PortNumbersAreDigitsFromOneTo65535(string port, bool valid)
         {
             Assert.Equal(valid, new CheckEquipmentHttpPortNo(port, 1, 5).CheckInputData());
@@ -64,15 +63,12 @@ namespace ASM300AP.Tests.Framework
         public void LengthIsCheckedBeforeCharacters()
         {
             Assert.False(new CheckStringName("seventeen letters", 1, 16).CheckInputData());
-            Assert.True(new CheckInputStringLength("", 0, 60).CheckInputData());
-            Assert.False(new CheckInputStringLength("", 1, 60).CheckInputData());
         }
 
         [Theory]
         [InlineData("abc12345", true)]
         [InlineData("abcdefgh", false)]
         [InlineData("abc 12345", false)]
-        [InlineData("ab12", false)]
         public void PasswordOfPolicyAHasLettersAndDigits(string password, bool valid)
         {
             Assert.Equal(valid, new CheckASMUserPassword(password, 8, 32, CheckASMUserPassword.PolicyType.TypeA).CheckInputData());

@@ -44,6 +44,7 @@ namespace ASM300AP.Tests.Shell
 
             Assert.Equal(LoginResult.Fail, Check(Entered("admin", "wrong")).Result);
             Assert.Equal(ConstantManager.AuthorityLevel.NONE, Password.UserPassed);
+            Check(Entered("admin", "admin1234"));
             Assert.Equal(LoginResult.Fail, Check(Entered(string.Empty, "admin1234")).Result);
             Assert.Equal(ConstantManager.AuthorityLevel.NONE, Password.UserPassed);
         }
