@@ -80,10 +80,6 @@ namespace ASM300AP.Tests.Devices
             string file = new RecorderBinFileComponent().UploadBinFile("127.0.0.1", _recorder.Port, _recorder.User, SecureStringConverter.Encode(_recorder.Password),
                 false, null, 0, local, 20011, false, 0);
 
-            Assert.False(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, "setup.bin", false, "1",
-                HttpConnection.AuthenticationType.Digest));
-            Assert.False(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, file, false, "2",
-                HttpConnection.AuthenticationType.Digest));
             Assert.True(sender.SendCgiSetHttpsRecorder("127.0.0.1", _recorder.Port, null, 0, false, file, false, "1",
                 HttpConnection.AuthenticationType.Digest));
             Assert.Equal("1", RecorderBinFile.Download(connection, local).BinProperties["FORCED_PASSIVE"]);

@@ -164,6 +164,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 foreach (EquipmentSettingDataInfo info in reader.EqSettingInfoList)
                 {
                     info.Source.RecorderInfo = info.RecorderInfo;
+                    info.Source.MacAddress = info.MacAddress;
                     _readWith[info.RecorderInfo] = ReadKey(info.Source);
                 }
                 SetTrees(chosen);
@@ -241,6 +242,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 {
                     AdvancedSettingTreeNodeViewModel encoder = NewDeviceNode(device);
                     encoder.CamModel = device.RecorderInfo.CameraList.Values.FirstOrDefault();
+                    SetRecordingSettings(encoder, device.EquipmentType, null);
                     foreach (CameraModel camera in device.RecorderInfo.CameraList.Values)
                     {
                         AdvancedSettingTreeNodeViewModel channel = CreateTreeNodeEncorderChItem(device, device.RecorderInfo, camera);
