@@ -213,6 +213,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             Tab_Dragablez.DragablzDragCompleted += ItemDragCompleted;
             Tab_Dragablez.SelectionChanged += Tab_Dragablez_SelectionChanged;
             Tab_Dragablez.ClosingItemCallback = ClosingTabItem;
+            // the number of the main window among the windows the menu opens a closed tab in again
+            Tag = 0u;
             Tab_Dragablez.InterTabController = new InterTabController { InterTabClient = this };
         }
 
@@ -312,11 +314,16 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 
         /// <summary>
         /// A tab closes from its header when its content lets it: the settings tab asks about unsaved changes
-        /// and may stay open.
+        /// and may stay open. The window it closes in is kept for the menu, which opens the tab there again.
         /// </summary>
         internal static void ClosingTabItem(ItemActionCallbackArgs<TabablzControl> args)
         {
             var tab = args.DragablzItem.Content as AsmTabItem;
+            BackupTabType? type = tab != null ? ChildWindow.BackupTypeOf(tab) : null;
+            if (type != null)
+            {
+                WindowStateBackupAssistant.BackupWindowStateInfo(type.Value, Window.GetWindow(args.Owner));
+            }
             if (tab == null || !tab.ExecTabClosing(true))
             {
                 args.Cancel();

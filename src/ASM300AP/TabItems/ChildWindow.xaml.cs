@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Threading;
-using Dragablz;
 using MahApps.Metro.Controls;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
 
@@ -31,7 +30,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
             LocationChanged += (sender, e) => ForEachTab(tab => tab.ExecParentMoving());
             SizeChanged += (sender, e) => ForEachTab(tab => tab.ExecParentSizing());
             Closing += ChildWindow_Closing;
-            Tab_Dragablez.ClosingItemCallback = ClosingTabItem;
+            Tab_Dragablez.ClosingItemCallback = MasterWindow.ClosingTabItem;
             // closed after a tab moved out has taken its live-monitor windows along (placed at Loaded priority)
             ((INotifyCollectionChanged)Tab_Dragablez.Items).CollectionChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -122,20 +121,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
             }
         }
 
-        /// <summary>A tab closing from its header keeps this window's place for the menu, as the window's closing does.</summary>
-        private void ClosingTabItem(ItemActionCallbackArgs<TabablzControl> args)
-        {
-            var tab = args.DragablzItem.Content as AsmTabItem;
-            BackupTabType? type = tab != null ? BackupTypeOf(tab) : null;
-            if (type != null)
-            {
-                WindowStateBackupAssistant.BackupWindowStateInfo(type.Value, this);
-            }
-            MasterWindow.ClosingTabItem(args);
-        }
-
         /// <summary>The kind under which a closed tab's window is kept; null for a tab that is not opened again.</summary>
-        private static BackupTabType? BackupTypeOf(AsmTabItem tab)
+        internal static BackupTabType? BackupTypeOf(AsmTabItem tab)
         {
             if (tab is MapTabItem)
             {
