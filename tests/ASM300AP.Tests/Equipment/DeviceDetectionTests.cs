@@ -35,7 +35,7 @@ namespace ASM300AP.Tests.Equipment
                 DeviceDetectionCompletedEventArgs completed = null;
                 int progress = 0;
                 var done = new ManualResetEventSlim();
-                EquipmentDetection.ChangeEvent = (sender, e) => progress = e.ProgressPercentage;
+                EquipmentDetection.ChangeEvent = (sender, e) => progress = Math.Max(progress, e.ProgressPercentage);
                 EquipmentDetection.CompEvent = (sender, e) => { completed = e; done.Set(); };
 
                 Assert.Equal(ErrorCode.Success, detection.startDeviceDetection(1));
