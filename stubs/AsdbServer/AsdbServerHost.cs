@@ -52,12 +52,13 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             RegistryService registry = new RegistryService(Path.Combine(dataFolder, REGISTRY_FILE));
             Publish(registry, RegistryRemoteObjectManager.OBJECT_NAME);
             Publish(new ServiceManagerService(state, data, registry), SMRemoteObjectManager.OBJECT_NAME);
-            Publish(new ControlService(state), "ServiceRemoteObject");
+            Publish(new ControlService(state, data), "ServiceRemoteObject");
         }
 
         /// <summary>Withdraws the objects and closes the channels.</summary>
         public void Stop()
         {
+            _objects.OfType<ControlService>().ToList().ForEach(c => c.StopReceiver());
             _objects.ForEach(o => RemotingServices.Disconnect(o));
             _objects.Clear();
             foreach (IChannel channel in _channels)

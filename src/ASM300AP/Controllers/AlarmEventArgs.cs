@@ -7,8 +7,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
     /// </summary>
     public class AlarmEventArgs : EventArgs
     {
-        public AlarmEventArgs(int equipmentId, int cameraId, string title, string message, DateTime occurTime)
+        public AlarmEventArgs(int equipmentId, int cameraId, string title, string message, DateTime occurTime, int alarmType = 0)
         {
+            AlarmType = alarmType;
             EquipmentId = equipmentId;
             CameraId = cameraId;
             Title = title;
@@ -25,5 +26,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
         public string Message { get; }
 
         public DateTime OccurTime { get; }
+
+        /// <summary>Kind of the alarm (the ID of AlarmLinkage.xml).</summary>
+        public int AlarmType { get; }
     }
 }
