@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using System.Windows.Threading;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
@@ -20,15 +21,16 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
     /// </summary>
     public class LiveMonitorAlarmEventControl
     {
-        private readonly Window _window;
-        private OperationContent _monitor;
+        private readonly Dispatcher _dispatcher;
+        private DisplayControl _display;
+        private OperationContentData _data;
         private SvImageInfoNtyData _userAreas;
         private int _userGroup;
         private bool _userSequence;
 
         public LiveMonitorAlarmEventControl(Window window, LiveWindowType type)
         {
-            _window = window;
+            _dispatcher = window.Dispatcher;
         }
 
         /// <summary>Whether the live monitors show what the user chose or the cameras of an alarm.</summary>
@@ -46,24 +48,24 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             CameraGroupModel group = LinkedGroup(e);
             if (group != null)
             {
-                _window.Dispatcher.BeginInvoke(new Action(() => ShowAlarmGroup(group)));
+                _dispatcher.BeginInvoke(new Action(() => ShowAlarmGroup(group)));
             }
         }
 
         /// <summary>Cancels the alarm mode: the monitor shows again what the user had chosen.</summary>
         public void mnuAlarmModeCancelToolStripMenuItem_Click()
         {
-            if (MonitaState == MonitorMode.Normal || _monitor == null)
+            if (MonitaState == MonitorMode.Normal || _display == null)
             {
                 return;
             }
             MonitaState = MonitorMode.Normal;
-            DisplayControl display = _monitor.displayControl;
-            display.mnuStrokesSwitchEx(_userAreas, ConstantManager.CallControls.None);
-            _monitor._commonData._lastGroupID = _userGroup;
+            _display.mnuStrokesSwitchEx(_userAreas, ConstantManager.CallControls.None);
+            _data._lastGroupID = _userGroup;
+            _display.LiveIP_Assist.WcfCtl.AlarmAutoRetNty((int)MonitaState, (int)_data._areaMode);
             if (_userSequence)
             {
-                display.SequenceTimer.Start();
+                _display.SequenceTimer.Start();
             }
         }
 
@@ -74,14 +76,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 
         private void ShowAlarmGroup(CameraGroupModel group)
         {
-            MasterWindow master = (MasterWindow)_window;
-            OperationContent monitor = master.Tab_Dragablez.Items.OfType<LiveTabItem>().Select(t => t.LiveTabItemContent).FirstOrDefault(c => c.TabId == 1)
-                ?? master.OpeItem.OperationTabItemContent;
-            DisplayControl display = monitor.displayControl;
             if (MonitaState == MonitorMode.Normal)
             {
+                MasterWindow master = (MasterWindow)Application.Current.MainWindow;
+                OperationContent monitor = master.Tab_Dragablez.Items.OfType<LiveTabItem>().Select(t => t.LiveTabItemContent).FirstOrDefault(c => c.TabId == 1)
+                    ?? master.OpeItem.OperationTabItemContent;
                 OperationContentData data = monitor._commonData;
-                _monitor = monitor;
+                DisplayControl display = monitor.displayControl;
+                _display = display;
+                _data = data;
                 _userAreas = new SvImageInfoNtyData
                 {
                     areaMode = (int)data._areaMode,
@@ -93,7 +96,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
                 display.SequenceTimer?.Stop();
             }
             MonitaState = MonitorMode.Alarm;
-            display.StartGroupLive(group, true, ConstantManager.CallControls.None);
+            _display.StartGroupLive(group, true, ConstantManager.CallControls.None);
+            _display.LiveIP_Assist.WcfCtl.AlarmAutoRetNty((int)MonitaState, (int)_data._areaMode);
         }
 
         /// <summary>
