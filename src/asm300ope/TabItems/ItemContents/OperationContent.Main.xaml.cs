@@ -556,6 +556,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         /// </summary>
         public void imageArea_AreaClick()
         {
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.BeginInvoke(new Action(imageArea_AreaClick));
+                return;
+            }
             _displayControl.imageArea_AreaClick();
             ImageInfo info = _commonData._areaInfo[_commonData._selectArea].imageInfo;
             RecorderAndCamNameTextBlock.Text = info.cameraID == 0 ? " " : info.equipmentName + " " + info.cameraName;
