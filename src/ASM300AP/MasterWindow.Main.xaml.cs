@@ -554,6 +554,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             }
             _expirationTimer?.ExpirationStop();
             _pcAutoRebootTimer?.Stop();
+            // the alarm log is read while an alarm handler is connected: the live monitors' one goes with the session
+            if (_liveMonitorAlarmEventControl != null)
+            {
+                ErrorEventManager.Instance.DisconnectAlarmEventHandler(_liveMonitorAlarmEventControl.AlarmEventHandler);
+            }
             // the next session hears again of an equipment that is still down
             HealthCheckManager.Instance.ResetHealthCheck();
             FailOverStop();

@@ -7,6 +7,7 @@ using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
+using Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.AlarmEvent;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
@@ -60,7 +61,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
                 return;
             }
             MonitaState = MonitorMode.Normal;
-            _display.mnuStrokesSwitchEx(_userAreas, ConstantManager.CallControls.None);
+            for (int i = 0; i < _userAreas.area.Count; i++)
+            {
+                _display.SetAreaCamera(i, _userAreas.area[i].equipmentID, _userAreas.area[i].cameraID);
+            }
+            _data._selectArea = _userAreas.selectArea;
+            _display.mnuStrokesSwitch((AreaModeType)_userAreas.areaMode, ConstantManager.CallControls.None, true, true);
             _data._lastGroupID = _userGroup;
             _display.LiveIP_Assist.WcfCtl.AlarmAutoRetNty((int)MonitaState, (int)_data._areaMode);
             if (_userSequence)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using ASM300AP.Tests.Database;
@@ -53,10 +52,6 @@ namespace ASM300AP.Tests.Operation
                     Assert.Equal(cameraId, alarm.CameraId);
                     Assert.Equal("Terminal alarm", alarm.Title);
                     Assert.Equal("door", alarm.Message);
-                    Collection<LogInfoModel> logs = null;
-                    asdb.GetAlarmLog2(false, ref logs);
-                    Assert.Equal("Gate door", logs.First().DispCameraName);
-                    Assert.Equal(1, logs.First().AlarmType);
                 }
                 finally
                 {

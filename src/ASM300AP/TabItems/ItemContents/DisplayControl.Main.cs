@@ -545,7 +545,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             LiveIP_Assist.WcfCtl.CroppingNty(SvCroppingNtyData.CroppingAreaType.RECT_DISPLAY, mode.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        private void SetAreaCamera(int area, int equipmentId, int cameraId)
+        internal void SetAreaCamera(int area, int equipmentId, int cameraId)
         {
             _G._areaInfo[area].imageInfo.equipmentID = equipmentId;
             _G._areaInfo[area].imageInfo.cameraID = cameraId;
