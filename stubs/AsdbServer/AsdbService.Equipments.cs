@@ -150,12 +150,25 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 
         public int UpdateIndependentEquipmentInfo(EquipmentModel equipment)
         {
-            return UpdateEquipmentInfo(ref equipment);
+            lock (_data.Lock)
+            {
+                // each channel of a camera of its own keeps the camera number the database gave it
+                EquipmentModel stored = equipment == null ? null : _data.Equipments.Get(equipment.EquipmentId);
+                CameraModel kept;
+                foreach (KeyValuePair<int, CameraModel> pair in stored == null ? new SortedList<int, CameraModel>() : equipment.CameraList)
+                {
+                    if (stored.CameraList.TryGetValue(pair.Key, out kept))
+                    {
+                        pair.Value.CameraId = kept.CameraId;
+                    }
+                }
+                return UpdateEquipmentInfo(ref equipment);
+            }
         }
 
         public int UpdateIndependentEquipmentInfo(EquipmentModel equipment, ref int cameraId)
         {
-            int ret = UpdateEquipmentInfo(ref equipment);
+            int ret = UpdateIndependentEquipmentInfo(equipment);
             if (ret == OK)
             {
                 cameraId = equipment.CameraList.Count > 0 ? equipment.CameraList.Values[0].CameraId : 0;

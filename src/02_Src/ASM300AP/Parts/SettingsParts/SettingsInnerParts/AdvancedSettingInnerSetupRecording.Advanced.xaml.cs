@@ -98,6 +98,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             }
             var targets = new ObservableCollection<AdvancedSettingViewModel>(cameras.Select(node => node.AdvancedViewModel.GetCopy()));
             // a camera of its own keeps its four streams' channels in its device data, where sending takes their names
+            // (from each channel's name) and the database keeps them (as its four-stream name), which a registered camera is read with
             SortedList<int, CameraModel> channels = cameras[0].Parent == null && cameras[0].RecorderInfo != null ? cameras[0].RecorderInfo.CameraList : null;
             var streamNames = new Dictionary<int, SetupSettingCameraAdvancedWindow.CameraInfo>();
             if (channels != null && channels.Count == 4)
@@ -107,7 +108,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 {
                     streamNames[stream++] = new SetupSettingCameraAdvancedWindow.CameraInfo
                     {
-                        StreamChNames = channel.CameraName,
+                        StreamChNames = channel.FourStreamChName ?? channel.CameraName,
                         StreamType = channel.StreamType,
                     };
                 }
@@ -128,7 +129,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 int stream = 1;
                 foreach (CameraModel channel in channels.Values)
                 {
-                    channel.CameraName = streamNames[stream].StreamChNames;
+                    channel.CameraName = channel.FourStreamChName = streamNames[stream].StreamChNames;
                     channel.StreamType = streamNames[stream].StreamType;
                     stream++;
                 }
