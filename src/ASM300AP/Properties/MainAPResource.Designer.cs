@@ -70,7 +70,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Open in browser".
         /// </summary>
-        internal static string CMN_BROWSER {
+        public static string CMN_BROWSER {
             get {
                 return ResourceManager.GetString("CMN_BROWSER", resourceCulture);
             }
@@ -79,7 +79,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Open the microphone in browser".
         /// </summary>
-        internal static string CMN_BROWSER_MIC {
+        public static string CMN_BROWSER_MIC {
             get {
                 return ResourceManager.GetString("CMN_BROWSER_MIC", resourceCulture);
             }
@@ -88,7 +88,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Reset icon".
         /// </summary>
-        internal static string CMN_RESET_ICON {
+        public static string CMN_RESET_ICON {
             get {
                 return ResourceManager.GetString("CMN_RESET_ICON", resourceCulture);
             }
@@ -214,7 +214,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Cancel".
         /// </summary>
-        internal static string LOF_BTN_CANCEL {
+        public static string LOF_BTN_CANCEL {
             get {
                 return ResourceManager.GetString("LOF_BTN_CANCEL", resourceCulture);
             }
@@ -223,7 +223,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Log on".
         /// </summary>
-        internal static string LOF_BTN_OK {
+        public static string LOF_BTN_OK {
             get {
                 return ResourceManager.GetString("LOF_BTN_OK", resourceCulture);
             }
@@ -232,7 +232,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Licence server".
         /// </summary>
-        internal static string LOF_ETC_CAL_SERVER {
+        public static string LOF_ETC_CAL_SERVER {
             get {
                 return ResourceManager.GetString("LOF_ETC_CAL_SERVER", resourceCulture);
             }
@@ -241,7 +241,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Password".
         /// </summary>
-        internal static string LOF_ETC_PASSWORD {
+        public static string LOF_ETC_PASSWORD {
             get {
                 return ResourceManager.GetString("LOF_ETC_PASSWORD", resourceCulture);
             }
@@ -250,7 +250,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Change the password after logging on".
         /// </summary>
-        internal static string LOF_ETC_PASSWORD_CHANGE {
+        public static string LOF_ETC_PASSWORD_CHANGE {
             get {
                 return ResourceManager.GetString("LOF_ETC_PASSWORD_CHANGE", resourceCulture);
             }
@@ -259,7 +259,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "User ID".
         /// </summary>
-        internal static string LOF_ETC_USER_ID {
+        public static string LOF_ETC_USER_ID {
             get {
                 return ResourceManager.GetString("LOF_ETC_USER_ID", resourceCulture);
             }
@@ -295,7 +295,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Log on".
         /// </summary>
-        internal static string LOF_MSG_LOGIN_TITLE {
+        public static string LOF_MSG_LOGIN_TITLE {
             get {
                 return ResourceManager.GetString("LOF_MSG_LOGIN_TITLE", resourceCulture);
             }
@@ -331,7 +331,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Cancel".
         /// </summary>
-        internal static string MF_ETC_CANCEL {
+        public static string MF_ETC_CANCEL {
             get {
                 return ResourceManager.GetString("MF_ETC_CANCEL", resourceCulture);
             }
@@ -349,7 +349,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "File name".
         /// </summary>
-        internal static string MF_ETC_DOWNLOAD_RENAME {
+        public static string MF_ETC_DOWNLOAD_RENAME {
             get {
                 return ResourceManager.GetString("MF_ETC_DOWNLOAD_RENAME", resourceCulture);
             }
@@ -673,7 +673,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Change".
         /// </summary>
-        internal static string PWD_BTN_OK {
+        public static string PWD_BTN_OK {
             get {
                 return ResourceManager.GetString("PWD_BTN_OK", resourceCulture);
             }
@@ -682,7 +682,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "New password (again)".
         /// </summary>
-        internal static string PWD_ETC_CONFIRM {
+        public static string PWD_ETC_CONFIRM {
             get {
                 return ResourceManager.GetString("PWD_ETC_CONFIRM", resourceCulture);
             }
@@ -691,7 +691,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Current password".
         /// </summary>
-        internal static string PWD_ETC_CURRENT {
+        public static string PWD_ETC_CURRENT {
             get {
                 return ResourceManager.GetString("PWD_ETC_CURRENT", resourceCulture);
             }
@@ -700,7 +700,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "New password".
         /// </summary>
-        internal static string PWD_ETC_NEW {
+        public static string PWD_ETC_NEW {
             get {
                 return ResourceManager.GetString("PWD_ETC_NEW", resourceCulture);
             }
@@ -1060,7 +1060,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Recording event".
         /// </summary>
-        internal static string SEARCH_TAB_REC_EVENT {
+        public static string SEARCH_TAB_REC_EVENT {
             get {
                 return ResourceManager.GetString("SEARCH_TAB_REC_EVENT", resourceCulture);
             }
@@ -1069,7 +1069,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Thumbnail".
         /// </summary>
-        internal static string SEARCH_TAB_THUMBNAIL {
+        public static string SEARCH_TAB_THUMBNAIL {
             get {
                 return ResourceManager.GetString("SEARCH_TAB_THUMBNAIL", resourceCulture);
             }
@@ -1078,7 +1078,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "VMD".
         /// </summary>
-        internal static string SEARCH_TAB_VMD {
+        public static string SEARCH_TAB_VMD {
             get {
                 return ResourceManager.GetString("SEARCH_TAB_VMD", resourceCulture);
             }

@@ -295,7 +295,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Alarm log".
         /// </summary>
-        internal static string OPERATION_CONTENT_ALARMLOG {
+        public static string OPERATION_CONTENT_ALARMLOG {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_ALARMLOG", resourceCulture);
             }
@@ -304,7 +304,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Device".
         /// </summary>
-        internal static string OPERATION_CONTENT_DEVICE {
+        public static string OPERATION_CONTENT_DEVICE {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_DEVICE", resourceCulture);
             }
@@ -313,7 +313,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Download".
         /// </summary>
-        internal static string OPERATION_CONTENT_DOWNLOAD {
+        public static string OPERATION_CONTENT_DOWNLOAD {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_DOWNLOAD", resourceCulture);
             }
@@ -322,7 +322,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Group".
         /// </summary>
-        internal static string OPERATION_CONTENT_GROUP {
+        public static string OPERATION_CONTENT_GROUP {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_GROUP", resourceCulture);
             }
@@ -331,7 +331,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Hardware error".
         /// </summary>
-        internal static string OPERATION_CONTENT_HARDWARE_ERROR {
+        public static string OPERATION_CONTENT_HARDWARE_ERROR {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_HARDWARE_ERROR", resourceCulture);
             }
@@ -358,7 +358,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Network error".
         /// </summary>
-        internal static string OPERATION_CONTENT_NETWORK_ERROR {
+        public static string OPERATION_CONTENT_NETWORK_ERROR {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_NETWORK_ERROR", resourceCulture);
             }
@@ -367,7 +367,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Quick play".
         /// </summary>
-        internal static string OPERATION_CONTENT_QUICKPLAY {
+        public static string OPERATION_CONTENT_QUICKPLAY {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_QUICKPLAY", resourceCulture);
             }
@@ -376,7 +376,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Search".
         /// </summary>
-        internal static string OPERATION_CONTENT_SEARCH {
+        public static string OPERATION_CONTENT_SEARCH {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_SEARCH", resourceCulture);
             }
@@ -385,7 +385,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Sequence".
         /// </summary>
-        internal static string OPERATION_CONTENT_SEQUENCE {
+        public static string OPERATION_CONTENT_SEQUENCE {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_SEQUENCE", resourceCulture);
             }
@@ -484,7 +484,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Search".
         /// </summary>
-        internal static string TAB_OPE_0002_0005_0002 {
+        public static string TAB_OPE_0002_0005_0002 {
             get {
                 return ResourceManager.GetString("TAB_OPE_0002_0005_0002", resourceCulture);
             }
@@ -736,7 +736,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Wiper high".
         /// </summary>
-        internal static string OPERATION_CONTENT_WIPER_HIGH {
+        public static string OPERATION_CONTENT_WIPER_HIGH {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_WIPER_HIGH", resourceCulture);
             }
@@ -745,7 +745,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Wiper low".
         /// </summary>
-        internal static string OPERATION_CONTENT_WIPER_LOW {
+        public static string OPERATION_CONTENT_WIPER_LOW {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_WIPER_LOW", resourceCulture);
             }
@@ -754,7 +754,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Wiper interval".
         /// </summary>
-        internal static string OPERATION_CONTENT_WIPER_INT {
+        public static string OPERATION_CONTENT_WIPER_INT {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_WIPER_INT", resourceCulture);
             }
@@ -763,7 +763,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Wiper preset".
         /// </summary>
-        internal static string OPERATION_CONTENT_WIPER_PRESET {
+        public static string OPERATION_CONTENT_WIPER_PRESET {
             get {
                 return ResourceManager.GetString("OPERATION_CONTENT_WIPER_PRESET", resourceCulture);
             }

@@ -781,7 +781,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Set".
         /// </summary>
-        internal static string COM_BTN_SET {
+        public static string COM_BTN_SET {
             get {
                 return ResourceManager.GetString("COM_BTN_SET", resourceCulture);
             }
@@ -2050,7 +2050,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Show errors".
         /// </summary>
-        internal static string EVT_CTL_ERROR_DISPLAY {
+        public static string EVT_CTL_ERROR_DISPLAY {
             get {
                 return ResourceManager.GetString("EVT_CTL_ERROR_DISPLAY", resourceCulture);
             }
@@ -2059,7 +2059,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Error sound".
         /// </summary>
-        internal static string EVT_CTL_ERROR_SOUND {
+        public static string EVT_CTL_ERROR_SOUND {
             get {
                 return ResourceManager.GetString("EVT_CTL_ERROR_SOUND", resourceCulture);
             }

@@ -745,7 +745,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Level".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0001 {
+        public static string USER_INNER_LEVEL_0001 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0001", resourceCulture);
             }
@@ -754,7 +754,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "View settings".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0002 {
+        public static string USER_INNER_LEVEL_0002 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0002", resourceCulture);
             }
@@ -763,7 +763,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Alarm reset".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0003 {
+        public static string USER_INNER_LEVEL_0003 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0003", resourceCulture);
             }
@@ -772,7 +772,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Print and still picture".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0004 {
+        public static string USER_INNER_LEVEL_0004 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0004", resourceCulture);
             }
@@ -781,7 +781,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "File conversion".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0005 {
+        public static string USER_INNER_LEVEL_0005 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0005", resourceCulture);
             }
@@ -790,7 +790,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Download / upload".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0006 {
+        public static string USER_INNER_LEVEL_0006 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0006", resourceCulture);
             }
@@ -799,7 +799,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Manual recording start / stop".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0007 {
+        public static string USER_INNER_LEVEL_0007 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0007", resourceCulture);
             }
@@ -808,7 +808,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Playback".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0008 {
+        public static string USER_INNER_LEVEL_0008 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0008", resourceCulture);
             }
@@ -817,7 +817,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Preset registration".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0009 {
+        public static string USER_INNER_LEVEL_0009 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0009", resourceCulture);
             }
@@ -826,7 +826,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "SD / memory card operation".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0010 {
+        public static string USER_INNER_LEVEL_0010 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0010", resourceCulture);
             }
@@ -835,7 +835,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Camera control".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0011 {
+        public static string USER_INNER_LEVEL_0011 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0011", resourceCulture);
             }
@@ -844,7 +844,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Preset names".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0012 {
+        public static string USER_INNER_LEVEL_0012 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0012", resourceCulture);
             }
@@ -853,7 +853,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "AUX names".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0013 {
+        public static string USER_INNER_LEVEL_0013 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0013", resourceCulture);
             }
@@ -862,7 +862,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Personal data with audio: change and extraction".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0014 {
+        public static string USER_INNER_LEVEL_0014 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0014", resourceCulture);
             }
@@ -871,7 +871,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Audio playback".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0015 {
+        public static string USER_INNER_LEVEL_0015 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0015", resourceCulture);
             }
@@ -880,7 +880,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "View alarm log".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0016 {
+        public static string USER_INNER_LEVEL_0016 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0016", resourceCulture);
             }
@@ -889,7 +889,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Delete alarm log".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0017 {
+        public static string USER_INNER_LEVEL_0017 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0017", resourceCulture);
             }
@@ -898,7 +898,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "View equipment error log".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0018 {
+        public static string USER_INNER_LEVEL_0018 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0018", resourceCulture);
             }
@@ -907,7 +907,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "View network error log".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0019 {
+        public static string USER_INNER_LEVEL_0019 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0019", resourceCulture);
             }
@@ -916,7 +916,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Face registration".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0020 {
+        public static string USER_INNER_LEVEL_0020 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0020", resourceCulture);
             }
@@ -925,7 +925,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Face alarm / face search".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0021 {
+        public static string USER_INNER_LEVEL_0021 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0021", resourceCulture);
             }
@@ -934,7 +934,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Delete face alarms".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0022 {
+        public static string USER_INNER_LEVEL_0022 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0022", resourceCulture);
             }
@@ -943,7 +943,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Export face alarms".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0023 {
+        public static string USER_INNER_LEVEL_0023 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0023", resourceCulture);
             }
@@ -952,7 +952,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Face recognition area".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0024 {
+        public static string USER_INNER_LEVEL_0024 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0024", resourceCulture);
             }
@@ -961,7 +961,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Particular person search".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0025 {
+        public static string USER_INNER_LEVEL_0025 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0025", resourceCulture);
             }
@@ -970,7 +970,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Particular person search output".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0026 {
+        public static string USER_INNER_LEVEL_0026 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0026", resourceCulture);
             }
@@ -979,7 +979,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Face alarm mail".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0027 {
+        public static string USER_INNER_LEVEL_0027 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0027", resourceCulture);
             }
@@ -988,7 +988,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "Visibility enhancement".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0028 {
+        public static string USER_INNER_LEVEL_0028 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0028", resourceCulture);
             }
@@ -997,7 +997,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "POS search".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0029 {
+        public static string USER_INNER_LEVEL_0029 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0029", resourceCulture);
             }
@@ -1006,7 +1006,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Properties {
         /// <summary>
         ///   Looks up "PC output (MOR)".
         /// </summary>
-        internal static string USER_INNER_LEVEL_0030 {
+        public static string USER_INNER_LEVEL_0030 {
             get {
                 return ResourceManager.GetString("USER_INNER_LEVEL_0030", resourceCulture);
             }
