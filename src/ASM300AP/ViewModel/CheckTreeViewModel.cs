@@ -8,7 +8,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel
 {
     /// <summary>
     /// One node of a tree with check boxes (search targets, download targets, alarm sources). Checking a node
-    /// checks its children; a parent is checked when all its children are.
+    /// checks its children; a parent is checked while any of its children is (the search and download
+    /// screens look for the checked cameras under a checked recorder or folder).
     /// </summary>
     public class CheckTreeViewModel : INotifyPropertyChanged
     {
@@ -56,7 +57,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel
 
         /// <summary>
         /// Whether the node is checked. Setting it sets every child the same; the parent follows (checked
-        /// when all its children are).
+        /// while any of its children is).
         /// </summary>
         public bool IsChecked
         {
@@ -166,15 +167,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel
             {
                 return;
             }
-            bool all = true;
+            bool any = false;
             foreach (CheckTreeViewModel child in Items)
             {
-                all &= child.IsChecked;
+                any |= child.IsChecked;
             }
             _updatingFromChild = true;
             try
             {
-                IsChecked = all;
+                IsChecked = any;
             }
             finally
             {

@@ -35,7 +35,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         }
 
         /// <summary>
-        /// The cameras checked in a tree: a checked camera, or every camera under a checked folder, group or map.
+        /// The cameras checked in a tree (checking a folder, group or map checks every camera under it).
         /// </summary>
         /// <param name="items">The tree.</param>
         /// <param name="read">Reads a camera's recorder, names and channel (null: not a camera).</param>
@@ -54,7 +54,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             }
             foreach (CheckTreeViewModel item in items)
             {
-                bool isChecked = parentChecked || item.IsChecked;
+                bool isChecked = item.IsChecked;
                 if (item.CameraID != 0 && isChecked)
                 {
                     targets.AddTarget(read(item.CameraID));
