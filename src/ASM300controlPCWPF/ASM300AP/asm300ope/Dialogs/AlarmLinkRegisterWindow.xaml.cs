@@ -1392,6 +1392,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                 targetList.Add(DBEquipmentType.EtDevice);
                 targetList.Add(DBEquipmentType.EZViewer);
                 targetList.Add(DBEquipmentType.WVSView);
+                targetList.AddRange(setAlarm.EquipmentTypeList.Select(t => (DBEquipmentType)t.EquipmentType)); // the equipment whose cameras raise the alarm
             }
             else
             {
