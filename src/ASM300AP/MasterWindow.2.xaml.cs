@@ -188,6 +188,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 							opeTab.OperationTabItemContent.ToolBarListBox.Visibility = System.Windows.Visibility.Visible;
 							opeTab.OperationTabItemContent.ControlPanelArea.Visibility = System.Windows.Visibility.Visible;
 							opeTab.OperationTabItemContent.StatusGrid.Visibility = System.Windows.Visibility.Visible;
+							opeTab.OperationTabItemContent.TopToolBarTray.Visibility = System.Windows.Visibility.Visible;
+							opeTab.OperationTabItemContent.MenuSepalator.Visibility = System.Windows.Visibility.Visible;
+							opeTab.OperationTabItemContent.ControlSepalator.Visibility = System.Windows.Visibility.Visible;
+							opeTab.OperationTabItemContent.userLevelResourceControl.SetOpeInitDisplay();
 
 							//[VTV4-1181 FIXML 00399515 No.130 対応]
 							opeTab.OperationTabItemContent.userLevelResourceControl.ExpandtlpControl(true);
