@@ -170,6 +170,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             var mouse = e as MouseEventArgs;
             if (mouse != null && mouse.LeftButton == MouseButtonState.Pressed && item.EquipmentID != 0)
             {
+                // the camera chosen stays: a running sequence stops, as when a group is chosen
+                if (_displayControl.SequenceTimer != null)
+                {
+                    _displayControl.SequenceTimer.Stop();
+                    _displayControl.SequenceTimer = null;
+                    _liveIP_Assist.WcfCtl.SequenceStateNty(false);
+                }
                 StartLive(item.EquipmentID, item.CameraID, ConstantManager.CallControls.Ope);
             }
         }
