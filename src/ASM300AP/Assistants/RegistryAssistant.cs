@@ -193,8 +193,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RootKey + @"\Operation"))
             {
                 OperationValues o = OpeData;
-                o.ControlPanelCloseFlag = GetBool(key, nameof(o.ControlPanelCloseFlag), false);
-                o.OperationPanelCloseFlag = GetBool(key, nameof(o.OperationPanelCloseFlag), false);
+                // the operation tab writes these flags true while its panel is open (Operation.CtrlControl): open at first start
+                o.ControlPanelCloseFlag = GetBool(key, nameof(o.ControlPanelCloseFlag), true);
+                o.OperationPanelCloseFlag = GetBool(key, nameof(o.OperationPanelCloseFlag), true);
                 o.MainFormPanelVisible = GetBool(key, nameof(o.MainFormPanelVisible), true);
                 o.OpeFrameDisplay = GetInt(key, nameof(o.OpeFrameDisplay), 0);
                 o.OpeTraceDisplay = GetInt(key, nameof(o.OpeTraceDisplay), 0);
