@@ -225,6 +225,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 {
                     mapSetting.MapOrder = _data.Maps.Count + 1;
                 }
+                NumberPlacedCameras(mapSetting);
                 _data.Maps.Insert(mapSetting);
                 _data.Touch();
                 return OK;
@@ -238,6 +239,7 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
                 int result = OK;
                 foreach (MapSettingModel map in mapSettings ?? new List<MapSettingModel>())
                 {
+                    NumberPlacedCameras(map);
                     if (!_data.Maps.Update(map))
                     {
                         result = ERR;
@@ -299,9 +301,20 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
             lock (_data.Lock)
             {
                 image = _data.Maps.All().SelectMany(m => m.CameraSettingInfoCollection)
-                    .Where(i => i.OriginCameraId == cameraId && i.CameraIconImage != null)
+                    .Where(i => i.CameraArrangeSeq == cameraId && i.CameraIconImage != null)
                     .Select(i => i.CameraIconImage).FirstOrDefault();
                 return image != null ? OK : ERR;
+            }
+        }
+
+        /// <summary>Gives each camera newly placed on the map (CameraArrangeSeq 0) a number no placed camera has; the map page asks its icon by it.</summary>
+        private void NumberPlacedCameras(MapSettingModel map)
+        {
+            int next = _data.Maps.All().SelectMany(m => m.CameraSettingInfoCollection).Concat(map.CameraSettingInfoCollection)
+                .Select(i => i.CameraArrangeSeq).DefaultIfEmpty(0).Max() + 1;
+            foreach (CameraSettingInfoModel info in map.CameraSettingInfoCollection.Where(i => i.CameraArrangeSeq <= 0))
+            {
+                info.CameraArrangeSeq = next++;
             }
         }
 

@@ -297,7 +297,7 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
         /// <summary>Reads the image of the map.</summary>
         int GetMapImage(int mapSeq, out byte[] image);
 
-        /// <summary>Reads the icon image of the camera on the maps.</summary>
+        /// <summary>Reads the icon image of a camera placed on a map, by its number there (CameraArrangeSeq).</summary>
         int GetIconImage(int cameraId, out byte[] image);
 
         #endregion
