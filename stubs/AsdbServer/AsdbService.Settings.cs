@@ -23,7 +23,15 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 
         public int GetSystemSetting(ref SystemSettingModel systemSetting)
         {
-            return GetSetting(ref systemSetting);
+            lock (_data.Lock)
+            {
+                // one row of the system table: its HTTP proxy is the one the network settings (UpdateNetworkInfo) keep
+                NetworkSettingModel network = _data.GetSetting<NetworkSettingModel>();
+                systemSetting = _data.GetSetting<SystemSettingModel>();
+                systemSetting.HttpProxyAddress = network.HttpProxyAddress;
+                systemSetting.HttpProxyPortNo = network.HttpProxyPortNo;
+                return OK;
+            }
         }
 
         public int GetCalSetting(ref List<CalServerSettingModel> calServers)
