@@ -23,7 +23,13 @@ namespace Lorvolin.Bus.Asx.Stubs.AsdbServer
 
         public int GetSystemSetting(ref SystemSettingModel systemSetting)
         {
-            return GetSetting(ref systemSetting);
+            // the HTTP proxy is the one the communication settings keep (UpdateNetworkInfo)
+            NetworkSettingModel network = null;
+            GetSetting(ref network);
+            int result = GetSetting(ref systemSetting);
+            systemSetting.HttpProxyAddress = network.HttpProxyAddress;
+            systemSetting.HttpProxyPortNo = network.HttpProxyPortNo;
+            return result;
         }
 
         public int GetCalSetting(ref List<CalServerSettingModel> calServers)
