@@ -3,6 +3,8 @@ using System.Globalization;
 using Microsoft.Win32;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.DateLib;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.RegistryRemoteObject;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
@@ -187,8 +189,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RootKey + @"\System"))
             {
                 SystemSettingData.LiveMonitorMax = GetInt(key, nameof(SystemSettingValues.LiveMonitorMax), 0);
-                SystemSettingData.CameraTitleUseFlag = GetBool(key, nameof(SystemSettingValues.CameraTitleUseFlag), true);
-                SystemSettingData.CameraTitlePosition = GetInt(key, nameof(SystemSettingValues.CameraTitlePosition), 0);
             }
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RootKey + @"\Operation"))
             {
@@ -323,11 +323,24 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             /// <summary>Largest number of screens of the live monitors; 0 when the live monitors are not limited by the system.</summary>
             public int LiveMonitorMax { get; set; }
 
-            /// <summary>Whether camera titles are drawn on the images.</summary>
-            public bool CameraTitleUseFlag { get; set; }
+            /// <summary>Whether camera titles are drawn on the images: the text page's setting, kept in the database.</summary>
+            public bool CameraTitleUseFlag
+            {
+                get { return DispText().DispTextFlag; }
+            }
 
-            /// <summary>Where camera titles are drawn.</summary>
-            public int CameraTitlePosition { get; set; }
+            /// <summary>Where camera titles are drawn: the text page's setting, kept in the database.</summary>
+            public int CameraTitlePosition
+            {
+                get { return DispText().DispTextPosition; }
+            }
+
+            private static DispTextSettingModel DispText()
+            {
+                var text = new DispTextSettingModel();
+                ASDBRemoteObjectManager.Instance.ASDB.GetDispTextSetting(ref text);
+                return text;
+            }
         }
 
         /// <summary>The operation monitor's state kept for the next start.</summary>

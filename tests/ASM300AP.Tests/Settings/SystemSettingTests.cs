@@ -1,12 +1,14 @@
 using ASM300AP.Tests.Database;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants;
+using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.RegistryRemoteObject;
 using Xunit;
 
 namespace ASM300AP.Tests.Settings
 {
     /// <summary>
-    /// What the system GUI and drawing pages save in the server PC's registry is what the screens read through RegistryAssistant.
+    /// What the system GUI, drawing and text pages save (server PC's registry, database) is what the screens read through RegistryAssistant.
     /// </summary>
     [Collection(AsdbServerCollection.Name)]
     public sealed class SystemSettingTests
@@ -22,6 +24,7 @@ namespace ASM300AP.Tests.Settings
             registry.SetIntRegistry("ASM300_Setting", "ImageDisplayMethodSetting", 2);
             registry.SetIntRegistry("ASM300_Setting", "SmoothFastPlay", 1);
             registry.SetIntRegistry("ASM300_Setting", "FishEyeDecodeMode", 3);
+            ASDBRemoteObjectManager.Instance.ASDB.UpdateDispTextSetting(new DispTextSettingModel { DispTextFlag = false, DispTextFontSize = 12, DispTextPosition = 2 });
             RegistryAssistant read = RegistryAssistant.Instance;
 
             Assert.Equal(1, read.Logo);
@@ -31,6 +34,8 @@ namespace ASM300AP.Tests.Settings
             Assert.Equal(2, read.ImageDisplayMethod);
             Assert.True(read.SmoothFastPlay);
             Assert.Equal(3, read.FishEyeDecodeMode);
+            Assert.False(read.SystemSettingData.CameraTitleUseFlag);
+            Assert.Equal(2, read.SystemSettingData.CameraTitlePosition);
         }
     }
 }
