@@ -2184,6 +2184,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
                     {
                         switch (pantiltType)
                         {
+                            case 0:
                             case 1:
                             case 6:
                             case 8:
