@@ -38,7 +38,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
                 SequenceListModel sequence = sequences.FirstOrDefault(s => s.SequenceSeq == liveMonitor.StartSequenceSeq);
                 textStartMonitor.Text = sequence != null ? sequence.SequenceName : string.Empty;
             }
-            textSequenceInterval.Text = liveMonitor.SequenceInterval.ToString(CultureInfo.CurrentCulture);
+            textSequenceInterval.Text = (liveMonitor.SequenceInterval / 1000).ToString(CultureInfo.CurrentCulture);
 
             MaxMonitorSettingModel maxMonitor = new MaxMonitorSettingModel();
             ASDBRemoteObjectManager.Instance.ASDB.GetMaxMonitorSetting(ref maxMonitor);
