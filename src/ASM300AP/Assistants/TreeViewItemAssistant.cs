@@ -93,7 +93,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         }
 
         /// <summary>
-        /// The camera groups of the database whose screen count fits the monitor (maxScreen, 0: any), each with
+        /// The camera groups of the database whose screens (a layout 201 has 2) fit the monitor (maxScreen, 0: any), each with
         /// its cameras, in one list.
         /// </summary>
         public static ObservableCollection<AsmTreeViewModel> GetGroupCameraTreeViewItems(int maxScreen, double fontSize, RoutedEventHandler mouseDown, bool isExpanded = false)
@@ -103,7 +103,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             ASDBRemoteObjectManager.Instance.ASDB.GetGroupList(ref groups);
             foreach (CameraGroupModel group in groups ?? new Collection<CameraGroupModel>())
             {
-                if (maxScreen > 0 && group.ScreenCount > maxScreen)
+                if (maxScreen > 0 && TabItems.ItemContents.DisplayControl.GetScreenCount(group.ScreenCount) > maxScreen)
                 {
                     continue;
                 }
