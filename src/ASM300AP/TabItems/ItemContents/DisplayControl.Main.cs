@@ -425,6 +425,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             }
             int screens = LayoutAssistant.GetScreenCount(group.ScreenCount);
             AreaModeType areaMode = ScreenMode(screens);
+            // a group of a split layout (201: 2A ... 701: 7A) is shown in that split
+            foreach (AreaModeType layout in Enum.GetValues(typeof(AreaModeType)))
+            {
+                if (group.ScreenCount > 100 && GetScreenCount(ScreenCount(layout), layout) == group.ScreenCount)
+                {
+                    areaMode = layout;
+                    screens = ScreenCount(layout);
+                }
+            }
             imageArea_AreaModeChange(areaMode, callControl);
             List<int> areas = GetLiveIPAreas(areaMode);
             for (int i = 0; i < _G._areaInfo.Length; i++)
