@@ -106,6 +106,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                 HttpPort = port,
                 EquipmentType = type,
                 OffLineFlag = true,
+                // the row's password cell edits this box, as on the rows of the found and registered devices
+                PassBox = new System.Windows.Controls.PasswordBox { MaxLength = 32, Style = Assistants.ResourceAssistant.GetResources("MaterialDesignPasswordBox") as Style },
                 RecorderInfo = equipment,
                 TimeSyncSettingInfo = new TimeSyncSettingDataModel(),
             };
