@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts;
 using Lorvolin.Bus.Asx.Gui.GuiLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.DeviceEditorDataModel;
+using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using MahApps.Metro.Controls;
 
 namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
@@ -174,6 +175,30 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     {
                         device.PassBox = new PasswordBox { Password = entry.Password, MaxLength = box.MaxLength, Style = box.Style, FontFamily = box.FontFamily };
                         device.ViewPassword = AdvancedSettingInnerAddDevice.ConvertPasswordChar(entry.Password, box.PasswordChar);
+                    }
+                    // a registered device is stored again from its stored equipment, so the edit is made there too
+                    if (device.IsRegistered && device.RecorderInfo != null)
+                    {
+                        EquipmentModel equipment = (EquipmentModel)device.RecorderInfo.Clone();
+                        equipment.IPAddress = device.IpAddress;
+                        equipment.HttpPortNo = device.HttpPort;
+                        equipment.EquipmentLoginId = device.UserName;
+                        equipment.EquipmentLoginPass = device.Password;
+                        if (device.EquipmentType != EquipmentSettingType.Camera)
+                        {
+                            equipment.EquipmentName = device.CameraName;
+                        }
+                        else
+                        {
+                            foreach (CameraModel camera in equipment.CameraList.Values)
+                            {
+                                camera.IPAddress = device.IpAddress;
+                                camera.HttpPortNo = device.HttpPort;
+                                camera.CameraLogId = device.UserName;
+                                camera.CameraLogPass = device.Password;
+                            }
+                        }
+                        device.RecorderInfo = equipment;
                     }
                 }
             }
