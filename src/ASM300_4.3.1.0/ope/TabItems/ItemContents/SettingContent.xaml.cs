@@ -486,6 +486,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 return;
             }
 
+            // a row or inner tab unselected inside the page reaches the tab too: only the tab's own unselection lets the page go
+            if (e.OriginalSource != unselectedTabItem)
+            {
+                return;
+            }
+
             //選択されているタブのコンテンツを解除する。
             unselectedTabItem.Content = null;
         }
