@@ -425,7 +425,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 Authentication = (int)camera.Authentication,
                 SslFlag = camera.Ssl == 1,
                 OffLineFlag = device.OffLineFlag,
-                RecorderInfo = device.RecorderInfo,
                 CamModel = camera,
                 SetDataDic = setData,
                 Icon = ResourceAssistant.GetCameraIcon(camera.PanTiltType),

@@ -544,7 +544,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     //スケジュールデータが正常でないなら対象ノードのスケジュールも修正UIも非活性かつ修正ボタンも押下不可に
                     ChangeRecDayEnable(false);
                     ChangeRecTimeEnable(false);
-                    if (NxSeriesCommon.IsNxSeries(node.RecorderInfo.CatalogName))
+                    if (NxSeriesCommon.IsNxSeries(twinNode.RecorderInfo.CatalogName))
                     {
                         ChangeNXRecEnable(false);
                     }
@@ -558,7 +558,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 {
                     ChangeRecDayEnable(true);
                     ChangeRecTimeEnable(true);
-                    if (NxSeriesCommon.IsNxSeries(node.RecorderInfo.CatalogName))
+                    if (NxSeriesCommon.IsNxSeries(twinNode.RecorderInfo.CatalogName))
                     {
                         ChangeNXRecEnable(true);
                     }
