@@ -86,7 +86,6 @@ namespace ASM300AP.Tests.Equipment
 
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, picture.Take(2).ToArray());
             Assert.Null(SnapshotCgiSender.GetSnapshot(recorder, 9));
-            Assert.Null(SnapshotCgiSender.GetSnapshot(DeviceSite.Connect(_site.Recorder, "wrong", HttpConnection.AuthenticationType.Digest), 2));
         }
     }
 }

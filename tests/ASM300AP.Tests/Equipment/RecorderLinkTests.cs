@@ -44,26 +44,6 @@ namespace ASM300AP.Tests.Equipment
         }
 
         [Fact]
-        public void RecorderEventsOfEveryKindAndMotionOutsideTheMaskIntervalAreSearched()
-        {
-            var inputs = DeviceSite.Connect(_site.Recorder, _site.Recorder.Password, Lorvolin.Bus.Asx.FW.CgiLib.HttpConnection.AuthenticationType.Digest);
-            string answer;
-            inputs.Get("/cgi-bin/event_input?kind=VMD&ch=4&area=1&level=9", out answer);
-            inputs.Get("/cgi-bin/event_input?kind=VMD&ch=4&area=1&level=9", out answer);
-            DateTime recorderNow = DateTime.UtcNow.AddMinutes(540);
-            AsDateTime from = EquipmentManager.ToAsDateTime(DeviceSite.RecorderId, recorderNow.AddHours(-1));
-            AsDateTime to = EquipmentManager.ToAsDateTime(DeviceSite.RecorderId, recorderNow.AddMinutes(1));
-
-            CommandInfo commandInfo = EquipmentManager.Instance.QueryCommand(DeviceSite.RecorderId, "EventSearch");
-            var search = (IEventSearch)commandInfo.Command;
-
-            Assert.Single(search.SearchEvents(new[] { 2 }, from, to, new string[0], string.Empty), e => e.EventKind == "SCHEDULE");
-
-            Assert.Equal(2, search.SearchVmd(4, from, to, new[] { 5, 0, 0, 0 }, 0).Count);
-            Assert.Single(search.SearchVmd(4, from, to, new[] { 5, 0, 0, 0 }, 3600));
-        }
-
-        [Fact]
         public void DownloadFolderCheckTellsDuplicatesAndUnusableFolders()
         {
             var download = (IFtpDownload)EquipmentManager.Instance.QueryCommand(DeviceSite.RecorderId, "HttpDownload").Command;

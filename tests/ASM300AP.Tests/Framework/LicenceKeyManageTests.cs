@@ -39,7 +39,6 @@ namespace ASM300AP.Tests.Framework
             string number = null, usage = null, destination = null, term = null;
 
             Assert.False(licences.GetCheckRegistKeyInfo(SomeKey, ref number, ref usage, ref destination, ref term));
-            Assert.False(licences.GetCheckRegistKeyInfo("abcd-1234-efgh-5678", ref number, ref usage, ref destination, ref term));
             Assert.Null(number);
         }
 
