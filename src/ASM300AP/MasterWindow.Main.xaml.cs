@@ -245,6 +245,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             set { _frmClosingFlg = value; }
         }
 
+        /// <summary>Set once the window's close goes on: the session ends, and the tabs of the child windows with it.</summary>
+        public bool IsWindowClosed
+        {
+            get { return _isWindowClosed; }
+        }
+
         /// <summary>The operation monitor tab.</summary>
         public OperationTabItem OpeItem
         {

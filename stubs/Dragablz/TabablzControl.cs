@@ -229,7 +229,7 @@ namespace Dragablz
         private void MoveOut(TabItem tab, Point screen)
         {
             TabablzControl to = Shown.FirstOrDefault(other => other != this && other.InterTabController != null &&
-                                                                other.Strip().Contains(other.PointFromScreen(screen)));
+                                                                other.Strip(tab.ActualHeight).Contains(other.PointFromScreen(screen)));
             INewTabHost<Window> host = null;
             IInterTabClient client = InterTabController?.InterTabClient;
             SelectedItem = tab;
@@ -254,12 +254,16 @@ namespace Dragablz
             to.SelectedItem = tab;
         }
 
-        /// <summary>The bounds of the tab headers' strip in this control.</summary>
-        private Rect Strip()
+        /// <summary>
+        /// The bounds of the tab headers' strip in this control, at least as high as the header given: a strip whose
+        /// headers are all hidden has no height of its own, yet a header dropped at its top lands on it.
+        /// </summary>
+        private Rect Strip(double headerHeight = 0)
         {
             var header = ItemContainerGenerator.ContainerFromIndex(0) as System.Windows.Media.Visual;
             var strip = header != null ? System.Windows.Media.VisualTreeHelper.GetParent(header) as FrameworkElement : null;
-            return strip != null && strip.IsVisible ? strip.TransformToAncestor(this).TransformBounds(new Rect(strip.RenderSize)) : Rect.Empty;
+            var size = strip != null ? new Size(strip.RenderSize.Width, Math.Max(strip.RenderSize.Height, headerHeight)) : Size.Empty;
+            return strip != null && strip.IsVisible ? strip.TransformToAncestor(this).TransformBounds(new Rect(size)) : Rect.Empty;
         }
 
         private DragablzItem HeaderOf(TabItem tab)

@@ -105,6 +105,21 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems
 
         private void ChildWindow_Closing(object sender, CancelEventArgs e)
         {
+            OperationTabItem ope = App.MasterWindow.OpeItem;
+            if (Tab_Dragablez.Items.Contains(ope) && !App.MasterWindow.IsWindowClosed)
+            {
+                // the operation tab lasts the session: it goes back to the main window, and this window closes once the
+                // tab has taken its live-monitor windows along (an emptied window closes itself)
+                e.Cancel = true;
+                Tab_Dragablez.Items.Remove(ope);
+                App.MasterWindow.Tab_Dragablez.Items.Add(ope);
+                App.MasterWindow.Tab_Dragablez.SelectedItem = ope;
+                if (Tab_Dragablez.Items.Count > 0)
+                {
+                    Dispatcher.BeginInvoke(new Action(Close), DispatcherPriority.Background);
+                }
+                return;
+            }
             foreach (object item in Tab_Dragablez.Items)
             {
                 if (item is AsmTabItem tab)
