@@ -43,6 +43,8 @@ namespace LiveMonitor
 
         private readonly object _lock = new object();
         private readonly ImageAreaInfoData[] _areas = new ImageAreaInfoData[AREA_COUNT];
+        // the areas the last stop-all stopped, until a restart-all brings them back or other cameras are placed
+        private ImageAreaInfoData[] _stopped;
         private readonly Rectangle[] _layout = new Rectangle[AREA_COUNT];
         private readonly HashSet<Tuple<int, int>> _unreachable = new HashSet<Tuple<int, int>>();
         private readonly Timer _checkTimer;
@@ -124,6 +126,7 @@ namespace LiveMonitor
             {
                 _selectArea = data.selectArea;
                 _areaMode = data.areaMode;
+                _stopped = null;
                 for (int i = 0; i < AREA_COUNT; i++)
                 {
                     _areas[i] = data.area != null && i < data.area.Count && data.area[i] != null ? data.area[i] : EmptyArea();
@@ -146,6 +149,7 @@ namespace LiveMonitor
                     area.alarmMessage = data.alarmMessage ?? string.Empty;
                     area.type = "NW";
                 }
+                _stopped = null;
                 _drawing = true;
             }
             CheckSoon();
@@ -172,6 +176,7 @@ namespace LiveMonitor
             // a stop-all stops what was shown, whether the monitor closes next (isClose) or shows other cameras
             lock (_lock)
             {
+                _stopped = (ImageAreaInfoData[])_areas.Clone();
                 for (int i = 0; i < AREA_COUNT; i++)
                 {
                     _areas[i] = EmptyArea();
@@ -538,7 +543,13 @@ namespace LiveMonitor
             lock (_lock)
             {
                 _drawing = true;
+                if (_stopped != null)
+                {
+                    Array.Copy(_stopped, _areas, AREA_COUNT);
+                    _stopped = null;
+                }
             }
+            CheckSoon();
         }
 
         public void SvRestartNogoodNty(SvRestartNogoodNtyData data) { }

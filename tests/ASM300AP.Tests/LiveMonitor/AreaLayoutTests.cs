@@ -20,5 +20,15 @@ namespace ASM300AP.Tests.LiveMonitor
             Assert.Equal(36, areas[24]);
             Assert.Equal(63, screens.GetAreaNo(64)[63]);
         }
+
+        [Fact]
+        public void AGroupsLayoutCodeTakesTheScreensOfItsSplit()
+        {
+            var screens = new ScreenComponent(16);
+
+            // 201 (2A) and 401 (4A): the two and four screens the CU950 group key fills from the group's entries
+            Assert.Equal(new[] { 0, 1 }, screens.GetAreaNo(201));
+            Assert.Equal(screens.GetAreaNo(4), screens.GetAreaNo(401));
+        }
     }
 }

@@ -150,7 +150,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
 
         /// <summary>
-        /// The split that shows a number of screens.
+        /// The split that shows a number of screens, or the split a layout code (201: 2A ... 701: 7A) names.
         /// </summary>
         public static AreaModeType ScreenMode(int screenCount)
         {
@@ -161,7 +161,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             }
             foreach (AreaModeType value in Enum.GetValues(typeof(AreaModeType)))
             {
-                if (screenCount > 1 && ScreenCount(value) == screenCount)
+                if (screenCount > 1 && (ScreenCount(value) == screenCount || (screenCount > 100 && GetScreenCount(ScreenCount(value), value) == screenCount)))
                 {
                     return value;
                 }
@@ -566,7 +566,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             _G._areaInfo[area].imageInfo.getTarget = 0;
         }
 
-        private void SendImageInfo()
+        internal void SendImageInfo()
         {
             var areas = new List<ImageAreaInfoData>();
             for (int i = 0; i < _G._areaInfo.Length; i++)

@@ -628,7 +628,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     InitializeFromResetLiveIP();
                 }
                 _displayControl.liveMainFormIP_resize();
-                _liveIP_Assist.WcfCtl.AreaRefleshNty(true);
+                _displayControl.SendImageInfo();
             };
             _liveIP_Assist.WcfCtl.SetAction(action);
         }

@@ -24,11 +24,11 @@ namespace Lorvolin.Bus.Asx.Gui.LiveMonitorIP.FromMain.ImageAreaUC
 
         /// <summary>
         /// The area numbers of the screens of a layout of <paramref name="screenCount"/> screens,
-        /// in screen order.
+        /// in screen order. A layout code (201: 2A ... 701: 7A) counts the screens of its split, its hundreds.
         /// </summary>
         public int[] GetAreaNo(int screenCount)
         {
-            int count = Math.Max(1, Math.Min(COLUMNS * COLUMNS, screenCount));
+            int count = Math.Max(1, Math.Min(COLUMNS * COLUMNS, screenCount > 100 ? screenCount / 100 : screenCount));
             int side = (int)Math.Ceiling(Math.Sqrt(count));
             int[] areaNo = new int[count];
             for (int i = 0; i < count; i++)

@@ -559,7 +559,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                         SvPlayTimeNtyData svPlayTimeNtyData = new SvPlayTimeNtyData();
                         _liveIP_Assist.WcfCtl.StopAllAreaNty(0);
                         int sumeer = -1;
-                        if (_commonData._playTime.Summertime)
+                        if (_commonData._playTime != null && _commonData._playTime.Summertime)
                         {
                             sumeer = 1;
                         }
@@ -567,7 +567,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                         {
                             sumeer = 0;
                         }
-                        _liveIP_Assist.WcfCtl.PlayTimeNty(_commonData._playTime.Gmt, _commonData._playTime.TimeZone, sumeer);
+                        if (_commonData._playTime != null)
+                        {
+                            _liveIP_Assist.WcfCtl.PlayTimeNty(_commonData._playTime.Gmt, _commonData._playTime.TimeZone, sumeer);
+                        }
                         _liveIP_Assist.WcfCtl.RestartAllAreaNty((int)_commonData.PlayState);
                     }
 
