@@ -18,7 +18,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
     {
         /// <summary>
         /// The devices of the given types with their cameras; checkedCameraIds (or isChecked for all) tells which
-        /// cameras come checked. With hierarchy, the equipments stand in one folder per type.
+        /// cameras come checked. With hierarchy, the cameras (with their equipment's ID) stand in one folder per type.
         /// </summary>
         public static ObservableCollection<CheckTreeViewModel> GetDeviceTreeViewItems(List<DBEquipmentType> types, bool hierarchy, double fontSize,
             RoutedEventHandler checkChanged, List<int> checkedCameraIds, bool isChecked, bool isExpanded)
@@ -47,10 +47,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                         child.CameraID = camera.CameraId;
                         child.GUID = camera.GUID ?? string.Empty;
                         child.IsChecked = isChecked || (checkedCameraIds != null && checkedCameraIds.Contains(camera.CameraId));
-                        node.Items.Add(child);
+                        (hierarchy ? target : node.Items).Add(child);
                     }
                     node.IsChecked = node.Items.Count > 0 && node.Items.All(c => c.IsChecked);
-                    target.Add(node);
+                    if (!hierarchy)
+                    {
+                        target.Add(node);
+                    }
                 }
             }
             Connect(items, checkChanged);
