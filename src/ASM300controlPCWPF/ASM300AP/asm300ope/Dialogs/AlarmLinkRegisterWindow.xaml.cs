@@ -1034,14 +1034,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 
                                 if (cameraModel.IsChecked && cameraModel.CameraID != 0)// チェックが入ったカメラのみを保持する
                                 {
-                                    if (exDevMod.CamIDList.ContainsKey(equipmentModel.EquipmentID) == false)
+                                    if (exDevMod.CamIDList.ContainsKey(cameraModel.EquipmentID) == false)
                                     {
                                         // EquipmentIDが無い場合、Collectionを生成
-                                        exDevMod.CamIDList.Add(equipmentModel.EquipmentID, new Collection<LinkageCamData>());
+                                        exDevMod.CamIDList.Add(cameraModel.EquipmentID, new Collection<LinkageCamData>());
                                     }
 
                                     // 装置ID単位のCollectionにデータを設定
-                                    exDevMod.CamIDList[equipmentModel.EquipmentID].Add(new LinkageCamData(cameraModel.CameraID, cameraModel.GUID));
+                                    exDevMod.CamIDList[cameraModel.EquipmentID].Add(new LinkageCamData(cameraModel.CameraID, cameraModel.GUID));
 
                                 }
                             }
