@@ -29,7 +29,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 ObservableCollection<CheckTreeViewModel> target = items;
                 if (hierarchy)
                 {
-                    var folder = Node(type.ToString(), fontSize, isExpanded, ResourceAssistant.GetFolderIcon(FolderStatus.Close), ResourceAssistant.GetFolderIcon(FolderStatus.CloseSelected));
+                    var folder = Node(TreeViewItemAssistant.TypeFolderName(type), fontSize, isExpanded, ResourceAssistant.GetFolderIcon(FolderStatus.Close), ResourceAssistant.GetFolderIcon(FolderStatus.CloseSelected));
                     items.Add(folder);
                     target = folder.Items;
                 }

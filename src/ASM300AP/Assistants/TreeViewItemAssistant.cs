@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.ViewModel;
 using Lorvolin.Bus.Asx.Logic.AsDB;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
@@ -43,7 +44,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 ObservableCollection<AsmTreeViewModel> target = items;
                 if (hierarchy)
                 {
-                    var folder = Folder(type.ToString(), fontSize, isExpanded, mouseDown, mouseUp);
+                    var folder = Folder(TypeFolderName(type), fontSize, isExpanded, mouseDown, mouseUp);
                     items.Add(folder);
                     target = folder.Items;
                 }
@@ -327,6 +328,22 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 model.MousePoint = treeView.TranslatePoint(point, row);
             }
             return model;
+        }
+
+        /// <summary>Title of a type's folder in a hierarchy tree.</summary>
+        internal static string TypeFolderName(DBEquipmentType type)
+        {
+            switch (type)
+            {
+                case DBEquipmentType.Recorder:
+                    return SettingResource.EQUIPMENT_DIV_RECORDER;
+                case DBEquipmentType.Camera:
+                    return SettingResource.EQUIPMENT_DIV_CAMERA;
+                case DBEquipmentType.VideoEncoder:
+                    return SettingResource.EQUIPMENT_DIV_ENCODER;
+                default:
+                    return type.ToString();
+            }
         }
 
         /// <summary>Scrolls the tree while something is dragged near its top or bottom edge.</summary>
