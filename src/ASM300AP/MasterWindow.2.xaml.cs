@@ -69,7 +69,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 						//[VTV4-1181 FIXML 00399515 No.40 対応]
 						if ((int)ConstantManager.Lineup == 300)
 						{
-							opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode(opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live? SdSearchStatus.Live: SdSearchStatus.Resume);
+							opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode((opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live || opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Stop)? SdSearchStatus.Live: SdSearchStatus.Resume);
 							//フルスクリーン前が通常モードの場合はSD検索表示にする
 							if (opeTab.OperationTabItemContent._commonData.SetSdSearchResultIndispCount == 0)
 							{
@@ -182,7 +182,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 
 						if ((int)ConstantManager.Lineup == 300)
 						{
-							opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode(opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live ? SdSearchStatus.Live : SdSearchStatus.Resume);
+							opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode((opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live || opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Stop) ? SdSearchStatus.Live : SdSearchStatus.Resume);
 
 							//[VTV4-1180 FIXML 00399515 No.83 対応]
 							opeTab.OperationTabItemContent.ToolBarListBox.Visibility = System.Windows.Visibility.Visible;
@@ -319,7 +319,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     {
                         if ((int)ConstantManager.Lineup == 300)
                         {
-                            opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode(opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live ? SdSearchStatus.Live : SdSearchStatus.Resume);
+                            opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode((opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live || opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Stop) ? SdSearchStatus.Live : SdSearchStatus.Resume);
                             opeTab.OperationTabItemContent.ToolBarListBox.Visibility = System.Windows.Visibility.Visible;
                             opeTab.OperationTabItemContent.ControlPanelArea.Visibility = System.Windows.Visibility.Visible;
                             opeTab.OperationTabItemContent.StatusGrid.Visibility = System.Windows.Visibility.Visible;

@@ -35,11 +35,18 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 }
                 foreach (EquipmentModel equipment in TreeViewItemAssistant.Equipments(type))
                 {
-                    var status = (FailOverStatus)equipment.FailoverMode;
-                    var node = Node(equipment.EquipmentName, fontSize, isExpanded,
-                        ResourceAssistant.GetEquipmentIcon(equipment.CatalogName, status, equipment.EquipmentId),
-                        ResourceAssistant.GetEquipmentSelectedIcon(equipment.EquipmentId, status));
-                    node.EquipmentID = equipment.EquipmentId;
+                    // with hierarchy the cameras stand in the folder itself, else under their equipment
+                    CheckTreeViewModel node = null;
+                    ObservableCollection<CheckTreeViewModel> cameras = target;
+                    if (!hierarchy)
+                    {
+                        var status = (FailOverStatus)equipment.FailoverMode;
+                        node = Node(equipment.EquipmentName, fontSize, isExpanded,
+                            ResourceAssistant.GetEquipmentIcon(equipment.CatalogName, status, equipment.EquipmentId),
+                            ResourceAssistant.GetEquipmentSelectedIcon(equipment.EquipmentId, status));
+                        node.EquipmentID = equipment.EquipmentId;
+                        cameras = node.Items;
+                    }
                     foreach (CameraModel camera in TreeViewItemAssistant.Cameras(equipment.EquipmentId))
                     {
                         var child = Node(camera.CameraName, fontSize, false, ResourceAssistant.GetCameraIcon(camera.PanTiltType), ResourceAssistant.GetCameraSelectedIcon(camera.PanTiltType));
@@ -47,11 +54,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                         child.CameraID = camera.CameraId;
                         child.GUID = camera.GUID ?? string.Empty;
                         child.IsChecked = isChecked || (checkedCameraIds != null && checkedCameraIds.Contains(camera.CameraId));
-                        (hierarchy ? target : node.Items).Add(child);
+                        cameras.Add(child);
                     }
-                    node.IsChecked = node.Items.Count > 0 && node.Items.All(c => c.IsChecked);
-                    if (!hierarchy)
+                    if (node != null)
                     {
+                        node.IsChecked = node.Items.Count > 0 && node.Items.All(c => c.IsChecked);
                         target.Add(node);
                     }
                 }

@@ -42,11 +42,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
         public static SearchTargetEquipmentInfoCollection FromTree(IEnumerable<CheckTreeViewModel> items, Func<int, SearchTargetEquipmentInfo> read)
         {
             var targets = new SearchTargetEquipmentInfoCollection();
-            Collect(items, false, read, targets);
+            Collect(items, read, targets);
             return targets;
         }
 
-        private static void Collect(IEnumerable<CheckTreeViewModel> items, bool parentChecked, Func<int, SearchTargetEquipmentInfo> read, SearchTargetEquipmentInfoCollection targets)
+        private static void Collect(IEnumerable<CheckTreeViewModel> items, Func<int, SearchTargetEquipmentInfo> read, SearchTargetEquipmentInfoCollection targets)
         {
             if (items == null)
             {
@@ -54,12 +54,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SearchParts
             }
             foreach (CheckTreeViewModel item in items)
             {
-                bool isChecked = item.IsChecked;
-                if (item.CameraID != 0 && isChecked)
+                if (item.CameraID != 0 && item.IsChecked)
                 {
                     targets.AddTarget(read(item.CameraID));
                 }
-                Collect(item.Items, isChecked, read, targets);
+                Collect(item.Items, read, targets);
             }
         }
     }

@@ -8,6 +8,7 @@ using Lorvolin.Bus.Asx.FW.Account;
 using Lorvolin.Bus.Asx.FW.Common;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs;
 using Lorvolin.Bus.Asx.Gui.ASM300AP.Properties;
+using Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents;
 using Lorvolin.Bus.Asx.Logic.ASDBRemoteObject;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting.ExDeviceSettingModel;
@@ -94,19 +95,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
         private static AlarmLinkageRow Row(object linkage, int alarmType, int equipmentId, int cameraId, int category, ExDeviceLinkageModel.ActionType action)
         {
             AlarmInfo alarm;
-            string source = category != 0 ? category.ToString(CultureInfo.CurrentCulture) : string.Empty;
-            if (cameraId != 0)
-            {
-                CameraModel camera = null;
-                ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(cameraId, ref camera);
-                source = camera != null ? camera.CameraName : source;
-            }
-            else if (equipmentId != 0)
-            {
-                EquipmentModel equipment = null;
-                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(equipmentId, ref equipment);
-                source = equipment != null ? equipment.EquipmentName : source;
-            }
+            string source = cameraId != 0 ? DisplayControl.GetCameraName(cameraId) : equipmentId != 0 ? DisplayControl.GetEquipmentName(equipmentId) : string.Empty;
+            source = source.Length == 0 && category != 0 ? category.ToString(CultureInfo.CurrentCulture) : source;
             return new AlarmLinkageRow
             {
                 Linkage = linkage,

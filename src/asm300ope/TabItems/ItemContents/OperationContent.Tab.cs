@@ -176,6 +176,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     _displayControl.SequenceTimer.Stop();
                     _displayControl.SequenceTimer = null;
                     _liveIP_Assist.WcfCtl.SequenceStateNty(false);
+                    _sequenceStatus = false;
+                    _sequenceSeq = -1;
+                    _commonData.SequenceSeq = 0;
                 }
                 StartLive(item.EquipmentID, item.CameraID, ConstantManager.CallControls.Ope);
             }

@@ -387,6 +387,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 return;
             }
 
+            // a row or inner tab selected inside the page reaches the tab too: only the tab's own selection (or a call) makes the page
+            if (e != null && e.OriginalSource != selectedTabItem)
+            {
+                return;
+            }
+
             //機器設定以外のタブを選択した場合はポップアップを閉じる。
             if (selectedTabItem.Name != DeviceMngTabItem.Name)
             {
