@@ -67,6 +67,9 @@ namespace ASM300AP.Tests.Equipment
 
                     Assert.False(panel.Key("NO_SUCH_KEY", 1));
                     Assert.False(panel.Send("JOY START 1 2"));
+
+                    controller.Stop();
+                    Assert.False(panel.Key("CAM_SEL_STATE", 12));
                 }
             }
         }

@@ -20,6 +20,7 @@ namespace Lorvolin.Bus.Asx.FW.ControllerLib.Cu950
     {
         private readonly object _lock = new object();
         private TcpListener _listener;
+        private TcpClient _client;
         private Thread _thread;
         private volatile bool _running;
 
@@ -78,6 +79,11 @@ namespace Lorvolin.Bus.Asx.FW.ControllerLib.Cu950
                 this._running = false;
                 this._listener.Stop();
                 this._listener = null;
+                if (this._client != null)
+                {
+                    this._client.Close();
+                    this._client = null;
+                }
             }
         }
 
@@ -133,21 +139,38 @@ namespace Lorvolin.Bus.Asx.FW.ControllerLib.Cu950
         /// <summary>Accepts the controller's connections one after the other.</summary>
         private void AcceptLoop()
         {
+            TcpListener listener = this._listener;
             while (this._running)
             {
                 TcpClient client;
                 try
                 {
-                    client = this._listener.AcceptTcpClient();
+                    client = listener.AcceptTcpClient();
                 }
                 catch (Exception)
                 {
                     // The listener was stopped.
                     break;
                 }
+                lock (this._lock)
+                {
+                    if (!this._running || listener != this._listener)
+                    {
+                        client.Close();
+                        break;
+                    }
+                    this._client = client;
+                }
                 using (client)
                 {
                     this.Serve(client);
+                }
+                lock (this._lock)
+                {
+                    if (this._client == client)
+                    {
+                        this._client = null;
+                    }
                 }
             }
         }
@@ -179,6 +202,10 @@ namespace Lorvolin.Bus.Asx.FW.ControllerLib.Cu950
             catch (IOException)
             {
                 // The controller hung up.
+            }
+            catch (ObjectDisposedException)
+            {
+                // The link was stopped.
             }
         }
     }
