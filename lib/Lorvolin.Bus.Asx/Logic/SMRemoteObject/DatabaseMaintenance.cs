@@ -109,7 +109,7 @@ namespace Lorvolin.Bus.Asx.Logic.SMRemoteObject
                 foreach (XElement file in XDocument.Load(path).Root.Elements(LOCAL_FILES_ELEMENT).Elements("File"))
                 {
                     Directory.CreateDirectory(settingsFolder);
-                    File.WriteAllBytes(Path.Combine(settingsFolder, (string)file.Attribute("Name")), Convert.FromBase64String(file.Value));
+                    File.WriteAllBytes(Path.Combine(settingsFolder, Path.GetFileName((string)file.Attribute("Name"))), Convert.FromBase64String(file.Value));
                 }
                 return true;
             }
