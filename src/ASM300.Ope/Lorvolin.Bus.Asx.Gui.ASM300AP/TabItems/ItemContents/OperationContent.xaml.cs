@@ -551,7 +551,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                         if (data.SequenceSeq == 1)
                         {
                             OperationLogWriter.Write("OPE_LOG_LIVE_STOP_SEQUENCE", 0, 0, OPELOG_FORM_LIVE);
-                            _displayControl.SequenceTimer.IsPause = true;
+                            if (_displayControl.SequenceTimer != null) _displayControl.SequenceTimer.IsPause = true;
                             this._commonData._flgFullScreenForm = false;
                             if(this.TabId != (int)TabIdKind.TabGrpLive)
                             {
@@ -564,7 +564,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                         else
                         {
                             OperationLogWriter.Write("OPE_LOG_LIVE_START_SEQUENCE", 0, 0, OPELOG_FORM_LIVE);
-                            _displayControl.SequenceTimer.IsPause = false;
+                            if (_displayControl.SequenceTimer != null) _displayControl.SequenceTimer.IsPause = false;
                             if (this.TabId != (int)TabIdKind.TabGrpLive)
                             {
                                 this.SequenceIconGrid.Visibility = Visibility.Visible;
