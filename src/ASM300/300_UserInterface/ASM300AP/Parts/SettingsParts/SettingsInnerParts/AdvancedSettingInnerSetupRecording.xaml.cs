@@ -70,6 +70,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             {
                 // 失敗
                 APLog.Print("EquipmentCatalogSetting.GetEquipmentCatalogSetting()", APLog.LogLevel.Error, "設定取得失敗");
+                return;
             }
 
             switch (viewModel.ParentDeviceInfo.EquipmentType)
