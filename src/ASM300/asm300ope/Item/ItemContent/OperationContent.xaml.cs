@@ -184,7 +184,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     // ASM300AP
                     if (_tabGrpId == 0)
                     {
-                        ((MasterWindow)Window.GetWindow(this)).OpeItem.IsSelected = true;
+                        App.MasterWindow.OpeItem.IsSelected = true;
                     }
                     else
                     {
