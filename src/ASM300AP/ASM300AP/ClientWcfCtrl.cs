@@ -169,7 +169,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                         {
                             try
                             {
-                                Action action = _actionQueue.Dequeue();
+                                Action action;
+                                lock (_actionQueue)
+                                {
+                                    action = _actionQueue.Dequeue();
+                                }
                                 APLog.Print("WCF ", APLog.LogLevel.TRACE, MethodBase.GetCurrentMethod().Name + " Uncount GroupId = " + _grupId + " ####### START #######");
                                 APLog.Print("WCF ", APLog.LogLevel.TRACE, MethodBase.GetCurrentMethod().Name + " Uncount GroupId = " + _grupId + " action = " + action.Target + " Count = " + _actionQueue.Count);
                                 Task.Run(action).Wait();
@@ -200,7 +204,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 
                             if (_actionQueue.Count > 0)
                             {
-                                Action action = _actionQueue.Dequeue();
+                                Action action;
+                                lock (_actionQueue)
+                                {
+                                    if (_actionQueue.Count == 0) continue;
+                                    action = _actionQueue.Dequeue();
+                                }
                                 try
                                 {
                                     APLog.Print("WCF ", APLog.LogLevel.TRACE, MethodBase.GetCurrentMethod().Name + " Count GroupId = " + _grupId + " ####### START #######");
@@ -224,7 +233,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         public void Close()
         {
             _mainFlag = false;
-            _actionQueue.Clear();
+            lock (_actionQueue)
+            {
+                _actionQueue.Clear();
+            }
             _autoEvent.Set();
             if (_channelList != null)
             {
@@ -255,7 +267,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         {
             try
             {
-                _actionQueue.Enqueue(action);
+                lock (_actionQueue)
+                {
+                    _actionQueue.Enqueue(action);
+                }
                 string method = new System.Diagnostics.StackFrame(1).GetMethod().Name;
                 APLog.Print("WCF", APLog.LogLevel.TRACE, MethodBase.GetCurrentMethod().Name + " GroupId = " + _grupId + " Queue Count = " + _actionQueue.Count + " Method = " + method + ", HashCode = " + action.GetHashCode());
                 _autoEvent.Set();
