@@ -665,7 +665,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             try
             {
                 _window = targetWindow;
-                foreach (EquipmentSettingDataModel item in _eqSettingInfoList)
+                foreach (EquipmentSettingDataModel item in eqSettingInfoList)
                 {
                     if (!item.IsChangeEquipment) continue;
                     //Mostrar mensaje.
@@ -678,7 +678,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     }
                     break;
                 }
-                foreach (EquipmentSettingDataModel item in _eqSettingInfoList)
+                foreach (EquipmentSettingDataModel item in eqSettingInfoList)
                 {
                     if (!item.IsChangeImpactCamera) continue;
                     //Mostrar mensaje.
@@ -697,6 +697,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             catch (Exception ex)
             {
                 APLog.PrintEx("ASM300", APLog.LogLevel.Error, ex.Message);
+                System.Windows.Forms.Cursor.Current = currentCursor;
+                return false;
             }
             System.Windows.Forms.Cursor.Current = currentCursor;
             try
@@ -782,6 +784,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                         break;
                     //Registrado por separado en cámaras y codificadores AD / EX
                     case EquipmentSettingType.IndependenceCamera:
+                        changeResolutionLv = false;
                         if (DeviceSettingAssistant.GetEditType(equipmentList,
                                 item.OnLineEquipmentId) == EquipmentCatalogSetting.EditType.NEW)
                         {
