@@ -151,6 +151,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 APLog.PrintEx("ASM300", APLog.LogLevel.Error, "Image not readable: " + ex.Message);
                 return null;
             }
+            catch (FileFormatException ex)
+            {
+                APLog.PrintEx("ASM300", APLog.LogLevel.Error, "Image not readable: " + ex.Message);
+                return null;
+            }
         }
 
         private static Bitmap Snapshot(HttpConnection connection, int channel, DateTime? gmt = null)

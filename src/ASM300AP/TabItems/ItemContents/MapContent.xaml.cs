@@ -254,8 +254,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             {
                 BitmapImage bmp = ImageAssistant.ConvertBytesToBitmapImage(bytes);
                 MapImage.Source = bmp;
-                MapCanvas.Width = bmp.Width;
-                MapCanvas.Height = bmp.Height;
+                if (bmp != null)
+                {
+                    MapCanvas.Width = bmp.Width;
+                    MapCanvas.Height = bmp.Height;
+                }
             }
             else
             {
@@ -306,7 +309,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
             if (camera.IconImage != null && camera.IconImage.Length != 0)
             {
                 BitmapImage image = ImageAssistant.ConvertBytesToBitmapImage(camera.IconImage);
-                icon.Content = new Image { Source = image, Width = image.Width * scale, Height = image.Height * scale };
+                if (image != null)
+                {
+                    icon.Content = new Image { Source = image, Width = image.Width * scale, Height = image.Height * scale };
+                }
             }
             else
             {

@@ -2273,7 +2273,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
             {
                 BitmapImage bmp = ImageAssistant.ConvertBytesToBitmapImage(bt);
                 this.MapImage.Source = bmp;
-                this.SetMapCanvasSize(bmp.Width, bmp.Height);
+                if (bmp != null)
+                {
+                    this.SetMapCanvasSize(bmp.Width, bmp.Height);
+                }
             }
             else
             {
