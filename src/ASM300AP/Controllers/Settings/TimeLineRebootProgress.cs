@@ -72,7 +72,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers {
             }
 
             ASDBRemoteObjectManager.Instance.ASDB.GetTimelineServerSetting(ref _tlssm);
-            bool tlServerActive = SMRemoteObjectManager.Instance.DBMaintenance.StopCheckTimeLineServerService();
+            bool tlServerActive = _tlServerActive = SMRemoteObjectManager.Instance.DBMaintenance.StopCheckTimeLineServerService();
 
             if (_tlssm.TimelinePannelDisp && _tlssm.LocalTLServerEnable)
             {
