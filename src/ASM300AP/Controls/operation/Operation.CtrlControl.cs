@@ -722,7 +722,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     catch (Exception e)
                     {
                         APLog.PrintEx("ASM300", APLog.LogLevel.Debug, "Error : " + e);
-                        LiveIpIndex.Set(_tabGrpId, false);
+                        if (_tabGrpId > 0)
+                        {
+                            LiveIpIndex.Set(_tabGrpId - 1, false);
+                        }
                     }
 
                     try
