@@ -237,15 +237,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                                 }
                             }
                             AsmMutex.WaitMutex(AsmMutex.MutexMessage, -1);
-                            SvImageInfoNtyData data = new SvImageInfoNtyData();
-                            data.areaMode = (int)_G._areaMode;
-                            data.selectArea = _G._selectArea;
-                            data.area = areaList;
+                            try
+                            {
+                                SvImageInfoNtyData data = new SvImageInfoNtyData();
+                                data.areaMode = (int)_G._areaMode;
+                                data.selectArea = _G._selectArea;
+                                data.area = areaList;
 
-                            LiveIP_Assist.WcfCtl.StopAllAreaNty(0); // ALLクリア
-                            LiveIP_Assist.WcfCtl.ImageInfoNty(data);
-
-                            AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                                LiveIP_Assist.WcfCtl.StopAllAreaNty(0); // ALLクリア
+                                LiveIP_Assist.WcfCtl.ImageInfoNty(data);
+                            }
+                            finally
+                            {
+                                AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                            }
 
                             if (_G.PlayState != PlayStateType.Stop 
                                 && RegistryAssistant.Instance.PlayContiniue)

@@ -763,18 +763,24 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
 
                             //画像エリア表示開始(クロッピング指示あり)(これで切り替える)
                             AsmMutex.WaitMutex(AsmMutex.MutexMessage);
-                            LiveIP.SvImageInfoNtyData image = new LiveIP.SvImageInfoNtyData();
+                            try
+                            {
+                                LiveIP.SvImageInfoNtyData image = new LiveIP.SvImageInfoNtyData();
 
-                            //画像エリア表示開始（クロッピング指示あり）
-                            image.areaMode = (int)_G._areaMode;
-                            image.selectArea = _G._selectArea;
-                            image.area = area;
+                                //画像エリア表示開始（クロッピング指示あり）
+                                image.areaMode = (int)_G._areaMode;
+                                image.selectArea = _G._selectArea;
+                                image.area = area;
 
-                            //カメラ制御エリア確定を通知(カメラ制御をとめる)
-                            LiveIP_Assist.WcfCtl.StopAllAreaNty((int)ImageAreaUC.PlayStateType.NOT_PLAYING);
+                                //カメラ制御エリア確定を通知(カメラ制御をとめる)
+                                LiveIP_Assist.WcfCtl.StopAllAreaNty((int)ImageAreaUC.PlayStateType.NOT_PLAYING);
 
-                            LiveIP_Assist.WcfCtl.ImageInfoNty(image);
-                            AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                                LiveIP_Assist.WcfCtl.ImageInfoNty(image);
+                            }
+                            finally
+                            {
+                                AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                            }
 
                             //操作ログ情報更新
                             if (exflg)
@@ -1764,17 +1770,23 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
                        //切替る前にリサイズを入れれば解決可能
                        _owner.displayControl.liveMainFormIP_resize();
                        AsmMutex.WaitMutex(AsmMutex.MutexMessage);
-                       //リージョンスレッドの処理までブロックされることに御注意
-                       LiveIP.SvImageInfoNtyData image = new LiveIP.SvImageInfoNtyData();
+                       try
+                       {
+                           //リージョンスレッドの処理までブロックされることに御注意
+                           LiveIP.SvImageInfoNtyData image = new LiveIP.SvImageInfoNtyData();
 
-                       //画像エリア表示開始（クロッピング指示あり）
-                       image.areaMode = (int)_G._areaMode;
-                       image.selectArea = _G._selectArea;
-                       image.area = area;
-                       //カメラ制御エリア確定を通知(カメラ制御をとめる)
-                       LiveIP_Assist.WcfCtl.StopAllAreaNty((int)ImageAreaUC.PlayStateType.NOT_PLAYING);
-                       LiveIP_Assist.WcfCtl.ImageInfoNty(image);
-                       AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                           //画像エリア表示開始（クロッピング指示あり）
+                           image.areaMode = (int)_G._areaMode;
+                           image.selectArea = _G._selectArea;
+                           image.area = area;
+                           //カメラ制御エリア確定を通知(カメラ制御をとめる)
+                           LiveIP_Assist.WcfCtl.StopAllAreaNty((int)ImageAreaUC.PlayStateType.NOT_PLAYING);
+                           LiveIP_Assist.WcfCtl.ImageInfoNty(image);
+                       }
+                       finally
+                       {
+                           AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                       }
 
                        //再生中の場合は時刻設定通知を送る
                        LiveIP.SvPlayTimeNtyData time;

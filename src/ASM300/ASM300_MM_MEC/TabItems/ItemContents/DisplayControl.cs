@@ -307,24 +307,28 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 
                 // 画像情報通知のMutex排他制御
                 AsmMutex.WaitMutex(AsmMutex.MutexMessage);
+                try
+                {
+                    LiveIP_Assist.WcfCtl.AreaImageNty(false);
 
-                LiveIP_Assist.WcfCtl.AreaImageNty(false);
+                    // LiveIPサーバへ送信するパラメータの作成
+                    SvImageInfoNtyData wcfNty = new SvImageInfoNtyData();
+                    wcfNty.areaMode = (int)_owner._commonData._areaMode;
+                    wcfNty.selectArea = _owner._commonData._selectArea;
+                    wcfNty.area = areaList;
 
-                // LiveIPサーバへ送信するパラメータの作成
-                SvImageInfoNtyData wcfNty = new SvImageInfoNtyData();
-                wcfNty.areaMode = (int)_owner._commonData._areaMode;
-                wcfNty.selectArea = _owner._commonData._selectArea;
-                wcfNty.area = areaList;
+                    LiveIP_Assist.WcfCtl.StopAllAreaNty(0);
 
-                LiveIP_Assist.WcfCtl.StopAllAreaNty(0);
+                    // 画像情報通知
+                    LiveIP_Assist.WcfCtl.ImageInfoNty(wcfNty);
 
-                // 画像情報通知
-                LiveIP_Assist.WcfCtl.ImageInfoNty(wcfNty);
-
-                LiveIP_Assist.WcfCtl.AreaImageNty(true);
-
-                // 画像情報通知のMutex排他制御
-                AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                    LiveIP_Assist.WcfCtl.AreaImageNty(true);
+                }
+                finally
+                {
+                    // 画像情報通知のMutex排他制御
+                    AsmMutex.ReleaseMutex(AsmMutex.MutexMessage);
+                }
 
                 // 強制なので、送り直ししておく
                 LiveIP_Assist.WcfCtl.AreaRefleshNty(true);
