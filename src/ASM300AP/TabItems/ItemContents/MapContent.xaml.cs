@@ -386,7 +386,25 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
 
         private IEnumerable<MapMonitorInfoCameraModel> GetMapCameras()
         {
-            return _shownMap != null ? (IEnumerable<MapMonitorInfoCameraModel>)_shownMap.MapCameraData : new MapMonitorInfoCameraModel[0];
+            var cameras = new List<MapMonitorInfoCameraModel>();
+            AddMapCameras(MapTreeView.ItemsSource as IEnumerable<AsmTreeViewModel>, cameras);
+            return cameras;
+        }
+
+        private static void AddMapCameras(IEnumerable<AsmTreeViewModel> items, List<MapMonitorInfoCameraModel> cameras)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            foreach (AsmTreeViewModel item in items)
+            {
+                if (item.MapCameraData != null)
+                {
+                    cameras.AddRange((IEnumerable<MapMonitorInfoCameraModel>)item.MapCameraData);
+                }
+                AddMapCameras(item.Items, cameras);
+            }
         }
 
         private static void ResetTreeItem(IEnumerable<AsmTreeViewModel> items, int cameraId)
