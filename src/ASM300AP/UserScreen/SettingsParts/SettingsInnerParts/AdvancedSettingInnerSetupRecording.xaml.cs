@@ -198,7 +198,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 }
                 foreach (DataGridEquipmentInfo backupCamInfo in treeInfoList)
                 {
-                    if (backupCamInfo.IsChecked)
+                    if (backupCamInfo.IsChecked && backupCamInfo.NodeID == deviceInfo.NodeID)
                     {
                         if (backupDeviceInfo.RecorderInfo.EquipmentType == 1)
                         {
