@@ -233,7 +233,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
             {
                 if (GroupTreeView.ItemsSource != null)
                 {
-                    await Task.Run(() => { TreeViewItemAssistant.SearchTreeViewModel(e.InputString, GroupTreeView.ItemsSource as ObservableCollection<AsmTreeViewModel>); });
+                    var groupItems = GroupTreeView.ItemsSource as ObservableCollection<AsmTreeViewModel>;
+                    await Task.Run(() => { TreeViewItemAssistant.SearchTreeViewModel(e.InputString, groupItems); });
                 }
             }
         }
@@ -248,20 +249,21 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
             //First, input parameter check
             if (e.InputString != null)
             {
+                var deviceItems = this.DeviceTreeView.ItemsSource as ObservableCollection<AsmTreeViewModel>;
                 await Task.Run(() =>
                 {
                     if (this._dispDeviceTree)
                     {
-                        if (this.DeviceTreeView.ItemsSource != null)
+                        if (deviceItems != null)
                         {
-                            TreeViewItemAssistant.SearchTreeViewModel(e.InputString, this.DeviceTreeView.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                            TreeViewItemAssistant.SearchTreeViewModel(e.InputString, deviceItems);
                         }
                     }
                     else
                     {
-                        if (this.DeviceTreeView.ItemsSource != null)
+                        if (deviceItems != null)
                         {
-                            TreeViewItemAssistant.SearchTreeViewModel(e.InputString, this.DeviceTreeView.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                            TreeViewItemAssistant.SearchTreeViewModel(e.InputString, deviceItems);
                         }
                     }
                 });
@@ -1382,7 +1384,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
                     // フォルダのドラッグであれば、ドロップ先の階層で重複しない名称に変更
                     if (draggedItem.GroupInfo == null)
                     {
-                        draggedItem.Title = this.GetNewFolderName(draggedItem, siblings);
+                        var nameSiblings = siblings;
+                        if (droppedItem.GroupInfo == null &&
+                            (droppedItem.ItemSize.Height * ITEM_AREA_RANGE_HEIGHT_MIN > droppedItem.MousePoint.Y ||
+                             droppedItem.ItemSize.Height * ITEM_AREA_RANGE_HEIGHT_MAX < droppedItem.MousePoint.Y))
+                        {
+                            nameSiblings = droppedItem.Parent != null ? droppedItem.Parent.Items : GroupTreeView.ItemsSource as ObservableCollection<AsmTreeViewModel>;
+                        }
+
+                        draggedItem.Title = this.GetNewFolderName(draggedItem, nameSiblings);
                     }
 
                     // ドロップ先が選択状態の場合
@@ -3550,7 +3560,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
                 ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(camId, ref camera);
 
                 EquipmentModel device = null;
-                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref device);
+                if (camera != null)
+                {
+                    ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref device);
+                }
 
                 // 静止画取得
                 Bitmap bmp = null;
@@ -3618,7 +3631,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
                 ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(camId, ref camera);
 
                 EquipmentModel device = null;
-                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref device);
+                if (camera != null)
+                {
+                    ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref device);
+                }
 
                 // 静止画取得
                 Bitmap bmp = null;
@@ -3671,7 +3687,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
             // データベースからカメラ情報取得
             ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(camId, ref camera);
             EquipmentModel device = null;
-            ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref device);
+            if (camera != null)
+            {
+                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref device);
+            }
 
             // 静止画取得
             Bitmap bmp = null;
