@@ -858,6 +858,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                                 return;
                             }
                         }
+                        else
+                        {
+                            //他のパソコンが保存中のため中断
+                            this._progress.CloseProgressBar();
+
+                            reader.Close();
+                            reader.Dispose();
+                            reader = null;
+                            fs.Close();
+                            fs.Dispose();
+                            fs = null;
+                            DispProcErrorMessageAny(Properties.Resources.COMMON_0015, Properties.Resources.COMMON_0014, 1);
+                            return;
+                        }
                     }
                 }
             }
