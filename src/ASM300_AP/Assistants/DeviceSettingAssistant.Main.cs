@@ -573,7 +573,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// <summary>Image mode parameter of the 4K fisheye cameras (S4150, S4550).</summary>
         private static readonly Dictionary<int, string> Fisheye4KModes = new Dictionary<int, string>
         {
-            { 1, "fisheye" }, { 2, "QuadPTZ" }, { 5, "SinglePTZ" }, { 6, "QuadPTZ" },
+            { 1, "fisheye" }, { 2, "fisheye_QuadPTZ" }, { 5, "SinglePTZ" }, { 6, "QuadPTZ" },
             { 7, "wpanorama" }, { 8, "panorama" },
         };
 

@@ -297,6 +297,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                             break;
                         case "double_f_4":
                         case "1.3m_fisheye_QuadPTZ":
+                        case "fisheye_QuadPTZ":
                             viewModel.FourStreamMode = 2;
                             break;
                         case "double_2_f":

@@ -207,6 +207,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                                 special = "(FE+DP)";
                                 break;
                             case "1.3m_fisheye_QuadPTZ":
+                            case "fisheye_QuadPTZ":
                             case "double_f_4":
                                 special = "(FE+4PTZ)";
                                 break;
