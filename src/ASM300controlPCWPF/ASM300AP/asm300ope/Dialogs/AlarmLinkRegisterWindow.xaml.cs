@@ -247,19 +247,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
         {
             if (e.InputString != null)
             {
+                var itemsSource = tvwAlarmSrc.ItemsSource;
                 await Task.Run(() =>
                 {
-                    if (_filteringTree == FILTERING_TREE_EQUIPMENT && tvwAlarmSrc.ItemsSource != null)
+                    if (_filteringTree == FILTERING_TREE_EQUIPMENT && itemsSource != null)
                     {
-                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, tvwAlarmSrc.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, itemsSource as ObservableCollection<AsmTreeViewModel>);
                     }
-                    else if (_filteringTree == FILTERING_TREE_CHK_EQUIPMENT && tvwAlarmSrc.ItemsSource != null)
+                    else if (_filteringTree == FILTERING_TREE_CHK_EQUIPMENT && itemsSource != null)
                     {
-                        CheckTreeViewItemAssistant.SearchCheckTreeViewItem(e.InputString, tvwAlarmSrc.ItemsSource as ObservableCollection<CheckTreeViewModel>);
+                        CheckTreeViewItemAssistant.SearchCheckTreeViewItem(e.InputString, itemsSource as ObservableCollection<CheckTreeViewModel>);
                     }
-                    else if (_filteringTree == FILTERING_TREE_CATEGORY && tvwAlarmSrc.ItemsSource != null)
+                    else if (_filteringTree == FILTERING_TREE_CATEGORY && itemsSource != null)
                     {
-                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, tvwAlarmSrc.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, itemsSource as ObservableCollection<AsmTreeViewModel>);
                     }
                 });
             }
@@ -1203,6 +1204,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     innerExDeviceDisplay.Visibility = Visibility.Visible;
 
                     ExDeviceSetting info = new ExDeviceSetting();
+                    // DBから外部デバイス設定を取得する
+                    ASDBRemoteObjectManager.Instance.ASDB.GetExDeviceSetting(ref info);
                     // 外部デバイス種別から外部デバイス情報を取得する
                     var exDeviceInfo = ExDeviceInfoManager.Instance.GetAsExDeviceInfo(info.ExDeviceType);
                     switch (exDeviceInfo.Level)
@@ -1225,9 +1228,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                         default:
                             break;
                     }
-
-                    // DBから外部デバイス設定を取得する
-                    ASDBRemoteObjectManager.Instance.ASDB.GetExDeviceSetting(ref info);
 
                     // 動作対象名称
                     innerExDeviceDisplay.lblActionTargetIP.Text = info.IPAddress;
@@ -1515,7 +1515,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     }
                 }
                 // カメラではない装置に設定がされている場合
-                if (_camID == eq.CameraID)
+                if (_camID == eq.CameraID && (_camID != 0 || _eqID == eq.EquipmentID))
                 {
                     eq.IsSelected = true;
                     selectedItem = eq;
