@@ -190,6 +190,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts
                     {
                         //ファイル変換機能
                         this.FileConversion.IsChecked = false;
+                        // POS設定
+                        this.POS.IsChecked = false;
                     }
                     //カメラ制御機能
                     else if (chk == this.CameraControl)
