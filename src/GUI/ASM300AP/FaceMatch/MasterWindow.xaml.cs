@@ -464,7 +464,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         }
 
         APLog.RnoteOverUSER("検索パネルの検索一覧クリック");
-        IsEnableAppear = true;
 
         SearchListViewItemViewModel searchListVM = (SearchListViewItemViewModel)((SearchListView)sender).SelectedItem;
         ImageInfo imageInfoo = new ImageInfo();
@@ -502,6 +501,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         var timedate = EquipmentManager.ToAsDateTime(searchListVM.EquipmentID, searchListVM.DateTime);
 
         Search_OneStrokePlayForSearchEvent(imageInfoo, timedate, sdSearchStatus, true, ConstantManager.CallControls.SearchModeControl);
+        IsEnableAppear = true;
       }
       catch (Exception)
       {
@@ -595,7 +595,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
     /// <summary>
     /// 再起動
     /// </summary>
-    private void DBSync(DateTime dtTmp)
+    private async void DBSync(DateTime dtTmp)
     {
       string msatertmpbak = string.Empty;
 
@@ -682,7 +682,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
               _check.SyncDBData(msatertmpbak, _wpd);
               task_mode = 2;
               //処理中に操作を受け付けないようにする。
-              NotifySettingsAssistant.SemaphoreDataBaseAccess.WaitAsync();
+              await NotifySettingsAssistant.SemaphoreDataBaseAccess.WaitAsync();
 
               Window.GetWindow( this ).IsHitTestVisible = false;
               wpd.RunWork(); 
