@@ -125,10 +125,13 @@ namespace ASM300AP.Tests.Devices
             var qualities = new CameraSettingManager.QualityInfo
             {
                 defquality = new quality { id = 0, value = 5 },
-                qualitylist = new List<quality> { new quality { id = 0, value = 5 }, new quality { id = 1, value = 1 } },
+                qualitylist = new List<quality> { new quality { id = 0, value = 5 }, new quality { id = 1, value = 1 }, new quality { id = 2, value = 3 } },
             };
             DeviceSettingAssistant.GetQuality("WV-S1131", CompressType.H264, 0, 0, 20011, ref quality, qualities);
             Assert.Equal(5, quality);
+            quality = 3;
+            DeviceSettingAssistant.GetQuality("WV-S1131", CompressType.H264, 0, 0, 20011, ref quality, qualities);
+            Assert.Equal(3, quality);
         }
 
         [Fact]

@@ -352,9 +352,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 }
                 else
                 {
-                    CameraSettingManager.Instance.GetAllResorution();
+                    resolutionlist allResolutions = CameraSettingManager.Instance.GetAllResorution();
                     int selected = selectedValue;
-                    resolution res = reslist.resolutionlist.Where(data => data.id == selected).DefaultIfEmpty(null).First();
+                    resolution res = allResolutions.resolution.Where(data => data.id == selected).DefaultIfEmpty(null).First();
 
                     reslist = new CameraSettingManager.ResolutionInfo();
                     reslist.defresolution = new resolution() { id = selected };
@@ -748,7 +748,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             foreach (quality iList in qualist.qualitylist)
             {
                 dt.Rows.Add(iList.display, iList.value);
-                if (backUpSelectedValue == iList.id)
+                if (backUpSelectedValue == iList.value)
                 {
                     selectedValue = backUpSelectedValue;
                     isListContentSelectedValue = true;
