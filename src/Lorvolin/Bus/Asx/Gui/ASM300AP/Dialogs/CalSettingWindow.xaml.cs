@@ -1101,7 +1101,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
             _listCheckState.Clear();
             foreach (var server in _calServerList)
             {
-                _listCheckState.Add(_calServerList.IndexOf(server), server.IsChecked);
+                _listCheckState[server.CalServerID] = server.IsChecked;
             }
             _calServerList.Clear();
             this.CalServerDataGrid.ItemsSource = this._calServerList;
@@ -1114,9 +1114,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
             {
                 _calServerList.Add(new CalServerSettingViewModel(info) { IsChecked = false, ViewPassword = ConvertPasswordChar(info.Password, DummyPassBox.PasswordChar) });
             }
-            foreach (var check in _listCheckState)
+            foreach (var server in _calServerList)
             {
-                _calServerList[check.Key].IsChecked = check.Value;
+                bool isChecked;
+                if (_listCheckState.TryGetValue(server.CalServerID, out isChecked))
+                {
+                    server.IsChecked = isChecked;
+                }
             }
             // 編集ボタンの制御
             SetCalButtonState();
