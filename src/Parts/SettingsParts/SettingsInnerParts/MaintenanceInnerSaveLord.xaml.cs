@@ -1051,6 +1051,19 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                                 return;
                             }
                         }
+                        else
+                        {
+                            //前回書き込んだファイルから１時間以内の場合は他端末が操作中のため中断
+                            this._progress.CloseProgressBar();
+                            stream.Close();
+                            stream.Dispose();
+                            stream = null;
+                            fs.Close();
+                            fs.Dispose();
+                            fs = null;
+                            dispProcErrorMessageAny(Lorvolin.Bus.Asx.Gui.ASM300AP.Properties.Resources.COMMON_0015, Lorvolin.Bus.Asx.Gui.ASM300AP.Properties.Resources.COMMON_0014, 1);
+                            return;
+                        }
                     }
                 }
             }
