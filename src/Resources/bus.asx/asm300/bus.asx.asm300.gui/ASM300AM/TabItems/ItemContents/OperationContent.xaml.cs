@@ -180,12 +180,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 }
                 else
                 {
-                    DownloadBtn.IsEnabled = true;
+                    DownloadBtn.IsEnabled = false;
                 }
             }
             else
             {
-                DownloadBtn.IsEnabled = true;
+                DownloadBtn.IsEnabled = false;
             }
 
         }
@@ -542,6 +542,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     _displayControl.liveMainFormIP_resize();
 
                     AsmMutex.MutexMessage.WaitOne();
+                    try
+                    {
 
                     //表示エリア保持処理
                     SvImageInfoNtyData svImageInfoNtyData = new SvImageInfoNtyData();
@@ -551,7 +553,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     _liveIP_Assist.WcfCtl.StopAllAreaNty(0);
                     _liveIP_Assist.WcfCtl.ImageInfoNty(svImageInfoNtyData);
 
-                    AsmMutex.MutexMessage.ReleaseMutex();
+                    }
+                    finally
+                    {
+                        AsmMutex.MutexMessage.ReleaseMutex();
+                    }
 
                     //操作パネル表示時に配信IPに画像取得処理をとめる要求を送らない為
                     if (_commonData.PlayState != PlayStateType.STOP)
