@@ -1519,6 +1519,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     data.ModelName = equipment.DispCatalogName;
                     data.Version = equipment.VersionNo;
                     data.IpAddress = equipment.IPAddress;
+                    data.MacAddress = equipment.MacAddress;
                     data.EquipmentType = (EquipmentSettingType)(byte)equipment.EquipmentType;
                     if (equipment.EquipmentType != (int)EquipmentSettingType.Camera)
                     {
@@ -2198,6 +2199,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                             if (localIp == null || localMask == null)
                             {
                                 MessageBox.Show(SettingMessageResource.IP_EASY_SETTING_DIALOG_0001, SettingMessageResource.COM_MSG_CAPTION_SET);
+                                CloseProgressBar();
                                 return;
                             }
                             if (prop.GatewayAddresses.Count == 0)
