@@ -1242,6 +1242,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                     string logSeqArrayBuffer = "";
                     int count = 0;
                     int deleteCount = 0;
+                    bool hasError = false;
 
                     foreach (LogInfoViewModel item in AlarmLog.SelectedItems)
                     {
@@ -1275,7 +1276,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                         catch (Exception ex)
                         {
                             // プロセスエラー
-                            Comp_Flag = true;
+                            hasError = true;
                             APLog.Print("ReportingWindow", APLog.LogLevel.Detail, "DeleteLog_Click ex=" + ex.Message);
                         }
                         finally
@@ -1286,7 +1287,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 
 
                     // 処理完了
-                    Comp_Flag = true;
+                    Comp_Flag = !hasError;
                     this.ShowAllLog();
 
                     asmMsg.ForcedClose();
@@ -3249,6 +3250,13 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
 
                 //カメラデータの取得
                 CameraModel camModel = this.GetCamera(targetData.CameraId);
+                if (camModel == null)
+                {
+                    this.StopPlay();
+                    _flgSelectedPlay = 0;
+                    this._flgSelectedDL = false;
+                    return;
+                }
 
                 //再生用の情報を作成する。
                 //画面に表示されていない情報を、選択した履歴の情報で更新します。
