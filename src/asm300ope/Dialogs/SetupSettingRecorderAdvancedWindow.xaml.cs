@@ -583,6 +583,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
             if (ASDBRemoteObjectManager.Instance.ASDB.GetSystemSetting(ref settingModel) != ErrorCode.OK)
             {
                 APLog.Print("EquipmentCatalogSetting.GetEquipmentCatalogSetting()", APLog.LogLevel.Error, "設定取得失敗");
+                return;
             }
 
             switch (viewModel.ParentDeviceInfo.EquipmentType)
