@@ -555,7 +555,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
             }
 
             // 保存ファイル名の確認
-            if (isFileNameChecked && optionalDownloadList.Count == 1)
+            if (isFileNameChecked && optionalDownloadList.Count == 1 && downloadFileInfoList.Count > 0)
             {
                 if (!ChangeSaveFileNames( downloadFileInfoList))
                     return;
