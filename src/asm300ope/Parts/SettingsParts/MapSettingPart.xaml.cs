@@ -110,8 +110,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
         {
             if (e.InputString != null && this.RegedMapTree.ItemsSource != null)
             {
+                var regedItems = this.RegedMapTree.ItemsSource as ObservableCollection<AsmTreeViewModel>;
                 await Task.Run(() => {
-                    TreeViewItemAssistant.SearchTreeViewModel(e.InputString, this.RegedMapTree.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                    TreeViewItemAssistant.SearchTreeViewModel(e.InputString, regedItems);
                 });
             }
         }
@@ -158,19 +159,25 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
         {
             if (e.InputString != null)
             {
+                bool eqVisible = this.TargetEqTree.IsVisible;
+                var eqItems = this.TargetEqTree.ItemsSource;
+                bool folderVisible = this.TargetFolderTree.IsVisible;
+                var folderItems = this.TargetFolderTree.ItemsSource;
+                bool mapVisible = this.TargetMapTree.IsVisible;
+                var mapItems = this.TargetMapTree.ItemsSource;
                 await Task.Run(() =>
                 {
-                    if (this.TargetEqTree.IsVisible && this.TargetEqTree.ItemsSource != null)
+                    if (eqVisible && eqItems != null)
                     {
-                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, this.TargetEqTree.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, eqItems as ObservableCollection<AsmTreeViewModel>);
                     }
-                    else if (this.TargetFolderTree.IsVisible && this.TargetFolderTree.ItemsSource != null)
+                    else if (folderVisible && folderItems != null)
                     {
-                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, this.TargetFolderTree.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, folderItems as ObservableCollection<AsmTreeViewModel>);
                     }
-                    else if (this.TargetMapTree.IsVisible && this.TargetMapTree.ItemsSource != null)
+                    else if (mapVisible && mapItems != null)
                     {
-                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, this.TargetMapTree.ItemsSource as ObservableCollection<AsmTreeViewModel>);
+                        TreeViewItemAssistant.SearchTreeViewModel(e.InputString, mapItems as ObservableCollection<AsmTreeViewModel>);
                     }
                 });
             }
@@ -613,6 +620,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
                         );
                         if (selMessage == MessageBoxResult.Cancel)
                         {
+                            this._delMapList.Remove(selectedItem.MapID);
                             return;
                         }
                         ASDBRemoteObjectManager.Instance.ASDB.DeleteMapSetting(this._delMapList);
@@ -695,7 +703,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
             await Task.Run(()=>
             {
                 EquipmentModel equipInfo = null;
-                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref equipInfo);
+                if (camera != null) ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(camera.EquipmentId, ref equipInfo);
 
                 // スナップショット取得
                 System.Drawing.Bitmap bmp = null;
@@ -2434,7 +2442,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts
 
                 // 装置情報取得
                 EquipmentModel equipInfo = null;
-                ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(cameraData.EquipmentId, ref equipInfo);
+                if (cameraData != null) ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(cameraData.EquipmentId, ref equipInfo);
 
                 // スナップショット取得
                 System.Drawing.Bitmap bmp = null;
