@@ -887,7 +887,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
             {
                 foreach (AdvancedSettingTreeNodeViewModel viewData in list)
                 {
-                    SendSetting(viewData, equipmentList, offlineEquipmentList, settingResultList, systemSetting, regedRecorderCameraNum);
+                    SendSetting(viewData, equipmentList, offlineEquipmentList, new Dictionary<string, string>(), systemSetting, regedRecorderCameraNum);
                 }
 
                 while (true)
@@ -957,6 +957,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                             break;
                         default:
                             APLog.PrintEx("ASM300", APLog.LogLevel.Debug, "Invalid type. DeviceType=" + eqInfo.EquipmentType);
+                            this.Dispatcher.Invoke(new Action(() =>
+                            {
+                                eqInfo.Icon = _isDeviceSettingSend ? ResourceAssistant.GetResources("states_failure") as System.Windows.Media.Brush : Brushes.Transparent;
+                            }));
                             if (!settingResultList.ContainsKey(eqInfo.RecorderInfo.MacAddress))
                             {
                                 settingResultList.Add(eqInfo.RecorderInfo.MacAddress, "");
@@ -1647,7 +1651,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     Dictionary<int, AdvancedSettingDataModel> advanceSetting = new Dictionary<int, AdvancedSettingDataModel>();
                     foreach (var registNode in registInfo.Nodes)
                     {
-                        advanceSetting.Add(registNode.CamModel.ChannelId, registNode.AdvancedViewModel.GetAdvancedSetting());
+                        if (registNode.AdvancedViewModel != null)
+                        {
+                            advanceSetting.Add(registNode.CamModel.ChannelId, registNode.AdvancedViewModel.GetAdvancedSetting());
+                        }
                     }
                     try
                     {
@@ -1774,7 +1781,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                         }
                         if (registEquipment.FourStreamMode == (int)AdvancedSettingViewModel.ImagePatternType.MODE9)
                         {
-                            regedFisheyeCamera.Add(registInfo.NodeID, cameraId);
+                            lock (regedFisheyeCamera) { regedFisheyeCamera.Add(registInfo.NodeID, cameraId); }
                         }
                         registInfo.OnLineEquipmentId = deviceId;
                         registEquipment.EquipmentId = deviceId;
@@ -1787,7 +1794,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                         {
                             foreach (var cam in registEquipment.CameraList.Values)
                             {
-                                regedFisheyeCamera.Add(registInfo.NodeID, cam.CameraId);
+                                lock (regedFisheyeCamera) { regedFisheyeCamera.Add(registInfo.NodeID, cam.CameraId); }
                                 break;
                             }
                         }
@@ -1888,7 +1895,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                         registInfo.OffLineEquipmentId = deviceId;
                         if (registEquipment.FourStreamMode == (int)AdvancedSettingViewModel.ImagePatternType.MODE9)
                         {
-                            regedFisheyeCamera.Add(registInfo.NodeID, cameraId);
+                            lock (regedFisheyeCamera) { regedFisheyeCamera.Add(registInfo.NodeID, cameraId); }
                         }
                     }
                 }
@@ -1926,7 +1933,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                     {
                         foreach (var cam in registEquipment.CameraList.Values)
                         {
-                            regedFisheyeCamera.Add(registInfo.NodeID, cam.CameraId);
+                            lock (regedFisheyeCamera) { regedFisheyeCamera.Add(registInfo.NodeID, cam.CameraId); }
                             break;
                         }
                     }
