@@ -283,12 +283,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 								}
 								else
 								{
-									flag2 = DeviceSettingCommon.IsRegistrableCamera(advancedSettingTreeNodeViewModel.CamModel.DispCatalogName);
+									flag2 = advancedSettingTreeNodeViewModel.CamModel != null && DeviceSettingCommon.IsRegistrableCamera(advancedSettingTreeNodeViewModel.CamModel.DispCatalogName);
 								}
 							}
 							else
 							{
-								flag2 = DeviceSettingCommon.IsRegistrableCamera(advancedSettingTreeNodeViewModel.CamModel.DispCatalogName);
+								flag2 = advancedSettingTreeNodeViewModel.CamModel != null && DeviceSettingCommon.IsRegistrableCamera(advancedSettingTreeNodeViewModel.CamModel.DispCatalogName);
 							}
 							if (flag && flag2 && !CheckNodeSameItem(advancedSettingTreeNodeViewModel2, advancedSettingTreeNodeViewModel))
 							{
