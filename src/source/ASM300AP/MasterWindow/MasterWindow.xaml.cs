@@ -388,7 +388,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                             opeTabItem.OperationTabItemContent.LiveIPAssist.WcfCtl.AreaImageNty(false);
                         }
                     }
-                    if (opeTabItem.OperationTabItemContent.displayControl.SequenceTimer != null && opeTabItem.OperationTabItemContent.displayControl.SequenceTimer.IsEnabled)
+                    if (opeTabItem != null && opeTabItem.OperationTabItemContent.displayControl.SequenceTimer != null && opeTabItem.OperationTabItemContent.displayControl.SequenceTimer.IsEnabled)
                     {
                         CommonControlEvent.OperationLogWriterLap("OPE_LOG_SEQ_CLICK_SEQ_STOP", 0, 0, true);
                     }
