@@ -703,13 +703,19 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     }
                     Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data.SvImageInfoNtyData imageInfoData;
                     AsmMutex.MutexMessage.WaitOne();
-                    imageInfoData = new Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data.SvImageInfoNtyData();
-                    imageInfoData.areaMode = (int)this._commonData._areaMode;
-                    imageInfoData.selectArea = this._commonData._selectArea;
-                    imageInfoData.area = equipmentArea;
-                    this.LiveIPAssist.WcfCtl.StopAllAreaNty(0);
-                    this.LiveIPAssist.WcfCtl.ImageInfoNty(imageInfoData);
-                    AsmMutex.MutexMessage.ReleaseMutex();
+                    try
+                    {
+                        imageInfoData = new Lorvolin.Bus.Asx.Logic.WcfLiveIP.Server.Data.SvImageInfoNtyData();
+                        imageInfoData.areaMode = (int)this._commonData._areaMode;
+                        imageInfoData.selectArea = this._commonData._selectArea;
+                        imageInfoData.area = equipmentArea;
+                        this.LiveIPAssist.WcfCtl.StopAllAreaNty(0);
+                        this.LiveIPAssist.WcfCtl.ImageInfoNty(imageInfoData);
+                    }
+                    finally
+                    {
+                        AsmMutex.MutexMessage.ReleaseMutex();
+                    }
                     // 表示状態による制御（描画、etc）
                     this.displayControl.liveMainFormIP_resize();
                     //大WEB:最後に表示モードを再度通知
