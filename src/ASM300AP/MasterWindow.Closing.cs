@@ -45,7 +45,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
         /// <param name="e">イベント引数</param>
         public void MasterWindow_MClosing(object sender, CancelEventArgs e)
         {
-            // 2016/09/05 ASDEBUG-ASM-001-001 対応 Start
             Boolean rtn = false;
             int syncDBEnabled = 0;
             try
@@ -56,12 +55,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             {
                 // 定数取得失敗はパラメータファイルCopy漏れ
             }
-            // 2016/09/05 ASDEBUG-ASM-001-001 対応 End
 
             if (this.opeItem != null)
             {
 
-                // 運用クラス Variable データ比較 20140827 障害修正(AS600-91)
+                // 運用クラス Variable データ比較
                 var o = this.opeItem.OperationTabItemContent;
                 if (o.PosControl != null && o.PosControl.CheckNoteUnsaved() == false)
                 {
@@ -77,11 +75,10 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                         e.Cancel = true;
                         return;
                     }
-                    // 20140728 AS600-91 障害対応
                     o.PcMorRectEditControl.CameraId = 0;
 
                     //指定物体整合性エディットウィンドウのプロパティを運用画面に戻り値として戻す(詳しい説明はスパコメにて)
-                    o.PcMorRectEditControl.ReturnMainForm();//20150718 障害修正JIRA 運用障害(23)対応
+                    o.PcMorRectEditControl.ReturnMainForm();
 
                 }
 
@@ -390,7 +387,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     VisibilityEnhancementControl.Instance.VisibilityEnhancementEventHandler);
             }
 
-            // イベント解除(20140917 BUS1-MIC-18 障害対応)
+            // イベント解除
             if (this.opeItem != null && this.opeItem.OperationTabItemContent != null
                      && this.opeItem.OperationTabItemContent.commonControl != null)
             {

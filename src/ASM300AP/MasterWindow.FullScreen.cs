@@ -29,7 +29,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 
                 if (_isFullscreenMode)
                 {
-                    IgnoreTaskbarOnMaximize = true; // [VTV470]タスクバーの下に黒線が出る問題を抑止
+                    IgnoreTaskbarOnMaximize = true; // タスクバーの下に黒線が出る問題を抑止
                     _prevWindowState = WindowState;
 
                     System.Drawing.Rectangle area = WpfScreen.FromRectangle(new System.Drawing.Rectangle((int)Left, (int)Top, (int)Width, (int)Height)).Bounds;
@@ -39,7 +39,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     dummy.Left = area.Left;
                     dummy.Width = area.Width;
                     dummy.Height = area.Height;
-                    // [VTV4-3893][VTV4-3994]通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
+                    // 通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
                     double tempTop = Top;
                     double tempLeft = Left;
                     double tempWidth = RestoreBounds.Width;
@@ -50,7 +50,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                         WindowStyle = DEFAULT_WINDOW_STYLE;
                         WindowState = WindowState.Normal;
                         WindowState = _prevWindowState;
-                        // [VTV4-3893][VTV4-3994]通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
+                        // 通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
                         if (_prevWindowState == WindowState.Maximized)
                         {
                             // 前回がフルスクリーンでない最大化だったなら直前値へ戻して対策する
@@ -60,29 +60,25 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     };
                     dummy.ContentRendered += async (sss, eee) =>
                     {
-                        // [VTV4-3893][VTV4-3994]通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
+                        // 通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
                         if (_prevWindowState == WindowState.Maximized)
                         {
                             WindowInfo.SetNormalWindowRectangle(Handle, area);
                         }
 
-						//[VTV4-1181 FIXML 00399515 No.40 対応]
 						if ((int)ConstantManager.Lineup == 300)
 						{
 							opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode((opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live || opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Stop)? SdSearchStatus.Live: SdSearchStatus.Resume);
 							//フルスクリーン前が通常モードの場合はSD検索表示にする
 							if (opeTab.OperationTabItemContent._commonData.SetSdSearchResultIndispCount == 0)
 							{
-								//[VTV4-1180 FIXML 00399515 No.83 対応]
 								opeTab.OperationTabItemContent.ToolBarListBox.Visibility = System.Windows.Visibility.Visible;
 								opeTab.OperationTabItemContent.ControlPanelArea.Visibility = System.Windows.Visibility.Visible;
 								opeTab.OperationTabItemContent.StatusGrid.Visibility = System.Windows.Visibility.Visible;
 
-								//[VTV4-1181 FIXML 00399515 No.130 対応]
 								opeTab.OperationTabItemContent.userLevelResourceControl.ExpandtlpControl(true);
 								opeTab.OperationTabItemContent.userLevelResourceControl.SetGuiSetting();
 							}
-							//[VTV4-1180 FIXML 00399515 No.59対応]
 							else if (opeTab.OperationTabItemContent._commonData.SetSdSearchResultIndispCount == 1)
                             {
                                 opeTab.OperationTabItemContent.ucSdResultDateTiemControl.Visibility = System.Windows.Visibility.Visible;
@@ -94,7 +90,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                             }
                         }
 
-                        IgnoreTaskbarOnMaximize = false; // [VTV470]タスクバーの下に黒線が出る問題を抑止
+                        IgnoreTaskbarOnMaximize = false; // タスクバーの下に黒線が出る問題を抑止
 
                         await Dispatcher.BeginInvoke(new Action(DataTextBlock.PullTopMost), DispatcherPriority.Loaded);
                         AsmWindowViewModel context = DataContext as AsmWindowViewModel;
@@ -159,7 +155,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
                     dummy.Width = area.Width;
                     dummy.Height = area.Height;
 
-                    // [VTV4-3893][VTV4-3994]通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
+                    // 通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
                     double tempTop = 0;
                     double tempLeft = 0;
                     double tempWidth = 0;
@@ -184,7 +180,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 						{
 							opeTab.OperationTabItemContent.commonControl.SetDisplaySdPlayMode((opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Live || opeTab.OperationTabItemContent._commonData.PlayState == PlayStateType.Stop) ? SdSearchStatus.Live : SdSearchStatus.Resume);
 
-							//[VTV4-1180 FIXML 00399515 No.83 対応]
 							opeTab.OperationTabItemContent.ToolBarListBox.Visibility = System.Windows.Visibility.Visible;
 							opeTab.OperationTabItemContent.ControlPanelArea.Visibility = System.Windows.Visibility.Visible;
 							opeTab.OperationTabItemContent.StatusGrid.Visibility = System.Windows.Visibility.Visible;
@@ -193,19 +188,18 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 							opeTab.OperationTabItemContent.ControlSepalator.Visibility = System.Windows.Visibility.Visible;
 							opeTab.OperationTabItemContent.userLevelResourceControl.SetOpeInitDisplay();
 
-							//[VTV4-1181 FIXML 00399515 No.130 対応]
 							opeTab.OperationTabItemContent.userLevelResourceControl.ExpandtlpControl(true);
 							opeTab.OperationTabItemContent.userLevelResourceControl.SetGuiSetting();
 						}
 
-						IgnoreTaskbarOnMaximize = false; // [VTV470]タスクバーの下に黒線が出る問題を抑止
+						IgnoreTaskbarOnMaximize = false; // タスクバーの下に黒線が出る問題を抑止
                         await Dispatcher.BeginInvoke(new Action(() =>
                         {
                             ResizeMode = DEFAULT_RESIZE_MODE;
                             WindowStyle = DEFAULT_WINDOW_STYLE;
                             WindowState = WindowState.Normal;
                             WindowState = _prevWindowState;
-                            // [VTV4-3893][VTV4-3994]通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
+                            // 通常の最大化解除時に移動後のウィンドウサイズが変わってしまう問題を抑止する
                             if (_prevWindowState == WindowState.Maximized)
                             {
                                 WindowInfo.SetNormalWindowRectangle(Handle, new System.Drawing.Rectangle((int)tempLeft, (int)tempTop, (int)tempWidth, (int)tempHeight));
@@ -270,7 +264,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 
                 if (_isFullscreenMode)
                 {
-                    IgnoreTaskbarOnMaximize = true; // [VTV470]タスクバーの下に黒線が出る問題を抑止
+                    IgnoreTaskbarOnMaximize = true; // タスクバーの下に黒線が出る問題を抑止
                     _prevWindowState = WindowState;
                     if (WindowState == WindowState.Maximized)
                     {
@@ -307,7 +301,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
 
                 Dispatcher.BeginInvoke(new Action(async () =>
                 {
-                    IgnoreTaskbarOnMaximize = false; // [VTV470]タスクバーの下に黒線が出る問題を抑止
+                    IgnoreTaskbarOnMaximize = false; // タスクバーの下に黒線が出る問題を抑止
                     await Dispatcher.BeginInvoke(new Action(RefreshAfterFullscreen), DispatcherPriority.Loaded);
                     AsmWindowViewModel context = DataContext as AsmWindowViewModel;
                     TitlebarHeight = (int)Math.Round(CAPTION_HEIGHT * context.ScaleX);

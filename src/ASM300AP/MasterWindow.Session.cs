@@ -40,7 +40,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
             typeof(MasterWindow),
             new PropertyMetadata(false));
 
-        //2015/09/09 No.218 BTS-1111(範囲指定の警告機能について)
+        //範囲指定の警告機能について
         private static int ProgressCount = 0;   //プログレスバー表示状態制御用
         #endregion
 

@@ -154,7 +154,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
     {
       if (SettingContent.IsSettingShown == false && FW.Account.PermissionController.Instance.QueryCommandCategory(UserLevelControl.CATEGORY_TYPE_SETTING_REF))
       {
-        // 2017/10/04 Ⅴ5.1 #4 設定画面移動の追加
+        // 設定画面移動の追加
         if (ConstantManager.Lineup == ConstantManager.LineupID.CAP30)
         {
           foreach (var process in opeItem.OperationTabItemContent.LiveIPAssist.LiveIP)
@@ -324,7 +324,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP
       SettingTabItem setting = new SettingTabItem();
       this.Tab_Dragablez.Items.Add(setting);
 
-      // 2014.10.23 No.58 設定タブ表示時に当該タブのみ選択状態にする。
+      // 設定タブ表示時に当該タブのみ選択状態にする。
       setting.IsSelected = true;
     }
 

@@ -22,7 +22,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         ///カメラ録画設定の[アドバンスド]セットデータ出力処理
         ///</summary>
         ///<param name="setdata">CAM_SETデータ</param>
-        ///<history>2014/07/15 [ASM300 No.56]アドバンスド導入</history>
+        ///<history>2014/07/15 アドバンスド導入</history>
         private static void OutputSetData(Dictionary<string, string> setdata)
         {
             try
@@ -78,7 +78,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// <param name="isQuoridor">クオリダールカメラフラグ</param>
         /// <param name="isNonAdvancedVariableBitRate">非アドバンスド可変ビットレートカメラフラグ</param>
         /// <param name="isMaster">子カメラ判別フラグ</param>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static void GetAdvancedCameraSetting(ref Logic.DataModel.DeviceEditorDataModel.AdvancedSettingViewModel viewModel,
                                                     out FW.Common.resolutionlist reslist,
                                                     int modelID,
@@ -424,7 +424,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// OSD名表示設定プルダウンリスト作成
         /// </summary>
         /// <returns>OSD名表示設定リストデータ</returns>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static DataTable CreateOpeNameDispItems()
         {
             DataTable table = new DataTable();
@@ -442,7 +442,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// 時刻表示設定　プルダウンリスト作成
         /// </summary>
         /// <returns>時刻表示設定　プルダウンリストデータ</returns>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static DataTable CreateTimeDispItems()
         {
             DataTable table = new DataTable();
@@ -462,7 +462,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// OSD名表示位置設定プルダウンリスト作成
         /// </summary>
         /// <returns>OSD名表示位置設定プルダウンリストデータ</returns>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static DataTable CreateOpeNamePosItems()
         {
             DataTable table = new DataTable();
@@ -482,7 +482,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// </summary>
         /// <param name="modelName">モデル名</param>
         /// <returns>「映像出力画像」プルダウンリスト</returns>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static DataTable CreateFourStreamItems(string modelName)
         {
             DataTable table = new DataTable();
@@ -561,7 +561,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// 「配信モード１」プルダウンリスト作成
         /// </summary>
         /// <returns>プルダウンリスト</returns>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static DataTable CreateStreamingMode1Items(bool isNonAdvancedVariableBitRate)
         {
             DataTable table = new DataTable();
@@ -605,7 +605,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// H.264/H.265帯域幅制御[制御周期]プルダウンリスト作成
         /// </summary>
         /// <returns>プルダウンリスト</returns>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static DataTable CreateStream1ControlPeriodItems()
         {
             DataTable table = new DataTable();
@@ -657,7 +657,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
         /// </summary>
         /// <param name="isNonAdvancedVariableBitRate">非アドバンスド可変ビットレートフラグ</param>
         /// <returns>プルダウンリスト</returns>
-        /// <history>2013/06/21 [ASM300 No.56]アドバンスド導入</history>
+        /// <history>2013/06/21 アドバンスド導入</history>
         public static DataTable CreateStreamingMode2Items(bool isNonAdvancedVariableBitRate)
         {
             DataTable table = new DataTable();

@@ -196,7 +196,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
                 advancedSettingViewModel.Rate = rateValue;
                 if (camInfo != null)
                 {
-                    if ((camInfo.rate != null) && isOffline) // Issue 369 Start/End
+                    if ((camInfo.rate != null) && isOffline)
                     {
                         advancedSettingViewModel.Rate = camInfo.rate.defrate.value;
                     }

@@ -79,7 +79,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     {
                         if (i == selectPos)
                         {
-                            // MT-227 追記：　カメラアングル情報取得要求
+                            // カメラアングル情報取得要求
                             CameraModel camera = null;
                             _G._areaInfo[i].imageInfo.equipmentID = equipmentID;
                             _G._areaInfo[i].imageInfo.equipmentName = GetEquipmentName(equipmentID);
@@ -298,7 +298,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                             {
                                 if (i == selectPos)
                                 {
-                                    // MT-227 追記：　カメラアングル情報取得要求
+                                    // カメラアングル情報取得要求
                                     CameraModel camera = null;
                                     _G._areaInfo[i].imageInfo.equipmentID = equipmentID;
                                     _G._areaInfo[i].imageInfo.equipmentName = GetEquipmentName(equipmentID);

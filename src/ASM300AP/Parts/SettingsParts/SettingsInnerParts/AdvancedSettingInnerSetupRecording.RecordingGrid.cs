@@ -115,8 +115,8 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 advanceSetting.LiveTarget_ValueChanged = LiveTargetComboBox_SelectionChanged;
                 //IP5153627 2012/12/27 Add End 
 
-                advanceSetting.Compression_ValueChanged = CompressionComboBox_SelectionChanged; //EB_BT-ST-0030改善要求1対応
-                advanceSetting.Authentication_ValueChanged = Authentication_SelectionChanged;//EB_ST-RD04改善要求3対応
+                advanceSetting.Compression_ValueChanged = CompressionComboBox_SelectionChanged;
+                advanceSetting.Authentication_ValueChanged = Authentication_SelectionChanged;
 
                 setingList.Add(advanceSetting);
                 //２番目以下はカメラ一覧リストの中の設定項目
