@@ -22,10 +22,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         {
             APLog.Print("TRACE", APLog.LogLevel.DEBUG, "LiveMainForm.ChangeAreaPsitionMuriyari() AreaPos=" + inAreaPosition.ToString("d"));
             outAreaPosition = -1;
-            int num = this.AreaModeToScreenCnt(this._owner._commonData._areaMode);
-            num = DisplayControl.GetScreenCount(num, this._owner._commonData._areaMode);
-            ScreenComponent screenComponent = new ScreenComponent(RegistryAssistant.Instance.OperationMaxScreenNumber);
-            int[] array = this._G._screenComponent.GetAreaNo(num);
+            int screenCount = this.AreaModeToScreenCnt(this._owner._commonData._areaMode);
+            screenCount = DisplayControl.GetScreenCount(screenCount, this._owner._commonData._areaMode);
+            int[] areaNumbers = this._G._screenComponent.GetAreaNo(screenCount);
             switch (this._owner._commonData._areaMode)
             {
                 case AreaModeType.AREA_1:
@@ -43,7 +42,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 case AreaModeType.AREA_4_3B:
                     if (inAreaPosition >= 1 && inAreaPosition <= 4)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_6_TATE:
@@ -52,20 +51,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 case AreaModeType.AREA_6_2B_3:
                     if (inAreaPosition >= 1 && inAreaPosition <= 6)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_9_YOKO:
                 case AreaModeType.AREA_9_TATE:
                     if (inAreaPosition >= 1 && inAreaPosition <= 9)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_16:
                     if (inAreaPosition >= 1 && inAreaPosition <= 16)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_64:
@@ -154,39 +153,39 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                 case AreaModeType.AREA_3_3B:
                     if (inAreaPosition >= 1 && inAreaPosition <= 3)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_7_TATE:
                 case AreaModeType.AREA_7_YOKO:
                     if (inAreaPosition >= 1 && inAreaPosition <= 7)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_16_YOKO:
                     if (inAreaPosition >= 1 && inAreaPosition <= 10)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_13_YOKO:
                     if (inAreaPosition >= 1 && inAreaPosition <= 13)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_2_1B:
                 case AreaModeType.AREA_2_VS:
                     if (inAreaPosition >= 1 && inAreaPosition <= 2)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 case AreaModeType.AREA_5_1B:
                     if (inAreaPosition >= 1 && inAreaPosition <= 5)
                     {
-                        outAreaPosition = array[inAreaPosition - 1];
+                        outAreaPosition = areaNumbers[inAreaPosition - 1];
                     }
                     break;
                 default:
@@ -197,15 +196,15 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
         }
         public List<ImageAreaInfoData> GetImageInfoFromHttpCommand(HttpCommandEventArgs e)
         {
-            List<ImageAreaInfoData> list = new List<ImageAreaInfoData>();
-            ImageInfo[] array = new ImageInfo[e.ScreenCount];
+            List<ImageAreaInfoData> imageAreaInfos = new List<ImageAreaInfoData>();
+            ImageInfo[] imageInfos = new ImageInfo[e.ScreenCount];
             for (int i = 0; i < e.ScreenCount; ++i)
             {
                 CameraModel inCameraInfo = null;
-                int num = -1;
-                if ((int)ConstantManager.Lineup == 290)
+                int cameraInfoResult = -1;
+                if (ConstantManager.Lineup == ConstantManager.LineupValue.ASM290)
                 {
-                    num = ASDBRemoteObjectManager.Instance.ASDB.GetControllerCameraInfo(e.PosInfo[i].camereNo, ref inCameraInfo);
+                    cameraInfoResult = ASDBRemoteObjectManager.Instance.ASDB.GetControllerCameraInfo(e.PosInfo[i].camereNo, ref inCameraInfo);
                 }
                 else
                 {
@@ -218,101 +217,101 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                             break;
                         }
                     }
-                    num = ASDBRemoteObjectManager.Instance.ASDB.GetExternalCameraInfo(camera, ref inCameraInfo);
+                    cameraInfoResult = ASDBRemoteObjectManager.Instance.ASDB.GetExternalCameraInfo(camera, ref inCameraInfo);
                 }
-                if (num == 0)
+                if (cameraInfoResult == 0)
                 {
-                    if (FW.Account.PermissionController.Instance.LogOnUserInfo.CameraPartition.EnableCameras.Contains(1, inCameraInfo.CameraId))
+                    if (FW.Account.PermissionController.Instance.LogOnUserInfo.CameraPartition.EnableCameras.Contains(EnumCameraPartitionType.InEquipmentCameraOfEquipmentNarrowScope, inCameraInfo.CameraId))
                     {
                         EquipmentModel inEquipmentInfo = null;
                         ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(inCameraInfo.EquipmentId, ref inEquipmentInfo);
-                        array[i].equipmentID = inEquipmentInfo.EquipmentId;
-                        array[i].equipmentName = inEquipmentInfo.EquipmentName;
-                        array[i].cameraID = inCameraInfo.CameraId;
-                        array[i].cameraCH = inCameraInfo.ChannelId;
-                        array[i].cameraName = inCameraInfo.CameraName;
-                        array[i].type = "NW";
+                        imageInfos[i].equipmentID = inEquipmentInfo.EquipmentId;
+                        imageInfos[i].equipmentName = inEquipmentInfo.EquipmentName;
+                        imageInfos[i].cameraID = inCameraInfo.CameraId;
+                        imageInfos[i].cameraCH = inCameraInfo.ChannelId;
+                        imageInfos[i].cameraName = inCameraInfo.CameraName;
+                        imageInfos[i].type = "NW";
                     }
                     else
                     {
-                        array[i].equipmentID = 0;
-                        array[i].equipmentName = "";
-                        array[i].cameraID = 0;
-                        array[i].cameraCH = 0;
-                        array[i].cameraName = "";
-                        array[i].type = "NW";
+                        imageInfos[i].equipmentID = 0;
+                        imageInfos[i].equipmentName = "";
+                        imageInfos[i].cameraID = 0;
+                        imageInfos[i].cameraCH = 0;
+                        imageInfos[i].cameraName = "";
+                        imageInfos[i].type = "NW";
                     }
                 }
                 else
                 {
-                    array[i].equipmentID = 0;
-                    array[i].equipmentName = "";
-                    array[i].cameraID = 0;
-                    array[i].cameraCH = 0;
-                    array[i].cameraName = "";
-                    array[i].type = "NW";
+                    imageInfos[i].equipmentID = 0;
+                    imageInfos[i].equipmentName = "";
+                    imageInfos[i].cameraID = 0;
+                    imageInfos[i].cameraCH = 0;
+                    imageInfos[i].cameraName = "";
+                    imageInfos[i].type = "NW";
                 }
             }
             ScreenComponent screenComponent = new ScreenComponent(RegistryAssistant.Instance.OperationMaxScreenNumber);
-            int[] areaNo = screenComponent.GetAreaNo(e.JudgeScreenType);
-            for (int i = 0; i < 64; ++i)
+            int[] areaNumbers = screenComponent.GetAreaNo(e.JudgeScreenType);
+            for (int i = 0; i < OperationContentData.AREA_COUNT; ++i)
             {
-                bool flag = false;
-                int num2 = this.fullAreaNoToGroupLayoutNo(LayoutAssistant.GetScreenCount(e.ScreenCount), i, areaNo, out flag);
-                if (num2 != -1)
+                bool existCameraFlag = false;
+                int layoutPosition = this.fullAreaNoToGroupLayoutNo(LayoutAssistant.GetScreenCount(e.ScreenCount), i, areaNumbers, out existCameraFlag);
+                if (layoutPosition != -1)
                 {
                     EquipmentModel equipmentModel = new EquipmentModel();
                     CameraModel cameraModel = new CameraModel();
-                    if (array[num2].equipmentID != 0)
+                    if (imageInfos[layoutPosition].equipmentID != 0)
                     {
-                        ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(array[num2].equipmentID, ref equipmentModel);
+                        ASDBRemoteObjectManager.Instance.ASDB.GetEquipmentInfo(imageInfos[layoutPosition].equipmentID, ref equipmentModel);
                     }
-                    if (array[num2].cameraID != 0)
+                    if (imageInfos[layoutPosition].cameraID != 0)
                     {
-                        ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(array[num2].cameraID, ref cameraModel);
+                        ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(imageInfos[layoutPosition].cameraID, ref cameraModel);
                     }
-                    if (flag)
+                    if (existCameraFlag)
                     {
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.equipmentID = array[num2].equipmentID;
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.equipmentName = equipmentModel.EquipmentName;
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.equipmentType = (int)equipmentModel.EquipmentType;
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.cameraID = array[num2].cameraID;
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.cameraCH = array[num2].cameraCH;
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.cameraName = cameraModel.CameraName;
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.type = "NW";
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.additionImageInfo.alarmMessage = "";
-                        this._G._areaInfo[(int)areaNo[num2]].imageInfo.getTarget = 0;
-                        if (array[num2].equipmentID == 0)
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.equipmentID = imageInfos[layoutPosition].equipmentID;
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.equipmentName = equipmentModel.EquipmentName;
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.equipmentType = equipmentModel.EquipmentType;
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.cameraID = imageInfos[layoutPosition].cameraID;
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.cameraCH = imageInfos[layoutPosition].cameraCH;
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.cameraName = cameraModel.CameraName;
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.type = "NW";
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.additionImageInfo.alarmMessage = "";
+                        this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.getTarget = 0;
+                        if (imageInfos[layoutPosition].equipmentID == 0)
                         {
-                            this._G._areaInfo[(int)areaNo[num2]].imageInfo.iconType = "";
+                            this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.iconType = "";
                         }
                         else
                         {
-                            this._G._areaInfo[(int)areaNo[num2]].imageInfo.iconType = (string)EquipmentManager.Instance.GetInfo(array[num2].equipmentID, "IconType");
-                            if (ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(this._G._areaInfo[(int)areaNo[num2]].imageInfo.cameraID, ref cameraModel) == 0)
+                            this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.iconType = EquipmentManager.Instance.GetInfo(imageInfos[layoutPosition].equipmentID, "IconType");
+                            if (ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.cameraID, ref cameraModel) == 0)
                             {
-                                this._G._areaInfo[(int)areaNo[num2]].imageInfo.getTarget = cameraModel.GetTarget;
+                                this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.getTarget = cameraModel.GetTarget;
                             }
                         }
                     }
                     else
                     {
-                        this._G._areaInfo[i].imageInfo.equipmentID = array[num2].equipmentID;
+                        this._G._areaInfo[i].imageInfo.equipmentID = imageInfos[layoutPosition].equipmentID;
                         this._G._areaInfo[i].imageInfo.equipmentName = equipmentModel.EquipmentName;
-                        this._G._areaInfo[i].imageInfo.equipmentType = (int)equipmentModel.EquipmentType;
-                        this._G._areaInfo[i].imageInfo.cameraID = array[num2].cameraID;
-                        this._G._areaInfo[i].imageInfo.cameraCH = array[num2].cameraCH;
+                        this._G._areaInfo[i].imageInfo.equipmentType = equipmentModel.EquipmentType;
+                        this._G._areaInfo[i].imageInfo.cameraID = imageInfos[layoutPosition].cameraID;
+                        this._G._areaInfo[i].imageInfo.cameraCH = imageInfos[layoutPosition].cameraCH;
                         this._G._areaInfo[i].imageInfo.cameraName = cameraModel.CameraName;
                         this._G._areaInfo[i].imageInfo.type = "NW";
                         this._G._areaInfo[i].imageInfo.additionImageInfo.alarmMessage = "";
                         this._G._areaInfo[i].imageInfo.getTarget = 0;
-                        if (array[num2].equipmentID == 0)
+                        if (imageInfos[layoutPosition].equipmentID == 0)
                         {
                             this._G._areaInfo[i].imageInfo.iconType = "";
                         }
                         else
                         {
-                            this._G._areaInfo[i].imageInfo.iconType = (string)EquipmentManager.Instance.GetInfo(array[num2].equipmentID, "IconType");
+                            this._G._areaInfo[i].imageInfo.iconType = EquipmentManager.Instance.GetInfo(imageInfos[layoutPosition].equipmentID, "IconType");
                             if (ASDBRemoteObjectManager.Instance.ASDB.GetCameraInfo(this._G._areaInfo[i].imageInfo.cameraID, ref cameraModel) == 0)
                             {
                                 this._G._areaInfo[i].imageInfo.getTarget = cameraModel.GetTarget;
@@ -338,7 +337,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     this._G._areaInfo[i].imageInfo.getTarget = 0;
                 }
                 ImageAreaInfoData imageAreaInfoData = new ImageAreaInfoData();
-                if (!flag)
+                if (!existCameraFlag)
                 {
                     imageAreaInfoData.width = this._G._areaInfo[i].width;
                     imageAreaInfoData.height = this._G._areaInfo[i].height;
@@ -350,24 +349,24 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.TabItems.ItemContents
                     imageAreaInfoData.getTarget = this._G._areaInfo[i].imageInfo.getTarget;
                     imageAreaInfoData.type = this._G._areaInfo[i].imageInfo.type;
                     imageAreaInfoData.alarmMessage = this._G._areaInfo[i].imageInfo.additionImageInfo.alarmMessage;
-                    list.Add(imageAreaInfoData);
+                    imageAreaInfos.Add(imageAreaInfoData);
                 }
                 else
                 {
-                    imageAreaInfoData.width = this._G._areaInfo[(int)areaNo[num2]].width;
-                    imageAreaInfoData.height = this._G._areaInfo[(int)areaNo[num2]].height;
-                    imageAreaInfoData.locationX = this._G._areaInfo[(int)areaNo[num2]].locationX;
-                    imageAreaInfoData.locationY = this._G._areaInfo[(int)areaNo[num2]].locationY;
-                    imageAreaInfoData.equipmentID = this._G._areaInfo[(int)areaNo[num2]].imageInfo.equipmentID;
-                    imageAreaInfoData.cameraID = this._G._areaInfo[(int)areaNo[num2]].imageInfo.cameraID;
-                    imageAreaInfoData.cameraCH = this._G._areaInfo[(int)areaNo[num2]].imageInfo.cameraCH;
-                    imageAreaInfoData.getTarget = this._G._areaInfo[(int)areaNo[num2]].imageInfo.getTarget;
-                    imageAreaInfoData.type = this._G._areaInfo[(int)areaNo[num2]].imageInfo.type;
-                    imageAreaInfoData.alarmMessage = this._G._areaInfo[(int)areaNo[num2]].imageInfo.additionImageInfo.alarmMessage;
-                    list.Add(imageAreaInfoData);
+                    imageAreaInfoData.width = this._G._areaInfo[areaNumbers[layoutPosition]].width;
+                    imageAreaInfoData.height = this._G._areaInfo[areaNumbers[layoutPosition]].height;
+                    imageAreaInfoData.locationX = this._G._areaInfo[areaNumbers[layoutPosition]].locationX;
+                    imageAreaInfoData.locationY = this._G._areaInfo[areaNumbers[layoutPosition]].locationY;
+                    imageAreaInfoData.equipmentID = this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.equipmentID;
+                    imageAreaInfoData.cameraID = this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.cameraID;
+                    imageAreaInfoData.cameraCH = this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.cameraCH;
+                    imageAreaInfoData.getTarget = this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.getTarget;
+                    imageAreaInfoData.type = this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.type;
+                    imageAreaInfoData.alarmMessage = this._G._areaInfo[areaNumbers[layoutPosition]].imageInfo.additionImageInfo.alarmMessage;
+                    imageAreaInfos.Add(imageAreaInfoData);
                 }
             }
-            return list;
+            return imageAreaInfos;
         }
 
         private bool GetCameraSelectDisplay()
