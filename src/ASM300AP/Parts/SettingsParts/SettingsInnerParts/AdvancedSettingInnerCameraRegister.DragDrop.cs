@@ -94,18 +94,18 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 			System.Windows.Controls.TreeViewItem treeViewItemFromPoint = GetTreeViewItemFromPoint(this.RegistTree, e.GetPosition(this.RegistTree));
 			if (treeViewItemFromPoint != null)
 			{
-				AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel = treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel;
-				advancedSettingTreeNodeViewModel.IsChecked = !advancedSettingTreeNodeViewModel.IsChecked;
-				if (advancedSettingTreeNodeViewModel.NodeID > 0)
+				AdvancedSettingTreeNodeViewModel nodeAtPoint = treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel;
+				nodeAtPoint.IsChecked = !nodeAtPoint.IsChecked;
+				if (nodeAtPoint.NodeID > 0)
 				{
-					if (!advancedSettingTreeNodeViewModel.IsRegisted && advancedSettingTreeNodeViewModel.EquipmentType != DeviceEditorDataModel.EquipmentSettingType.Recorder && advancedSettingTreeNodeViewModel.Nodes.Count == 0)
+					if (!nodeAtPoint.IsRegisted && nodeAtPoint.EquipmentType != DeviceEditorDataModel.EquipmentSettingType.Recorder && nodeAtPoint.Nodes.Count == 0)
 					{
 						this._prevDownPoint = e.GetPosition(this.RegistTree);
 						treeViewItemFromPoint.IsSelected = true;
 						this.RegistTree.MouseMove += RegistTree_MouseMove;
 						this.RegistTree.CaptureMouse();
 					}
-					if ((this._PreviewTargetIPAddress != advancedSettingTreeNodeViewModel.IpAddress && this._PreviewTargetPort != advancedSettingTreeNodeViewModel.HttpPort) || this._PreviewTargetTitle != advancedSettingTreeNodeViewModel.Text)
+					if ((this._PreviewTargetIPAddress != nodeAtPoint.IpAddress && this._PreviewTargetPort != nodeAtPoint.HttpPort) || this._PreviewTargetTitle != nodeAtPoint.Text)
 					{
 						RegistTree_SelectedItemChanged(null, null);
 					}
@@ -119,12 +119,12 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 			if (treeViewItemFromPoint != null)
 			{
 				treeViewItemFromPoint.IsSelected = true;
-				AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel = treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel;
-				if (advancedSettingTreeNodeViewModel.NodeID > 0)
+				AdvancedSettingTreeNodeViewModel nodeAtPoint = treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel;
+				if (nodeAtPoint.NodeID > 0)
 				{
-					if (advancedSettingTreeNodeViewModel.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
+					if (nodeAtPoint.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
 					{
-						if (advancedSettingTreeNodeViewModel.Nodes.Count > 0)
+						if (nodeAtPoint.Nodes.Count > 0)
 						{
 							this.ContextDeleteButton.IsEnabled = false;
 							this.ContextAllDeleteButton.IsEnabled = true;
@@ -140,7 +140,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 						this.ContextDeleteButton.IsEnabled = true;
 						this.ContextAllDeleteButton.IsEnabled = false;
 					}
-					if ((this._PreviewTargetIPAddress != advancedSettingTreeNodeViewModel.IpAddress && this._PreviewTargetPort != advancedSettingTreeNodeViewModel.HttpPort) || this._PreviewTargetTitle != advancedSettingTreeNodeViewModel.Text)
+					if ((this._PreviewTargetIPAddress != nodeAtPoint.IpAddress && this._PreviewTargetPort != nodeAtPoint.HttpPort) || this._PreviewTargetTitle != nodeAtPoint.Text)
 					{
 						RegistTree_SelectedItemChanged(null, null);
 					}
@@ -167,35 +167,35 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 		private void RegistTree_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
 		{
 			System.Windows.Point position = e.GetPosition(this.RegistTree);
-			AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel = this.RegistTree.SelectedItem as AdvancedSettingTreeNodeViewModel;
-			if (advancedSettingTreeNodeViewModel != null && (System.Math.Abs(position.X - this._prevDownPoint.X) > AdvancedSettingInnerCameraRegister.MINIMUM_DRAGDISTANCE || System.Math.Abs(position.Y - this._prevDownPoint.Y) > AdvancedSettingInnerCameraRegister.MINIMUM_DRAGDISTANCE))
+			AdvancedSettingTreeNodeViewModel draggedNode = this.RegistTree.SelectedItem as AdvancedSettingTreeNodeViewModel;
+			if (draggedNode != null && (System.Math.Abs(position.X - this._prevDownPoint.X) > AdvancedSettingInnerCameraRegister.MINIMUM_DRAGDISTANCE || System.Math.Abs(position.Y - this._prevDownPoint.Y) > AdvancedSettingInnerCameraRegister.MINIMUM_DRAGDISTANCE))
 			{
-				System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel> nodes = advancedSettingTreeNodeViewModel.Parent.Nodes;
-				bool flag = false;
-				switch ((!(advancedSettingTreeNodeViewModel.Parent.NodeID > 0)) ? advancedSettingTreeNodeViewModel.EquipmentType : advancedSettingTreeNodeViewModel.Parent.EquipmentType)
+				System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel> nodes = draggedNode.Parent.Nodes;
+				bool removeAfterMove = false;
+				switch ((!(draggedNode.Parent.NodeID > 0)) ? draggedNode.EquipmentType : draggedNode.Parent.EquipmentType)
 				{
 				case DeviceEditorDataModel.EquipmentSettingType.Camera:
 				case DeviceEditorDataModel.EquipmentSettingType.Encoder:
 				case DeviceEditorDataModel.EquipmentSettingType.Mic:
-					if (advancedSettingTreeNodeViewModel.Parent.NodeID >= 0)
+					if (draggedNode.Parent.NodeID >= 0)
 					{
-						AdvancedSettingTreeNodeViewModel copy = advancedSettingTreeNodeViewModel.GetCopy();
-						copy.Parent = advancedSettingTreeNodeViewModel.Parent;
-						advancedSettingTreeNodeViewModel = copy;
+						AdvancedSettingTreeNodeViewModel copy = draggedNode.GetCopy();
+						copy.Parent = draggedNode.Parent;
+						draggedNode = copy;
 						break;
 					}
-					flag = true;
+					removeAfterMove = true;
 					break;
 				default:
-					flag = true;
+					removeAfterMove = true;
 					break;
 				}
-				System.Windows.DragDropEffects dragDropEffects = System.Windows.DragDrop.DoDragDrop(this.RegistTree, advancedSettingTreeNodeViewModel, System.Windows.DragDropEffects.Move);
+				System.Windows.DragDropEffects dragDropEffects = System.Windows.DragDrop.DoDragDrop(this.RegistTree, draggedNode, System.Windows.DragDropEffects.Move);
 				this.RegistTree.MouseMove -= RegistTree_MouseMove;
 				this.RegistTree.ReleaseMouseCapture();
-				if (dragDropEffects == System.Windows.DragDropEffects.Move && nodes != null && flag)
+				if (dragDropEffects == System.Windows.DragDropEffects.Move && nodes != null && removeAfterMove)
 				{
-					nodes.Remove(advancedSettingTreeNodeViewModel);
+					nodes.Remove(draggedNode);
 				}
 			}
 		}
@@ -205,92 +205,92 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 			System.Windows.DragDropEffects effects = System.Windows.DragDropEffects.None;
 			if (e.Data.GetDataPresent(typeof(AdvancedSettingTreeNodeViewModel)))
 			{
-				AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel = e.Data.GetData(typeof(AdvancedSettingTreeNodeViewModel)) as AdvancedSettingTreeNodeViewModel;
-				if (advancedSettingTreeNodeViewModel != null)
+				AdvancedSettingTreeNodeViewModel draggedNode = e.Data.GetData(typeof(AdvancedSettingTreeNodeViewModel)) as AdvancedSettingTreeNodeViewModel;
+				if (draggedNode != null)
 				{
 					System.Windows.Controls.TreeViewItem treeViewItemFromPoint = GetTreeViewItemFromPoint(this.RegistTree, e.GetPosition(this.RegistTree));
-					AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel2 = null;
+					AdvancedSettingTreeNodeViewModel nodeAtPoint = null;
 					if (treeViewItemFromPoint != null)
 					{
-						advancedSettingTreeNodeViewModel2 = (treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel);
-						if (advancedSettingTreeNodeViewModel2.RecorderInfo != null && advancedSettingTreeNodeViewModel2.RecorderInfo.FailoverMode == 3)
+						nodeAtPoint = (treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel);
+						if (nodeAtPoint.RecorderInfo != null && nodeAtPoint.RecorderInfo.FailoverMode == (int)Lorvolin.Bus.Asx.Logic.Equipments.FailoverMode.Standby)
 						{
 							e.Effects = System.Windows.DragDropEffects.None;
 							e.Handled = true;
 							return;
 						}
-						bool flag = true;
-						bool flag2 = true;
-						if (advancedSettingTreeNodeViewModel2.NodeID != -1 && advancedSettingTreeNodeViewModel2.NodeID != -2)
+						bool hasFreeChannel = true;
+						bool cameraSupported = true;
+						if (nodeAtPoint.NodeID != AVAILABLE_ROOT_NODE_ID && nodeAtPoint.NodeID != RECORDER_ROOT_NODE_ID)
 						{
-							if (advancedSettingTreeNodeViewModel2.NodeID >= 1)
+							if (nodeAtPoint.NodeID >= 1)
 							{
-								string text = string.Empty;
-								string text2 = string.Empty;
-								bool flag3 = false;
-								if (advancedSettingTreeNodeViewModel2.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
+								string recorderModelName = string.Empty;
+								string recorderVersion = string.Empty;
+								bool underCameraRoot = false;
+								if (nodeAtPoint.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
 								{
-									text = advancedSettingTreeNodeViewModel2.RecorderInfo.DispCatalogName;
-									if (advancedSettingTreeNodeViewModel2.OffLineFlag)
+									recorderModelName = nodeAtPoint.RecorderInfo.DispCatalogName;
+									if (nodeAtPoint.OffLineFlag)
 									{
-										text2 = RecorderSettingManager.Instance.GetRecorderLastVersion(text).ToString("0.00", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
+										recorderVersion = RecorderSettingManager.Instance.GetRecorderLastVersion(recorderModelName).ToString("0.00", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
 									}
 									else
 									{
-										text2 = advancedSettingTreeNodeViewModel2.RecorderInfo.VersionNo;
+										recorderVersion = nodeAtPoint.RecorderInfo.VersionNo;
 									}
-									if (advancedSettingTreeNodeViewModel2.MaxCh <= advancedSettingTreeNodeViewModel2.Nodes.Count)
+									if (nodeAtPoint.MaxCh <= nodeAtPoint.Nodes.Count)
 									{
-										flag = false;
+										hasFreeChannel = false;
 									}
 								}
-								else if (advancedSettingTreeNodeViewModel2.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera || advancedSettingTreeNodeViewModel2.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder || advancedSettingTreeNodeViewModel2.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Mic)
+								else if (nodeAtPoint.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera || nodeAtPoint.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder || nodeAtPoint.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Mic)
 								{
-									if (advancedSettingTreeNodeViewModel2.ParentNodeID == -3)
+									if (nodeAtPoint.ParentNodeID == CAMERA_ROOT_NODE_ID)
 									{
-										flag3 = true;
+										underCameraRoot = true;
 									}
-									else if (advancedSettingTreeNodeViewModel2.Parent != null && advancedSettingTreeNodeViewModel2.Parent.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder && advancedSettingTreeNodeViewModel2.Parent.RecorderInfo != null)
+									else if (nodeAtPoint.Parent != null && nodeAtPoint.Parent.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder && nodeAtPoint.Parent.RecorderInfo != null)
 									{
-										if (advancedSettingTreeNodeViewModel2.Parent.MaxCh <= advancedSettingTreeNodeViewModel2.Parent.Nodes.Count)
+										if (nodeAtPoint.Parent.MaxCh <= nodeAtPoint.Parent.Nodes.Count)
 										{
-											flag = false;
+											hasFreeChannel = false;
 										}
-										text = advancedSettingTreeNodeViewModel2.Parent.RecorderInfo.DispCatalogName;
-										if (advancedSettingTreeNodeViewModel2.Parent.OffLineFlag)
+										recorderModelName = nodeAtPoint.Parent.RecorderInfo.DispCatalogName;
+										if (nodeAtPoint.Parent.OffLineFlag)
 										{
-											text2 = RecorderSettingManager.Instance.GetRecorderLastVersion(text).ToString("0.00", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
+											recorderVersion = RecorderSettingManager.Instance.GetRecorderLastVersion(recorderModelName).ToString("0.00", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
 										}
 										else
 										{
-											text2 = advancedSettingTreeNodeViewModel2.Parent.RecorderInfo.VersionNo;
+											recorderVersion = nodeAtPoint.Parent.RecorderInfo.VersionNo;
 										}
 									}
 								}
-								if (!flag3)
+								if (!underCameraRoot)
 								{
-									if (flag && !string.IsNullOrEmpty(text))
+									if (hasFreeChannel && !string.IsNullOrEmpty(recorderModelName))
 									{
-										if (advancedSettingTreeNodeViewModel.CamModel == null)
+										if (draggedNode.CamModel == null)
 										{
-											flag2 = false;
+											cameraSupported = false;
 										}
 										else
 										{
-											flag2 = RecorderSettingManager.Instance.IsSupportModel(text, text2, advancedSettingTreeNodeViewModel.CamModel.DispCatalogName);
+											cameraSupported = RecorderSettingManager.Instance.IsSupportModel(recorderModelName, recorderVersion, draggedNode.CamModel.DispCatalogName);
 										}
 									}
 								}
 								else
 								{
-									flag2 = advancedSettingTreeNodeViewModel.CamModel != null && DeviceSettingCommon.IsRegistrableCamera(advancedSettingTreeNodeViewModel.CamModel.DispCatalogName);
+									cameraSupported = draggedNode.CamModel != null && DeviceSettingCommon.IsRegistrableCamera(draggedNode.CamModel.DispCatalogName);
 								}
 							}
 							else
 							{
-								flag2 = advancedSettingTreeNodeViewModel.CamModel != null && DeviceSettingCommon.IsRegistrableCamera(advancedSettingTreeNodeViewModel.CamModel.DispCatalogName);
+								cameraSupported = draggedNode.CamModel != null && DeviceSettingCommon.IsRegistrableCamera(draggedNode.CamModel.DispCatalogName);
 							}
-							if (flag && flag2 && !CheckNodeSameItem(advancedSettingTreeNodeViewModel2, advancedSettingTreeNodeViewModel))
+							if (hasFreeChannel && cameraSupported && !CheckNodeSameItem(nodeAtPoint, draggedNode))
 							{
 								effects = e.AllowedEffects;
 							}
@@ -322,14 +322,14 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 
 		private void RegistTree_Drop(object sender, System.Windows.DragEventArgs e)
 		{
-			AdvancedSettingTreeNodeViewModel data = e.Data.GetData(typeof(AdvancedSettingTreeNodeViewModel)) as AdvancedSettingTreeNodeViewModel;
-			if (data != null)
+			AdvancedSettingTreeNodeViewModel draggedNode = e.Data.GetData(typeof(AdvancedSettingTreeNodeViewModel)) as AdvancedSettingTreeNodeViewModel;
+			if (draggedNode != null)
 			{
-				AdvancedSettingTreeNodeViewModel dropTarget = data;
+				AdvancedSettingTreeNodeViewModel dropTarget = draggedNode;
 				if (e.Effects == System.Windows.DragDropEffects.Copy)
 				{
-					dropTarget = data.GetCopy();
-					dropTarget.Parent = data.Parent;
+					dropTarget = draggedNode.GetCopy();
+					dropTarget.Parent = draggedNode.Parent;
 					foreach (AdvancedSettingTreeNodeViewModel node in dropTarget.Nodes)
 					{
 						node.Parent = dropTarget;
@@ -338,132 +338,132 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 				System.Windows.Controls.TreeViewItem treeViewItemFromPoint = GetTreeViewItemFromPoint(this.RegistTree, e.GetPosition(this.RegistTree));
 				if (treeViewItemFromPoint != null)
 				{
-					AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel = treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel;
-					AdvancedSettingTreeNodeViewModel nodeItemFromNodeID = GetNodeItemFromNodeID(-3);
-					AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel2 = null;
-					System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel> observableCollection = null;
-					if (advancedSettingTreeNodeViewModel.Parent != null)
+					AdvancedSettingTreeNodeViewModel nodeAtPoint = treeViewItemFromPoint.DataContext as AdvancedSettingTreeNodeViewModel;
+					AdvancedSettingTreeNodeViewModel cameraRoot = GetNodeItemFromNodeID(CAMERA_ROOT_NODE_ID);
+					AdvancedSettingTreeNodeViewModel newParent = null;
+					System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel> newParentNodes = null;
+					if (nodeAtPoint.Parent != null)
 					{
-						int num = 0;
-						if (advancedSettingTreeNodeViewModel.NodeID == -3 || advancedSettingTreeNodeViewModel.ParentNodeID == -3 || advancedSettingTreeNodeViewModel.Parent.ParentNodeID == -3)
+						int insertIndex = 0;
+						if (nodeAtPoint.NodeID == CAMERA_ROOT_NODE_ID || nodeAtPoint.ParentNodeID == CAMERA_ROOT_NODE_ID || nodeAtPoint.Parent.ParentNodeID == CAMERA_ROOT_NODE_ID)
 						{
-							advancedSettingTreeNodeViewModel2 = nodeItemFromNodeID;
-							observableCollection = nodeItemFromNodeID.Nodes;
-							if (advancedSettingTreeNodeViewModel.ParentNodeID == -3)
+							newParent = cameraRoot;
+							newParentNodes = cameraRoot.Nodes;
+							if (nodeAtPoint.ParentNodeID == CAMERA_ROOT_NODE_ID)
 							{
-								num = observableCollection.IndexOf(advancedSettingTreeNodeViewModel);
+								insertIndex = newParentNodes.IndexOf(nodeAtPoint);
 							}
-							else if (advancedSettingTreeNodeViewModel.Parent.ParentNodeID == -3)
+							else if (nodeAtPoint.Parent.ParentNodeID == CAMERA_ROOT_NODE_ID)
 							{
-								num = observableCollection.IndexOf(advancedSettingTreeNodeViewModel.Parent);
+								insertIndex = newParentNodes.IndexOf(nodeAtPoint.Parent);
 							}
 							else
 							{
-								num = advancedSettingTreeNodeViewModel.Nodes.Count;
+								insertIndex = nodeAtPoint.Nodes.Count;
 							}
 						}
-						else if (advancedSettingTreeNodeViewModel.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
+						else if (nodeAtPoint.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
 						{
-							advancedSettingTreeNodeViewModel2 = advancedSettingTreeNodeViewModel;
-							observableCollection = advancedSettingTreeNodeViewModel.Nodes;
+							newParent = nodeAtPoint;
+							newParentNodes = nodeAtPoint.Nodes;
 						}
-						else if (advancedSettingTreeNodeViewModel.Parent.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
+						else if (nodeAtPoint.Parent.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Recorder)
 						{
-							advancedSettingTreeNodeViewModel2 = advancedSettingTreeNodeViewModel.Parent;
-							observableCollection = advancedSettingTreeNodeViewModel.Parent.Nodes;
-							num = observableCollection.IndexOf(advancedSettingTreeNodeViewModel);
+							newParent = nodeAtPoint.Parent;
+							newParentNodes = nodeAtPoint.Parent.Nodes;
+							insertIndex = newParentNodes.IndexOf(nodeAtPoint);
 						}
-						if (CheckRecorderNode(advancedSettingTreeNodeViewModel))
+						if (CheckRecorderNode(nodeAtPoint))
 						{
 							dropTarget.Text = dropTarget.Text;
 							if (e.AllowedEffects == System.Windows.DragDropEffects.Copy)
 							{
-								dropTarget.Parent = advancedSettingTreeNodeViewModel2;
-								dropTarget.ParentNodeID = advancedSettingTreeNodeViewModel2.NodeID;
-								observableCollection.Add(dropTarget);
+								dropTarget.Parent = newParent;
+								dropTarget.ParentNodeID = newParent.NodeID;
+								newParentNodes.Add(dropTarget);
 							}
 							else
 							{
-								dropTarget.Parent = advancedSettingTreeNodeViewModel2;
-								dropTarget.ParentNodeID = advancedSettingTreeNodeViewModel2.NodeID;
-								observableCollection.Add(dropTarget);
+								dropTarget.Parent = newParent;
+								dropTarget.ParentNodeID = newParent.NodeID;
+								newParentNodes.Add(dropTarget);
 							}
 						}
 						else
 						{
 							if (!dropTarget.IsDBRegistered)
 							{
-								bool flag = false;
+								bool licenceLimitReached = false;
 								if (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera)
 								{
-									int num2 = 0;
-									foreach (AdvancedSettingTreeNodeViewModel node2 in nodeItemFromNodeID.Nodes)
+									int unregisteredCameraCount = 0;
+									foreach (AdvancedSettingTreeNodeViewModel rootChild in cameraRoot.Nodes)
 									{
-										if (!node2.IsDBRegistered && node2.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera)
+										if (!rootChild.IsDBRegistered && rootChild.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera)
 										{
-											num2++;
+											unregisteredCameraCount++;
 										}
 									}
-									if (num2 + this._RegisteredCamera >= this._LicenceCameraMax)
+									if (unregisteredCameraCount + this._RegisteredCamera >= this._LicenceCameraMax)
 									{
-										flag = true;
+										licenceLimitReached = true;
 									}
 								}
 								if (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder)
 								{
-									int num3 = 0;
-									bool flag2 = false;
-									foreach (AdvancedSettingTreeNodeViewModel node3 in nodeItemFromNodeID.Nodes)
+									int unregisteredEncoderCount = 0;
+									bool parentEncoderListed = false;
+									foreach (AdvancedSettingTreeNodeViewModel rootChild in cameraRoot.Nodes)
 									{
-										if (node3.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder)
+										if (rootChild.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder)
 										{
-											if (node3.NodeID == dropTarget.Parent.NodeID)
+											if (rootChild.NodeID == dropTarget.Parent.NodeID)
 											{
-												flag2 = true;
+												parentEncoderListed = true;
 											}
-											if (!node3.IsDBRegistered)
+											if (!rootChild.IsDBRegistered)
 											{
-												num3++;
+												unregisteredEncoderCount++;
 											}
 										}
 									}
-									if (!flag2 && num3 + this._RegisteredEncoder >= this._LicenceEncoderMax)
+									if (!parentEncoderListed && unregisteredEncoderCount + this._RegisteredEncoder >= this._LicenceEncoderMax)
 									{
-										flag = true;
+										licenceLimitReached = true;
 									}
 								}
 								if (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Mic)
 								{
-									int num4 = 0;
-									foreach (AdvancedSettingTreeNodeViewModel node4 in nodeItemFromNodeID.Nodes)
+									int unregisteredMicCount = 0;
+									foreach (AdvancedSettingTreeNodeViewModel rootChild in cameraRoot.Nodes)
 									{
-										if (!node4.IsDBRegistered && node4.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Mic)
+										if (!rootChild.IsDBRegistered && rootChild.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Mic)
 										{
-											num4++;
+											unregisteredMicCount++;
 										}
 									}
-									if (num4 + this._RegisteredMic >= this._LicenceMicMax)
+									if (unregisteredMicCount + this._RegisteredMic >= this._LicenceMicMax)
 									{
-										flag = true;
+										licenceLimitReached = true;
 									}
 								}
-								if (flag)
+								if (licenceLimitReached)
 								{
 									System.Windows.MessageBox.Show(SettingMessageResource.ADVANCED_SETTING_INNER_CAMERA_REGISTER_0002, "", System.Windows.MessageBoxButton.OKCancel, System.Windows.MessageBoxImage.Exclamation, System.Windows.MessageBoxResult.Cancel);
 									return;
 								}
 							}
-							if (CheckRecorderNode(advancedSettingTreeNodeViewModel.Parent))
+							if (CheckRecorderNode(nodeAtPoint.Parent))
 							{
 								dropTarget.Text = dropTarget.Text;
-								dropTarget.Parent = advancedSettingTreeNodeViewModel2;
-								dropTarget.ParentNodeID = advancedSettingTreeNodeViewModel2.NodeID;
-								observableCollection.Insert(num, dropTarget);
+								dropTarget.Parent = newParent;
+								dropTarget.ParentNodeID = newParent.NodeID;
+								newParentNodes.Insert(insertIndex, dropTarget);
 							}
 							else
 							{
 								dropTarget.Text = dropTarget.Text;
-								if (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder || (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera && dropTarget.AdvancedViewModel.FourStreamMode == 9))
+								if (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder || (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera && dropTarget.AdvancedViewModel.FourStreamMode == (int)Lorvolin.Bus.Asx.Logic.Equipments.FourStreamMode.FourStreamMode_LIve))
 								{
 									if (dropTarget.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder)
 									{
@@ -479,34 +479,34 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 									}
 									if (this._allDeviceDic.ContainsKey(dropTarget.NodeID) && this._allDeviceDic[dropTarget.NodeID].Parent != null)
 									{
-										if (this._allDeviceDic[dropTarget.NodeID].Parent.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder || (this._allDeviceDic[dropTarget.NodeID].EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera && this._allDeviceDic[dropTarget.NodeID].AdvancedViewModel.FourStreamMode == 9))
+										if (this._allDeviceDic[dropTarget.NodeID].Parent.EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Encoder || (this._allDeviceDic[dropTarget.NodeID].EquipmentType == DeviceEditorDataModel.EquipmentSettingType.Camera && this._allDeviceDic[dropTarget.NodeID].AdvancedViewModel.FourStreamMode == (int)Lorvolin.Bus.Asx.Logic.Equipments.FourStreamMode.FourStreamMode_LIve))
 										{
-											AdvancedSettingTreeNodeViewModel advancedSettingTreeNodeViewModel3 = nodeItemFromNodeID.Nodes.Where((AdvancedSettingTreeNodeViewModel p) => p.CamModel != null && p.SerialNo == this._allDeviceDic[dropTarget.NodeID].Parent.SerialNo && p.CamModel.CameraID == this._allDeviceDic[dropTarget.NodeID].Parent.CamModel.CameraID).DefaultIfEmpty(null).First();
-											if (advancedSettingTreeNodeViewModel3 != null)
+											AdvancedSettingTreeNodeViewModel existingParent = cameraRoot.Nodes.Where((AdvancedSettingTreeNodeViewModel p) => p.CamModel != null && p.SerialNo == this._allDeviceDic[dropTarget.NodeID].Parent.SerialNo && p.CamModel.CameraID == this._allDeviceDic[dropTarget.NodeID].Parent.CamModel.CameraID).DefaultIfEmpty(null).First();
+											if (existingParent != null)
 											{
-												advancedSettingTreeNodeViewModel3.Nodes.Add(dropTarget);
-												dropTarget.Parent = advancedSettingTreeNodeViewModel3;
-												dropTarget.ParentNodeID = advancedSettingTreeNodeViewModel3.NodeID;
-												advancedSettingTreeNodeViewModel3.Nodes = new System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel>(from p in advancedSettingTreeNodeViewModel3.Nodes
+												existingParent.Nodes.Add(dropTarget);
+												dropTarget.Parent = existingParent;
+												dropTarget.ParentNodeID = existingParent.NodeID;
+												existingParent.Nodes = new System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel>(from p in existingParent.Nodes
 												orderby p.CamModel.FourStreamCHNo
 												select p);
-												advancedSettingTreeNodeViewModel3.IsExpanded = true;
+												existingParent.IsExpanded = true;
 											}
 											else
 											{
-												AdvancedSettingTreeNodeViewModel copy2 = this._allDeviceDic[dropTarget.NodeID].Parent.GetCopy();
-												copy2.Parent = nodeItemFromNodeID;
-												copy2.ParentNodeID = nodeItemFromNodeID.NodeID;
-												copy2.Nodes.Clear();
-												copy2.Nodes.Add(dropTarget);
-												copy2.Nodes = new System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel>(from p in copy2.Nodes
+												AdvancedSettingTreeNodeViewModel parentCopy = this._allDeviceDic[dropTarget.NodeID].Parent.GetCopy();
+												parentCopy.Parent = cameraRoot;
+												parentCopy.ParentNodeID = cameraRoot.NodeID;
+												parentCopy.Nodes.Clear();
+												parentCopy.Nodes.Add(dropTarget);
+												parentCopy.Nodes = new System.Collections.ObjectModel.ObservableCollection<AdvancedSettingTreeNodeViewModel>(from p in parentCopy.Nodes
 												orderby p.CamModel.FourStreamCHNo
 												select p);
-												copy2.IsExpanded = true;
-												dropTarget.Parent = copy2;
-												dropTarget.ParentNodeID = copy2.NodeID;
-												nodeItemFromNodeID.Nodes.Add(copy2);
-												nodeItemFromNodeID.IsExpanded = true;
+												parentCopy.IsExpanded = true;
+												dropTarget.Parent = parentCopy;
+												dropTarget.ParentNodeID = parentCopy.NodeID;
+												cameraRoot.Nodes.Add(parentCopy);
+												cameraRoot.IsExpanded = true;
 											}
 											this.RegistTree.Dispatcher.BeginInvoke(new System.Action(delegate
 											{
@@ -520,9 +520,9 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
 									e.Handled = true;
 									return;
 								}
-								dropTarget.Parent = advancedSettingTreeNodeViewModel2;
-								dropTarget.ParentNodeID = advancedSettingTreeNodeViewModel2.NodeID;
-								observableCollection.Insert((num >= 0) ? num : observableCollection.Count, dropTarget);
+								dropTarget.Parent = newParent;
+								dropTarget.ParentNodeID = newParent.NodeID;
+								newParentNodes.Insert((insertIndex >= 0) ? insertIndex : newParentNodes.Count, dropTarget);
 							}
 						}
 						treeViewItemFromPoint.IsExpanded = true;
