@@ -777,7 +777,6 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
             // ファイル繰ったステージ
-            Dictionary<string, string> settingResultList = new Dictionary<string, string>();
 
 
             // ASDB照合
