@@ -84,7 +84,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Assistants
             advancedSettingViewModel.CompressionTechnology = compressionTechnology;
 
             // カメラ情報を取得
-            CameraSettingManager.CamInfo camInfo = CameraSettingManager.Instance.GetCamInfo(advancedSettingViewModel.SearchModelName, advancedSettingViewModel.DeviceInfo.CompressType, width, height, advancedSettingViewModel.SmartCoding);
+            CameraSettingManager.CamInfo camInfo = CameraSettingManager.Instance.GetCamInfo(advancedSettingViewModel.SearchModelName, advancedSettingViewModel.DeviceInfo.CompressType, width, height, smartCoding);
 
             if (!IsNetworkMic(dispCatalogName))
             {
