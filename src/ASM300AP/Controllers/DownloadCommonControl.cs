@@ -1149,6 +1149,11 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Controllers
                                 APLog.Print("SDLogListDispForm", APLog.LogLevel.DEBUG, "SDLogListDispForm() Exception=" + ex.ToString());
                             }
                         }
+                        if (httpDownLoadComponent_g2 == null)
+                        {
+                            MessageBox.Show(MainAPResource.MF_MSG_SD_RECORD_CONNECT_ERR, MainAPResource.MF_MSG_SD_RECORD_LIST_ERR_TITLE, MessageBoxButton.OK, MessageBoxImage.Warning);
+                            break;
+                        }
                     }
                     else
                     {
