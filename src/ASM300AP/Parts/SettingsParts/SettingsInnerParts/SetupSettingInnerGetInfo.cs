@@ -250,6 +250,7 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Parts.SettingsParts.SettingsInnerParts
                 foreach (EquipmentSettingDataInfo eqInfo in getEqInfoList)
                 {
                     EquipmentModel recorderModel = eqInfo.RecorderInfo;
+                    if (recorderModel == null) continue;
                     foreach (KeyValuePair<int, CameraModel> camera in recorderModel.CameraList)
                     {
                         CameraModel intCemeraModel = camera.Value;
