@@ -201,6 +201,20 @@ namespace Lorvolin.Bus.Asx.Gui.ASM300AP.Dialogs
                         device.RecorderInfo = equipment;
                     }
                 }
+                else if (device.IsRegistered && device.RecorderInfo != null)
+                {
+                    // an address edited alone is stored in the same way
+                    EquipmentModel equipment = (EquipmentModel)device.RecorderInfo.Clone();
+                    equipment.IPAddress = device.IpAddress;
+                    if (device.EquipmentType == EquipmentSettingType.Camera)
+                    {
+                        foreach (CameraModel camera in equipment.CameraList.Values)
+                        {
+                            camera.IPAddress = device.IpAddress;
+                        }
+                    }
+                    device.RecorderInfo = equipment;
+                }
             }
             DialogResult = true;
         }
